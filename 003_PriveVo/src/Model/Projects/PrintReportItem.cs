@@ -1,0 +1,15 @@
+using Sitecore.PriveVo.Models.UI;
+using System;
+using System.Collections.Generic;
+
+namespace Sitecore.PriveVo.Models.Projects
+{
+    public class PrintReportItem
+    {
+        public Guid ID { get; set; }
+        public string Name { get; set; }
+        public string Path { get; set; }
+        public string Description { get; set; }
+        public List<PrintTreeNode> UsagesList { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Runtime.Serialization;
+
+namespace Sitecore.PriveVo.Models.Enums
+{
+    [DataContract]
+    public enum GridType
+    {
+        [EnumMember]
+        Images,
+        [EnumMember]
+        SearchImages,
+        [EnumMember]
+        Projects,
+        [EnumMember]
+        Documents,
+        [EnumMember]
+        SearchDocuments,
+        [EnumMember]
+        MediaWorkbox,
+        [EnumMember]
+        DocumentsWorkbox,
+        [EnumMember]
+        ProjectManager,
+        [EnumMember]
+        PageData,
+        [EnumMember]
+        SearchProjects,
+        [EnumMember]
+        ProjectsWorkbox,
+        [EnumMember]
+        Pages,
+        [EnumMember]
+        ProjectDocuments
+    }
+}

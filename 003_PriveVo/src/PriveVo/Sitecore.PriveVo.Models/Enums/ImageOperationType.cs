@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace Sitecore.PriveVo.Models.Enums
+{
+    [DataContract]
+    public enum ImageOperationType
+    {
+        [EnumMember]
+        Flip,
+        [EnumMember]
+        Rotate,
+        [EnumMember]
+        Crop,
+        [EnumMember]
+        Resize
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace Sitecore.PriveVo.Models.ProcessingJobs
+{
+    [DataContract]
+    public enum ProcessingJobType
+    {
+        [EnumMember]
+        Upload,
+        [EnumMember]
+        Convert,
+        [EnumMember]
+        Download,
+        [EnumMember]
+        Publish
+    }
+}

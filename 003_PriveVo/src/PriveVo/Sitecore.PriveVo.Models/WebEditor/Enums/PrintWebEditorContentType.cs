@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+
+namespace Sitecore.PriveVo.Models.WebEditor.Enums
+{
+    [DataContract]
+    public enum PrintWebEditorContentType
+    {
+        [EnumMember]
+        GreekType,
+        [EnumMember]
+        StaticContent,
+        [EnumMember]
+        HasChildItemsAssigned,
+        [EnumMember]
+        RichText,
+        [EnumMember]
+        SingleMultiline,
+        [EnumMember]
+        PrintText,
+    }
+}

@@ -1,0 +1,37 @@
+using System.Runtime.Serialization;
+
+namespace Sitecore.PriveVo.Models.WebEditor.Enums
+{
+    [DataContract]
+    public enum PrintWebEditorItemType
+    {
+        [EnumMember]
+        Document,
+        [EnumMember]
+        Page,
+        [EnumMember]
+        Snippet,
+        [EnumMember]
+        Image,
+        [EnumMember]
+        ImageFrame,
+        [EnumMember]
+        Text,
+        [EnumMember]
+        TextFrame,
+        [EnumMember]
+        StickyNote,
+        [EnumMember]
+        Rectangle,
+        [EnumMember]
+        Ellipse,
+        [EnumMember]
+        Polygon,
+        [EnumMember]
+        Line,
+        [EnumMember]
+        Path,
+        [EnumMember]
+        QRCode
+    }
+}

@@ -1,0 +1,9 @@
+using Sitecore.PriveVo.MediaManagement.Classes;
+namespace Sitecore.PriveVo.Center.Classes
+{
+  public enum IconSize
+  {
+    Large,
+    Small
+  }
+}

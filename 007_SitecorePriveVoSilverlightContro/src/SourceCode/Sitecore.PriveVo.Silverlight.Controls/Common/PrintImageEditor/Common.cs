@@ -1,0 +1,9 @@
+namespace Sitecore.PriveVo.Silverlight.Controls.PrintImageEditor.Common
+{
+    public enum ImageEditorSelectedTool
+    {
+        ImageOperation,
+        CropTool,
+        ResizeTool
+    }
+}

@@ -1,0 +1,9 @@
+namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
+{
+    public enum WebEditorSelectedTool
+    {
+        SelectTool,
+        SelectImageTool,
+        TextTool
+    }
+}

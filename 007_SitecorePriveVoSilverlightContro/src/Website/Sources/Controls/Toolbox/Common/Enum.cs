@@ -1,0 +1,99 @@
+namespace Sitecore.PriveVo.Silverlight.Controls.Common
+{
+  /// <summary>
+  /// Define Alignments.
+  /// </summary>
+  public enum Alignment
+  {
+    /// <summary>The left alignment.</summary>
+    LeftAlignment,
+
+    /// <summary>The top alignment.</summary>
+    TopAlignment,
+
+    /// <summary>The right alignment.</summary>
+    RightAlignment,
+
+    /// <summary>The bottom alignment.</summary>
+    BottomAlignment,
+
+    /// <summary>The horizontal alignment.</summary>
+    HorizontalAlignment,
+
+    /// <summary>The center alignment.</summary>
+    CenterAlignment,
+
+    /// <summary>The vertical alignment.</summary>
+    VerticalAlignment,
+
+    /// <summary>The original size.</summary>
+    OriginalSize,
+
+    /// <summary>The proportional adjust.</summary>
+    ProportionalAdjust,
+
+    /// <summary>The proportional fill.</summary>
+    ProportionalFill,
+
+    /// <summary>The fit content proportional center.</summary>
+    FitContentProportionalCenter,
+
+    /// <summary>The fill content proportional center.</summary>
+    FillContentProportionalCenter,
+
+    /// <summary>None - used in printing for centering images to container.</summary>
+    None,
+  }
+
+  /// <summary>
+  /// Clipboard operation.
+  /// </summary>
+  public enum ClipboardOperationType
+  {
+    /// <summary>The cut.</summary>
+    Cut,
+
+    /// <summary>The copy.</summary>
+    Copy,
+
+    /// <summary>The paste.</summary>
+    Paste,
+  }
+
+  /// <summary>
+  /// The Item operation type.
+  /// </summary>
+  public enum ItemOperationType
+  {
+    /// <summary>
+    /// Item renaming.
+    /// </summary>
+    Rename = 1,
+
+    /// <summary>
+    /// Item creation.
+    /// </summary>
+    Create,
+
+    /// <summary>
+    /// Item duplication.
+    /// </summary>
+    Duplicate
+  }
+
+  /// <summary>
+  /// Layout modes.
+  /// </summary>
+  public enum LayoutMode
+  {
+    /// <summary>
+    /// The large.
+    /// </summary>
+    Large = 0,
+
+    /// <summary>
+    /// The small.
+    /// </summary>
+    Small
+  }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.Serialization;
+using Sitecore.PriveVo.Models.Common;
+using Sitecore.PriveVo.Models.WebEditor.Enums;
+
+namespace Sitecore.PriveVo.Models.WebEditor
+{
+    [DataContract]
+    public class PrintWebEditorEllipse : PrintWebEditorFramedItem
+    {
+        public PrintWebEditorEllipse()
+            : base()
+        {
+            this.Type = PrintWebEditorItemType.Ellipse;
+        }
+    }
+}

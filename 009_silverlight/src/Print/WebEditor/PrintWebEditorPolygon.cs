@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.Serialization;
+using Sitecore.PriveVo.Models.Common;
+using Sitecore.PriveVo.Models.WebEditor.Enums;
+
+namespace Sitecore.PriveVo.Models.WebEditor
+{
+    [DataContract]
+    public class PrintWebEditorPolygon : PrintWebEditorPath
+    {
+        public PrintWebEditorPolygon()
+            : base()
+        {
+            Type = PrintWebEditorItemType.Polygon;
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Sitecore.PriveVo.Models.UI.TreeView
+{
+    [DataContract]
+    public class SnippetTreeNode : PrintTreeNode
+    {
+
+    }
+}

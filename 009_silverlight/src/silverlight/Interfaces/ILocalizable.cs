@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Sitecore.PriveVo.Models.Interfaces
+{
+    public interface ILocalizable
+    {
+        Dictionary<string, string> Localization { get; }
+    }
+}

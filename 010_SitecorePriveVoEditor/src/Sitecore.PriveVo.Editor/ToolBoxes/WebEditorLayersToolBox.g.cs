@@ -1,0 +1,50 @@
+#pragma warning disable 1591
+
+namespace Sitecore.PriveVo.Editor.ToolBoxes {
+    using System;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Net.NetworkInformation;
+    using System.Windows;
+    using System.Windows.Automation;
+    using System.Windows.Automation.Peers;
+    using System.Windows.Automation.Provider;
+    using System.Windows.Browser;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Ink;
+    using System.Windows.Media.Animation;
+    using System.Windows.Resources;
+    
+    
+    /// <summary>
+    /// WebEditorLayersToolBox
+    /// </summary>
+    public partial class WebEditorLayersToolBox : System.Windows.Controls.UserControl, Sitecore.PriveVo.Silverlight.Controls.Common.IToolBox {
+        
+        internal System.Windows.Style stlLayers;
+        
+        internal System.Windows.Controls.ScrollViewer scrMainScroll;
+        
+        internal System.Windows.Controls.ItemsControl itcMainContainer;
+        
+        private bool _contentLoaded;
+        
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/Sitecore.PriveVo.Editor;component/ToolBoxes/WebEditorLayersToolBox.xaml", System.UriKind.Relative));
+            this.stlLayers = ((System.Windows.Style)(this.FindName("stlLayers")));
+            this.scrMainScroll = ((System.Windows.Controls.ScrollViewer)(this.FindName("scrMainScroll")));
+            this.itcMainContainer = ((System.Windows.Controls.ItemsControl)(this.FindName("itcMainContainer")));
+        }
+    }
+}
+
+#pragma warning restore 1591

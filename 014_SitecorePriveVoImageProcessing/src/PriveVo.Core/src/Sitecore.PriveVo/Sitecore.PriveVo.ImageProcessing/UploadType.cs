@@ -1,0 +1,9 @@
+namespace Sitecore.PriveVo.ImageProcessing
+{
+    public enum UploadType
+    {
+        PrintImage,
+        File,
+        Pdf
+    }
+}
