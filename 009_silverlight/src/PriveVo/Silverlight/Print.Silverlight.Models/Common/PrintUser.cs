@@ -50,6 +50,8 @@ namespace Sitecore.PriveVo.Models.Common
                         ContentLanguage = user[key];
                         break;
                     case "Skin":
+                        if (user[key] == "NULL")
+                            break;
                         SkinItem userSkin = new SkinItem();
                         userSkin.ID = new Guid(user[key]);
                         this.Skin = userSkin;
