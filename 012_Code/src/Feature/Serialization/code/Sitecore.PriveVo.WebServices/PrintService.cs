@@ -19,7 +19,7 @@ namespace Sitecore.PriveVo.WebServices
     /// </summary>
     [ServiceBehavior(MaxItemsInObjectGraph = Int32.MaxValue)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Required)]
-    [ServiceContract(Namespace = "http://printservice.example/privevo/")]
+    [ServiceContract(Namespace = "http://sitecore.net/privevo/")]
     public class PrintService
     {
         /// <summary>
