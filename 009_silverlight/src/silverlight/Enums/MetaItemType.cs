@@ -37,6 +37,18 @@ namespace Sitecore.PriveVo.Models.Enums
         Richtext,
 
         [EnumMember]
-        Checklist
+        Checklist,
+        
+        [EnumMember]
+        PrintText,
+        
+        [EnumMember]
+        Unknown,
+        
+        [EnumMember]
+        Password,
+        
+        [EnumMember]
+        Media
     }
 }

@@ -18,6 +18,9 @@ namespace Sitecore.PriveVo.Models.Enums
         PrintEditor,
         
         [EnumMember]
-        ProfileManager
+        ProfileManager,
+        
+        [EnumMember]
+        None
     }
 }

@@ -62,6 +62,99 @@ namespace Sitecore.PriveVo.Models.Enums
         ImageFrame,
 
         [EnumMember]
-        NoSelection
+        NoSelection,
+        
+        [EnumMember]
+        Empty,
+        
+        [EnumMember]
+        Book,
+        
+        [EnumMember]
+        Item,
+        
+        [EnumMember]
+        Version,
+        
+        [EnumMember]
+        Workflow,
+        
+        [EnumMember]
+        Cell,
+        
+        [EnumMember]
+        PageObject,
+        
+        [EnumMember]
+        ProjectSettings,
+        
+        [EnumMember]
+        PrintModuleWebProject,
+        
+        [EnumMember]
+        PrintModuleWebProjectLanguageEditor,
+        
+        [EnumMember]
+        SavedProject,
+        
+        [EnumMember]
+        BadProject,
+        
+        [EnumMember]
+        DocumentVersion,
+        
+        [EnumMember]
+        DocumentVersionLocked,
+        
+        [EnumMember]
+        ProjectRoot,
+        
+        [EnumMember]
+        Notification,
+        
+        [EnumMember]
+        VirtualPath,
+        
+        [EnumMember]
+        VirtualDocument,
+        
+        [EnumMember]
+        DocumentTemplate,
+        
+        [EnumMember]
+        BannerTemplate,
+        
+        [EnumMember]
+        SharedCSSItem,
+        
+        [EnumMember]
+        TtfFontFile,
+        
+        [EnumMember]
+        VectorImage,
+        
+        [EnumMember]
+        Images,
+        
+        [EnumMember]
+        ProjectImages,
+        
+        [EnumMember]
+        Library,
+        
+        [EnumMember]
+        Template,
+        
+        [EnumMember]
+        WebEditorHeader,
+        
+        [EnumMember]
+        WebEditorFooter,
+        
+        [EnumMember]
+        WebEditorElement,
+        
+        [EnumMember]
+        PrintDesign
     }
 }

@@ -21,6 +21,9 @@ namespace Sitecore.PriveVo.Models.WebEditor.Enums
         SingleMultiline,
         
         [EnumMember]
-        PrintText
+        PrintText,
+        
+        [EnumMember]
+        None
     }
 }

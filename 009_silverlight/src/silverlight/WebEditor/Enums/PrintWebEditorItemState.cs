@@ -12,6 +12,15 @@ namespace Sitecore.PriveVo.Models.WebEditor.Enums
         Deleted,
 
         [EnumMember]
-        Default
+        Default,
+
+        [EnumMember]
+        Changed,
+
+        [EnumMember]
+        CompleteTemplate,
+
+        [EnumMember]
+        Places
     }
 }

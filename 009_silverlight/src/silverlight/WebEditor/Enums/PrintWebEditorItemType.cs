@@ -45,6 +45,30 @@ namespace Sitecore.PriveVo.Models.WebEditor.Enums
         Path,
 
         [EnumMember]
-        QRCode
+        QRCode,
+        
+        [EnumMember]
+        Header,
+        
+        [EnumMember]
+        Footer,
+        
+        [EnumMember]
+        ParagraphPlain,
+        
+        [EnumMember]
+        ParagraphRich,
+        
+        [EnumMember]
+        Marker,
+        
+        [EnumMember]
+        BarcodeText,
+        
+        [EnumMember]
+        BarcodeFont,
+        
+        [EnumMember]
+        ScaleImage
     }
 }

@@ -12,6 +12,9 @@ namespace Sitecore.PriveVo.Models.WebEditor.Enums
         Character,
         
         [EnumMember]
-        Table = 3
+        Table = 3,
+        
+        [EnumMember]
+        Document
     }
 }
