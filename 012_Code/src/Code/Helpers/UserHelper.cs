@@ -43,7 +43,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
         // Methods
         public static PrintUser LogIn(string userName, string password, bool persistent, out LicenseStatusMessage statusMessage)
         {
-            statusMessage = LicenseStatusMessage.Nok;
+            statusMessage = LicenseStatusMessage.UserSessionExpired;
 
             if (CurrentDomain == null)
             {
@@ -70,7 +70,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                     }
 
                     //verify user license
-                    if (!ValidateLicense(result.Name, out statusMessage) && statusMessage != LicenseStatusMessage.TooMuchUsers)
+                    if (!ValidateLicense(result.Name, out statusMessage) && statusMessage != LicenseStatusMessage.MaxLicensesReached)
                     {
                         AuthenticationManager.SetActiveUser(currentUserInstance);
                         return null;
@@ -151,7 +151,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
             {
                 TicketManager.RemoveTicket(ticketId);
             }
-            return LicenseStatusMessage.LoggedOut;
+            return LicenseStatusMessage.UserSessionExpired;
         }
 
         public static LicenseStatusMessage ValidateUser(string userID)
@@ -159,7 +159,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
             string currentUserId = GetCurrentUserID();
             if (string.IsNullOrEmpty(currentUserId) || string.IsNullOrEmpty(userID) || !currentUserId.Equals(userID, StringComparison.InvariantCultureIgnoreCase))
             {
-                return LicenseStatusMessage.Nok;
+                return LicenseStatusMessage.UserSessionExpired;
             }
 
             if (!DomainAccessGuard.HasAccess())
@@ -171,26 +171,26 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 
                 if (!DomainAccessGuard.IsNewUserAllowed())
                 {
-                    return LicenseStatusMessage.TooMuchUsers;
+                    return LicenseStatusMessage.MaxLicensesReached;
                 }
 
                 DomainAccessGuard.Login(HttpContext.Current.Session.SessionID, Context.User.Name);
             }
-            return LicenseStatusMessage.Ok;
+            return LicenseStatusMessage.UserAutentecatedAndLogged;
         }
 
         public static bool ValidateLicense(string userId, out LicenseStatusMessage userStatusMessage)
         {
             if (!License.HasModule("Sitecore.AdaptivePrint"))
             {
-                userStatusMessage = LicenseStatusMessage.NoLicense;
+                userStatusMessage = LicenseStatusMessage.InvalidLicense;
             }
             else
             {
                 switch (License.LicenseStatus("Sitecore.AdaptivePrint"))
                 {
                     case CheckResult.Expired:
-                        userStatusMessage = LicenseStatusMessage.ExpiredLicense;
+                        userStatusMessage = LicenseStatusMessage.LicenseExpired;
                         break;
 
                     case CheckResult.OK:
@@ -198,11 +198,11 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                         break;
 
                     default:
-                        userStatusMessage = LicenseStatusMessage.NoLicense;
+                        userStatusMessage = LicenseStatusMessage.InvalidLicense;
                         break;
                 }
             }
-            return userStatusMessage == LicenseStatusMessage.Ok;
+            return userStatusMessage == LicenseStatusMessage.UserAutentecatedAndLogged;
         }
 
         public static bool CheckApplicationAccess(string userName, string password, bool validateUserPass)

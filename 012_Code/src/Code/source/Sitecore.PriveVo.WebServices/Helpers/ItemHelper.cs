@@ -593,7 +593,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                             ID = Guid.Empty,
                             Name = item.Name,
                             DisplayName = item.Fields["title"] != null ? item.Fields["title"].Value : string.Empty,
-                            NodeType = TreeNodeType.EmptySelectionNode,
+                            NodeType = TreeNodeType.NoSelection,
                             HasChildren = false
                         };
 
@@ -1460,7 +1460,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
             switch (childItem.TemplateName)
             {
                 case "P_MasterSnippet":
-                    childnode.NodeType = TreeNodeType.WorkflowFolder;
+                    childnode.NodeType = TreeNodeType.Snippet;
                     break;
 
                 case "Folder":
@@ -1468,7 +1468,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                     break;
 
                 default:
-                    childnode.NodeType = TreeNodeType.File;
+                    childnode.NodeType = TreeNodeType.Item;
                     break;
             }
 

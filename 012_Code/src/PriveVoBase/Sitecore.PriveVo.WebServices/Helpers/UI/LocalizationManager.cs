@@ -40,13 +40,15 @@ namespace Sitecore.PriveVo.WebServices.Helpers.UI
 
                 switch (application)
                 {
-                    case PrintApplicationType.MediaWorkbox:
+                    case PrintApplicationType.MediaManager:
                         localizationPath = SilverlightConfigHandler.MediaSettings.Localization;
                         break;
-                    case PrintApplicationType.Common:
+                    case PrintApplicationType.PrintCenter:
+                    case PrintApplicationType.ProfileManager:
                         localizationPath = SilverlightConfigHandler.CommonSettings.Localization;
                         break;
-                    case PrintApplicationType.ImposeStudio:
+                    case PrintApplicationType.PrintExplorer:
+                    case PrintApplicationType.PrintEditor:
                         localizationPath = SilverlightConfigHandler.PrintSettings.Localization;
                         break;
                 }
@@ -105,13 +107,15 @@ namespace Sitecore.PriveVo.WebServices.Helpers.UI
 
             switch (application)
             {
-                case PrintApplicationType.MediaWorkbox:
+                case PrintApplicationType.MediaManager:
                     localizationPath = SilverlightConfigHandler.MediaSettings.Localization;
                     break;
-                case PrintApplicationType.ImposeStudio:
+                case PrintApplicationType.PrintExplorer:
+                case PrintApplicationType.PrintEditor:
                     localizationPath = SilverlightConfigHandler.PrintSettings.Localization;
                     break;
-                case PrintApplicationType.Common:
+                case PrintApplicationType.PrintCenter:
+                case PrintApplicationType.ProfileManager:
                     localizationPath = SilverlightConfigHandler.CommonSettings.Localization;
                     break;
             }
