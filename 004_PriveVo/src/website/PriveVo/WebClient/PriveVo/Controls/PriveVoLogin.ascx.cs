@@ -15,7 +15,7 @@ using Sitecore.Resources;
 using Sitecore.PriveVo.Models.Common;
 using Sitecore.PriveVo.Models.Enums;
 using Sitecore.SecurityModel.Cryptography;
-using Sitecore.PriveVo.WebServices.Configuration.SilverlightConfigHandler;
+using static Sitecore.PriveVo.WebServices.Configuration.SilverlightConfigHandler;
 using Sitecore.PriveVo.WebServices.Helpers;
 using Sitecore.Text;
 using Sitecore.Security.Authentication;
@@ -35,7 +35,7 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
     private const string NoAccessText = "You do not have access to the PriveVo Center.";
     private string originalUserName;
     private Dictionary<string, string> localization = new Dictionary<string, string>();
-    private LicenseStatusMessage statusMessage = LicenseStatusMessage.NotAuthenticated;
+    private LicenseStatusMessage statusMessage = LicenseStatusMessage.UserSessionExpired;
     protected HtmlInputHidden ActiveTab;
     protected PlaceHolder PartnerLogo;
     protected PlaceHolder LoginTitleText;
@@ -55,7 +55,7 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
       UserHelper.LogOutUser();
       Session["DesktopUser"] = null;
       IsAuthenticated = false;
-      statusMessage = LicenseStatusMessage.LoggedOut;
+      statusMessage = LicenseStatusMessage.UserSessionExpired;
     }
 
     int IComparer.Compare(object x, object y)
@@ -135,7 +135,7 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
 
       if (!UserHelper.CheckApplicationAccess(lgnAdmin.UserName, lgnAdmin.Password, true))
       {
-        statusMessage = LicenseStatusMessage.AccessDenied;
+        statusMessage = LicenseStatusMessage.NoAccess;
         IsAuthenticated = false;
         e.Cancel = true;
       }
@@ -146,8 +146,8 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
       var chkRemember = this.lgnAdmin.FindControl("Remember") as CheckBox;
       var remember = chkRemember != null && chkRemember.Checked;
 
-      var user = UserHelper.LogIn(lgnAdmin.UserName, lgnAdmin.Password, remember, ref this.statusMessage);
-      IsAuthenticated = statusMessage == LicenseStatusMessage.Success && user != null;
+      var user = UserHelper.LogIn(lgnAdmin.UserName, lgnAdmin.Password, remember, out this.statusMessage);
+      IsAuthenticated = statusMessage == LicenseStatusMessage.UserAutentecatedAndLogged && user != null;
 
       if (IsAuthenticated)
       {
@@ -156,7 +156,7 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
         this.FailureText2.Text = string.Empty;
       }
 
-      if (statusMessage != LicenseStatusMessage.TooManyLicensedUsers)
+      if (statusMessage != LicenseStatusMessage.MaxLicensesReached)
         return;
 
       var url = new UrlString(WebUtil.GetRawUrl());
@@ -170,8 +170,8 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
       var chkRemember = this.lgnAdmin.FindControl("Remember") as CheckBox;
       var remember = chkRemember != null && chkRemember.Checked;
 
-      var user = UserHelper.LogIn(lgnAdmin.UserName, lgnAdmin.Password, remember, ref this.statusMessage);
-      IsAuthenticated = statusMessage == LicenseStatusMessage.Success && user != null;
+      var user = UserHelper.LogIn(lgnAdmin.UserName, lgnAdmin.Password, remember, out this.statusMessage);
+      IsAuthenticated = statusMessage == LicenseStatusMessage.UserAutentecatedAndLogged && user != null;
       
       if (IsAuthenticated)
       {
@@ -180,7 +180,7 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
         this.FailureText2.Text = string.Empty;
       }
 
-      if (statusMessage != LicenseStatusMessage.TooManyLicensedUsers)
+      if (statusMessage != LicenseStatusMessage.MaxLicensesReached)
       {
         e.Authenticated = IsAuthenticated;
         return;
@@ -324,7 +324,7 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
     private void SetDesktopUser(PrintUser user)
     {
       string language = StringUtil.GetString(WebUtil.GetCookieValue("shell#lang"), Sitecore.Context.User.Profile.ClientLanguage, Settings.ClientLanguage);
-      localization = LocalizationManager.GetLocalizationMessages(PrintApplicationType.PriveVo, language);
+      localization = LocalizationManager.GetLocalizationMessages(PrintApplicationType.PrintCenter, language);
 
       Session["DesktopUser"] = user +
          ",ClientLanguage=" + language +
@@ -372,10 +372,10 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
         case LicenseStatusMessage.LicenseExpired:
           RenderError(LicenseExpiredText);
           break;
-        case LicenseStatusMessage.TooManyLicensedUsers:
+        case LicenseStatusMessage.MaxLicensesReached:
           RenderError(MaxLicensesReachedText);
           break;
-        case LicenseStatusMessage.AccessDenied:
+        case LicenseStatusMessage.NoAccess:
           RenderError(NoAccessText);
           break;
         default:
@@ -388,11 +388,11 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
 
     private void CheckUser()
     {
-      statusMessage = LicenseStatusMessage.NotAuthenticated;
+      statusMessage = LicenseStatusMessage.UserSessionExpired;
       IsAuthenticated = false;
 
       PrintUser user = UserHelper.GetLoggedInPrintUser();
-      if (user != null && UserHelper.ValidateLicense(user.UserId, ref statusMessage))
+      if (user != null && UserHelper.ValidateLicense(user.UserId, out statusMessage))
       {
         IsAuthenticated = true;
         SetDesktopUser(user);
