@@ -1,7 +1,7 @@
 // Stand-in for Sitecore's configuration API (Sitecore.Configuration): the site folder, the <sitecore>
 // section of its web.config, settings, config nodes, objects made from config nodes, databases and domains.
-// The site folder is the ASP.NET application's folder; outside ASP.NET (tests) it is the appSetting
-// "Sitecore.SiteFolder" (relative to the program's folder) or whatever ConfigReader.SiteFolder is set to.
+// The site folder is the ASP.NET application's folder; tests run in such an application domain too, on a
+// copy of the site folder (tests/SiteFolder.cs).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -15,27 +15,11 @@ namespace Sitecore.Configuration
 {
   public static class ConfigReader
   {
-    private static string siteFolder;
     private static XmlNode section;
 
     public static string SiteFolder
     {
-      get
-      {
-        if (siteFolder == null)
-        {
-          siteFolder = HostingEnvironment.IsHosted
-            ? HostingEnvironment.ApplicationPhysicalPath
-            : Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["Sitecore.SiteFolder"] ?? "."));
-        }
-        return siteFolder;
-      }
-      set
-      {
-        siteFolder = value;
-        section = null;
-        Factory.Reset();
-      }
+      get { return HostingEnvironment.ApplicationPhysicalPath; }
     }
 
     // The <sitecore> element of the site's web.config.
@@ -108,11 +92,6 @@ namespace Sitecore.Configuration
       return null;
     }
 
-    internal static void Reset()
-    {
-      lock (Databases)
-        Databases.Clear();
-    }
   }
 
   // <sitecore><settings><setting name="..." value="..."/>
