@@ -73,7 +73,7 @@ namespace Sitecore.Security.Authentication
         processUser = user;
     }
 
-    public User GetActiveUser()
+    internal User GetActiveUser()
     {
       var principal = HttpContext.Current != null ? HttpContext.Current.User : processUser;
       var user = principal as User;
