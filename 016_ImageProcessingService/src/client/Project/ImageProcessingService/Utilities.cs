@@ -18,6 +18,7 @@ using Sitecore.PriveVo.ImageProcessing.Diagnostics;
 using Sitecore.PriveVo.ImageProcessing.MediaService;
 using Sitecore.PriveVo.Logger;
 using Sitecore.PriveVo.Logger.Diagnostics;
+using Sitecore.PriveVo.Models.ProcessingJobs;
 
 namespace Sitecore.PriveVo.ImageProcessing
 {
@@ -727,7 +728,7 @@ namespace Sitecore.PriveVo.ImageProcessing
           {
             if (item.FileBytes.Length > 0)
             {
-              zip.AddEntry(item.FileName, string.Empty, item.FileBytes);
+              zip.AddEntry(item.FileName, item.FileBytes);
             }
           }
 
@@ -805,7 +806,7 @@ namespace Sitecore.PriveVo.ImageProcessing
               break;
 
             case MediaUploadType.PrintImage:
-              siteCoreItem.ItemType = UploadType.Image;
+              siteCoreItem.ItemType = UploadType.PrintImage;
               break;
           }
         }
