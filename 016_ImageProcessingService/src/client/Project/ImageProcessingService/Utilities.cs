@@ -126,7 +126,7 @@ namespace Sitecore.PriveVo.ImageProcessing
               titleElement.InnerXml = "Converting images failed!";
 
               var messageElement = resultdoc.CreateElement("Message");
-              messageElement.InnerXml = "Success";
+              messageElement.InnerXml = "Failed";
               publishElement.AppendChild(messageElement);
 
               var pluginInfoElement = resultdoc.CreateElement("PluginInfo");
@@ -224,7 +224,7 @@ namespace Sitecore.PriveVo.ImageProcessing
     private static string GetNameExtension(MediaProcessingJob process)
     {
       var result = string.Empty;
-      var item = process.Items.SingleOrDefault(p => p.Type == MediaProcessingJobItemType.FillField);
+      var item = process.Items.FirstOrDefault(p => p.Type == MediaProcessingJobItemType.FillField && p.Checks.ContainsKey("append to file name") && p.Checks["append to file name"] == "1");
       if ((item != null) && (item.Type == MediaProcessingJobItemType.FillField) &&
         item.Checks.ContainsKey("field name") && item.Checks.ContainsKey("field value") &&
         item.Checks.ContainsKey("append to file name") && (item.Checks["append to file name"] == "1"))
@@ -639,7 +639,7 @@ namespace Sitecore.PriveVo.ImageProcessing
               outputElement.AppendChild(link);
             }
 
-            var linkData = Encrypt(@"link=" + qualifiedName + @"\" + Properties.Settings.Default.DownloadStoreFolder + @"\" + zipFile + @"&fileName=" + date);
+            var linkData = Encrypt(@"link=" + Path.Combine(qualifiedName, Properties.Settings.Default.DownloadStoreFolder, zipFile) + @"&fileName=" + date);
             var linkTextElement = result.CreateCDataSection(@downloadHandler + @"?a=" + linkData);
             link.AppendChild(linkTextElement);
           }
