@@ -20,15 +20,10 @@ namespace Sitecore.PriveVo.DashBoardServer
             {
                 var logFolder = LogFolder;
 
-                if ( !logFolder.EndsWith( "\\" ) )
-                {
-                    logFolder += "\\";
-                }
-
                 string fullPath;
                 var logFilename = "DashBoardServer_Log_";
 
-                fullPath = logFolder + logFilename + DateTime.Now.Date.DayOfWeek + ".txt";
+                fullPath = Path.Combine( logFolder, logFilename + DateTime.Now.Date.DayOfWeek + ".txt" );
 
                 var file = new FileInfo( fullPath );
                 if ( !file.Exists )
@@ -379,7 +374,7 @@ namespace Sitecore.PriveVo.DashBoardServer
                 var groupName = doc.SelectSingleNode( "//Groupname" ).InnerText;
                 var filename = RemoveInvalidChars( groupName ) + ".xml";
 
-                filename = LogFolder.LastIndexOf( "\\" ) != ( LogFolder.Length - 1 ) ? LogFolder + "\\" + filename : LogFolder + filename;
+                filename = Path.Combine( LogFolder, filename );
                 var messageString = OutputXmlLayout( doc.OuterXml );
                 using ( var writer = new StreamWriter( filename, false, System.Text.Encoding.Unicode ) )
                 {
@@ -397,7 +392,7 @@ namespace Sitecore.PriveVo.DashBoardServer
             try
             {
                 var filename = "Statistics.Xml";
-                filename = LogFolder.LastIndexOf( "\\" ) != ( LogFolder.Length - 1 ) ? LogFolder + "\\" + filename : LogFolder + filename;
+                filename = Path.Combine( LogFolder, filename );
 
                 var fileinfo = new FileInfo( filename );
                 if ( !fileinfo.Exists )

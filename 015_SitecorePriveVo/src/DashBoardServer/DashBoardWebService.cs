@@ -213,17 +213,10 @@ namespace Sitecore.PriveVo.DashBoardServer
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.XmlResolver = null;
                     xmlDoc.LoadXml((string)message.Body);
-                    XmlNode node = xmlDoc.SelectSingleNode("//Job");
-                    if (node != null)
+                    XmlNode jobIDNode = xmlDoc.SelectSingleNode("//Job/JobID");
+                    if (jobIDNode == null || jobID != jobIDNode.InnerText)
                     {
-                        XmlNode jobIDNode = node.SelectSingleNode("JobID");
-                        if (jobIDNode != null)
-                        {
-                            if (jobID != jobIDNode.InnerText)
-                            {
-                                continue;
-                            }
-                        }
+                        continue;
                     }
 
                     receivedMsg = message;

@@ -13,14 +13,16 @@ namespace Sitecore.PriveVo.DashBoardServer
       try
       {
         newTime = DateTime.Parse(dateTimeString);
+        return newTime.ToUniversalTime();
       }
       catch { }
 
-      //Test different cultures.
+      //Test different cultures; the first that reads the date counts, so day and month keep their places.
       //CurrentCulture:
       try
       {
         newTime = DateTime.Parse(dateTimeString, CultureInfo.CurrentCulture);
+        return newTime.ToUniversalTime();
       }
       catch { }
 
@@ -28,6 +30,7 @@ namespace Sitecore.PriveVo.DashBoardServer
       try
       {
         newTime = DateTime.Parse(dateTimeString, CultureInfo.CurrentUICulture);
+        return newTime.ToUniversalTime();
       }
       catch { }
 
@@ -35,6 +38,7 @@ namespace Sitecore.PriveVo.DashBoardServer
       try
       {
         newTime = DateTime.Parse(dateTimeString, CultureInfo.InstalledUICulture);
+        return newTime.ToUniversalTime();
       }
       catch { }
 
@@ -42,6 +46,7 @@ namespace Sitecore.PriveVo.DashBoardServer
       try
       {
         newTime = DateTime.Parse(dateTimeString, CultureInfo.InvariantCulture);
+        return newTime.ToUniversalTime();
       }
       catch { }
 
@@ -51,6 +56,7 @@ namespace Sitecore.PriveVo.DashBoardServer
         try
         {
           newTime = DateTime.Parse(dateTimeString, culture);
+          return newTime.ToUniversalTime();
         }
         catch { }
       }
