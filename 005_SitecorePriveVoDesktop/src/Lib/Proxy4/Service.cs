@@ -2,8 +2,6 @@ namespace Sitecore.PriveVo.WebServices.Proxy.PrintService {
     using System;
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class PrintServiceClient : System.ServiceModel.ClientBase<PrintService>, PrintService {
         
         public event System.EventHandler<GetWorkboxCompletedEventArgs> GetWorkboxCompleted;

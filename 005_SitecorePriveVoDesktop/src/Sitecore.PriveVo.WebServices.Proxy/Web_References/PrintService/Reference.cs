@@ -521,10 +521,17 @@ namespace Sitecore.PriveVo.WebServices.Proxy.PrintService {
             this.results = results;
         }
         
-        public System.Collections.Generic.List<Sitecore.PriveVo.Models.Enums.ImageExportFormat> Result {
+        public System.Collections.Generic.Dictionary<string, string> Result {
             get {
                 base.RaiseExceptionIfNecessary();
-                return ((System.Collections.Generic.List<Sitecore.PriveVo.Models.Enums.ImageExportFormat>)(this.results[0]));
+                return ((System.Collections.Generic.Dictionary<string, string>)(this.results[1]));
+            }
+        }
+        
+        public Sitecore.PriveVo.Models.Enums.LicenseStatusMessage userStatusMessage {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((Sitecore.PriveVo.Models.Enums.LicenseStatusMessage)(this.results[0]));
             }
         }
     }
