@@ -38,7 +38,7 @@ namespace Sitecore.PriveVo.WebServices.Proxy
             // Initializing Image/Resource service client. 
             if (!string.IsNullOrEmpty(Settings.MediaServiceAddress))
             {
-                this.mediaService = new MediaService.MediaServiceClient();
+                this.mediaService = new MediaService.MediaServiceClient(CreateBinding(), new EndpointAddress(Settings.MediaServiceAddress));
 
                 // Setting up service address
                 this.mediaService.Endpoint.Address = new EndpointAddress(Settings.MediaServiceAddress);
@@ -49,7 +49,7 @@ namespace Sitecore.PriveVo.WebServices.Proxy
             
             if (!string.IsNullOrEmpty(Settings.DesktopServiceAddress))
             {
-                this.desktopService = new DesktopService.DesktopServiceClient();
+                this.desktopService = new DesktopService.DesktopServiceClient(CreateBinding(), new EndpointAddress(Settings.DesktopServiceAddress));
 
                 // Setting up service address
                 this.desktopService.Endpoint.Address = new EndpointAddress(Settings.DesktopServiceAddress);
@@ -61,7 +61,7 @@ namespace Sitecore.PriveVo.WebServices.Proxy
             // Initializing Print service client.
             if (!string.IsNullOrEmpty(Settings.PrintServiceAddress))
             {
-                this.printService = new PrintService.PrintServiceClient();
+                this.printService = new PrintService.PrintServiceClient(CreateBinding(), new EndpointAddress(Settings.PrintServiceAddress));
 
                 // Setting up service address
                 this.printService.Endpoint.Address = new EndpointAddress(Settings.PrintServiceAddress);
@@ -100,7 +100,7 @@ namespace Sitecore.PriveVo.WebServices.Proxy
             {
                 if (!string.IsNullOrEmpty(Settings.FileServiceAddress))
                 {
-                    var result = new FileService.FileServiceClient();
+                    var result = new FileService.FileServiceClient(CreateBinding(), new EndpointAddress(Settings.FileServiceAddress));
 
                     // Setting up service address
                     result.Endpoint.Address = new EndpointAddress(Settings.FileServiceAddress);
@@ -155,6 +155,16 @@ namespace Sitecore.PriveVo.WebServices.Proxy
         }
 
         #region Local properties
+
+        /// <summary>
+        /// Binding of the service clients, in place of the client endpoint configuration:
+        /// basic HTTP, as the site hosts the services, with no limit on the size of a reply
+        /// </summary>
+        /// <returns>Binding</returns>
+        private static Binding CreateBinding()
+        {
+            return new BasicHttpBinding { MaxBufferSize = int.MaxValue, MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max };
+        }
 
         /// <summary>
         /// Set communication parameters
