@@ -3,45 +3,38 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using System.Text;
 using System.Xml;
-using Sitecore.PriveVo.DashBoardClient;
+using Sitecore.PriveVo.DashBoardServer;
 using Sitecore.PriveVo.ImageProcessing;
 using Sitecore.PriveVo.Models.ProcessingJobs;
 
 namespace Sitecore.PriveVo.Tests.ImageProcessing
 {
     /// <summary>
-    /// The worker (016) between the tests' own dashboard and site: the dashboard hands it a job's
-    /// XML and takes its result; the site's MediaService gives the processing job and stores what the
-    /// worker converted. Their addresses are the tests' App.config and the job's ServiceUrl.
+    /// The worker (016) between the dashboard (015, hosted by DashBoardTests.Host at the address of the
+    /// tests' App.config) and the tests' own site: the dashboard hands it a job from its queue and takes
+    /// its result; the site's MediaService, at the job's ServiceUrl, gives the processing job and
+    /// stores what the worker converted.
     /// </summary>
     public sealed class Worker : IDisposable
     {
         public const string SiteUrl = "http://127.0.0.1:18080/PriveVo/Services/MediaService.svc";
 
-        public readonly Dashboard DashBoard = new Dashboard();
         public readonly Site MediaService = new Site();
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "PriveVoWorker" + Guid.NewGuid().ToString("N"));
-        private readonly ServiceHost dashBoardHost;
         private readonly ServiceHost siteHost;
 
         public Worker()
         {
             Directory.CreateDirectory(Folder);
-            dashBoardHost = Host(DashBoard, typeof(IDashBoardWebService), "http://127.0.0.1:18732/DashBoardWebService");
-            siteHost = Host(MediaService, typeof(Site), SiteUrl);
-        }
-
-        private static ServiceHost Host(object service, Type contract, string address)
-        {
             var binding = new BasicHttpBinding { MaxReceivedMessageSize = 1 << 24 };
             binding.ReaderQuotas.MaxArrayLength = 1 << 24;
-            var host = new ServiceHost(service);
-            host.AddServiceEndpoint(contract, binding, address);
-            host.Open();
-            return host;
+            siteHost = new ServiceHost(MediaService);
+            siteHost.AddServiceEndpoint(typeof(Site), binding, SiteUrl);
+            siteHost.Open();
         }
 
         /// <summary>Writes an image made of two colours to a file and returns its path.</summary>
@@ -101,20 +94,30 @@ namespace Sitecore.PriveVo.Tests.ImageProcessing
             return Run(files.ToString(), job, SiteUrl);
         }
 
-        /// <summary>Hands the worker one job as the dashboard does, and returns the result it hands back.</summary>
+        /// <summary>Puts a job into the worker's dashboard queue, as the dashboard's scheduler does, lets the
+        /// worker take it, and returns the result it handed back.</summary>
         private XmlDocument Run(string files, MediaProcessingJob job, string serviceUrl)
         {
             MediaService.Job = job;
             MediaService.Images.Clear();
-            var jobId = Guid.NewGuid().ToString();
-            DashBoard.Jobs.Enqueue(string.Format(
-                "<Job><JobID>{0}</JobID><ServiceInfo><Name/><Start>2024-01-01T10:00:00</Start><End/></ServiceInfo><Service><ServiceUrl>{1}</ServiceUrl></Service>" +
-                "<Params><Param Type=\"ServiceType\" Value=\"ImageProcessingService\"/><Param Type=\"XmlSource\">{2}</Param></Params><Result/></Job>", jobId, serviceUrl, files));
+            var queues = new MSMQFunctions();
+            foreach (var queue in new[] { QueueNames.ImageProcessingService, QueueNames.SendJobs, QueueNames.Results })
+            {
+                queues.CreateQueue(queue, false);
+                foreach (var message in queues.GetAllMessages(queue))
+                {
+                    queues.RecieveMessageByID(queue, message.Id);
+                }
+            }
+
+            queues.WriteMessage(QueueNames.ImageProcessingService, 5, string.Format(
+                "<Job><Groupname>Upload_1</Groupname><ServiceInfo><Name/><Start>2024-01-01T10:00:00</Start><End/></ServiceInfo><JobID/><Service><ServiceUrl>{0}</ServiceUrl></Service>" +
+                "<Params><Param Type=\"ServiceType\" Value=\"ImageProcessingService\"/><Param Type=\"XmlSource\">{1}</Param></Params><Result/></Job>", serviceUrl, files));
 
             Utilities.GetInstance().PingDashboardService(null);
 
             var result = new XmlDocument();
-            result.LoadXml(DashBoard.Results[jobId]);
+            result.LoadXml((string)queues.GetAllMessages(QueueNames.Results).Single().Body);
             return result;
         }
 
@@ -126,37 +129,8 @@ namespace Sitecore.PriveVo.Tests.ImageProcessing
 
         public void Dispose()
         {
-            dashBoardHost.Close();
             siteHost.Close();
             Directory.Delete(Folder, true);
-        }
-
-        [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-        public class Dashboard : IDashBoardWebService
-        {
-            public readonly Queue<string> Jobs = new Queue<string>();
-            public readonly Dictionary<string, string> Results = new Dictionary<string, string>();
-
-            public string Send(string xmlString)
-            {
-                throw new NotSupportedException();
-            }
-
-            public bool HasJob(string serviceType)
-            {
-                return Jobs.Count > 0;
-            }
-
-            public string ReceiveJob(string serviceType)
-            {
-                return serviceType == "ImageProcessingService" && Jobs.Count > 0 ? Jobs.Dequeue() : string.Empty;
-            }
-
-            public string HandleResult(string jobID, string xmlResultString)
-            {
-                Results[jobID] = xmlResultString;
-                return "Success";
-            }
         }
 
         /// <summary>The part of the site's MediaService the worker calls.</summary>

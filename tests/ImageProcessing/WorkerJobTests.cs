@@ -15,7 +15,8 @@ namespace Sitecore.PriveVo.Tests.ImageProcessing
     /// Each job as the worker (016) takes it from the dashboard and runs it through the image
     /// operations (014): what it stores through the site's MediaService and what it hands back.
     /// </summary>
-    public class WorkerJobTests : IClassFixture<Worker>
+    [Collection("DashBoard")]
+    public class WorkerJobTests : IClassFixture<DashBoard.DashBoardTests.Host>, IClassFixture<Worker>
     {
         private readonly Worker worker;
 
