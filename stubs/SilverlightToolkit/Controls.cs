@@ -1,0 +1,30 @@
+// Stands in for the Silverlight Toolkit's LayoutTransformer (System.Windows.Controls.Layout.Toolkit.dll) and
+// NumericUpDown (System.Windows.Controls.Input.Toolkit.dll). Compile-only.
+using System.Windows.Media;
+
+namespace System.Windows.Controls
+{
+  public class LayoutTransformer : ContentControl
+  {
+    public Transform LayoutTransform { get; set; }
+
+    public void ApplyLayoutTransform()
+    {
+    }
+  }
+
+  public class NumericUpDown : Control
+  {
+    public double Value { get; set; }
+
+    public double Minimum { get; set; }
+
+    public double Maximum { get; set; }
+
+    public double Increment { get; set; }
+
+    public int DecimalPlaces { get; set; }
+
+    public event RoutedPropertyChangedEventHandler<double> ValueChanged;
+  }
+}
