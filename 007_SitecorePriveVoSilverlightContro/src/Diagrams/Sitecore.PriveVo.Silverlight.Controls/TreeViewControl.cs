@@ -8,14 +8,11 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using Sitecore.PriveVo.Models.Common.Presentation;
 using Sitecore.PriveVo.Silverlight.Controls;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
-using Sitecore.PriveVo.Silverlight.Controls.Common.Presentation;
 using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.UI;
 using Microsoft.Practices.Prism.Events;
-using Sitecore.PriveVo.Silverlight.Controls.Events;
 using System.Windows.Controls.Primitives;
 using Sitecore.PriveVo.SkinManagement;
 

@@ -12,6 +12,7 @@ using Sitecore.PriveVo.Models.UI;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 
 using Sitecore.PriveVo.WebServices.Proxy;
+using DesktopService = Sitecore.PriveVo.WebServices.Proxy.DesktopService;
 using Sitecore.PriveVo.Silverlight.Controls.ProjectManager;
 using System.Windows.Controls.Primitives;
 using Sitecore.PriveVo.SkinManagement;

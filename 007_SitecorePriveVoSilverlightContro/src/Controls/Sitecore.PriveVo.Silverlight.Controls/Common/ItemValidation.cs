@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using Sitecore.PriveVo.Models.Common;
 using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.UI;
-using Sitecore.PriveVo.Silverlight.Controls.Extensions;
 
 namespace Sitecore.PriveVo.Silverlight.Controls.Common
 {

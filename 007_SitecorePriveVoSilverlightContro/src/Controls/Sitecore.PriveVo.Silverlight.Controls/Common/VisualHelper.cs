@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using Sitecore.PriveVo.Silverlight.Controls.Extensions;
 
 namespace Sitecore.PriveVo.Silverlight.Controls.Common
 {

@@ -2,7 +2,6 @@
 
 using System.Windows.Controls;
 using Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor;
-using Sitecore.PriveVo.Silverlight.Models.Toolbar;
 
 #endregion
 

@@ -5,9 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
 using Liquid;
+using RichTextBox = Liquid.RichTextBox;
 using Sitecore.PriveVo.Models.UI;
 
-using Sitecore.PriveVo.Models.Document;
 using Sitecore.PriveVo.SkinManagement;
 using Sitecore.PriveVo.Silverlight.Controls.Converters;
 
