@@ -52,6 +52,7 @@ namespace Liquid
 
   public class RichTextBoxEventArgs : EventArgs
   {
+    public string Content { get; set; }
   }
 
   public delegate void RichTextBoxEventHandler(object sender, RichTextBoxEventArgs e);
@@ -61,6 +62,14 @@ namespace Liquid
     public const string FormatElement = "format";
 
     public const string TextElement = "text";
+
+    public event RichTextBoxEventHandler LoadError;
+
+    public event RichTextBoxEventHandler TextChanged;
+
+    public TextWrapping TextWrapping { get; set; }
+
+    public string RichText { get; set; }
 
     public void Load(Format format, string content)
     {

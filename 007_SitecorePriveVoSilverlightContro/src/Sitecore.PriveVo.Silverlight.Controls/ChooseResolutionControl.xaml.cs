@@ -6,6 +6,7 @@ using System.Windows.Media.Animation;
 using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Silverlight.Controls
 {
@@ -77,6 +78,14 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
             if (ResolutionSelected != null)
                 ResolutionSelected(rbHighRes.IsChecked.HasValue && rbHighRes.IsChecked.Value);
+        }
+
+        private void SetStyles()
+        {
+            tbLowRes.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            tbHighRes.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            btnOK.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+            btnNo.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
         }
     }
 }

@@ -49,9 +49,9 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         {
             get
             {
-                if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.BluepriveVo))
+                if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintExplorer))
                 {
-                    return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.BluepriveVo];
+                    return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PrintExplorer];
                 }
 
                 return null;
@@ -230,6 +230,15 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
 		private void LangImageFailed(object sender, ExceptionRoutedEventArgs e)
         {
+        }
+
+        private void SetStyles()
+        {
+            headerBorder.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+            footerBorder.Style = SkinManager.UserSkin["RoundedFooterBorderStyle"] as Style;
+            generatePreview.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+            errorMessage.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            scrMainScroll.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
         }
     }
 }

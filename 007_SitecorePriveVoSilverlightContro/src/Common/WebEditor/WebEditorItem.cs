@@ -526,8 +526,9 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
     /// </returns>
     public bool RemoveHostedItem(UIElement itemToRemove)
     {
-      if (HostedItems.Remove(itemToRemove) && CanvasContainer.Children.Remove(itemToRemove))
+      if (HostedItems.Remove(itemToRemove) && CanvasContainer.Children.Contains(itemToRemove))
       {
+        CanvasContainer.Children.Remove(itemToRemove);
         itemToRemove.MouseLeftButtonDown -= HostedItemMouseLeftButtonDown;
         return true;
       }
@@ -713,6 +714,26 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
     public virtual void ItemDropped(PrintTreeNode droppedItem, Microsoft.Windows.DragEventArgs e)
     {
     }
+
+    /// <summary>
+    /// Hands the tree node dragged onto the item to <see cref="ItemDropped"/>.
+    /// </summary>
+    /// <param name="sender">The drop target.</param>
+    /// <param name="e">The <see cref="Microsoft.Windows.DragEventArgs"/> instance containing the event data.</param>
+    private void DragDropTargetDrop(object sender, Microsoft.Windows.DragEventArgs e)
+    {
+      ItemDragEventArgs args = e.Data.GetData(typeof(ItemDragEventArgs)) as ItemDragEventArgs;
+      SelectionCollection collection = args != null ? args.Data as SelectionCollection : null;
+
+      if (collection != null && collection.Count != 0)
+      {
+        TreeViewItem sourceItem = collection[0].Item as TreeViewItem;
+        if (sourceItem != null && sourceItem.Tag is PrintTreeNode)
+        {
+          ItemDropped((PrintTreeNode)sourceItem.Tag, e);
+        }
+      }
+    }
     
 
     /// <summary>
@@ -751,7 +772,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
               undoRedoArg1.ValueArguments.Add(undoRedoArg1.ManagedItem.Height);
               lstUndoOperations.Add(undoRedoArg1);
             }
-            Core.AddUndoOperation(lstUndoOperations);
+            Core.AddUndoOperation(lstUndoOperations, false);
             break;
         case WebEditorUndoRedoOperationType.Move:
             undoRedoArg.OperationType = WebEditorUndoRedoOperationType.Move;
@@ -776,14 +797,14 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
               }
             }
 
-            Core.AddUndoOperation(lstUndoOperations);
+            Core.AddUndoOperation(lstUndoOperations, false);
             break;
         case WebEditorUndoRedoOperationType.Rotate:
             undoRedoArg.OperationType = WebEditorUndoRedoOperationType.Rotate;
             undoRedoArg.ManagedItem = this;
             undoRedoArg.ValueArguments.Add(Angle);
             lstUndoOperations.Add(undoRedoArg);
-            Core.AddUndoOperation(lstUndoOperations);
+            Core.AddUndoOperation(lstUndoOperations, false);
             break;
       }
     }
@@ -872,7 +893,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
     /// </summary>
     public void SelectItem()
     {
-      Core.SelectItem(this);
+      Core.SelectItem(this, false);
     }
 
     /// <summary>
@@ -924,7 +945,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
     {
       if (sender == e.OriginalSource)
       {
-        Core.SelectItem(this);
+        Core.SelectItem(this, false);
       }
     }
     #endregion

@@ -27,10 +27,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
 
       switch (parentSwatch.ColorMode)
       {
-        case PrintWebEditorColorMode.RGB:
+        case PrintWebEditorColorMode.Rgb:
           RealColor = Color.FromArgb(255, parentSwatch.Red, parentSwatch.Green, parentSwatch.Blue);
           break;
-        case PrintWebEditorColorMode.CMYK:
+        case PrintWebEditorColorMode.Cmyk:
           var rgbColor = CmykHelper.Convert(parentSwatch.Cyan, parentSwatch.Magenta, parentSwatch.Yellow, parentSwatch.Key);
           RealColor = rgbColor;
           break;

@@ -6,6 +6,7 @@ using System.Windows.Media.Animation;
 using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.Models.Enums;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Silverlight.Controls
 {
@@ -199,6 +200,16 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 		private void BtnCancelClick(object sender, RoutedEventArgs e)
 		{
 			Close();
+		}
+
+		private void SetStyles()
+		{
+			this.lblWidth.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+			this.lblHeight.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+			this.txtWidth.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+			this.txtHeight.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+			this.btnSave.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+			this.btnCancel.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
 		}
 	}
 }

@@ -7,6 +7,7 @@ using System.Windows.Media.Animation;
 using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.Models.Enums;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Silverlight.Controls
 {
@@ -118,6 +119,12 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 		private void ButtonCancelClick(object sender, RoutedEventArgs e)
 		{
             Close();
+		}
+
+		private void SetStyles()
+		{
+			this.txtDownload.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+			this.btnCancel.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
 		}
 	}
 }

@@ -334,10 +334,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls.PrintImageEditor
 						break;
 
 					case ImageOperationType.Rotate:
-						if (((Models.ImageOperations.Rotate)operation.FirstItem).Direction == RotateDirection.RotateRight)
-							ActiveImage.Rotate(RotateDirection.RotateLeft);
+						if (((Models.ImageOperations.Rotate)operation.FirstItem).Direction == RotateDirection.Right)
+							ActiveImage.Rotate(RotateDirection.Left);
 						else
-							ActiveImage.Rotate(RotateDirection.RotateRight);
+							ActiveImage.Rotate(RotateDirection.Right);
 						break;
 
 					case ImageOperationType.Crop:

@@ -13,6 +13,12 @@ namespace Sitecore.PriveVo.Silverlight.Controls.PrintImageEditor
 {
 	public partial class ImageEditorToolBar : ILocalizable
 	{
+		public ImageEditorToolBar()
+		{
+			InitializeComponent();
+			InsertStyles();
+		}
+
 		public Dictionary<string, string> Localization
 		{
 			get
@@ -53,25 +59,25 @@ namespace Sitecore.PriveVo.Silverlight.Controls.PrintImageEditor
 				switch (((PrintToolBarItem)((FrameworkElement)sender).Tag).Command)
 				{
 					case "RotateRight":
-						ImageEditorHost.Rotate(RotateDirection.RotateRight);
+						ImageEditorHost.Rotate(RotateDirection.Right);
 
 						ImageEditorHost.ActiveImage.MainCore.SelectedTool = ImageEditorSelectedTool.ImageOperation;
 						break;
 
 					case "RotateLeft":
-						ImageEditorHost.Rotate(RotateDirection.RotateLeft);
+						ImageEditorHost.Rotate(RotateDirection.Left);
 
 						ImageEditorHost.ActiveImage.MainCore.SelectedTool = ImageEditorSelectedTool.ImageOperation;
 						break;
 
 					case "VerticalFlip":
-						ImageEditorHost.Flip(FlipDirection.VerticalFlip);
+						ImageEditorHost.Flip(FlipDirection.Vertical);
 
 						ImageEditorHost.ActiveImage.MainCore.SelectedTool = ImageEditorSelectedTool.ImageOperation;
 						break;
 
 					case "HorizontalFlip":
-						ImageEditorHost.Flip(FlipDirection.HorizontalFlip);
+						ImageEditorHost.Flip(FlipDirection.Horizontal);
 
 						ImageEditorHost.ActiveImage.MainCore.SelectedTool = ImageEditorSelectedTool.ImageOperation;
 						break;

@@ -200,7 +200,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 
             switch (metaItemType)
             {
-                case MetaItemType.YesNoField:
+                case MetaItemType.Checkbox:
                     {
                         var cb = VisualHelper.FindName<CheckBox>(valueContaineID, containerGrid);
                         if (cb != null)
@@ -212,7 +212,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.ListField:
+                case MetaItemType.Lookup:
                     {
                         var cb = VisualHelper.FindName<ComboBox>(valueContaineID, containerGrid);
 
@@ -226,8 +226,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.StringField:
-                case MetaItemType.TextField:
+                case MetaItemType.Text:
+                case MetaItemType.Memo:
                     {
                         var tb = VisualHelper.FindName<TextBox>(valueContaineID, containerGrid);
 
@@ -240,7 +240,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.RichTextField:
+                case MetaItemType.Richtext:
                     {
                         var rt = VisualHelper.FindName<RichTextBlock>(valueContaineID, containerGrid);
                         if (rt != null)
@@ -252,7 +252,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.NumericField:
+                case MetaItemType.Number:
                     {
                         var tb = VisualHelper.FindName<StyledTextBox>(valueContaineID, containerGrid);
 
@@ -260,7 +260,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         {
                             if (!string.IsNullOrEmpty(tb.Text) && !Regex.IsMatch(tb.Text, @"(^-?\d\d*\.\d*$)|(^-?\d\d*$)|(^-?\.\d\d*$)"))
                             {
-                                MessageBoxControl.Show(localization["/Captions/Warning"], string.Format(localization["/Messages/Invalid Numeric Value"], metaItem.DisplayName), Application.Current.RootVisual as UserControl, MessageBoxType.Ok, appType);
+                                MessageBoxControl.Show(localization["/Captions/Warning"], string.Format(localization["/Messages/Invalid Numeric Value"], metaItem.DisplayName), Application.Current.RootVisual as UserControl, MessageBoxType.Info, appType);
                                 isValid = false;
                                 return null;
                             }
@@ -277,7 +277,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.DateField:
+                case MetaItemType.Datetime:
                     {
                         var dp = VisualHelper.FindName<DatePicker>(valueContaineID, containerGrid);
                         if (dp != null)
@@ -296,7 +296,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.MLSelectField:
+                case MetaItemType.Multilist:
                     {
                         var mlSelector = VisualHelper.FindName<MultilistSelectorView>(valueContaineID, containerGrid);
                         if (mlSelector != null)
@@ -308,7 +308,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.ChecklistField:
+                case MetaItemType.Checklist:
                     {
                         var lb = VisualHelper.FindName<ListBox>(valueContaineID, containerGrid);
                         if ((lb != null) && (lb.Items != null))
@@ -327,7 +327,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.TreeSelectField:
+                case MetaItemType.DropTree:
                     {
                         var tr = VisualHelper.FindName<DropTreeControl>(valueContaineID, containerGrid);
                         if (tr != null)
@@ -339,7 +339,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.TreeMultiselectField:
+                case MetaItemType.TreeList:
                     {
                         var ti = VisualHelper.FindName<DataItemsSelector>(valueContaineID, containerGrid);
                         if (ti != null)
@@ -367,7 +367,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 
             switch (metaItemType)
             {
-                case MetaItemType.YesNoField:
+                case MetaItemType.Checkbox:
                     {
                         var cb = VisualHelper.FindName<CheckBox>(valueContaineID, containerGrid);
                         if (cb == null)
@@ -378,7 +378,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.ListField:
+                case MetaItemType.Lookup:
                     {
                         var cb = VisualHelper.FindName<ComboBox>(valueContaineID, containerGrid);
 
@@ -397,8 +397,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.StringField:
-                case MetaItemType.TextField:
+                case MetaItemType.Text:
+                case MetaItemType.Memo:
                     {
                         var tb = VisualHelper.FindName<TextBox>(valueContaineID, containerGrid);
 
@@ -417,7 +417,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.RichTextField:
+                case MetaItemType.Richtext:
                     {
                         var rt = VisualHelper.FindName<RichTextBlock>(valueContaineID, containerGrid);
                         if (rt != null)
@@ -436,7 +436,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.NumericField:
+                case MetaItemType.Number:
                     {
                         var tb = VisualHelper.FindName<StyledTextBox>(valueContaineID, containerGrid);
 
@@ -444,7 +444,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         {
                             if (!string.IsNullOrEmpty(tb.Text) && !Regex.IsMatch(tb.Text, @"(^-?\d\d*\.\d*$)|(^-?\d\d*$)|(^-?\.\d\d*$)"))
                             {
-                                MessageBoxControl.Show(localization["/Captions/Warning"], string.Format(localization["/Messages/Invalid Numeric Value"], metaItem.DisplayName), Application.Current.RootVisual as UserControl, MessageBoxType.Ok, appType);
+                                MessageBoxControl.Show(localization["/Captions/Warning"], string.Format(localization["/Messages/Invalid Numeric Value"], metaItem.DisplayName), Application.Current.RootVisual as UserControl, MessageBoxType.Info, appType);
                                 return false;
                             }
                         }
@@ -456,14 +456,14 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.DateField:
+                case MetaItemType.Datetime:
                     {
                         var dp = VisualHelper.FindName<DatePicker>(valueContaineID, containerGrid);
 
                         return dp != null && dp.SelectedDate != null;
                     }
 
-                case MetaItemType.MLSelectField:
+                case MetaItemType.Multilist:
                     {
                         var mlSelector = VisualHelper.FindName<MultilistSelectorView>(valueContaineID, containerGrid);
                         if (mlSelector != null)
@@ -483,7 +483,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.ChecklistField:
+                case MetaItemType.Checklist:
                     {
                         var lb = VisualHelper.FindName<ListBox>(valueContaineID, containerGrid);
                         if (lb != null)
@@ -517,7 +517,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.TreeSelectField:
+                case MetaItemType.DropTree:
                     {
                         var tr = VisualHelper.FindName<DropTreeControl>(valueContaineID, containerGrid);
                         if (tr != null)
@@ -535,7 +535,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
                         break;
                     }
 
-                case MetaItemType.TreeMultiselectField:
+                case MetaItemType.TreeList:
                     {
                         var ti = VisualHelper.FindName<DataItemsSelector>(valueContaineID, containerGrid);
                         if (ti != null)

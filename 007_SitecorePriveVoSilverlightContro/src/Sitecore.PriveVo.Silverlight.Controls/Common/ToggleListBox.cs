@@ -28,7 +28,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
             SelectionChangedEventHandler handler = this.ItemClickSelectionChanged;
             if (handler != null)
             {
-                handler(this, new SelectionChangedEventArgs(removed, added));
+                handler(this, (SelectionChangedEventArgs)System.Activator.CreateInstance(typeof(SelectionChangedEventArgs), removed, added));
             }
         }
 

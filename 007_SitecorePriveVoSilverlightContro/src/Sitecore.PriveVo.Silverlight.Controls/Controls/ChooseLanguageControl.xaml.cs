@@ -46,7 +46,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
       Loaded += ChooseLanguageControlLoaded;
       InitializeComponent();
       SetStyles();
-      AppType = PrintApplicationType.PrecisePrint;
+      AppType = PrintApplicationType.PrintExplorer;
     }
 
     public ChooseLanguageControl(List<LanguageItem> languages, PrintApplicationType appType) : this()
@@ -142,6 +142,13 @@ namespace Sitecore.PriveVo.Silverlight.Controls
           ? languagesComboBox.SelectedValue.ToString()
           : string.Empty);
       }
+    }
+
+    private void SetStyles()
+    {
+      languagesComboBox.Style = SkinManager.UserSkin["ComboBoxStyle"] as Style;
+      btnCreate.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      btnNo.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
     }
   }
 }

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Silverlight.Controls
 {
@@ -98,7 +99,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
       if (txtComment.Text.Trim().Equals(string.Empty))
       {
         MessageBoxControl.Show(Localization["/Captions/Warning"], Localization["/Dialogs/Command Comment/Please Enter Comment"], ParentControl,
-          MessageBoxType.Ok, AppType);
+          MessageBoxType.Info, AppType);
         return false;
       }
 
@@ -129,5 +130,12 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
     #endregion
 
+    private void SetStyles()
+    {
+      lblEnterComment.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+      txtComment.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+      btnSave.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      btnCancel.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
   }
 }

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Silverlight.Controls
 {
@@ -129,5 +130,13 @@ namespace Sitecore.PriveVo.Silverlight.Controls
     }
 
     #endregion Event Handlers
+
+    private void SetStyles()
+    {
+      this.txtMessage.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+      this.btnYes.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.btnNo.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.btnCancel.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
   }
 }

@@ -9,6 +9,11 @@ namespace Sitecore.PriveVo.Silverlight.Controls
   /// </summary>
   public partial class LoadingCircle : UserControl
   {
+    public LoadingCircle()
+    {
+      this.InitializeComponent();
+    }
+
     #region Public methods
 
     /// <summary>

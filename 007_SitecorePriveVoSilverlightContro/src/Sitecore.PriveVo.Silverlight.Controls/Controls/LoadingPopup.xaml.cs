@@ -68,7 +68,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
             loadingTreeview.Visibility = Visibility.Collapsed;
             loadingCount = 1;
             break;
-          case PrintApplicationType.Profile:
+          case PrintApplicationType.ProfileManager:
             appNameKey = "ProfileAppName";
             loadingListView.Visibility = Visibility.Collapsed;
             loadingToolbar.Visibility = Visibility.Collapsed;
@@ -96,7 +96,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
       {
         switch (componentType)
         {
-          case ComponentType.TreeView:
+          case ComponentType.Treeview:
             if (loadingTreeview.Visibility == Visibility.Visible)
             {
               loadingTreeview.Text = loadingTreeview.Text + " " + done;
@@ -110,14 +110,14 @@ namespace Sitecore.PriveVo.Silverlight.Controls
               loadedComponentTypes.Add(componentType);
             }
             break;
-          case ComponentType.ViewToolbar:
+          case ComponentType.Toolbar:
             if (loadingToolbar.Visibility == Visibility.Visible)
             {
               loadingToolbar.Text = loadingToolbar.Text + " " + done;
               loadedComponentTypes.Add(componentType);
             }
             break;
-          case ComponentType.Other:
+          case ComponentType.Default:
             if (loading.Visibility == Visibility.Visible)
             {
               loading.Text = loading.Text + " " + done;

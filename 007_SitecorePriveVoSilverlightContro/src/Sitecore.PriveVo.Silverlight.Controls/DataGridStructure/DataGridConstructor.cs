@@ -33,7 +33,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                              };
           host.Columns.Add(dataColumn);
           break;
-        case GridColumnType.Icon:
+        case GridColumnType.Image:
           var templateColumn = new DataGridTemplateColumn()
                                  {
                                    Header = headerText,
@@ -80,7 +80,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
           host.Columns.Add(dataColumn);
           break;
-        case GridColumnType.Icon:
+        case GridColumnType.Image:
           var templateColumn = new DataGridTemplateColumn()
           {
             Header = objectSource.HeaderText,
@@ -95,7 +95,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
           host.Columns.Add(templateColumn);
           break;
-        case GridColumnType.CheckBox:
+        case GridColumnType.Bool:
           var checkBoxColumn = new DataGridCheckBoxColumn()
                                  {
                                    Header = objectSource.HeaderText,

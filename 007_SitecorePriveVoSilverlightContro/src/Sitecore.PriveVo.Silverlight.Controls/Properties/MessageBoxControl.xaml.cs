@@ -138,5 +138,11 @@ namespace Sitecore.PriveVo.Silverlight.Controls
     {
       this.Close();
     }
+
+    private void SetStyles()
+    {
+      this.txtMessage.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+      this.btnYes.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
   }
 }

@@ -14,6 +14,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 	using Sitecore.PriveVo.Models.Interfaces;
 	using Sitecore.PriveVo.Models.UI;
 	using Sitecore.PriveVo.Silverlight.Controls.Common;
+	using Sitecore.PriveVo.SkinManagement;
 
   public partial class RenameView : UserControl, ILocalizable, IDialogControl, IPartImportsSatisfiedNotification
   {
@@ -140,5 +141,15 @@ namespace Sitecore.PriveVo.Silverlight.Controls
               }
           }
       }
+
+    private void SetStyles()
+    {
+      this.lblName.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+      this.lblDisplayName.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+      this.txtName.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+      this.txtDisplayName.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+      this.btnSave.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.btnCancel.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
   }
 }

@@ -110,7 +110,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
         return false;
       }
 
-      return parentNode.ChildNodes.Any(s => (s.Name == fileName) && s.NodeType == TreeNodeType.Doc);
+      return parentNode.ChildNodes.Any(s => (s.Name == fileName) && s.NodeType == TreeNodeType.Document);
     }
 
     /// <summary>
@@ -127,7 +127,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
         return false;
       }
 
-      return parentNode.ChildNodes.Any(s => (s.Name == fileName) && currentID != s.ID && s.NodeType == TreeNodeType.Doc);
+      return parentNode.ChildNodes.Any(s => (s.Name == fileName) && currentID != s.ID && s.NodeType == TreeNodeType.Document);
     }
 
     /// <summary>

@@ -7,6 +7,7 @@ using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Models.UI;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Silverlight.Controls.RichTextEditor
 {
@@ -100,6 +101,13 @@ namespace Sitecore.PriveVo.Silverlight.Controls.RichTextEditor
             {
                 richTextBox.Height = diffHeight;
             }
+        }
+
+        private void SetStyles()
+        {
+            border.Style = SkinManager.UserSkin["RoundedBorderStyle"] as Style;
+            btnSave.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+            btnCancel.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
         }
     }
 }

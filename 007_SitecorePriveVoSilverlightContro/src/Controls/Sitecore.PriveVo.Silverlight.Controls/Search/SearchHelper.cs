@@ -109,7 +109,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Search
         private static bool MetaMatch(PrintTreeNode node, SearchCriteria criteria)
         {
             if (node.Meta == null) return false;
-            return node.Meta.Any(s => (s.MetaType == MetaItemType.Single || s.MetaType == MetaItemType.Multiline) && MatchesTextCriteria(criteria, s.Value));
+            return node.Meta.Any(s => (s.MetaType == MetaItemType.Text || s.MetaType == MetaItemType.Memo) && MatchesTextCriteria(criteria, s.Value));
         }
 
 

@@ -180,7 +180,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Converters
               {
                 case TreeNodeType.Folder:
                 case TreeNodeType.Document:
-                case TreeNodeType.DocTemplate:
+                case TreeNodeType.DocumentTemplate:
                 case TreeNodeType.BannerTemplate:
                 case TreeNodeType.SharedCSSItem:
                   return ((PrintTreeNode)value).IconPath;

@@ -13,6 +13,11 @@ namespace Sitecore.PriveVo.Silverlight.Controls
   {
     private bool isSmallSize;
 
+    public ToolBarControl()
+    {
+      InitializeComponent();
+    }
+
     public delegate void OnItemClick(string command);
 
     public event OnItemClick ItemClick;

@@ -227,7 +227,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 
 				missingStyles.AddRange(missingStylesLookup);
 
-				return xdoc.ToString(SaveOptions.DisableFormatting);
+				return xdoc.ToString(System.Xml.Linq.SaveOptions.DisableFormatting);
 			}
 			catch
 			{

@@ -36,7 +36,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 
     #region Members
 
-    public void OpenPopup(ToolBoxContainer controlContainer, Point? openPositionAccordingToUiWrapper)
+    public void OpenPopup(ToolBoxContainer controlContainer, Point? openPositionAccordingToUiWrapper = null)
     {
       controlContainer.MovePopup += ControlContainerMovePopup;
       controlContainer.MinimizePopup += ControlContainerMinimizePopup;

@@ -115,5 +115,12 @@ namespace Sitecore.PriveVo.Silverlight.Controls
     {
       this.BtnOkClick(null, null);
     }
+
+    private void SetStyles()
+    {
+      publishingWorkflowsComboBox.Style = SkinManager.UserSkin["ComboBoxStyle"] as Style;
+      btnOk.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      btnNo.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
   }
 }

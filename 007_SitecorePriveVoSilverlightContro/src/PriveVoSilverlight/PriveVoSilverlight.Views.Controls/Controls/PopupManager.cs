@@ -196,7 +196,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         /// <param name="popupTitle">The title to be displayed on the popup.</param>
         /// <param name="showClose">Should the close button be shown.</param>
         /// <param name="isResizable">Should the popup be resizable?</param>
-        public static void OpenPopup(IDialogControl controlToPop, UserControl popupParent, string popupTitle, bool showClose, bool isResizable, bool isToolbarPopup)
+        public static void OpenPopup(IDialogControl controlToPop, UserControl popupParent, string popupTitle, bool showClose, bool isResizable, bool isToolbarPopup = false)
         {
             // Animate the opacity to the popupParent.
             DoubleAnimation animation = new DoubleAnimation

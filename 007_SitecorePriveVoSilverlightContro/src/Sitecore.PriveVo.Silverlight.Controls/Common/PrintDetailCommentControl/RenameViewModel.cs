@@ -121,7 +121,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                 switch (itemOperationType)
                 {
                     case ItemOperationType.Create:
-                        if (appType == PrintApplicationType.MediaLibrary && selectedElement.NodeType == TreeNodeType.Folder &&
+                        if (appType == PrintApplicationType.MediaManager && selectedElement.NodeType == TreeNodeType.Folder &&
                             localization.ContainsKey("/Dialogs/Create Folder/Name"))
                         {
                             return localization["/Dialogs/Create Folder/Name"];
@@ -138,9 +138,9 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                             return localization["/Dialogs/Rename Folder/Name"];
                         }
 
-                        return appType == PrintApplicationType.MediaLibrary ? localization["/Dialogs/Rename File/Name"] : localization["/Dialogs/Rename/Name"];
+                        return appType == PrintApplicationType.MediaManager ? localization["/Dialogs/Rename File/Name"] : localization["/Dialogs/Rename/Name"];
                     default:
-                        return appType == PrintApplicationType.MediaLibrary ? localization["/Dialogs/Rename File/Name"] : localization["/Dialogs/Rename/Name"];
+                        return appType == PrintApplicationType.MediaManager ? localization["/Dialogs/Rename File/Name"] : localization["/Dialogs/Rename/Name"];
                 }
             }
         }
@@ -151,9 +151,9 @@ namespace Sitecore.PriveVo.Silverlight.Controls
             {
                 switch (appType)
                 {
-                    case PrintApplicationType.MediaLibrary:
+                    case PrintApplicationType.MediaManager:
                         return !localization.ContainsKey("/Dialogs/Rename File/Display Name") ? "Display Name" : localization["/Dialogs/Rename File/Display Name"];
-                    case PrintApplicationType.BluepriveVo:
+                    case PrintApplicationType.PrintExplorer:
                         return !localization.ContainsKey("/Dialogs/Rename/Display Name") ? "Display Name" : localization["/Dialogs/Rename/Display Name"];
                     default:
                         return string.Empty;
@@ -256,7 +256,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
             switch (itemOperationType)
             {
                 case ItemOperationType.Create:
-                    if (appType == PrintApplicationType.MediaLibrary)
+                    if (appType == PrintApplicationType.MediaManager)
                     {
                         saveDone = true;
                         ServiceHelper.MediaService.CreateFolderAsync(
@@ -268,7 +268,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                         this.currentUser.UserName,
                         this.currentUser.UserId);
                     }
-                    else if (appType == PrintApplicationType.BluepriveVo)
+                    else if (appType == PrintApplicationType.PrintExplorer)
                     {
                         if (!this.createFolder)
                         {
@@ -280,24 +280,24 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                                     itemType = TreeNodeType.Project;
                                     break;
                                 case TreeNodeType.Project:
-                                    itemType = TreeNodeType.Surface;
+                                    itemType = TreeNodeType.ProjectDocuments;
                                     break;
-                                case TreeNodeType.Surface:
-                                    itemType = TreeNodeType.Layout;
+                                case TreeNodeType.ProjectDocuments:
+                                    itemType = TreeNodeType.Document;
                                     break;
-                                case TreeNodeType.Layout:
-                                    itemType = TreeNodeType.Device;
+                                case TreeNodeType.Document:
+                                    itemType = TreeNodeType.Pages;
                                     break;
-                                case TreeNodeType.Device:
-                                    itemType = TreeNodeType.Region;
+                                case TreeNodeType.Pages:
+                                    itemType = TreeNodeType.Page;
                                     break;
-                                case TreeNodeType.Region:
-                                    itemType = TreeNodeType.RenderingReference;
+                                case TreeNodeType.Page:
+                                    itemType = TreeNodeType.PageData;
                                     break;
-                                case TreeNodeType.RenderingReference:
-                                    itemType = TreeNodeType.Text;
+                                case TreeNodeType.PageData:
+                                    itemType = TreeNodeType.Cell;
                                     break;
-                                case TreeNodeType.Text:
+                                case TreeNodeType.Cell:
                                     return;
                                 default:
                                     return;
@@ -328,13 +328,13 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
                     break;
                 case ItemOperationType.Rename:
-                    if (appType == PrintApplicationType.MediaLibrary)
+                    if (appType == PrintApplicationType.MediaManager)
                     {
                         saveDone = true;
                         ServiceHelper.MediaService.RenameItemAsync(
                         this.selectedElement.ID, this.ItemName, this.ItemDisplayName, GlobalVariables.ContentLanguage, this.currentUser.UserName, this.currentUser.UserId);
                     }
-                    else if (appType == PrintApplicationType.BluepriveVo)
+                    else if (appType == PrintApplicationType.PrintExplorer)
                     {
                         saveDone = true;
                         ServiceHelper.PrintService.RenameItemAsync(
@@ -348,7 +348,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
                     break;
                 case ItemOperationType.Duplicate:
-                    if (appType == PrintApplicationType.MediaLibrary)
+                    if (appType == PrintApplicationType.MediaManager)
                     {
                         saveDone = true;
                         ServiceHelper.MediaService.CopyImageToAsync(
@@ -359,7 +359,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                             this.currentUser.UserId,
                             GlobalVariables.ContentLanguage);
                     }
-                    else if (appType == PrintApplicationType.BluepriveVo)
+                    else if (appType == PrintApplicationType.PrintExplorer)
                     {
                         saveDone = true;
                         ServiceHelper.PrintService.DuplicateItemAsync(
@@ -385,7 +385,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         {
             if (string.IsNullOrEmpty(name))
             {
-                MessageBoxControl.Show(localization["/Captions/Warning"], localization["/Messages/Enter Name"], parentControl, MessageBoxType.OK, appType);
+                MessageBoxControl.Show(localization["/Captions/Warning"], localization["/Messages/Enter Name"], parentControl, MessageBoxType.Info, appType);
                 return false;
             }
 

@@ -125,7 +125,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.ProjectManager
                                Duration = new Duration(TimeSpan.FromMilliseconds(300))
                            };
             anim.Completed += ScaleYAnimationCompleted;
-            AnimationHelpers.BeginAnimation(BaloonScaleTransform, ScaleTransform.ScaleYProperty, anim);
+            AnimationHelpers.BeginAnimation(BaloonScaleTransform, System.Windows.Media.ScaleTransform.ScaleYProperty, anim);
         }
 
         public void Hide()

@@ -349,7 +349,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
           itcContainer = new ItemsControl();
           switch (item.NodeType)
           {
-            case TreeNodeType.ProjectPages:
+            case TreeNodeType.Pages:
               itcContainer.Style = Resources["stlPagesDetails"] as Style;
               break;
             default:
@@ -413,7 +413,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
       switch (itemParam.NodeType)
       {
         case TreeNodeType.ProjectImages:
-        case TreeNodeType.ProjectPages:
+        case TreeNodeType.Pages:
         case TreeNodeType.Images:
         case TreeNodeType.Library:
           // remove meta, if it is needed
@@ -456,7 +456,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
           pvToolBar.Visibility = Visibility.Visible;
           break;
 
-        case TreeNodeType.Saved:
+        case TreeNodeType.SavedDocument:
           IsSearch = false;
           if (itemMetaPresenter != null)
           {

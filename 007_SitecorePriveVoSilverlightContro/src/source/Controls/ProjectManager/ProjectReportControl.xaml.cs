@@ -108,7 +108,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.ProjectManager
     {
       get
       {
-        return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Web) ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.Web] : null;
+        return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintExplorer) ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PrintExplorer] : null;
       }
     }
 

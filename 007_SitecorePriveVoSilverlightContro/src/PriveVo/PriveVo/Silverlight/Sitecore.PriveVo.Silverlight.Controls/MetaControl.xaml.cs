@@ -220,7 +220,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                         itcCommands.Style = Resources["stlCommands"] as Style;
                     }
                     break;
-                case TreeNodeType.PrintModuleWebProjectEditor:
+                case TreeNodeType.Project:
                     cncItemDesc.Style = Resources["cctPM"] as Style;
                     grdProjectMeta.Visibility = Visibility.Visible;
                     mainScroll.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
@@ -228,7 +228,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                     controlWidth = 300;
                     InitProjectReport();
                     break;
-                case TreeNodeType.PrintModuleWebProjectMultilingualEditor:
+                case TreeNodeType.Document:
                     cncItemDesc.Style = Resources["cctPM"] as Style;
                     grdProjectMeta.Visibility = Visibility.Visible;
                     mainScroll.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
@@ -236,12 +236,12 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                     controlWidth = 300;
                     tabSelections.Visibility = Visibility.Collapsed;
                     InitProjectReport();
-                    if (LoadedModules.Contains(PrintApplicationType.PriveVo))
+                    if (LoadedModules.Contains(PrintApplicationType.PrintEditor))
                     {
                         openPageEditor.Visibility = Visibility.Visible;
                     }
                     break;
-                case TreeNodeType.PrintModuleWebProjectLanguage:
+                case TreeNodeType.Page:
                     {
                         cncItemDesc.Style = Resources["cctPM"] as Style;
                         grdProjectMeta.Visibility = Visibility.Visible;
@@ -255,7 +255,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                         stkProjectImage.Visibility = Visibility.Visible;
                         cncProjectImage.Style = Resources["cctPMImage"] as Style;
                         cncProjectImage.Content = inputNode;
-                        if (LoadedModules.Contains(PrintApplicationType.PriveVo))
+                        if (LoadedModules.Contains(PrintApplicationType.PrintEditor))
                         {
                             openPageEditor.Visibility = Visibility.Visible;
                         }
@@ -299,7 +299,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                     ConstructMeta(metaList, InputNode.AllowWrite);
                 }
 
-                if (openPageEditor.Visibility == Visibility.Visible && InputNode.NodeType == TreeNodeType.PrintModuleWebProjectMultilingualEditor)
+                if (openPageEditor.Visibility == Visibility.Visible && InputNode.NodeType == TreeNodeType.Document)
                 {
                     stkProjectImage.Children.Remove(openPageEditor);
                     AddMetaItemControl(string.Empty, openPageEditor, 0);    
@@ -561,32 +561,32 @@ namespace Sitecore.PriveVo.Silverlight.Controls
             {
                 switch (metaList[i].MetaType)
                 {
-                    case MetaItemType.CheckBox:
+                    case MetaItemType.Checkbox:
                         CreateCheckBox(metaList[i], i,allowWrite);
                         break;
-                    case MetaItemType.DropDown:
+                    case MetaItemType.Lookup:
                         CreateComboBox(metaList[i], i, allowWrite);
                         break;
-                    case MetaItemType.RichTextEditor:
+                    case MetaItemType.Richtext:
                         CreateRichTextBlock(metaList[i], i, allowWrite);
                         break;
-                    case MetaItemType.MultiLineText:
+                    case MetaItemType.Memo:
                         CreateMultilineTextBlock(metaList[i], i, allowWrite);
                         break;
-                    case MetaItemType.SingleLineText:
+                    case MetaItemType.Text:
                     case MetaItemType.Password:
                         CreateTextBlock(metaList[i], i, allowWrite);
                         break;
-                    case MetaItemType.Date:
+                    case MetaItemType.Datetime:
                         CreateDateTextBlock(metaList[i], i, allowWrite);
                         break;
-                    case MetaItemType.MultiSelect:
+                    case MetaItemType.Multilist:
                         CreateMultiSelect(metaList[i], i, allowWrite);
                         break;
-                    case MetaItemType.CheckList:
+                    case MetaItemType.Checklist:
                         CreateCheckList(metaList[i], i, allowWrite);
                         break;
-                    case MetaItemType.DropDownTree:
+                    case MetaItemType.DropTree:
                         CreateDropTree(metaList[i], i, allowWrite);
                         break;
                     case MetaItemType.TreeList:
@@ -1039,7 +1039,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                     {
                         switch (inputMeta[metaPropertyCounter].MetaType)
                         {
-                            case MetaItemType.DropDown:
+                            case MetaItemType.Lookup:
                                 inputMeta[metaPropertyCounter].SelectedIndex = value[0] != null
                                                                                    ? Convert.ToInt32(value[0])
                                                                                    : inputMeta[metaPropertyCounter].
@@ -1047,8 +1047,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                                 inputMeta[metaPropertyCounter].Value = value[1] ??
                                                                        inputMeta[metaPropertyCounter].Value;
                                 break;
-                            case MetaItemType.MultiSelect:
-                            case MetaItemType.CheckList:
+                            case MetaItemType.Multilist:
+                            case MetaItemType.Checklist:
                             case MetaItemType.TreeList:
                                 inputMeta[metaPropertyCounter].SelectedValues = new List<MetaSourceItem>();
                                 foreach (var item in value)
@@ -1161,7 +1161,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                 previewImage.RebindPreview(string.IsNullOrEmpty(previewImageParam), errorMessage);
             }
             if (!string.IsNullOrEmpty(previewImageParam) && InputNode != null &&
-                InputNode.NodeType == TreeNodeType.PrintModuleWebProjectLanguage && InputNode.ID == pID.ID &&
+                InputNode.NodeType == TreeNodeType.Page && InputNode.ID == pID.ID &&
                 InputNode.Language == pID.Language)
             {
                 InputNode.PreviewImage = previewImageParam;
@@ -1298,10 +1298,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
         private void EditRichText(string controlName, string xml)
         {
-            RichTextEditor editor = null;
+            RichTextEditor.RichTextEditor editor = null;
             try
             {
-                editor = new RichTextEditor(controlName, xml, AppType);
+                editor = new RichTextEditor.RichTextEditor(controlName, xml, AppType);
                 editor.BuildToolBar(RichTextEditorToolbar);
                 editor.Save += RichTextEditorSave;
                 PopupManager.OpenPopup(editor, Application.Current.RootVisual as UserControl, Localization["/User Interface/Rich Text Editor Title"]);
@@ -1343,7 +1343,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
         private void LoadPreviewImage()
         {
-            if (InputNode.NodeType == TreeNodeType.PrintModuleWebProjectLanguageEditor || InputNode.NodeType == TreeNodeType.PrintModuleWebProjectLanguage)
+            if (InputNode.NodeType == TreeNodeType.PrintModuleWebProjectLanguageEditor || InputNode.NodeType == TreeNodeType.Page)
             {
                 if (previewImage == null)
                 {
@@ -1367,7 +1367,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         {
             if (InputNode != null && InputNode is ProjectTreeNode && ((ProjectTreeNode) InputNode).MasterID != Guid.Empty)
             {
-                var cr = new ChooseResolutionControl(PrintApplicationType.PrintModule);
+                var cr = new ChooseResolutionControl(PrintApplicationType.PrintExplorer);
                 cr.ResolutionSelected += useHighRes =>
                                              {
                                                  PopupManager.InitiateRefresh(ParentControl ?? this,
@@ -1514,7 +1514,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                 {
                     switch (InputNode.Meta[metaPropertyCounter].MetaType)
                     {
-                        case MetaItemType.DropDown:
+                        case MetaItemType.Lookup:
                             InputNode.Meta[metaPropertyCounter].SelectedIndex = value.Count > 0 && value[0] != null
                                                                                    ? Convert.ToInt32(value[0])
                                                                                    : InputNode.Meta[metaPropertyCounter].
@@ -1523,8 +1523,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                                                                             ? value[1]
                                                                             : InputNode.Meta[metaPropertyCounter].Value;
                             break;
-                        case MetaItemType.MultiSelect:
-                        case MetaItemType.CheckList:
+                        case MetaItemType.Multilist:
+                        case MetaItemType.Checklist:
                         case MetaItemType.TreeList:
                             InputNode.Meta[metaPropertyCounter].SelectedValues = new List<MetaSourceItem>();
                             foreach (var item in value)
@@ -1548,6 +1548,30 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         }
 
         #endregion
+
+        private void InitStyles()
+        {
+            mainScroll.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+            generalScrollViewer.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+            selectionsScrollViewer.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+            reportScrollViewer.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+            txtFileType.Style = SkinManager.UserSkin["TextBlockMetaStyle"] as Style;
+            txtDimensions.Style = SkinManager.UserSkin["TextBlockMetaStyle"] as Style;
+            txtSize.Style = SkinManager.UserSkin["TextBlockMetaStyle"] as Style;
+            txtPageWidth.Style = SkinManager.UserSkin["TextBlockMetaStyle"] as Style;
+            txtPageHeight.Style = SkinManager.UserSkin["TextBlockMetaStyle"] as Style;
+            txtDescription.Style = SkinManager.UserSkin["TextBlockMetaStyle"] as Style;
+            txtIDNumber.Style = SkinManager.UserSkin["TextBlockMetaStyle"] as Style;
+            lblAddVersion.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            btnAddVersion.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+            btnSave.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+            btnCancel.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+            tabProjectMeta.Style = SkinManager.UserSkin["TabControlStyle"] as Style;
+            tabGeneral.Style = SkinManager.UserSkin["TabItemStyle"] as Style;
+            tabSelections.Style = SkinManager.UserSkin["TabItemStyle"] as Style;
+            tabPreview.Style = SkinManager.UserSkin["TabItemStyle"] as Style;
+            tabReport.Style = SkinManager.UserSkin["TabItemStyle"] as Style;
+        }
     }
 
 }

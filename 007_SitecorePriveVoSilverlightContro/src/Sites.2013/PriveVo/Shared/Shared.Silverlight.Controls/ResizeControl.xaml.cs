@@ -181,5 +181,16 @@ namespace Sitecore.PriveVo.Silverlight.Controls
     }
 
     #endregion
+
+    private void SetStyles()
+    {
+      lblWidth.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+      lblHeight.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+      txtWidth.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+      txtHeight.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+      ckbProportional.Style = SkinManager.UserSkin["CheckBoxStyle"] as Style;
+      btnSave.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      btnCancel.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
   }
 }

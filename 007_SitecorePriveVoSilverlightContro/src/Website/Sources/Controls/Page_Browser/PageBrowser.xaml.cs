@@ -477,8 +477,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls
     {
       // If it holds data node that should be hidden then remove it from the tree
       var printTreeNode = (PrintTreeNode)trvItem.Tag;
-      if (printTreeNode.NodeType == TreeNodeType.System
-        || printTreeNode.NodeType == TreeNodeType.Layout)
+      if (printTreeNode.NodeType == TreeNodeType.Empty
+        || printTreeNode.NodeType == TreeNodeType.Book)
       {
         this.projectTreeView.Items.Remove(this.projectTreeView.GetItem(((BasePrintItem)trvItem.Tag).ID));
       }
@@ -632,7 +632,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         this.Close();
         if (this.onItemOpen != null)
         {
-          var node = projectTreeView.FindSelectedNodeParentOfType(TreeNodeType.Task);
+          var node = projectTreeView.FindSelectedNodeParentOfType(TreeNodeType.Document);
           if (node != null)
           {
             this.onItemOpen(this.projectTreeView.SelectedNode, node.ID);
@@ -662,6 +662,17 @@ namespace Sitecore.PriveVo.Silverlight.Controls
       {
         this.brdBorder.Width = e.NewSize.Width - this.projectTreeView.ActualWidth;
       }
+    }
+
+    private void SetStyles()
+    {
+      this.brdMain.Style = SkinManager.UserSkin["RoundedContainerBorderStyle"] as Style;
+      this.toolbarBorder.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+      this.toolbarBorderSecondColor.Style = SkinManager.UserSkin["RoundedHeaderSecondBorderStyle"] as Style;
+      this.btnRefresh.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.btnOpenPage.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.itcMainScrollbar.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+      this.txtLoading.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
     }
   }
 }

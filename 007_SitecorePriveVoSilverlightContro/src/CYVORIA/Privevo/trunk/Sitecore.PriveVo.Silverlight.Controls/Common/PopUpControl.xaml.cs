@@ -6,6 +6,7 @@ using System.Windows.Input;
 
 using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Silverlight.Controls
 {
@@ -170,6 +171,23 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                     contentControl.OnEnter();
                     
                     break;
+            }
+        }
+
+        private void SetStyles(bool isResizable, bool isToolbarPopup)
+        {
+            brdHeader.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+            brdHeaderSecondColor.Style = SkinManager.UserSkin["RoundedHeaderSecondBorderStyle"] as Style;
+            txtHeader.Style = SkinManager.UserSkin["HeaderTextBlockStyle"] as Style;
+            btnClose.Style = SkinManager.UserSkin["CloseButtonStyle"] as Style;
+            brdContainer.Style = SkinManager.UserSkin["RoundedContainerBorderStyle"] as Style;
+            stkContainer.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+            brdFooter.Style = SkinManager.UserSkin["RoundedFooterBorderStyle"] as Style;
+            tmbBottomRight.Visibility = isResizable ? Visibility.Visible : Visibility.Collapsed;
+            if (isToolbarPopup)
+            {
+              stkContainer.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
+              stkContainer.VerticalScrollBarVisibility = ScrollBarVisibility.Disabled;
             }
         }
     }

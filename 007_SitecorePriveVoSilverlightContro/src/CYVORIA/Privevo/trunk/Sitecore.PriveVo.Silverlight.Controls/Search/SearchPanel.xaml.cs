@@ -8,6 +8,7 @@ using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Models.UI;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.Silverlight.Controls.Search;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Silverlight.Controls
 {
@@ -111,7 +112,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                 {
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                                             Localization["/Dialogs/Search/Specify Criteria"], ParentControl,
-                                            MessageBoxType.Ok, AppType);
+                                            MessageBoxType.Info, AppType);
                 }
 
                 return;
@@ -123,7 +124,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                 {
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                                             Localization["/Dialogs/Search/Enter Longer Text Or Specify Criteria"], ParentControl,
-                                            MessageBoxType.Ok, AppType);
+                                            MessageBoxType.Info, AppType);
                 }
 
                 return;
@@ -137,7 +138,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                     {
                         MessageBoxControl.Show(Localization["/Captions/Warning"],
                                                Localization["/Dialogs/Search/Invalid Created Dates"], ParentControl,
-                                               MessageBoxType.Ok, AppType);
+                                               MessageBoxType.Info, AppType);
                     }
 
                     return;
@@ -149,7 +150,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                     {
                         MessageBoxControl.Show(Localization["/Captions/Warning"],
                                                 Localization["/Dialogs/Search/Invalid Updated Dates"], ParentControl,
-                                                MessageBoxType.Ok, AppType);
+                                                MessageBoxType.Info, AppType);
                     }
 
                     return;
@@ -202,6 +203,26 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                 dpUpdatedTo.Text = string.Empty;
                 return;
             }
+        }
+
+        private void InitStyles()
+        {
+            searchText.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            createdBetween.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            and1.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            updatedBetween.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            and2.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            txtSearch.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+            btnSearch.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+            dpCreatedFrom.Style = SkinManager.UserSkin["DatePickerStyle"] as Style;
+            dpCreatedTo.Style = SkinManager.UserSkin["DatePickerStyle"] as Style;
+            dpUpdatedFrom.Style = SkinManager.UserSkin["DatePickerStyle"] as Style;
+            dpUpdatedTo.Style = SkinManager.UserSkin["DatePickerStyle"] as Style;
+            btnCloseCrFrom.Style = SkinManager.UserSkin["CloseButtonStyle"] as Style;
+            btnCloseCrTo.Style = SkinManager.UserSkin["CloseButtonStyle"] as Style;
+            btnCloseUpFrom.Style = SkinManager.UserSkin["CloseButtonStyle"] as Style;
+            btnCloseUpTo.Style = SkinManager.UserSkin["CloseButtonStyle"] as Style;
+            chkSearchInAll.Style = SkinManager.UserSkin["CheckBoxStyle"] as Style;
         }
     }
 }

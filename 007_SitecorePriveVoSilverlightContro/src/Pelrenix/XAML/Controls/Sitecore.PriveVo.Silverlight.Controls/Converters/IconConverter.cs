@@ -70,14 +70,14 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Converters
               }
 
               break;
-            case TreeNodeType.GenericDocument:
+            case TreeNodeType.Document:
               if (SkinManager.Icons.Contains("Document"))
               {
                 return SkinManager.Icons["Document"];
               }
 
               break;
-            case TreeNodeType.MediaDocument:
+            case TreeNodeType.MediaFile:
               if (SkinManager.Icons.Contains("Document"))
               {
                 return SkinManager.Icons["Document"];
