@@ -4,6 +4,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
     {
         SelectTool,
         SelectImageTool,
-        TextTool
+        TextTool,
+        Pan
     }
 }

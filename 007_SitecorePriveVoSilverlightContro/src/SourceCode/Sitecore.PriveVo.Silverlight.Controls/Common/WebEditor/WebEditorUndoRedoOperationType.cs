@@ -13,6 +13,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor
         None,
         AddSnippet,
         DeleteSnippet,
-        ChangeDataItem
+        ChangeDataItem,
+        Formatting,
+        PageAdd,
+        PageRemove,
+        UpdateMTF
     }
 }

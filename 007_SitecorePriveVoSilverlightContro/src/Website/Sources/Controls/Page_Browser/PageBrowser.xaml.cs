@@ -46,7 +46,13 @@ namespace Sitecore.PriveVo.Silverlight.Controls
     SavedDocuments,
 
     /// <summary>The tasks.</summary>
-    Tasks
+    Tasks,
+
+    /// <summary>Small thumbnails.</summary>
+    Small,
+
+    /// <summary>High-quality thumbnails.</summary>
+    HighQuality
   }
 
   /// <summary>

@@ -43,6 +43,63 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 
     /// <summary>None - used in printing for centering images to container.</summary>
     None,
+
+    /// <summary>Scaled both horizontally and vertically.</summary>
+    HorizontalVertical,
+
+    /// <summary>Placed at the top left.</summary>
+    TopLeft,
+
+    /// <summary>Placed at the top centre.</summary>
+    TopCenter,
+
+    /// <summary>Placed at the top right.</summary>
+    TopRight,
+
+    /// <summary>Placed at the middle left.</summary>
+    MiddleLeft,
+
+    /// <summary>Centred vertically, scaled to the height.</summary>
+    CenterLeft,
+
+    /// <summary>The graphic keeps its size.</summary>
+    FitGraphicSize,
+
+    /// <summary>The frame takes the graphic's size.</summary>
+    FitFrameSize,
+
+    /// <summary>The graphic masked by the frame.</summary>
+    Mask,
+
+    /// <summary>Scaled to fit the frame.</summary>
+    ScaleToFit,
+
+    /// <summary>Scaled to fit the frame's width.</summary>
+    ScaleToFitHorizontal,
+
+    /// <summary>Scaled to fit the frame's height.</summary>
+    ScaleToFitVertical,
+
+    /// <summary>Scaled to the parent.</summary>
+    ScaleToParent,
+
+    /// <summary>Bounded by the frame.</summary>
+    Bounded,
+
+    /// <summary>Bounded on all sides.</summary>
+    BoundedAll,
+
+    /// <summary>Bounded by the frame's height.</summary>
+    BoundedHeight,
+
+    /// <summary>Bounded by the frame's width.</summary>
+    BoundedWidth,
+
+    /// <summary>Extends to the bleed.</summary>
+    Bleed,
+
+    /// <summary>Stretched to the frame.</summary>
+    Stretch,
   }
 
   /// <summary>
