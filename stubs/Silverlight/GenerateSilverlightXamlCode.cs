@@ -99,7 +99,7 @@ public class GenerateSilverlightXamlCode : Task
     XElement root = document.Root;
     this.ignorable = new HashSet<string>((((string)root.Attribute(MarkupCompatibility + "Ignorable")) ?? string.Empty)
       .Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(prefix => root.GetNamespaceOfPrefix(prefix)?.NamespaceName));
-    var usedTypes = new List<string>();
+    var usedTypes = new List<KeyValuePair<string, int>>();
     var fields = new List<KeyValuePair<string, string>>();
     this.Collect(root, usedTypes, fields, false);
     if (this.Log.HasLoggedErrors)
@@ -126,7 +126,7 @@ public class GenerateSilverlightXamlCode : Task
         code.AppendLine("{");
       }
 
-      code.AppendLine("  " + modifier + " partial class " + className + " : " + usedTypes[0]);
+      code.AppendLine("  " + modifier + " partial class " + className + " : " + usedTypes[0].Key);
       code.AppendLine("  {");
       foreach (var field in fields)
       {
@@ -166,9 +166,12 @@ public class GenerateSilverlightXamlCode : Task
     code.AppendLine("  {");
     code.AppendLine("    internal static readonly global::System.Type[] Types =");
     code.AppendLine("    {");
-    foreach (string type in usedTypes.Distinct())
+    foreach (var type in usedTypes)
     {
-      code.AppendLine("      typeof(" + type + "),");
+      // The compiler reports an unknown type at its place in the XAML file.
+      code.AppendLine("#line " + type.Value + " \"" + Path.GetFullPath(this.currentFile) + "\"");
+      code.AppendLine("      typeof(" + type.Key + "),");
+      code.AppendLine("#line default");
     }
 
     code.AppendLine("    };");
@@ -177,7 +180,7 @@ public class GenerateSilverlightXamlCode : Task
     return code.ToString();
   }
 
-  private void Collect(XElement element, List<string> usedTypes, List<KeyValuePair<string, string>> fields, bool inTemplate)
+  private void Collect(XElement element, List<KeyValuePair<string, int>> usedTypes, List<KeyValuePair<string, string>> fields, bool inTemplate)
   {
     if (this.ignorable.Contains(element.Name.NamespaceName) || element.Name.Namespace == Xaml)
     {
@@ -192,7 +195,7 @@ public class GenerateSilverlightXamlCode : Task
       string owner = this.ResolveType(element, element.Name.Namespace, localName.Substring(0, dot));
       if (owner != null)
       {
-        usedTypes.Add(owner);
+        usedTypes.Add(new KeyValuePair<string, int>(owner, ((IXmlLineInfo)element).LineNumber));
       }
     }
     else
@@ -200,7 +203,7 @@ public class GenerateSilverlightXamlCode : Task
       string type = this.ResolveType(element, element.Name.Namespace, localName);
       if (type != null)
       {
-        usedTypes.Add(type);
+        usedTypes.Add(new KeyValuePair<string, int>(type, ((IXmlLineInfo)element).LineNumber));
         string name = (string)element.Attribute(Xaml + "Name");
         if (name != null && !inTemplate)
         {
@@ -232,7 +235,7 @@ public class GenerateSilverlightXamlCode : Task
         string owner = this.ResolveType(element, ns, attribute.Name.LocalName.Substring(0, attributeDot));
         if (owner != null)
         {
-          usedTypes.Add(owner);
+          usedTypes.Add(new KeyValuePair<string, int>(owner, ((IXmlLineInfo)attribute).LineNumber));
         }
       }
       else if (attribute.Name.LocalName == "TargetType" && !attribute.Value.StartsWith("{", StringComparison.Ordinal))
@@ -240,7 +243,7 @@ public class GenerateSilverlightXamlCode : Task
         string type = this.ResolveQualifiedName(element, attribute.Value);
         if (type != null)
         {
-          usedTypes.Add(type);
+          usedTypes.Add(new KeyValuePair<string, int>(type, ((IXmlLineInfo)attribute).LineNumber));
         }
       }
     }
