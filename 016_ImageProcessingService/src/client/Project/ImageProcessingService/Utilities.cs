@@ -18,6 +18,7 @@ using Sitecore.PriveVo.ImageProcessing.Diagnostics;
 using Sitecore.PriveVo.ImageProcessing.MediaService;
 using Sitecore.PriveVo.Logger;
 using Sitecore.PriveVo.Logger.Diagnostics;
+using Sitecore.PriveVo.Models.ProcessingJobs;
 
 namespace Sitecore.PriveVo.ImageProcessing
 {
@@ -125,7 +126,7 @@ namespace Sitecore.PriveVo.ImageProcessing
               titleElement.InnerXml = "Converting images failed!";
 
               var messageElement = resultdoc.CreateElement("Message");
-              messageElement.InnerXml = "Success";
+              messageElement.InnerXml = "Failed";
               publishElement.AppendChild(messageElement);
 
               var pluginInfoElement = resultdoc.CreateElement("PluginInfo");
@@ -223,7 +224,7 @@ namespace Sitecore.PriveVo.ImageProcessing
     private static string GetNameExtension(MediaProcessingJob process)
     {
       var result = string.Empty;
-      var item = process.Items.SingleOrDefault(p => p.Type == MediaProcessingJobItemType.FillField);
+      var item = process.Items.FirstOrDefault(p => p.Type == MediaProcessingJobItemType.FillField && p.Checks.ContainsKey("append to file name") && p.Checks["append to file name"] == "1");
       if ((item != null) && (item.Type == MediaProcessingJobItemType.FillField) &&
         item.Checks.ContainsKey("field name") && item.Checks.ContainsKey("field value") &&
         item.Checks.ContainsKey("append to file name") && (item.Checks["append to file name"] == "1"))
@@ -638,7 +639,7 @@ namespace Sitecore.PriveVo.ImageProcessing
               outputElement.AppendChild(link);
             }
 
-            var linkData = Encrypt(@"link=" + qualifiedName + @"\" + Properties.Settings.Default.DownloadStoreFolder + @"\" + zipFile + @"&fileName=" + date);
+            var linkData = Encrypt(@"link=" + Path.Combine(qualifiedName, Properties.Settings.Default.DownloadStoreFolder, zipFile) + @"&fileName=" + date);
             var linkTextElement = result.CreateCDataSection(@downloadHandler + @"?a=" + linkData);
             link.AppendChild(linkTextElement);
           }
@@ -727,7 +728,7 @@ namespace Sitecore.PriveVo.ImageProcessing
           {
             if (item.FileBytes.Length > 0)
             {
-              zip.AddEntry(item.FileName, string.Empty, item.FileBytes);
+              zip.AddEntry(item.FileName, item.FileBytes);
             }
           }
 
@@ -805,7 +806,7 @@ namespace Sitecore.PriveVo.ImageProcessing
               break;
 
             case MediaUploadType.PrintImage:
-              siteCoreItem.ItemType = UploadType.Image;
+              siteCoreItem.ItemType = UploadType.PrintImage;
               break;
           }
         }
