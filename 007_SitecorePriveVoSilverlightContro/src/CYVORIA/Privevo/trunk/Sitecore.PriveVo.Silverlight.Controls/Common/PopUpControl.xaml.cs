@@ -186,8 +186,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls
             tmbBottomRight.Visibility = isResizable ? Visibility.Visible : Visibility.Collapsed;
             if (isToolbarPopup)
             {
-              stkContainer.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
-              stkContainer.VerticalScrollBarVisibility = ScrollBarVisibility.Disabled;
+                stkContainer.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
+                stkContainer.VerticalScrollBarVisibility = ScrollBarVisibility.Disabled;
             }
         }
     }
