@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using Sitecore.PriveVo.Models.Common;
 using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.UI;
-using Sitecore.PriveVo.Silverlight.Controls.Extensions;
 
 namespace Sitecore.PriveVo.Silverlight.Controls.Common
 {
@@ -111,7 +110,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
         return false;
       }
 
-      return parentNode.ChildNodes.Any(s => (s.Name == fileName) && s.NodeType == TreeNodeType.Doc);
+      return parentNode.ChildNodes.Any(s => (s.Name == fileName) && s.NodeType == TreeNodeType.Document);
     }
 
     /// <summary>
@@ -128,7 +127,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
         return false;
       }
 
-      return parentNode.ChildNodes.Any(s => (s.Name == fileName) && currentID != s.ID && s.NodeType == TreeNodeType.Doc);
+      return parentNode.ChildNodes.Any(s => (s.Name == fileName) && currentID != s.ID && s.NodeType == TreeNodeType.Document);
     }
 
     /// <summary>
