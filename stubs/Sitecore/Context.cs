@@ -51,6 +51,16 @@ namespace Sitecore
     {
       return Regex.Replace(text ?? string.Empty, "<[^>]*>", string.Empty);
     }
+
+    // The two parts joined by one divider.
+    public static string Combine(object part1, object part2, string divider)
+    {
+      var first = (part1 ?? string.Empty).ToString();
+      var second = (part2 ?? string.Empty).ToString();
+      if (first.Length == 0 || second.Length == 0)
+        return first + second;
+      return (first.EndsWith(divider) ? first.Substring(0, first.Length - divider.Length) : first) + divider + (second.StartsWith(divider) ? second.Substring(divider.Length) : second);
+    }
   }
 
   // Dates in fields are ISO strings: yyyyMMddTHHmmss.

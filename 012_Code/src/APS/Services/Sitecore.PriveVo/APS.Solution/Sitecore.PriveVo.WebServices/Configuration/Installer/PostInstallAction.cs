@@ -16,13 +16,13 @@ namespace Sitecore.PriveVo.WebServices.Configuration.Installer
 
       Log.Info("BEGIN :: Install Packages", this);
       var MediaManagerPaths = FileUtil.MapPath("temp");
-      MediaManagerPaths = StringUtil.Combine(MediaManagerPaths, @"APS\Silverlight", @"\");
+      MediaManagerPaths = StringUtil.Combine(MediaManagerPaths, "APS/Silverlight", "/");
 
-      var translationsPath = StringUtil.Combine(MediaManagerPaths, "Translations", @"\");
+      var translationsPath = StringUtil.Combine(MediaManagerPaths, "Translations", "/");
 
-      var packagesPath = StringUtil.Combine(MediaManagerPaths, "Packages", @"\");
+      var packagesPath = StringUtil.Combine(MediaManagerPaths, "Packages", "/");
       var packageFileName = System.IntPtr.Size == 8 ? "Leadtools-16.0.0.6_x64.zip" : "Leadtools-16.0.0.6.zip";
-      var leadtoolsPackagePath = StringUtil.Combine(packagesPath, packageFileName, @"\");
+      var leadtoolsPackagePath = StringUtil.Combine(packagesPath, packageFileName, "/");
 
       InstallUtils.InstallTranslations(translationsPath);
       InstallUtils.InstallAdditionalPackage(leadtoolsPackagePath);
