@@ -1,5 +1,6 @@
 using System.Web;
 using Sitecore.Configuration;
+using Sitecore.IO;
 
 namespace Sitecore.PriveVo.Configuration
 {
@@ -9,10 +10,47 @@ namespace Sitecore.PriveVo.Configuration
   public static class WebConfigHandler
   {
     private static CommonSection commonSettings;
+    private static EngineSection engineSettings;
 
     public static CommonSection CommonSettings
     {
       get { return commonSettings ?? (commonSettings = new CommonSection(Factory.CreateObject<ISettingsSection>(Factory.GetConfigNode("privevo/common")))); }
+    }
+
+    public static EngineSection PriveVoEngineSettings
+    {
+      get { return engineSettings ?? (engineSettings = new EngineSection(Factory.CreateObject<ISettingsSection>(Factory.GetConfigNode("privevo/common")))); }
+    }
+
+    /// <summary>
+    /// The publishing engine's folders and templates, from node privevo/common.
+    /// </summary>
+    public class EngineSection
+    {
+      private readonly ISettingsSection settings;
+
+      public EngineSection(ISettingsSection settings)
+      {
+        this.settings = settings;
+      }
+
+      /// <summary>The folder of the projects' publishing files, as a file path.</summary>
+      public string ProjectsFolder
+      {
+        get { return FileUtil.MapPath(settings.GetSetting("PriveVo.ProjectsFolder", "/App_Data/PriveVo/Projects")); }
+      }
+
+      /// <summary>The folder of the engine's cached files, as a file path.</summary>
+      public string PublishingCachePath
+      {
+        get { return FileUtil.MapPath(settings.GetSetting("PriveVo.PublishingCachePath", "/App_Data/PriveVo/Cache")); }
+      }
+
+      /// <summary>The item path of the engine's templates, ending in "/".</summary>
+      public string EngineTemplates
+      {
+        get { return settings.GetSetting("PriveVo.EngineTemplates", "/sitecore/templates/PriveVo/Engine/"); }
+      }
     }
 
     public class CommonSection

@@ -28,6 +28,14 @@ namespace Sitecore.PriveVo.PublishingEngine
     }
 
     /// <summary>
+    /// Gets an item of the content database in the language of that name, else in the default language.
+    /// </summary>
+    public static Item GetItem(ID itemID, string language)
+    {
+      return GetItem(itemID, LanguageManager.GetLanguage(language) ?? LanguageManager.DefaultLanguage);
+    }
+
+    /// <summary>
     /// Gets an item of the content database, by path or ID, in a language, else in the default language.
     /// </summary>
     public static Item GetItem(string itemPath, Language language)
@@ -82,6 +90,14 @@ namespace Sitecore.PriveVo.PublishingEngine
       }
 
       return false;
+    }
+
+    /// <summary>
+    /// Determines whether the item of the content database with that ID has a version in the language.
+    /// </summary>
+    public static bool LanguageVersionExist(Guid itemID, Language language)
+    {
+      return LanguageVersionExist(Factory.GetDatabase(WebConfigHandler.CommonSettings.Database).GetItem(new ID(itemID), language), language);
     }
 
     /// <summary>

@@ -9,6 +9,7 @@ using Sitecore.Data.Managers;
 using Sitecore.Globalization;
 using Sitecore.Security.Accounts;
 using Sitecore.Security.Authentication;
+using Sitecore.Sites;
 
 namespace Sitecore
 {
@@ -23,6 +24,31 @@ namespace Sitecore
     public static Language Language
     {
       get { return LanguageSwitcher.Current ?? LanguageManager.DefaultLanguage; }
+    }
+
+    [ThreadStatic]
+    private static SiteContext site;
+
+    // The active site of the thread: one of <sitecore><sites>, by default the first.
+    public static SiteContext Site
+    {
+      get { return site ?? SiteContext.GetSite(null); }
+    }
+
+    // The database of a DatabaseSwitcher in force, else the active site's.
+    public static Database Database
+    {
+      get { return DatabaseSwitcher.Current ?? (Site != null ? Factory.GetDatabase(Site.Database) : null); }
+    }
+
+    public static string GetSiteName()
+    {
+      return Site != null ? Site.Name : string.Empty;
+    }
+
+    public static void SetActiveSite(string siteName)
+    {
+      site = SiteContext.GetSite(siteName);
     }
   }
 
@@ -71,6 +97,16 @@ namespace Sitecore
     internal static string IsoNow
     {
       get { return DateTime.UtcNow.ToString(IsoFormat, CultureInfo.InvariantCulture); }
+    }
+
+    public static DateTime IsoDateToDateTime(string isoDate)
+    {
+      return ParseDateTime(isoDate, DateTime.MinValue, CultureInfo.InvariantCulture);
+    }
+
+    public static string GetShortIsoDateTime(DateTime date)
+    {
+      return date.ToString(IsoFormat, CultureInfo.InvariantCulture);
     }
 
     public static DateTime ParseDateTime(string value, DateTime defaultValue, CultureInfo culture)

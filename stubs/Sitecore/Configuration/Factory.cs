@@ -97,7 +97,7 @@ namespace Sitecore.Configuration
   // <sitecore><settings><setting name="..." value="..."/>
   public static class Settings
   {
-    internal static string GetSetting(string name)
+    public static string GetSetting(string name)
     {
       return GetSetting(name, string.Empty);
     }
@@ -106,6 +106,12 @@ namespace Sitecore.Configuration
     {
       var node = ConfigReader.Section.SelectSingleNode("settings/setting[@name='" + name + "']") as XmlElement;
       return node != null ? node.GetAttribute("value") : defaultValue;
+    }
+
+    public static int GetIntSetting(string name, int defaultValue)
+    {
+      int value;
+      return int.TryParse(GetSetting(name), out value) ? value : defaultValue;
     }
 
     internal static bool GetBoolSetting(string name, bool defaultValue)
@@ -127,6 +133,15 @@ namespace Sitecore.Configuration
     public static bool RecycleBinActive
     {
       get { return GetBoolSetting("RecycleBinActive", true); }
+    }
+
+    public static class Media
+    {
+      // The folder of file-based media, a site path.
+      public static string FileFolder
+      {
+        get { return GetSetting("Media.FileFolder", "/App_Data/MediaFiles"); }
+      }
     }
 
     public static class Login

@@ -32,6 +32,7 @@ using Sitecore.Data.Items;
 using Sitecore.Data.Managers;
 using Sitecore.Globalization;
 using Sitecore.SecurityModel;
+using Sitecore.Workflows;
 
 namespace Sitecore.Data
 {
@@ -44,12 +45,15 @@ namespace Sitecore.Data
     {
       Name = name;
       Archives = new ArchiveCollection(this);
+      WorkflowProvider = new WorkflowProvider(this);
       root = ContentLoader.Load(this, folder);
     }
 
     public string Name { get; private set; }
 
     public ArchiveCollection Archives { get; private set; }
+
+    public WorkflowProvider WorkflowProvider { get; private set; }
 
     public DatabaseItems Items
     {
@@ -80,6 +84,17 @@ namespace Sitecore.Data
     public Item GetItem(ID id, Language language)
     {
       return Readable(Find(id), language);
+    }
+
+    public Item GetItem(DataUri uri)
+    {
+      var data = Find(uri.ItemID);
+      return data != null && AccessCheck.CanRead(data) ? new Item(data, uri.Language, uri.Version.Number) : null;
+    }
+
+    internal IEnumerable<ItemData> AllItems()
+    {
+      return items.Values.ToList();
     }
 
     internal ItemData Find(ID id)
@@ -124,6 +139,11 @@ namespace Sitecore.Data
     public Item this[string path]
     {
       get { return database.GetItem(path); }
+    }
+
+    public Item this[ID id]
+    {
+      get { return database.GetItem(id); }
     }
   }
 

@@ -56,6 +56,32 @@ namespace Sitecore.Data
       return !(a == b);
     }
 
+    public static ID Parse(string value)
+    {
+      return new ID(value);
+    }
+
+    public static ID Parse(Guid guid)
+    {
+      return new ID(guid);
+    }
+
+    public static bool TryParse(string value, out ID result)
+    {
+      result = TryParse(value);
+      return result != null;
+    }
+
+    public static bool IsID(string value)
+    {
+      return TryParse(value) != null;
+    }
+
+    public static bool IsNullOrEmpty(ID id)
+    {
+      return ReferenceEquals(id, null) || id.IsNull;
+    }
+
     // "{...}" or a bare GUID.
     internal static ID TryParse(string value)
     {
@@ -69,6 +95,39 @@ namespace Sitecore.Data
     {
       using (var md5 = MD5.Create())
         return new ID(new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(name.ToLowerInvariant()))));
+    }
+  }
+
+  // A branch template's ID, to create an item from (Item.Add).
+  public class BranchId
+  {
+    public BranchId(ID id)
+    {
+      ID = id;
+    }
+
+    public ID ID { get; private set; }
+  }
+
+  // Makes a database the context database until disposed.
+  public class DatabaseSwitcher : IDisposable
+  {
+    [ThreadStatic]
+    private static System.Collections.Generic.Stack<Database> databases;
+
+    public DatabaseSwitcher(Database database)
+    {
+      (databases ?? (databases = new System.Collections.Generic.Stack<Database>())).Push(database);
+    }
+
+    internal static Database Current
+    {
+      get { return databases != null && databases.Count > 0 ? databases.Peek() : null; }
+    }
+
+    public void Dispose()
+    {
+      databases.Pop();
     }
   }
 }

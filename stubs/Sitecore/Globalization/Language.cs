@@ -31,6 +31,13 @@ namespace Sitecore.Globalization
       return new Language(name);
     }
 
+    // False when the name is no culture's.
+    public static bool TryParse(string name, out Language language)
+    {
+      language = Sitecore.Data.Managers.LanguageManager.GetLanguage(name);
+      return language != null;
+    }
+
     // The icon of the language's item in the database.
     public string GetIcon(Database database)
     {
@@ -138,7 +145,7 @@ namespace Sitecore.Data.Managers
       }
     }
 
-    internal static bool IsValidLanguageName(string name)
+    public static bool IsValidLanguageName(string name)
     {
       if (string.IsNullOrEmpty(name))
         return false;

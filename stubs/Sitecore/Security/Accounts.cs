@@ -12,25 +12,56 @@ using Sitecore.Security.Domains;
 
 namespace Sitecore.Security.Accounts
 {
-  public class User : IPrincipal
+  public enum AccountType
   {
-    internal User(string name, bool isAuthenticated)
-    {
-      Name = name;
-      IsAuthenticated = isAuthenticated;
-      Profile = new UserProfile(name);
-    }
+    Unknown,
+    User,
+    Role
+  }
 
-    public string Name { get; private set; }
+  // A user or a role, named "domain\name".
+  public abstract class Account
+  {
+    public abstract string Name { get; }
 
-    public string LocalName
-    {
-      get { return Name.Substring(Name.IndexOf('\\') + 1); }
-    }
+    public abstract AccountType AccountType { get; }
 
     public Domain Domain
     {
       get { return Name.Contains("\\") ? Factory.GetDomain(Name.Substring(0, Name.IndexOf('\\'))) : null; }
+    }
+
+    // A role is its name; a user is null when no such user exists.
+    public static Account FromName(string name, AccountType accountType)
+    {
+      return accountType == AccountType.Role ? new Role(name) : (Account)User.FromName(name, false);
+    }
+  }
+
+  public class User : Account, IPrincipal
+  {
+    internal User(string name, bool isAuthenticated)
+    {
+      this.name = name;
+      IsAuthenticated = isAuthenticated;
+      Profile = new UserProfile(name);
+    }
+
+    private readonly string name;
+
+    public override string Name
+    {
+      get { return name; }
+    }
+
+    public override AccountType AccountType
+    {
+      get { return AccountType.User; }
+    }
+
+    public string LocalName
+    {
+      get { return Name.Substring(Name.IndexOf('\\') + 1); }
     }
 
     public bool IsAuthenticated { get; private set; }
@@ -57,6 +88,11 @@ namespace Sitecore.Security.Accounts
       return Roles.Any(r => string.Equals(r.Name, role, StringComparison.OrdinalIgnoreCase));
     }
 
+    public bool IsInRole(Role role)
+    {
+      return role != null && IsInRole(role.Name);
+    }
+
     public static bool Exists(string userName)
     {
       return Membership.GetUser(userName) != null;
@@ -70,14 +106,24 @@ namespace Sitecore.Security.Accounts
     }
   }
 
-  public class Role
+  public class Role : Account
   {
+    private readonly string name;
+
     internal Role(string name)
     {
-      Name = name;
+      this.name = name;
     }
 
-    public string Name { get; private set; }
+    public override string Name
+    {
+      get { return name; }
+    }
+
+    public override AccountType AccountType
+    {
+      get { return AccountType.Role; }
+    }
   }
 
   // A user's profile: its changes are kept until Save writes them to the users file.
@@ -197,6 +243,20 @@ namespace Sitecore.Security.Accounts
   }
 }
 
+namespace Sitecore.Security
+{
+  using Sitecore.Security.Accounts;
+
+  public static class SecurityUtility
+  {
+    // Whether some user holds a role of that name.
+    public static bool IsRole(string name)
+    {
+      return UserManager.GetUsers().Any(u => u.IsInRole(name));
+    }
+  }
+}
+
 namespace Sitecore.Security.Domains
 {
   using Sitecore.Security.Accounts;
@@ -214,6 +274,12 @@ namespace Sitecore.Security.Domains
     public User GetAnonymousUser()
     {
       return new User(Name + "\\Anonymous", false);
+    }
+
+    // The users named "domain\name" of this domain.
+    public IEnumerable<User> GetUsers()
+    {
+      return UserManager.GetUsers().Where(u => u.Name.StartsWith(Name + "\\", StringComparison.OrdinalIgnoreCase));
     }
   }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Sitecore's security model (Sitecore.SecurityModel): access rights on items, the security
 // disabler, and Sitecore's licence. There is no licence file here: the licence refuses every module.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Web.Security;
@@ -42,13 +43,14 @@ namespace Sitecore.SecurityModel
       return SecurityDisabler.IsActive || IsAllowed(data, "item:read", Context.User);
     }
 
-    public static bool IsAllowed(ItemData data, string right, User user)
+    public static bool IsAllowed(ItemData data, string right, Account account)
     {
-      if (user == null)
+      var user = account as User;
+      if (account == null)
         return false;
-      if (user.IsAdministrator)
+      if (user != null && user.IsAdministrator)
         return true;
-      var accounts = user.Roles.Select(r => r.Name).Concat(new[] { user.Name }).ToList();
+      var accounts = user != null ? user.Roles.Select(r => r.Name).Concat(new[] { user.Name }).ToList() : new List<string> { account.Name };
       for (var item = data; item != null; item = item.Parent)
       {
         string rules;

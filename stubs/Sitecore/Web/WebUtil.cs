@@ -35,6 +35,16 @@ namespace Sitecore.Web
       return HttpContext.Current.Request.RawUrl;
     }
 
+    // The parameters of a query string ("a=1&b=2", with or without "?"), by name in any case.
+    public static Dictionary<string, string> ParseUrlParameters(string url)
+    {
+      var parameters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+      var query = url.Contains("?") ? url.Substring(url.IndexOf('?') + 1) : url;
+      foreach (var pair in query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(new[] { '=' }, 2)))
+        parameters[HttpUtility.UrlDecode(pair[0])] = pair.Length > 1 ? HttpUtility.UrlDecode(pair[1]) : string.Empty;
+      return parameters;
+    }
+
     // An absolute URL on another host than the current request's.
     public static bool IsExternalUrl(string url)
     {

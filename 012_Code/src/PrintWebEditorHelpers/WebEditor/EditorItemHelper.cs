@@ -10,10 +10,8 @@ using Sitecore.Data.Fields;
 using Sitecore.Data.Items;
 using Sitecore.Globalization;
 using Sitecore.Resources.Media;
-using Sitecore.Shell.Framework.Commands;
 using Sitecore.Shell.Framework;
 using Sitecore.Sites;
-using Sitecore.StringExtensions;
 using Sitecore.Web;
 
 using Sitecore.PriveVo.Configuration;
@@ -46,7 +44,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
                 itemToFill.DisplayName = sitecoreItem.Fields[Sitecore.FieldIDs.DisplayName].Value;
                 itemToFill.IconPath = ItemHelper.GetIconPath(sitecoreItem);
                 itemToFill.ItemState = itemState;
-                if (itemState == PrintWebEditorItemState.Added)
+                if (itemState == PrintWebEditorItemState.New)
                 {
                     itemToFill.ID = Guid.NewGuid();
                 }                
@@ -377,17 +375,17 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
 
                 if ((textFrameItem.Fields["GreekType"] != null && textFrameItem.Fields["GreekType"].Value == "1") || (textFrameItem.Fields["FlowName"] != null && !string.IsNullOrEmpty(textFrameItem.Fields["FlowName"].Value)))
                 {
-                    textObject.ContentType = PrintWebEditorContentType.Greek;
+                    textObject.ContentType = PrintWebEditorContentType.GreekType;
                 }
                 else
                 {
-                    textObject.ContentType = PrintWebEditorContentType.Normal;
+                    textObject.ContentType = PrintWebEditorContentType.StaticContent;
 
                     Item dataItem = sitecoreBase.GetItem(textFrameToFill.AppliedDataSourceId.ToString(), language);
                     
                     if ((SitecoreHelper.HasScriptReference(textFrameItem) || SitecoreHelper.HasScriptItemAssigned(textFrameItem)))
                     {
-                        textObject.ContentType = PrintWebEditorContentType.Normal;
+                        textObject.ContentType = PrintWebEditorContentType.StaticContent;
                         Item scriptItem = SitecoreHelper.HasScriptReference(textFrameItem) ? ((ReferenceField)textFrameItem.Fields["Script Reference"]).TargetItem : textFrameItem.Children.FirstOrDefault(child => child.TemplateName.Equals("P_Script", StringComparison.InvariantCultureIgnoreCase));
 
                         // Handle Script results
@@ -408,7 +406,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
                     }
                     else if (SitecoreHelper.HasMergeItemAssigned(textFrameItem))
                     {
-                        textObject.ContentType = PrintWebEditorContentType.Normal;
+                        textObject.ContentType = PrintWebEditorContentType.StaticContent;
 
                         // Handle Text Variable Merge results
                         try
@@ -435,7 +433,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
                     }
                     else if (!string.IsNullOrEmpty(textFrameItem["Item Field"]))
                     {
-                        textObject.ContentType = PrintWebEditorContentType.Merge;
+                        textObject.ContentType = PrintWebEditorContentType.HasChildItemsAssigned;
 
                         // Handle Field results
                         try

@@ -66,7 +66,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.DesktopProviderUtils
 
             using (new UserSwitcher(appUser))
             {
-                Sitecore.Globalization.Language contentLanguage = LanguageHelper.GetLanguage(clientLanguage);
+                Sitecore.Globalization.Language contentLanguage = LanguageHelper.GetLanguage(clientLanguage, true);
                 Database coreDataBase = Factory.GetDatabase(SilverlightConfigHandler.CommonSettings.CoreDatabase);
                 Item homePanelsItem = coreDataBase.GetItem(SilverlightConfigHandler.CommonSettings.HomePanels, contentLanguage);
                 if (homePanelsItem != null)

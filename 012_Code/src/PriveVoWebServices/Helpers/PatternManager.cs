@@ -107,7 +107,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 							((PrintWebEditorText)resultItem).Content = valueField.Value;
 						}
 
-						((PrintWebEditorText)resultItem).ContentType = PrintWebEditorContentType.Text;
+						((PrintWebEditorText)resultItem).ContentType = PrintWebEditorContentType.PrintText;
 						break;
 
 					case "image":
@@ -118,7 +118,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 						{
 							PrintWebEditorImage printImageItem = resultItem as PrintWebEditorImage;
 							printImageItem.Content = valueField.Value;
-							resultItem.Type = PrintWebEditorItemType.QrCodeImage;
+							resultItem.Type = PrintWebEditorItemType.QRCode;
 							return;
 						}
 
@@ -141,7 +141,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 							}
 
 							((PrintWebEditorText)resultItem).Content = resultElement.InnerXml;
-							((PrintWebEditorText)resultItem).ContentType = PrintWebEditorContentType.XmlContent;
+							((PrintWebEditorText)resultItem).ContentType = PrintWebEditorContentType.SingleMultiline;
 						}
 						else if (resultItem is PrintWebEditorImage)
 						{

@@ -11,12 +11,8 @@ namespace Sitecore.PriveVo.WebServices.Helpers
     using Sitecore.Web;
     using Sitecore.PriveVo.Configuration;
     using Sitecore.PriveVo.Models.Common;
-    using Sitecore.PriveVo.Models.Desktop;
-    using Sitecore.PriveVo.Models.Documents;
-    using Sitecore.PriveVo.Models.Editor;
     using Sitecore.PriveVo.Models.WebEditor;
     using Sitecore.PriveVo.PublishingEngine;
-    using Sitecore.PriveVo.PublishingEngine.Base;
     using Sitecore.PriveVo.WebServices.Helpers.WebEditor;
     using Sitecore.Security.Accounts;
     using log4net.spi;

@@ -22,6 +22,49 @@ namespace Sitecore.Data.Fields
 
     public string Name { get; private set; }
 
+    // The name in lower case.
+    public string Key
+    {
+      get { return Name.ToLowerInvariant(); }
+    }
+
+    public Item Item
+    {
+      get { return item; }
+    }
+
+    // Whether the item itself holds a value (not only its template's standard value).
+    public bool HasValue
+    {
+      get
+      {
+        Dictionary<string, string> fields;
+        var versions = item.Data.VersionsOf(item.Language, false);
+        return item.Data.Shared.ContainsKey(Name) || versions != null && versions.TryGetValue(item.Version, out fields) && fields.ContainsKey(Name);
+      }
+    }
+
+    // The name of the template section that defines the field.
+    public string Section
+    {
+      get { return definition != null && definition.Parent != null ? definition.Parent.Name : string.Empty; }
+    }
+
+    public string Source
+    {
+      get { return definition != null ? definition.GetValue("Source", item.Language, 0) ?? string.Empty : string.Empty; }
+    }
+
+    public int Sortorder
+    {
+      get { return definition != null ? Templates.TemplateField.SortorderOf(definition) : 0; }
+    }
+
+    public Templates.TemplateField GetTemplateField()
+    {
+      return definition != null ? new Templates.TemplateField(definition) : null;
+    }
+
     public ID ID
     {
       get { return definition != null ? definition.ID : ID.FromName(Name); }
@@ -41,6 +84,12 @@ namespace Sitecore.Data.Fields
       }
     }
 
+    // The value; without standard values, only what the item itself holds (null when it holds none).
+    public string GetValue(bool allowStandardValue, bool allowDefaultValue)
+    {
+      return allowStandardValue || HasValue ? Value : null;
+    }
+
     public bool Shared
     {
       get { return definition != null ? definition.Shared.ContainsKey("Shared") && definition.Shared["Shared"] == "1" : FieldIDs.SharedStandard.Contains(Name, StringComparer.OrdinalIgnoreCase); }
@@ -52,7 +101,8 @@ namespace Sitecore.Data.Fields
     }
   }
 
-  public class FieldCollection
+  // The fields its template defines, then the other fields the item holds a value for.
+  public class FieldCollection : IEnumerable<Field>
   {
     private readonly Item item;
 
@@ -93,6 +143,22 @@ namespace Sitecore.Data.Fields
     {
     }
 
+    public IEnumerator<Field> GetEnumerator()
+    {
+      var definitions = Definitions().ToList();
+      var names = definitions.Select(d => d.Name).ToList();
+      var held = item.Data.Shared.Keys.Concat(item.Data.VersionsOf(item.Language, false) == null ? Enumerable.Empty<string>()
+        : item.Data.VersionsOf(item.Language, false).Where(v => v.Key == item.Version).SelectMany(v => v.Value.Keys));
+      return definitions.Select(d => new Field(item, d.Name, d))
+        .Concat(held.Where(n => !names.Contains(n, StringComparer.OrdinalIgnoreCase)).Distinct(StringComparer.OrdinalIgnoreCase).Select(n => new Field(item, n, null)))
+        .GetEnumerator();
+    }
+
+    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+    {
+      return GetEnumerator();
+    }
+
     private IEnumerable<ItemData> Definitions()
     {
       return item.Data.Template != null ? item.Data.Template.DefinedFields() : Enumerable.Empty<ItemData>();
@@ -109,8 +175,13 @@ namespace Sitecore
     public static readonly ID Hidden = ID.FromName("__Hidden");
     public static readonly ID Created = ID.FromName("__Created");
     public static readonly ID Updated = ID.FromName("__Updated");
+    public static readonly ID CreatedBy = ID.FromName("__Created by");
+    public static readonly ID Sortorder = ID.FromName("__Sortorder");
+    public static readonly ID ReadOnly = ID.FromName("__Read Only");
+    public static readonly ID Workflow = ID.FromName("__Workflow");
+    public static readonly ID WorkflowState = ID.FromName("__Workflow state");
 
-    internal static readonly string[] SharedStandard = { "__Hidden", "__Sortorder", "__Security", "__Icon", "__Base template" };
-    internal static readonly string[] Standard = SharedStandard.Concat(new[] { "__Display name", "__Created", "__Updated" }).ToArray();
+    internal static readonly string[] SharedStandard = { "__Hidden", "__Sortorder", "__Security", "__Icon", "__Base template", "__Read Only", "__Workflow", "__Default workflow", "__Lock" };
+    internal static readonly string[] Standard = SharedStandard.Concat(new[] { "__Display name", "__Created", "__Created by", "__Updated", "__Workflow state" }).ToArray();
   }
 }

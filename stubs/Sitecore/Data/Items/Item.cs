@@ -6,12 +6,19 @@ using System.Collections.Generic;
 using System.Linq;
 using Sitecore.Data.Fields;
 using Sitecore.Globalization;
+using Sitecore.Security.AccessControl;
 using Sitecore.Security.Accounts;
 using Sitecore.SecurityModel;
 
 namespace Sitecore.Data.Items
 {
-  public class Item
+  // What an item and its wrappers share: field values by name.
+  public abstract class BaseItem
+  {
+    public abstract string this[string fieldName] { get; }
+  }
+
+  public class Item : BaseItem
   {
     internal readonly ItemData Data;
 
@@ -27,9 +34,11 @@ namespace Sitecore.Data.Items
       get { return Data.ID; }
     }
 
+    // Setting the name renames the item.
     public string Name
     {
       get { return Data.Name; }
+      set { Data.Name = value; }
     }
 
     public string DisplayName
@@ -54,6 +63,23 @@ namespace Sitecore.Data.Items
     public string TemplateName
     {
       get { return Data.TemplateName; }
+    }
+
+    // Setting it changes the item's template.
+    public ID TemplateID
+    {
+      get { return Data.TemplateID; }
+      set { Data.TemplateID = value; }
+    }
+
+    public ItemState State
+    {
+      get { return new ItemState(this); }
+    }
+
+    public ItemLocking Locking
+    {
+      get { return new ItemLocking(this); }
     }
 
     public Item Parent
@@ -82,7 +108,7 @@ namespace Sitecore.Data.Items
       get { return new FieldCollection(this); }
     }
 
-    public string this[string fieldName]
+    public override string this[string fieldName]
     {
       get { return Data.GetValue(fieldName, Language, Version) ?? string.Empty; }
     }
@@ -127,6 +153,71 @@ namespace Sitecore.Data.Items
       return new Item(data, Language, 1);
     }
 
+    // A new child made from a branch template: copies of the branch's children, "$name" in their names
+    // replaced by the name; the first copy is returned. A plain template gives a new item of that template.
+    public Item Add(string name, BranchId branchId)
+    {
+      var branch = Database.Find(branchId.ID);
+      if (branch == null)
+        return null;
+      if (branch.TemplateName != "Branch")
+        return Add(name, new TemplateItem(new Item(branch, Language, branch.LatestVersion(Language))));
+      Item first = null;
+      foreach (var child in branch.Children)
+      {
+        var copy = Copy(child, Data, child.Name.Replace("$name", name), new ID(Guid.NewGuid()), true);
+        first = first ?? new Item(copy, Language, copy.LatestVersion(Language));
+      }
+      return first;
+    }
+
+    // A deep copy under the destination.
+    public Item CopyTo(Item destination, string copyName)
+    {
+      return CopyTo(destination, copyName, new ID(Guid.NewGuid()), true);
+    }
+
+    public Item CopyTo(Item destination, string copyName, ID copyID, bool deep)
+    {
+      var copy = Copy(Data, destination.Data, copyName, copyID, deep);
+      return new Item(copy, Language, copy.LatestVersion(Language));
+    }
+
+    // A deep copy beside the item.
+    public Item Duplicate(string copyName)
+    {
+      return CopyTo(Parent, copyName);
+    }
+
+    public void MoveTo(Item destination)
+    {
+      Data.Parent.Children.Remove(Data);
+      Data.Parent = destination.Data;
+      destination.Data.Children.Add(Data);
+    }
+
+    private static ItemData Copy(ItemData source, ItemData parent, string name, ID id, bool deep)
+    {
+      var copy = new ItemData { ID = id, Name = name, TemplateID = source.TemplateID, Parent = parent, Database = parent.Database };
+      foreach (var field in source.Shared)
+        copy.Shared[field.Key] = field.Value;
+      foreach (var language in source.Versions)
+      {
+        var versions = new SortedDictionary<int, Dictionary<string, string>>();
+        foreach (var version in language.Value)
+          versions[version.Key] = new Dictionary<string, string>(version.Value, StringComparer.OrdinalIgnoreCase);
+        copy.Versions[language.Key] = versions;
+      }
+      parent.Children.Add(copy);
+      parent.Database.Register(copy);
+      if (deep)
+      {
+        foreach (var child in source.Children.ToList())
+          Copy(child, copy, child.Name, new ID(Guid.NewGuid()), true);
+      }
+      return copy;
+    }
+
     public void Delete()
     {
       if (Data.Parent != null)
@@ -156,6 +247,11 @@ namespace Sitecore.Data.Items
       get { return items.Count; }
     }
 
+    public Item this[int index]
+    {
+      get { return items[index]; }
+    }
+
     public IEnumerator<Item> GetEnumerator()
     {
       return items.GetEnumerator();
@@ -179,6 +275,36 @@ namespace Sitecore.Data.Items
     public string FullPath
     {
       get { return item.Data.FullPath; }
+    }
+
+    public string Path
+    {
+      get { return FullPath; }
+    }
+
+    // The path below the media library ("/Images/x" for "/sitecore/media library/Images/x").
+    public string MediaPath
+    {
+      get
+      {
+        const string MediaLibrary = "/sitecore/media library";
+        return FullPath.StartsWith(MediaLibrary, StringComparison.OrdinalIgnoreCase) ? FullPath.Substring(MediaLibrary.Length) : FullPath;
+      }
+    }
+
+    public bool IsDescendantOf(Item item)
+    {
+      for (var data = this.item.Data.Parent; data != null; data = data.Parent)
+      {
+        if (data.ID == item.ID)
+          return true;
+      }
+      return false;
+    }
+
+    public bool IsAncestorOf(Item item)
+    {
+      return item.Paths.IsDescendantOf(this.item);
     }
 
     // The IDs from the root down to the item: "/{...}/{...}".
@@ -279,7 +405,27 @@ namespace Sitecore.Data.Items
 
     public bool CanDelete()
     {
-      return SecurityDisabler.IsActive || AccessCheck.IsAllowed(item.Data, "item:delete", Context.User);
+      return Can("item:delete");
+    }
+
+    public bool CanWrite()
+    {
+      return Can("item:write");
+    }
+
+    public bool CanRename()
+    {
+      return Can("item:rename");
+    }
+
+    public bool CanCreate()
+    {
+      return Can("item:create");
+    }
+
+    private bool Can(string right)
+    {
+      return SecurityDisabler.IsActive || AccessCheck.IsAllowed(item.Data, right, Context.User);
     }
   }
 
@@ -293,9 +439,41 @@ namespace Sitecore.Data.Items
       this.item = item;
     }
 
-    public bool CanRead(User user)
+    public bool CanRead(Account account)
     {
-      return AccessCheck.IsAllowed(item.Data, "item:read", user);
+      return AccessCheck.IsAllowed(item.Data, "item:read", account);
+    }
+
+    public bool CanWrite(Account account)
+    {
+      return AccessCheck.IsAllowed(item.Data, "item:write", account);
+    }
+
+    public bool CanRename(Account account)
+    {
+      return AccessCheck.IsAllowed(item.Data, "item:rename", account);
+    }
+
+    public bool CanCreate(Account account)
+    {
+      return AccessCheck.IsAllowed(item.Data, "item:create", account);
+    }
+
+    public bool CanDelete(Account account)
+    {
+      return AccessCheck.IsAllowed(item.Data, "item:delete", account);
+    }
+
+    // The item's own rules (its "__Security" field).
+    public AccessRuleCollection GetAccessRules()
+    {
+      string rules;
+      return AccessRuleCollection.Parse(item.Data.Shared.TryGetValue("__Security", out rules) ? rules : string.Empty);
+    }
+
+    public void SetAccessRules(AccessRuleCollection rules)
+    {
+      item.Data.Shared["__Security"] = rules.Format();
     }
   }
 
@@ -308,6 +486,11 @@ namespace Sitecore.Data.Items
       this.item = item;
     }
 
+    public string DisplayName
+    {
+      get { return item.DisplayName; }
+    }
+
     // The item's "__Icon", else its template's.
     public string Icon
     {
@@ -316,6 +499,40 @@ namespace Sitecore.Data.Items
         var icon = item["__Icon"];
         return icon.Length > 0 || item.Data.Template == null ? icon : item.Data.Template.GetValue("__Icon", item.Language, item.Data.Template.LatestVersion(item.Language)) ?? string.Empty;
       }
+    }
+  }
+
+  // The base of typed wrappers around an item.
+  public class CustomItemBase
+  {
+    protected CustomItemBase(Item innerItem)
+    {
+      InnerItem = innerItem;
+    }
+
+    public Item InnerItem { get; private set; }
+
+    public Database Database
+    {
+      get { return InnerItem.Database; }
+    }
+
+    public ID ID
+    {
+      get { return InnerItem.ID; }
+    }
+
+    public static implicit operator Item(CustomItemBase customItem)
+    {
+      return customItem != null ? customItem.InnerItem : null;
+    }
+  }
+
+  // The action item a workflow runs.
+  public class ProcessorItem : CustomItemBase
+  {
+    public ProcessorItem(Item innerItem) : base(innerItem)
+    {
     }
   }
 
@@ -341,6 +558,20 @@ namespace Sitecore.Data.Items
     public string DisplayName
     {
       get { return item.DisplayName; }
+    }
+
+    // The template's "__Standard values" child.
+    public Item StandardValues
+    {
+      get { return item.Children.FirstOrDefault(c => c.Name == "__Standard values"); }
+    }
+
+    // A section of the template or of its base templates.
+    public TemplateSectionItem GetSection(string sectionName)
+    {
+      var section = item.Data.SelfAndBases().SelectMany(t => t.Children)
+        .FirstOrDefault(c => c.TemplateName == "Template section" && string.Equals(c.Name, sectionName, StringComparison.OrdinalIgnoreCase));
+      return section != null ? new TemplateSectionItem(new Item(section, item.Language, section.LatestVersion(item.Language))) : null;
     }
 
     // The fields of the template's sections and of its base templates.
@@ -374,21 +605,110 @@ namespace Sitecore.Data.Items
       get { return item["Type"]; }
     }
 
-    internal ID ID
+    public ID ID
     {
       get { return item.ID; }
     }
   }
 
-  // A media library item; its data is the "Blob" field (base64) or the file at "File Path".
-  public class MediaItem
+  public class TemplateSectionItem
   {
-    internal MediaItem(Item item)
+    private readonly Item item;
+
+    internal TemplateSectionItem(Item item)
     {
-      InnerItem = item;
+      this.item = item;
     }
 
-    internal Item InnerItem { get; private set; }
+    public string Name
+    {
+      get { return item.Name; }
+    }
+
+    public TemplateFieldItem GetField(string fieldName)
+    {
+      var field = item.Children.FirstOrDefault(c => c.TemplateName == "Template field" && string.Equals(c.Name, fieldName, StringComparison.OrdinalIgnoreCase));
+      return field != null ? new TemplateFieldItem(field) : null;
+    }
+  }
+
+  // Whether an item is locked: its "__Lock" field names the owner.
+  public class ItemLocking
+  {
+    private readonly Item item;
+
+    internal ItemLocking(Item item)
+    {
+      this.item = item;
+    }
+
+    public bool Lock()
+    {
+      item.Fields["__Lock"].Value = "<r owner=\"" + Context.User.Name + "\" date=\"" + DateUtil.IsoNow + "\" />";
+      return true;
+    }
+
+    public bool Unlock()
+    {
+      item.Fields["__Lock"].Value = "<r />";
+      return true;
+    }
+  }
+
+  // The item's place in its workflow.
+  public class ItemState
+  {
+    private readonly Item item;
+
+    internal ItemState(Item item)
+    {
+      this.item = item;
+    }
+
+    public Sitecore.Workflows.IWorkflow GetWorkflow()
+    {
+      return item.Database.WorkflowProvider.GetWorkflow(item);
+    }
+
+    public Sitecore.Workflows.WorkflowState GetWorkflowState()
+    {
+      var workflow = GetWorkflow();
+      return workflow != null ? workflow.GetState(item) : null;
+    }
+  }
+
+  // A media library item; its data is the "Blob" field (base64), or the file at "File Path" (file based).
+  public class MediaItem : CustomItemBase
+  {
+    public MediaItem(Item item) : base(item)
+    {
+    }
+
+    public string FilePath
+    {
+      get { return InnerItem["File Path"]; }
+      set { InnerItem.Fields["File Path"].Value = value; }
+    }
+
+    public bool FileBased
+    {
+      get { return FilePath.Length > 0; }
+    }
+
+    public string Extension
+    {
+      get { return InnerItem["Extension"]; }
+    }
+
+    public void BeginEdit()
+    {
+      InnerItem.Editing.BeginEdit();
+    }
+
+    public void EndEdit()
+    {
+      InnerItem.Editing.EndEdit();
+    }
 
     public static implicit operator MediaItem(Item item)
     {

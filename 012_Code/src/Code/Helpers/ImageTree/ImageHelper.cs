@@ -22,7 +22,7 @@ using Sitecore.PriveVo.WebServices.Workflows;
 using WebDB = Sitecore.Configuration.Factory;
 
 namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree {
-  public class ImageHelper {
+  public static class ImageHelper {
     public static ImageTreeNode CreatePrintImageItem(Item item, Item rootItem, Sitecore.Security.Accounts.User user) {
       return CreatePrintImageItem(item, rootItem, user, string.Empty, string.Empty, false);
     }
@@ -107,7 +107,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree {
     public static MediaTreeNode CreateMediaItem(Item item, Item rootItem, Sitecore.Security.Accounts.User user,
                                                 string clientLanguage, string contentLanguage, bool loadMeta) {
       var node = new MediaTreeNode {
-        NodeType = TreeNodeType.Media,
+        NodeType = TreeNodeType.MediaFile,
         Language = item.Language.Name,
         HasLanguageVersion = (item.Versions.Count != 0)
       };
@@ -194,10 +194,10 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree {
         
         Item rootItemForSecurity = null;
         switch (treeType) {
-          case MediaTreeType.MediaItems:
+          case MediaTreeType.Media:
             rootItemForSecurity = UserHelper.GetUserMediaStartItem(userItem);
             break;
-          case MediaTreeType.Images:
+          case MediaTreeType.Image:
            rootItemForSecurity = UserHelper.GetUserImagesStartItem(userItem);
             break;
         }
@@ -250,7 +250,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree {
       return true;
     }
 
-    public static int GetImageDimension(Item item, string fieldName) {
+    public static int GetImageDimension(this Item item, string fieldName) {
       item.Fields.ReadAll();
       int result;
       if (item.Fields[fieldName] != null && !string.IsNullOrEmpty(item.Fields[fieldName].Value) && int.TryParse(item.Fields[fieldName].Value, out result)) {
@@ -287,7 +287,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree {
       return SitecoreHelper.GetFullPath(sitecoreDatabase, item, fieldName, partPath);
     }
 
-    public static DateTime GetLastUpdatedTime(Item item) {
+    public static DateTime GetLastUpdatedTime(this Item item) {
       DateTime updated = DateTime.MinValue;
       try {
         Item[] versions = item.Versions.GetVersions(true);

@@ -40,7 +40,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
     {
       try
       {
-        return ImageTreeManager.GetImageTree(username, true, ImageTreeLoadType.Full, true, nodeToExpandID, contentLanguage);
+        return ImageTreeManager.GetImageTree(username, true, ImageTreeLoadType.ImagesAndFiles, true, nodeToExpandID, contentLanguage);
       }
       catch
       {        
@@ -52,7 +52,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
     {
       try
       {
-        return ImageTreeManager.GetChildNodes(nodeID, userName, contentLanguage, ImageTreeLoadType.Full, treeType, SilverlightConfigHandler.MediaSettings.HasWorkbox, false);
+        return ImageTreeManager.GetChildNodes(nodeID, userName, contentLanguage, ImageTreeLoadType.ImagesAndFiles, treeType, SilverlightConfigHandler.MediaSettings.HasWorkbox, false);
       }
       catch
       {
@@ -65,7 +65,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
     {
       try
       {
-        return ImageTreeManager.Search(rootItemID, userName, contentLanguage, ImageTreeLoadType.Full, templates, searchTerms, false);
+        return ImageTreeManager.Search(rootItemID, userName, contentLanguage, ImageTreeLoadType.ImagesAndFiles, templates, searchTerms, false);
       }
       catch
       {        
@@ -167,7 +167,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
 
     public override string GetWarningMessage(string path, string userName, string clientLanguage)
     {
-      return LocalizationManager.GetMessage(path, PrintApplicationType.MediaEditor, userName, clientLanguage);
+      return LocalizationManager.GetMessage(path, PrintApplicationType.MediaManager, userName, clientLanguage);
     }
     public override MediaProcessingJob MediaProcessingJobByID(string mediaJobId, string language)
     {

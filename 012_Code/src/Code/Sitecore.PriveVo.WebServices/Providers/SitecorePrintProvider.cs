@@ -159,7 +159,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
       var imagesRoot = ProjectManager.GetImagesStartItem(currentNodeId, contentLanguage);
       if (imagesRoot == null)
       {
-        return ImageTreeManager.GetImageTree(username, addSearchNode, ImageTreeLoadType.RootOnly, false, forPrint, nodeToExpandId, contentLanguage);
+        return ImageTreeManager.GetImageTree(username, addSearchNode, ImageTreeLoadType.Images, false, forPrint, nodeToExpandId, contentLanguage);
       }
       return ImageTreeManager.GetImageTree(username, nodeToExpandId, imagesRoot, contentLanguage);      
     }
@@ -168,7 +168,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
     {
       try
       {
-        return ImageTreeManager.GetChildNodes(nodeId, userName, contentLanguage, ImageTreeLoadType.RootOnly, MediaTreeType.Grid, false, forPrint);
+        return ImageTreeManager.GetChildNodes(nodeId, userName, contentLanguage, ImageTreeLoadType.Images, MediaTreeType.Default, false, forPrint);
       }
       catch
       {        

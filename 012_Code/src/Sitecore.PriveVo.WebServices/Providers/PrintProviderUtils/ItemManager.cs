@@ -49,7 +49,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
                     if (parentItem == null)
                         return;
 
-                    if (nodeType == TreeNodeType.Publication)
+                    if (nodeType == TreeNodeType.ProjectDocuments)
                     {
                         parentItem = ProjectManager.GetBook(parentItem);
                         if (parentItem == null)
@@ -678,10 +678,10 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
                 case TreeNodeType.Document:
                     branch = SilverlightConfigHandler.PrintSettings.DocumentBranch;
                     break;
-                case TreeNodeType.Publication:
+                case TreeNodeType.ProjectDocuments:
                     branch = SilverlightConfigHandler.PrintSettings.FolderTemplates + "Documents folder";
                     break;
-                case TreeNodeType.Page:
+                case TreeNodeType.Pages:
                     branch = SilverlightConfigHandler.PrintSettings.FolderTemplates + "Pages folder";
                     break;
             }

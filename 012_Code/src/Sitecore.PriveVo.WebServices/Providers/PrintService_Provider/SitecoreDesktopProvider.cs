@@ -11,12 +11,10 @@ using Sitecore.PriveVo.Models.Projects;
 using Sitecore.PriveVo.Models.Skin;
 using Sitecore.PriveVo.Models.UI;
 using Sitecore.PriveVo.Models.WebEditor;
-using Sitecore.PriveVo.WebServices.Constants;
 using Sitecore.PriveVo.WebServices.Helpers;
 using Sitecore.PriveVo.WebServices.Helpers.UI;
 using Sitecore.PriveVo.WebServices.Logging;
 using Sitecore.PriveVo.WebServices.Providers.DesktopProviderUtils;
-using Sitecore.PriveVo.WebServices.WebEditor;
 using Sitecore.PriveVo.WebServices.Workflows;
 using Sitecore.PriveVo.WebServices.Configuration;
 #endregion
@@ -110,13 +108,13 @@ namespace Sitecore.PriveVo.WebServices.Providers
             {
                 switch (menuType)
                 {
-                    case PrintToolbar.MainToolbar:
+                    case PrintToolbar.MainMenu:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.MainMenu;
                         break;
-                    case PrintToolbar.ViewToolbar:
+                    case PrintToolbar.ViewMenu:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.ViewMenu;
                         break;
-                    case PrintToolbar.PageContextMenu:
+                    case PrintToolbar.ContextMenu:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.ContextMenu;
                         break;
                     case PrintToolbar.FolderContextMenu:
@@ -128,61 +126,61 @@ namespace Sitecore.PriveVo.WebServices.Providers
                     case PrintToolbar.PagesContextMenu:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PagesContextMenu;
                         break;
-                    case PrintToolbar.PageMenu:
+                    case PrintToolbar.PageContextMenu:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PageContextMenu;
                         break;
                     case PrintToolbar.PageEditorToolBox:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PageEditorToolBox;
                         break;
-                    case PrintToolbar.AdditionalToolboxesPanel:
+                    case PrintToolbar.PageEditorAdditionalToolBox:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.AdditionalToolBoxesPanel;
                         break;
-                    case PrintToolbar.PageEditorToolBar:
+                    case PrintToolbar.PageEditor:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PageEditorToolBar;
                         break;
-                    case PrintToolbar.PageEditorUndoRedoPanel:
+                    case PrintToolbar.UndoRedo:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PageEditorUndoRedoPanel;
                         break;
-                    case PrintToolbar.PageEditorZoomToolBar:
+                    case PrintToolbar.Zoom:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PageEditorZoomToolBar;
                         break;
-                    case PrintToolbar.PageMetaToolBar:
+                    case PrintToolbar.MetaControl:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.ImageMetaToolBar;
                         break;
-                    case PrintToolbar.PageEditorLibraryToolBox:
+                    case PrintToolbar.WebEditorLibraryToolBox:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PageEditorLibraryToolBoxMenu;
                         break;
-                    case PrintToolbar.PageEditorStructureToolBox:
+                    case PrintToolbar.WebEditorStructureToolBox:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PageEditorStructureToolBoxMenu;
                         break;
-                    case PrintToolbar.PageEditorPagesToolBox:
+                    case PrintToolbar.WebEditorPagesToolBox:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.PageEditorPagesToolBoxMenu;
                         break;
                     case PrintToolbar.RichTextEditor:
                         itemIdValue = SilverlightConfigHandler.PrintSettings.RichTextEditorToolbar;
                         break;
-                    case PrintToolbar.MediaMainToolbar:
+                    case PrintToolbar.MediaMainMenu:
                         itemIdValue = SilverlightConfigHandler.MediaSettings.MainToolbar;
                         break;
                     case PrintToolbar.MediaFolderContextMenu:
                         itemIdValue = SilverlightConfigHandler.MediaSettings.FolderContextMenu;
                         break;
-                    case PrintToolbar.MediaImageTreeContextMenu:
+                    case PrintToolbar.FileContextMenu:
                         itemIdValue = SilverlightConfigHandler.MediaSettings.FileContextMenu;
                         break;
-                    case PrintToolbar.MediaEditorViewToolBar:
+                    case PrintToolbar.MediaViewMenu:
                         itemIdValue = SilverlightConfigHandler.MediaSettings.ViewToolBar;
                         break;
-                    case PrintToolbar.MediaEditorTreeContextMenu:
+                    case PrintToolbar.MediaContextMenu:
                         itemIdValue = SilverlightConfigHandler.MediaSettings.MediaContextMenu;
                         break;
-                    case PrintToolbar.MediaMetaToolBar:
+                    case PrintToolbar.MediaMetaControl:
                         itemIdValue = SilverlightConfigHandler.MediaSettings.ImageMetaToolBar;
                         break;
-                    case PrintToolbar.ImageEditorToolBar:
+                    case PrintToolbar.ImageEditor:
                         itemIdValue = SilverlightConfigHandler.MediaSettings.ImageEditorToolBar;
                         break;
-                    case PrintToolbar.ImageEditorUndoRedoPanel:
+                    case PrintToolbar.MediaUndoRedo:
                         itemIdValue = SilverlightConfigHandler.MediaSettings.UndoRedoToolBar;
                         break;
                     case PrintToolbar.MediaRichTextEditor:

@@ -9,7 +9,6 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
   using Sitecore.Data.Items;
   using Sitecore.Data.Managers;
   using Sitecore.Diagnostics;
-  using Sitecore.Diagnostics.PerformanceCounters;
   using Sitecore.Globalization;
   using Sitecore.Links;
   using Sitecore.PriveVo.Configuration;
@@ -17,7 +16,6 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
   using Sitecore.PriveVo.Models.Enums;
   using Sitecore.PriveVo.Models.UI;
   using Sitecore.PriveVo.WebServices.Configuration;
-  using Sitecore.PriveVo.WebServices.Extensions;
   using Sitecore.PriveVo.WebServices.Logging;
   using Sitecore.Resources.Media;
   using Sitecore.Security.Accounts;
@@ -122,8 +120,8 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
 
           switch (loadType)
           {
-            case ImageTreeLoadType.Image:
-              PrintTreeNode imagesRootNode = LoadTree(currentUser, loadType, MediaTreeType.Images, forPrint, nodeToExpand);
+            case ImageTreeLoadType.Images:
+              PrintTreeNode imagesRootNode = LoadTree(currentUser, loadType, MediaTreeType.Image, forPrint, nodeToExpand);
               if (imagesRootNode != null)
               {
                 imagesRootNode.AllowWrite = false;
@@ -132,7 +130,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
               }
 
               break;
-            case ImageTreeLoadType.Media:
+            case ImageTreeLoadType.Files:
               PrintTreeNode mediaRootNode = LoadTree(currentUser, loadType, MediaTreeType.Media, forPrint, nodeToExpand);
               if (mediaRootNode != null)
               {
@@ -142,7 +140,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
               }
 
               break;
-            case ImageTreeLoadType.Both:
+            case ImageTreeLoadType.ImagesAndFiles:
 
               Item userMedaStartItem = UserHelper.GetUserMediaStartItem(currentUser);
               Item userImagesStartItem = UserHelper.GetUserImagesStartItem(currentUser);
@@ -152,7 +150,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
                 userMedaStartItem.Paths.IsAncestorOf(userImagesStartItem) ||
                 userMedaStartItem.Paths.IsDescendantOf(userImagesStartItem)))
               {
-                PrintTreeNode imagesAndMediaRootNode = LoadTree(currentUser, loadType, MediaTreeType.Combined, forPrint, nodeToExpand);
+                PrintTreeNode imagesAndMediaRootNode = LoadTree(currentUser, loadType, MediaTreeType.Default, forPrint, nodeToExpand);
                 if (imagesAndMediaRootNode != null)
                 {
                   imagesAndMediaRootNode.AllowWrite = false;
@@ -162,7 +160,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
               }
               else
               {
-                PrintTreeNode imagesRootNode2 = LoadTree(currentUser, loadType, MediaTreeType.Images, forPrint, nodeToExpand);
+                PrintTreeNode imagesRootNode2 = LoadTree(currentUser, loadType, MediaTreeType.Image, forPrint, nodeToExpand);
                 if (imagesRootNode2 != null)
                 {
                   imagesRootNode2.AllowWrite = false;
@@ -183,7 +181,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
 
           if (addSearchNode)
           {
-            PrintTreeNode searchRoot = ItemHelper.GetContainerRootNode(currentUser, contentLanguage, null, SilverlightConfigHandler.MediaSettings.SearchNode, TreeNodeType.SearchContainer);
+            PrintTreeNode searchRoot = ItemHelper.GetContainerRootNode(currentUser, contentLanguage, null, SilverlightConfigHandler.MediaSettings.SearchNode, TreeNodeType.Search);
             if (searchRoot != null)
             {
               result.AddRootNode(searchRoot);
@@ -312,7 +310,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
 
           parents.Reverse();
 
-          PrintTreeNode imagesRootNode = LoadTreeNode(startItem, currentUser, startItem, ImageTreeLoadType.Image, MediaTreeType.Images, true, parents, SilverlightConfigHandler.CommonSettings.TreeLoadDepth);
+          PrintTreeNode imagesRootNode = LoadTreeNode(startItem, currentUser, startItem, ImageTreeLoadType.Images, MediaTreeType.Image, true, parents, SilverlightConfigHandler.CommonSettings.TreeLoadDepth);
           if (imagesRootNode != null)
           {
             imagesRootNode.AllowWrite = false;
@@ -407,7 +405,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
         case MediaTreeType.Media:
           startItem = userMediaStartItem;
           break;
-        case MediaTreeType.Images:
+        case MediaTreeType.Image:
           startItem = userImagesStartItem;
           break;
 
@@ -480,12 +478,12 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
                 userMedaStartItem.Paths.IsAncestorOf(userImagesStartItem) ||
                 userMedaStartItem.Paths.IsDescendantOf(userImagesStartItem)))
             {
-              Item startItem = ImageTreeManager.GetStartItem(MediaTreeType.Combined, userItem);
+              Item startItem = ImageTreeManager.GetStartItem(MediaTreeType.Default, userItem);
               if (rootItemID == Guid.Empty)
               {
                 if (startItem != null)
                 {
-                  startItemsDictionary.Add(startItem, MediaTreeType.Combined);
+                  startItemsDictionary.Add(startItem, MediaTreeType.Default);
                 }
               }
               else
@@ -498,7 +496,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
 
                 if (startItem != null && entryItem.Paths.IsDescendantOf(startItem))
                 {
-                  startItemsDictionary.Add(entryItem, MediaTreeType.Combined);
+                  startItemsDictionary.Add(entryItem, MediaTreeType.Default);
                 }
               }
             }
@@ -513,7 +511,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
 
                 if (userImagesStartItem != null)
                 {
-                  startItemsDictionary.Add(userImagesStartItem, MediaTreeType.Images);
+                  startItemsDictionary.Add(userImagesStartItem, MediaTreeType.Image);
                 }
               }
               else
@@ -531,7 +529,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
 
                 if (userImagesStartItem != null && entryItem.Paths.IsDescendantOf(userImagesStartItem))
                 {
-                  startItemsDictionary.Add(entryItem, MediaTreeType.Images);
+                  startItemsDictionary.Add(entryItem, MediaTreeType.Image);
                 }
               }
             }
@@ -621,7 +619,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
                      new PrintTreeNode()
                      {
                        NodeType = TreeNodeType.Folder,
-                       TreeType = MediaTreeType.Combined,
+                       TreeType = MediaTreeType.Default,
                        Language = item.Language.Name,
                        HasLanguageVersion = !(item.Versions.Count == 0)
                      };
@@ -647,7 +645,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
 
             if (result != null)
             {
-              ImageHelper.CreatePrintTreeNodeAttributes(userItem, result, item, MediaTreeType.Combined, SilverlightConfigHandler.MediaSettings.HasWorkbox);
+              ImageHelper.CreatePrintTreeNodeAttributes(userItem, result, item, MediaTreeType.Default, SilverlightConfigHandler.MediaSettings.HasWorkbox);
             }
 
             return result;
@@ -774,21 +772,21 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
                 shouldBeRemoved &= printTreeNode.ChildNodes.Count == 0;
                 break;
               case "PriveVo Image":
-                if ((loadType == ImageTreeLoadType.Both || loadType == ImageTreeLoadType.Image) && ImageHelper.IsPrintImage(item, forPrint))
+                if ((loadType == ImageTreeLoadType.ImagesAndFiles || loadType == ImageTreeLoadType.Images) && ImageHelper.IsPrintImage(item, forPrint))
                 {
                   printTreeNode = ImageHelper.CreatePrintImageItem(item, rootItem, userItem);
                 }
 
                 break;
               case "Pdf":
-                if (loadType == ImageTreeLoadType.Both || loadType == ImageTreeLoadType.Media)
+                if (loadType == ImageTreeLoadType.ImagesAndFiles || loadType == ImageTreeLoadType.Files)
                 {
                   printTreeNode = ImageHelper.CreatePdfItem(item, rootItem, userItem);
                 }
 
                 break;
               default:
-                if (loadType == ImageTreeLoadType.Both || loadType == ImageTreeLoadType.Media)
+                if (loadType == ImageTreeLoadType.ImagesAndFiles || loadType == ImageTreeLoadType.Files)
                 {
                   printTreeNode = ImageHelper.CreateMediaItem(item, rootItem, userItem);
                 }
@@ -852,21 +850,21 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
                     };
                 break;
               case "PriveVo Image":
-                if ((loadType == ImageTreeLoadType.Both || loadType == ImageTreeLoadType.Image) && ImageHelper.IsPrintImage(item, forPrint))
+                if ((loadType == ImageTreeLoadType.ImagesAndFiles || loadType == ImageTreeLoadType.Images) && ImageHelper.IsPrintImage(item, forPrint))
                 {
                   printTreeNode = ImageHelper.CreatePrintImageItem(item, rootItem, userItem);
                 }
 
                 break;
               case "Pdf":
-                if (loadType == ImageTreeLoadType.Both || loadType == ImageTreeLoadType.Media)
+                if (loadType == ImageTreeLoadType.ImagesAndFiles || loadType == ImageTreeLoadType.Files)
                 {
                   printTreeNode = ImageHelper.CreatePdfItem(item, rootItem, userItem);
                 }
 
                 break;
               default:
-                if (loadType == ImageTreeLoadType.Both || loadType == ImageTreeLoadType.Media)
+                if (loadType == ImageTreeLoadType.ImagesAndFiles || loadType == ImageTreeLoadType.Files)
                 {
                   printTreeNode = ImageHelper.CreateMediaItem(item, rootItem, userItem);
                 }

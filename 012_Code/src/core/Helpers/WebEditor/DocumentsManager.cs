@@ -14,7 +14,6 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
     using Sitecore.PriveVo.Models.WebEditor.Enums;
     using Sitecore.PriveVo.PublishingEngine;
     using Sitecore.PriveVo.WebServices.Configuration;
-    using Sitecore.PriveVo.WebServices.Extensions;
     using Sitecore.PriveVo.WebServices.Helpers;
     using Sitecore.PriveVo.WebServices.Logging;
     using Sitecore.PriveVo.WebServices.Workflows;
@@ -830,8 +829,8 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
                                     break;
                                 case "Mode":
                                     swatch.ColorMode = node.InnerText == "RGB"
-                                                           ? PrintWebEditorColorMode.RGB
-                                                           : PrintWebEditorColorMode.CMYK;
+                                                           ? PrintWebEditorColorMode.Rgb
+                                                           : PrintWebEditorColorMode.Cmyk;
                                     break;
                             }
                         }
@@ -1262,7 +1261,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
                 {
                     var textItem = webEditorItem as PrintWebEditorTextFrame;
 
-                    if (textItem != null && textItem.Text.ContentType == PrintWebEditorContentType.Text)
+                    if (textItem != null && textItem.Text.ContentType == PrintWebEditorContentType.PrintText)
                     {
                         if (item.Fields["StaticContent"] != null && item.Fields["StaticContent"].Value == "1")
                         {

@@ -21,7 +21,7 @@ namespace Sitecore.PriveVo.WebServices.Handlers
         public void ProcessRequest(HttpContext context)
         {
             string fileName = context.Request["fileName"];
-            fileName = !string.IsNullOrEmpty(fileName) ? fileName.Replace("/", @"\") : string.Empty;
+            fileName = !string.IsNullOrEmpty(fileName) ? fileName.Replace('/', System.IO.Path.DirectorySeparatorChar) : string.Empty;
 
             try
             {
@@ -31,7 +31,7 @@ namespace Sitecore.PriveVo.WebServices.Handlers
                                                      fileName);
 
                     var fileInfo = new System.IO.FileInfo(filePath);
-                    var rootPath = System.IO.Path.GetFullPath(WebConfigHandler.PriveVoEngineSettings.ProjectsFolder).TrimEnd('\\') + @"\";
+                    var rootPath = System.IO.Path.GetFullPath(WebConfigHandler.PriveVoEngineSettings.ProjectsFolder).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
                     if (fileInfo.Exists && fileInfo.FullName.StartsWith(rootPath, StringComparison.OrdinalIgnoreCase))
                     {
                         using (System.IO.FileStream stream = fileInfo.OpenRead())

@@ -100,11 +100,11 @@ namespace Sitecore.PriveVo.WebServices.Handlers
                   var media = MediaManager.GetMedia((MediaItem)item);
                   using (var medStream = media.GetStream().Stream)
                   {
-                    var medEntry = zipFile.AddEntry(downloadFilename + "_thumb." + media.Extension, string.Empty, medStream);
+                    var medEntry = zipFile.AddEntry(downloadFilename + "_thumb." + media.Extension, medStream);
                     medEntry.Comment = "Lowres";
                     using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                     {
-                      var fileEntry = zipFile.AddEntry(downloadFilename + Path.GetExtension(path), string.Empty, stream);
+                      var fileEntry = zipFile.AddEntry(downloadFilename + Path.GetExtension(path), stream);
                       fileEntry.Comment = "Highres";
                       zipFile.Comment = downloadFilename;
 

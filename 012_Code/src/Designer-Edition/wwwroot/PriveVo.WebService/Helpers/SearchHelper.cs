@@ -84,7 +84,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 				int termIndex = 0;
 				foreach (SearchTerm term in searchTerms)
 				{
-					if (term.Field == SearchField.ID)
+					if (term.Field == SearchField.IDNumber)
 						continue;
 					if (termIndex > 0)
 					{
@@ -97,7 +97,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 							nameFilter.AppendFormat("@@name = '%{0}%'", term.Value);
 							nameFilter.Append(" or ");
 							nameFilter.AppendFormat("@__Display name = '%{0}%'", term.Value);
-							SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.ID);
+							SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.IDNumber);
 							if (idTerm != null)
 							{
 								nameFilter.Append(" or ");
@@ -107,11 +107,11 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 							queryBuilder.AppendFormat("({0})", nameFilter);
 							break;
 
-						case SearchField.CreateDate:
+						case SearchField.CreatedDate:
 							queryBuilder.AppendFormat("@__Created >= '{0}' and @__Created <= '{1}'", (term.MinValue ?? "00000101"), (term.MaxValue ?? "99990101"));
 							break;
 
-						case SearchField.ModifiedDate:
+						case SearchField.UpdatedDate:
 							queryBuilder.AppendFormat("@__Updated >= '{0}' and @__Updated <= '{1}'", (term.MinValue ?? "00000101"), (term.MaxValue ?? "99990101"));
 							break;
 
@@ -141,7 +141,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 					int termIndex = 0;
 					foreach (SearchTerm term in searchTerms)
 					{
-						if (term.Field == SearchField.ID)
+						if (term.Field == SearchField.IDNumber)
 							continue;
 						if (termIndex > 0)
 						{
@@ -154,7 +154,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 								nameFilter.AppendFormat("@@name = '%{0}%'", term.Value);
 								nameFilter.Append(" or ");
 								nameFilter.AppendFormat("@__Display name = '%{0}%'", term.Value);
-								SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.ID);
+								SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.IDNumber);
 								if (idTerm != null)
 								{
 									nameFilter.Append(" or ");
@@ -164,10 +164,10 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 								queryBuilder.AppendFormat("({0})", nameFilter);
 
 								break;
-							case SearchField.CreateDate:
+							case SearchField.CreatedDate:
 								queryBuilder.AppendFormat("@__Created >= '{0}' and @__Created <= '{1}'", (term.MinValue ?? "00000101"), (term.MaxValue ?? "99990101"));
 								break;
-							case SearchField.ModifiedDate:
+							case SearchField.UpdatedDate:
 								queryBuilder.AppendFormat("@__Updated >= '{0}' and @__Updated <= '{1}'", (term.MinValue ?? "00000101"), (term.MaxValue ?? "99990101"));
 								break;
 						}
@@ -211,7 +211,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 				{
 					foreach (SearchTerm term in searchTerms)
 					{
-						if (term.Field == SearchField.ID)
+						if (term.Field == SearchField.IDNumber)
 							continue;
 						if (termIndex > 0)
 						{
@@ -224,7 +224,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 								nameFilter.AppendFormat("@@name = '%{0}%'", term.Value);
 								nameFilter.Append(" or ");
 								nameFilter.AppendFormat("@__Display name = '%{0}%'", term.Value);
-								SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.ID);
+								SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.IDNumber);
 								if (idTerm != null)
 								{
 									nameFilter.Append(" or ");
@@ -234,10 +234,10 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 								queryBuilder.AppendFormat("({0})", nameFilter);
 
 								break;
-							case SearchField.CreateDate:
+							case SearchField.CreatedDate:
 								queryBuilder.AppendFormat("@__Created >= '{0}' and @__Created <= '{1}'", (term.MinValue ?? "00000101"), (term.MaxValue ?? "99990101"));
 								break;
-							case SearchField.ModifiedDate:
+							case SearchField.UpdatedDate:
 								queryBuilder.AppendFormat("@__Updated >= '{0}' and @__Updated <= '{1}'", (term.MinValue ?? "00000101"), (term.MaxValue ?? "99990101"));
 								break;
 						}
@@ -311,9 +311,9 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 							combinedQuery.Add(new FullTextQuery(val.ToLower()), QueryOccurance.Must);
 						}
 						break;
-					case SearchField.CreateDate:
-					case SearchField.ModifiedDate:
-						var fieldName = searchTerm.Field == SearchField.CreateDate ? "_created" : "_updated";
+					case SearchField.CreatedDate:
+					case SearchField.UpdatedDate:
+						var fieldName = searchTerm.Field == SearchField.CreatedDate ? "_created" : "_updated";
 						var startDate = searchTerm.MinValue != null ? searchTerm.MinValue.ToString() : string.Empty;
 						var endDate = searchTerm.MaxValue != null ? searchTerm.MaxValue.ToString() : string.Empty;
 						string dateClaus = GetDateRangeCaluse(startDate, endDate);

@@ -35,31 +35,31 @@ namespace Sitecore.PriveVo.WebServices.Helpers.UI
 
             switch (gridType)
             {
-                case GridType.GridImage:
+                case GridType.Images:
                     path = SilverlightConfigHandler.MediaSettings.ImageGridColumns;
                     break;
-                case GridType.ImageSearch:
+                case GridType.SearchImages:
                     path = SilverlightConfigHandler.MediaSettings.ImageSearchGridColumns;
                     break;
-                case GridType.Workbox:
+                case GridType.MediaWorkbox:
                     path = SilverlightConfigHandler.MediaSettings.WorkboxGridColumns;
                     break;
-                case GridType.ProjectsGrid:
+                case GridType.Projects:
                     path = SilverlightConfigHandler.PrintSettings.ProjectsGridColumns;
                     break;
-                case GridType.ProjectsSearch:
+                case GridType.SearchProjects:
                     path = SilverlightConfigHandler.PrintSettings.SearchProjectsGridColumns;
                     break;
-                case GridType.ProjectWorkbox:
+                case GridType.ProjectsWorkbox:
                     path = SilverlightConfigHandler.PrintSettings.ProjectsWorkboxGridColumns;
                     break;
                 case GridType.PageData:
                     path = SilverlightConfigHandler.PrintSettings.PageDataGridColumns;
                     break;
-                case GridType.PagesGrid:
+                case GridType.Pages:
                     path = SilverlightConfigHandler.PrintSettings.PagesGridColumns;
                     break;
-                case GridType.DocumentsGrid:
+                case GridType.Documents:
                     path = SilverlightConfigHandler.PrintSettings.DocumentsGridColumns;
                     break;
             }
@@ -128,7 +128,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.UI
                 column.HeaderText = langVersion.Fields["Header Text"].Value;
             }
 
-            column.ColumnType = GridColumnType.GridText;
+            column.ColumnType = GridColumnType.Text;
 
             if (langVersion.Fields["Type"] != null && !string.IsNullOrEmpty(langVersion.Fields["Type"].Value))
             {
@@ -139,16 +139,16 @@ namespace Sitecore.PriveVo.WebServices.Helpers.UI
                     switch (type.Name.ToLower())
                     {
                         case "text":
-                            column.ColumnType = GridColumnType.GridText;
+                            column.ColumnType = GridColumnType.Text;
                             break;
                         case "date":
                             column.ColumnType = GridColumnType.Date;
                             break;
                         case "image":
-                            column.ColumnType = GridColumnType.GridImage;
+                            column.ColumnType = GridColumnType.Image;
                             break;
                         case "bool":
-                            column.ColumnType = GridColumnType.GridBoolean;
+                            column.ColumnType = GridColumnType.Bool;
                             break;
                     }
                 }

@@ -12,7 +12,6 @@ using Sitecore.Diagnostics;
 using Sitecore.Data;
 using Sitecore.Data.Fields;
 using Sitecore.Data.Items;
-using Sitecore.Data.Query;
 
 using Sitecore.PriveVo.Configuration;
 
@@ -112,7 +111,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 				}
 			}
 
-			process.UploadType = MediaUploadType.DropLink;
+			process.UploadType = MediaUploadType.PrintImage;
 			if (item.Fields["Upload Type"] != null)
 			{
 				if (item.Fields["Upload Type"].Type.ToLower() == "droplink" || item.Fields["Upload Type"].Type.ToLower() == "droplist")
@@ -126,10 +125,10 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 								process.UploadType = MediaUploadType.File;
 								break;
 							case "privevo image":
-								process.UploadType = MediaUploadType.DropLink;
+								process.UploadType = MediaUploadType.PrintImage;
 								break;
 							case "pdf":
-								process.UploadType = MediaUploadType.PDF;
+								process.UploadType = MediaUploadType.Pdf;
 								break;
 							default:
 								process.UploadType = MediaUploadType.File;
@@ -195,8 +194,8 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 		internal static String GetMediaNameExtention(MediaProcessingJob process)
 		{
 			var nameExtention = string.Empty;
-            MediaProcessingJobItem mediaProcessingJobItem = process.Items.Find(p => p.Type == MediaProcessingJobItemType.MetaData);
-            if (mediaProcessingJobItem != null && (mediaProcessingJobItem.Type == MediaProcessingJobItemType.MetaData && mediaProcessingJobItem.Checks.ContainsKey("field name") && mediaProcessingJobItem.Checks.ContainsKey("field value")) && (mediaProcessingJobItem.Checks.ContainsKey("append to file name") && mediaProcessingJobItem.Checks["append to file name"] == "1"))
+            MediaProcessingJobItem mediaProcessingJobItem = process.Items.Find(p => p.Type == MediaProcessingJobItemType.FillField);
+            if (mediaProcessingJobItem != null && (mediaProcessingJobItem.Type == MediaProcessingJobItemType.FillField && mediaProcessingJobItem.Checks.ContainsKey("field name") && mediaProcessingJobItem.Checks.ContainsKey("field value")) && (mediaProcessingJobItem.Checks.ContainsKey("append to file name") && mediaProcessingJobItem.Checks["append to file name"] == "1"))
             {
                 if (ID.IsID(mediaProcessingJobItem.Checks["field value"]))
                 {
@@ -252,68 +251,68 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 				switch (processItem.Key.ToLower())
 				{
 					case "p_check file size":
-						processItem.Type = MediaProcessingJobItemType.CheckSize;
-						processItem.ActionType = MediaProcessingJobActionType.Checker;
+						processItem.Type = MediaProcessingJobItemType.FileSize;
+						processItem.ActionType = MediaProcessingJobActionType.Check;
 						processItem.Priority = 1;
 						break;
 
 					case "p_check input file":
-						processItem.Type = MediaProcessingJobItemType.CheckInputFile;
-						processItem.ActionType = MediaProcessingJobActionType.Checker;
+						processItem.Type = MediaProcessingJobItemType.FileType;
+						processItem.ActionType = MediaProcessingJobActionType.Check;
 						processItem.Priority = 2;
 						break;
 
 					case "p_check pages count":
-						processItem.Type = MediaProcessingJobItemType.CheckFilePagesCount;
-						processItem.ActionType = MediaProcessingJobActionType.Checker;
+						processItem.Type = MediaProcessingJobItemType.PagesCount;
+						processItem.ActionType = MediaProcessingJobActionType.Check;
 						processItem.Priority = 3;
 						break;
 
 					case "p_check resolution high or low":
-						processItem.Type = MediaProcessingJobItemType.CheckResolutionHighOrLow;
-						processItem.ActionType = MediaProcessingJobActionType.Checker;
+						processItem.Type = MediaProcessingJobItemType.Resolution;
+						processItem.ActionType = MediaProcessingJobActionType.Check;
 						processItem.Priority = 4;
 						break;
 
 					case "p_convert highres":
-						processItem.Type = MediaProcessingJobItemType.ConvertHighres;
-						processItem.ActionType = MediaProcessingJobActionType.Converter;
+						processItem.Type = MediaProcessingJobItemType.ConvertHighRes;
+						processItem.ActionType = MediaProcessingJobActionType.Convertion;
 						processItem.Priority = 5;
 						break;
 
 					case "p_convert image":
-						processItem.Type = MediaProcessingJobItemType.ConvertImage;
-						processItem.ActionType = MediaProcessingJobActionType.Converter;
+						processItem.Type = MediaProcessingJobItemType.Convert;
+						processItem.ActionType = MediaProcessingJobActionType.Convertion;
 						processItem.Priority = 6;
 						break;
 
 					case "p_change resolution":
 						processItem.Type = MediaProcessingJobItemType.ChangeResolution;
-						processItem.ActionType = MediaProcessingJobActionType.Converter;
+						processItem.ActionType = MediaProcessingJobActionType.Convertion;
 						processItem.Priority = 7;
 						break;
 
 					case "p_color_conversions":
-						processItem.Type = MediaProcessingJobItemType.ColorConversions;
-						processItem.ActionType = MediaProcessingJobActionType.Converter;
+						processItem.Type = MediaProcessingJobItemType.ColorConvert;
+						processItem.ActionType = MediaProcessingJobActionType.Convertion;
 						processItem.Priority = 8;
 						break;
 
 					case "p_proportional resize":
 						processItem.Type = MediaProcessingJobItemType.ProportionalResize;
-						processItem.ActionType = MediaProcessingJobActionType.Converter;
+						processItem.ActionType = MediaProcessingJobActionType.Convertion;
 						processItem.Priority = 9;
 						break;
 
 					case "p_crop":
 						processItem.Type = MediaProcessingJobItemType.Crop;
-						processItem.ActionType = MediaProcessingJobActionType.Converter;
+						processItem.ActionType = MediaProcessingJobActionType.Convertion;
 						processItem.Priority = 10;
 						break;
 
 					case "p_fill field":
-						processItem.Type = MediaProcessingJobItemType.MetaData;
-						processItem.ActionType = MediaProcessingJobActionType.MetaData;
+						processItem.Type = MediaProcessingJobItemType.FillField;
+						processItem.ActionType = MediaProcessingJobActionType.Setting;
 						processItem.Priority = 11;
 						break;
 

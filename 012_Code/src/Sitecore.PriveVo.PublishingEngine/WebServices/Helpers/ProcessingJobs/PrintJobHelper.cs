@@ -13,12 +13,9 @@ using Sitecore.Globalization;
 using Sitecore.Security.Authentication;
 using Sitecore.Security.Accounts;
 using Sitecore.SecurityModel;
-using Sitecore.StringExtensions;
 using Sitecore.Resources.Media;
 using Sitecore.Sites;
-using Sitecore.Publishing;
 using Sitecore.Pipelines;
-using Sitecore.Pipelines.HttpRequest;
 
 using Sitecore.PriveVo.Configuration;
 
@@ -68,7 +65,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 					process.UseHighRes = item.Fields["Use High Resolution"].Value == "1";
 				}
 
-				process.ExportType = PrintProcessingJobExportType.PDF;
+				process.ExportType = PrintProcessingJobExportType.Pdf;
 				if (item.Fields["Export Type"] != null && item.Fields["Export Type"].Value != string.Empty)
 				{
 					var key = String.Empty;
@@ -85,7 +82,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 					switch (key.ToLower())
 					{
 						case "pdf":
-							process.ExportType = PrintProcessingJobExportType.PDF;
+							process.ExportType = PrintProcessingJobExportType.Pdf;
 							break;
 						case "flash":
 							process.ExportType = PrintProcessingJobExportType.Flash;

@@ -12,7 +12,6 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
   using Sitecore.Data.Items;
   using Sitecore.Data.Managers;
   using Sitecore.Globalization;
-  using Sitecore.Pipelines.HttpRequest;
   using Sitecore.PriveVo.Configuration;
   using Sitecore.PriveVo.Models.Common;
   using Sitecore.PriveVo.Models.Enums;
@@ -75,7 +74,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
           resultList.AddRootNode(projectNode);
         }
 
-        PrintTreeNode metaTreeNodeV2 = ItemHelper.GetContainerRootNode(userItem, contentLanguage, null, SilverlightConfigHandler.PrintSettings.SearchNode, TreeNodeType.ProjectSearch);
+        PrintTreeNode metaTreeNodeV2 = ItemHelper.GetContainerRootNode(userItem, contentLanguage, null, SilverlightConfigHandler.PrintSettings.SearchNode, TreeNodeType.Search);
         if (metaTreeNodeV2 != null)
         {
           resultList.AddRootNode(metaTreeNodeV2);
@@ -586,7 +585,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
               return searchResult;
             }
 
-            IDictionary<string, bool> searchedTemplates = new Dictionary<string, bool> { { "P_Page", true }, { "P_Document", true }, { "P_Project", true } };
+            var searchedTemplates = new Dictionary<string, bool> { { "P_Page", true }, { "P_Document", true }, { "P_Project", true } };
             var items = SearchHelper.Search(rootFolder, searchTerms, searchedTemplates);
             //  filter results
 
@@ -790,22 +789,22 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
           switch (item.Parent.TemplateName)
           {
             case "P_Book":
-              treeNode.NodeType = TreeNodeType.DocumentsFolder;
+              treeNode.NodeType = TreeNodeType.ProjectDocuments;
               break;
             case "P_Document":
-              treeNode.NodeType = TreeNodeType.PagesFolder;
+              treeNode.NodeType = TreeNodeType.Pages;
               break;
             default:
-              treeNode.NodeType = TreeNodeType.Node;
+              treeNode.NodeType = TreeNodeType.Folder;
               break;
           }
 
           break;
         case "Documents folder":
-          treeNode.NodeType = TreeNodeType.DocumentsFolder;
+          treeNode.NodeType = TreeNodeType.ProjectDocuments;
           break;
         case "Pages folder":
-          treeNode.NodeType = TreeNodeType.PagesFolder;
+          treeNode.NodeType = TreeNodeType.Pages;
           break;
         case "P_Project":
           treeNode.NodeType = TreeNodeType.Project;
@@ -969,14 +968,14 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
                 Item tempItem = item.Database.GetItem(item.ID, contentLanguage);
                 projectTreeNode = CreateProjectItem(tempItem, rootItem, userItem, false);
 
-                if (projectTreeNode.NodeType == TreeNodeType.Node)
+                if (projectTreeNode.NodeType == TreeNodeType.Folder)
                 {
                   projectTreeNode.HasChildren = FolderHasVisibleChildren(item, userItem);
                 }
 
                 if (item.HasChildren)
                 {
-                  if (level <= 0 && !parents.Exists(s => s == item.ID) && !(item.Name.ToLower() == "books") && !(item.TemplateName == "P_Book") && projectTreeNode.NodeType != TreeNodeType.DocumentsFolder && projectTreeNode.NodeType != TreeNodeType.PagesFolder && projectTreeNode.NodeType != TreeNodeType.Book && projectTreeNode.NodeType != TreeNodeType.Page)
+                  if (level <= 0 && !parents.Exists(s => s == item.ID) && !(item.Name.ToLower() == "books") && !(item.TemplateName == "P_Book") && projectTreeNode.NodeType != TreeNodeType.ProjectDocuments && projectTreeNode.NodeType != TreeNodeType.Pages && projectTreeNode.NodeType != TreeNodeType.Book && projectTreeNode.NodeType != TreeNodeType.Page)
                   {
                     break;
                   }
@@ -1388,9 +1387,9 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
 
       using (new UserSwitcher(userItem))
       {
-        string globalContentNodeName = LocalizationManager.GetMessage("/User Interface/Editor Control/Toolbox/Library/Library Header", PrintApplicationType.PrintClient, userName, contentLanguage);
-        string snippetsFolderName = LocalizationManager.GetMessage("/User Interface/Editor Control/Toolbox/Library/Snippets", PrintApplicationType.PrintClient, userName, contentLanguage);
-        string contentFolderNodeName = LocalizationManager.GetMessage("/User Interface/Editor Control/Toolbox/Library/Content", PrintApplicationType.PrintClient, userName, contentLanguage);
+        string globalContentNodeName = LocalizationManager.GetMessage("/User Interface/Editor Control/Toolbox/Library/Library Header", PrintApplicationType.PrintEditor, userName, contentLanguage);
+        string snippetsFolderName = LocalizationManager.GetMessage("/User Interface/Editor Control/Toolbox/Library/Snippets", PrintApplicationType.PrintEditor, userName, contentLanguage);
+        string contentFolderNodeName = LocalizationManager.GetMessage("/User Interface/Editor Control/Toolbox/Library/Content", PrintApplicationType.PrintEditor, userName, contentLanguage);
 
         PrintTreeNode rootNode = CreatePageDataRootNode(globalContentNodeName, Guid.Empty, contentLanguage);
 
@@ -1427,7 +1426,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
       var rootNode = new PrintTreeNode
       {
         ID = Guid.NewGuid(),
-        NodeType = TreeNodeType.Node,
+        NodeType = TreeNodeType.Folder,
         Name = rootName,
         DisplayName = rootName,
         IconPath = ItemHelper.GetIconPath(Configuration.SilverlightConfigHandler.CommonSettings.FolderIcon),

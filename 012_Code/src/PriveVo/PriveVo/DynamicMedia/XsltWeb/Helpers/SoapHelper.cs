@@ -12,7 +12,6 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 
     using Sitecore.Configuration;
     using System.Web;
-    using Sitecore.Logging;
     using Sitecore.PriveVo.Models.ProcessingJobs;
     using Sitecore.PriveVo.PublishingEngine.Helpers;
     using Sitecore.Security.Accounts;

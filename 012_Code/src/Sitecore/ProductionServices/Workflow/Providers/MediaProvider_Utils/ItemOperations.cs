@@ -23,7 +23,6 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
   using Sitecore.PriveVo.WebServices.Configuration;
   using Sitecore.PriveVo.WebServices.Helpers;
   using Sitecore.PriveVo.WebServices.Helpers.ImageTree;
-  using Sitecore.PriveVo.WebServices.Helpers.Media;
   using Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs;
   using Sitecore.PriveVo.WebServices.Logging;
   using Sitecore.PriveVo.WebServices.Workflows;
@@ -63,7 +62,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
 
     internal static MemoryStream GetStream(byte[] bytesArray, string originalFilePath, MediaUploadType type)
     {
-      if (bytesArray != null && bytesArray.Length > 0 && type != MediaUploadType.Document)
+      if (bytesArray != null && bytesArray.Length > 0 && type != MediaUploadType.File)
       {
         return new MemoryStream(bytesArray);
       }
@@ -228,7 +227,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
             }
 
             creatorOptions.KeepExisting = existingItem == null ? true : noReplace;
-            using (new LanguageSwitcher(LanguageHelper.GetLanguage(contentLanguage)))
+            using (new LanguageSwitcher(LanguageHelper.GetLanguage(contentLanguage, false)))
             {
               try
               {
@@ -255,7 +254,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
               }
 
               itemID = mediaItem.ID.Guid;
-              if (processItem.UploadType == MediaUploadType.Image)
+              if (processItem.UploadType == MediaUploadType.PrintImage)
               {
                 SetTemplateID(database, mediaItem);
               }
@@ -320,7 +319,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
           StoreLowRes(mediaItem, itemID, originalFilePath, originalFileName, previewExt, bytesArray, processItem, refItem);
 
           // now delete temporally originalFilePath and meta data xml
-          if (processItem.UploadType != MediaUploadType.Image)
+          if (processItem.UploadType != MediaUploadType.PrintImage)
           {
             if (deleteFiles)
             {
@@ -432,7 +431,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
               }
 
               itemID = mediaItem.ID.Guid;
-              if (processItem.UploadType == MediaUploadType.Image)
+              if (processItem.UploadType == MediaUploadType.PrintImage)
               {
                 SetTemplateID(database, mediaItem);
               }
@@ -614,7 +613,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
       var userItem = UserHelper.GetUser(userName);
       using (new UserSwitcher(userItem))
       {
-        var clientLanguage = LanguageHelper.GetLanguage(contentLanguage);
+        var clientLanguage = LanguageHelper.GetLanguage(contentLanguage, false);
         var sourceItem = database.GetItem(new ID(itemID), clientLanguage);
 
         if (sourceItem != null)
@@ -799,7 +798,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
 
         using (new UserSwitcher(userItem))
         {
-          using (new LanguageSwitcher(LanguageHelper.GetLanguage(contentLanguage)))
+          using (new LanguageSwitcher(LanguageHelper.GetLanguage(contentLanguage, false)))
           {
             var rootItemMedia = UserHelper.GetUserMediaStartItem(userItem);
             var rootItemImages = UserHelper.GetUserImagesStartItem(userItem);
@@ -810,10 +809,10 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
               (rootItemMedia.ID == rootItemImages.ID || rootItemMedia.Paths.IsAncestorOf(rootItemImages) ||
                 rootItemMedia.Paths.IsDescendantOf(rootItemImages)))
             {
-              var imageRootItem = ImageTreeManager.GetStartItem(MediaTreeType.All, userItem);
+              var imageRootItem = ImageTreeManager.GetStartItem(MediaTreeType.Default, userItem);
               if (imageRootItem != null)
               {
-                rootItems.Add(imageRootItem, MediaTreeType.All);
+                rootItems.Add(imageRootItem, MediaTreeType.Default);
               }
             }
             else
@@ -825,7 +824,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
 
               if (rootItemImages != null)
               {
-                rootItems.Add(rootItemImages, MediaTreeType.PrintImage);
+                rootItems.Add(rootItemImages, MediaTreeType.Image);
               }
             }
 
@@ -894,7 +893,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
     {
       var database = Factory.GetDatabase(WebConfigHandler.CommonSettings.Database);
 
-      using (new LanguageSwitcher(LanguageHelper.GetLanguage(contentLanguage)))
+      using (new LanguageSwitcher(LanguageHelper.GetLanguage(contentLanguage, false)))
       {
         var item = database.GetItem(new ID(itemID));
 
@@ -2160,7 +2159,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
           // Setting pdf item for the media item
           if (node != null)
           {
-            ImageHelper.CreatePrintTreeNodeAttributes(userItem, node, item, treeType);
+            ImageHelper.CreatePrintTreeNodeAttributes(userItem, node, item, treeType, SilverlightConfigHandler.MediaSettings.HasWorkbox);
             return node;
           }
         }

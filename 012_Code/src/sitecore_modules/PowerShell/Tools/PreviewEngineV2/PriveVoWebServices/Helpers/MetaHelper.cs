@@ -8,7 +8,6 @@ namespace Sitecore.PriveVo.WebServices.Helpers
     using Sitecore.Data.Items;
     using Sitecore.Data.Managers;
     using Sitecore.Globalization;
-    using Sitecore.Layouts;
     using Sitecore.Links;
     using Sitecore.PriveVo.Configuration;
     using Sitecore.PriveVo.Models.Enums;
@@ -20,7 +19,6 @@ namespace Sitecore.PriveVo.WebServices.Helpers
     using Sitecore.Resources.Media;
     using Sitecore.Security.Accounts;
     using Sitecore.Sites;
-    using Sitecore.StringExtensions;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -224,21 +222,21 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                     case "memo":
                     case "multi-line text":
                     case "rich text":
-                        metaItem.MetaType = MetaItemType.Html;
+                        metaItem.MetaType = MetaItemType.Richtext;
                         break;
                     case "droplist":
                     case "droplink":
                     case "lookup":
                     case "valuelookup":
                     case "reference":
-                        metaItem.MetaType = MetaItemType.Dropdown;
+                        metaItem.MetaType = MetaItemType.Lookup;
                         InitListFieldsSourceAndSelection(metaItem, field, sourceItem, user, contentLanguage);
                         break;
                     case "checkbox":
-                        metaItem.MetaType = MetaItemType.Bool;
+                        metaItem.MetaType = MetaItemType.Checkbox;
                         break;
                     case "datetime":
-                        metaItem.MetaType = MetaItemType.DateTime;
+                        metaItem.MetaType = MetaItemType.Datetime;
                         metaItem.Value = GetDateValue(field.Value);
                         break;
                     case "multilist":
@@ -250,7 +248,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                         InitListFieldsSourceAndSelection(metaItem, field, sourceItem, user, contentLanguage);
                         break;
                     case "droptree":
-                        metaItem.MetaType = MetaItemType.Droptree;
+                        metaItem.MetaType = MetaItemType.DropTree;
                         GetDropTreeSelection(metaItem, field.Value, user, contentLanguage, sitecoreDataBase, sourceItem);
                         if (assignSource)
                         {
@@ -263,7 +261,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                         }
                         break;
                     case "treelist":
-                        metaItem.MetaType = MetaItemType.Treelist;
+                        metaItem.MetaType = MetaItemType.TreeList;
                         metaItem.SelectedValues = GetMultilistSelectedValues(field, sitecoreDataBase);
                         if (assignSource)
                         {
@@ -325,21 +323,21 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                     case "memo":
                     case "multi-line text":
                     case "rich text":
-                        metaItem.MetaType = MetaItemType.Html;
+                        metaItem.MetaType = MetaItemType.Richtext;
                         break;
                     case "droplist":
                     case "droplink":
                     case "lookup":
                     case "valuelookup":
                     case "reference":
-                        metaItem.MetaType = MetaItemType.Dropdown;
+                        metaItem.MetaType = MetaItemType.Lookup;
                         InitListFieldsSourceAndSelection(metaItem, null, sourceItem, user, contentLanguage);
                         break;
                     case "checkbox":
-                        metaItem.MetaType = MetaItemType.Bool;
+                        metaItem.MetaType = MetaItemType.Checkbox;
                         break;
                     case "datetime":
-                        metaItem.MetaType = MetaItemType.DateTime;
+                        metaItem.MetaType = MetaItemType.Datetime;
                         break;
                     case "multilist":
                         metaItem.MetaType = MetaItemType.Multilist;
@@ -350,7 +348,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                         InitListFieldsSourceAndSelection(metaItem, null, sourceItem, user, contentLanguage);
                         break;
                     case "droptree":
-                        metaItem.MetaType = MetaItemType.Droptree;
+                        metaItem.MetaType = MetaItemType.DropTree;
                         GetDropTreeSelection(metaItem, null, user, contentLanguage, sitecoreDataBase, sourceItem);
                         if (assignSource)
                         {
@@ -358,7 +356,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                         }
                         break;
                     case "treelist":
-                        metaItem.MetaType = MetaItemType.Treelist;
+                        metaItem.MetaType = MetaItemType.TreeList;
                         metaItem.SelectedValues = GetMultilistSelectedValues(null, sitecoreDataBase);
                         if (assignSource)
                         {
@@ -481,18 +479,18 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 
             switch (metaItem.MetaType)
             {
-                case MetaItemType.Dropdown:
+                case MetaItemType.Lookup:
                 case MetaItemType.Multilist:
                 case MetaItemType.Checklist:
                     InitListFieldsSourceAndSelection(metaItem, field, sourceItem, user, contentLanguage);
                     break;
 
-                case MetaItemType.Treelist:
+                case MetaItemType.TreeList:
                     GetTreeListSelection(metaItem, field, sitecoreDataBase, sourceItem);
                     metaItem.SourceTree = CreateSourceTree(sourceItem, user, contentLanguage, false, ID.Null);
                     break;
 
-                case MetaItemType.Droptree:
+                case MetaItemType.DropTree:
                     GetDropTreeSelection(metaItem, field != null ? field.Value : string.Empty, user, contentLanguage, sitecoreDataBase, sourceItem);
                     ID selectedItemId;
                     if (field == null || !ID.TryParse(field.Value, out selectedItemId))
@@ -651,11 +649,11 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                                 switch (metaItem.MetaType)
                                 {
                                     case MetaItemType.Multilist:
-                                    case MetaItemType.Treelist:
+                                    case MetaItemType.TreeList:
                                     case MetaItemType.Checklist:
                                         SetMultiSelectField(myItem, metaItem, fieldID);
                                         break;
-                                    case MetaItemType.DateTime:
+                                    case MetaItemType.Datetime:
                                         SetDateField(myItem, metaItem, fieldID);
                                         break;
                                     default:
@@ -722,11 +720,11 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                                         switch (metaItem.MetaType)
                                         {
                                             case MetaItemType.Multilist:
-                                            case MetaItemType.Treelist:
+                                            case MetaItemType.TreeList:
                                             case MetaItemType.Checklist:
                                                 SetMultiSelectField(myItem, metaItem, fieldID);
                                                 break;
-                                            case MetaItemType.DateTime:
+                                            case MetaItemType.Datetime:
                                                 SetDateField(myItem, metaItem, fieldID);
                                                 break;
                                             default:
@@ -805,11 +803,11 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                                         switch (metaItem.MetaType)
                                         {
                                             case MetaItemType.Multilist:
-                                            case MetaItemType.Treelist:
+                                            case MetaItemType.TreeList:
                                             case MetaItemType.Checklist:
                                                 SetMultiSelectField(myItem, metaItem, fieldID);
                                                 break;
-                                            case MetaItemType.DateTime:
+                                            case MetaItemType.Datetime:
                                                 SetDateField(myItem, metaItem, fieldID);
                                                 break;
                                             default:
@@ -1062,7 +1060,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
             int selectedIndex = -1;
             bool addedNone = false;
 
-            if (metaItem.MetaType == MetaItemType.Dropdown)
+            if (metaItem.MetaType == MetaItemType.Lookup)
             {
                 Item noneItem = ItemHelper.GetNoneItem(user, contentLanguage);
                 fieldValueString = field != null ? field.Value : string.Empty;
@@ -1134,7 +1132,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                         node.Description = childTextVersion.Fields["Description"].Value;
                     }
 
-                    if (metaItem.MetaType == MetaItemType.Dropdown)
+                    if (metaItem.MetaType == MetaItemType.Lookup)
                     {
                         if (fieldValueString != null && fieldValueString.ToUpper() == childItem.ID.ToString().ToUpper())
                         {
