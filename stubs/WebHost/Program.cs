@@ -23,6 +23,8 @@ namespace WebHost
       }
       var siteFolder = Path.GetFullPath(args[0]);
       var prefix = args[1].EndsWith("/") ? args[1] : args[1] + "/";
+      // The site's relative file settings name folders inside the site.
+      Environment.CurrentDirectory = siteFolder;
       var host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", siteFolder);
       var listener = new HttpListener();
       listener.Prefixes.Add(prefix);

@@ -80,7 +80,7 @@ namespace Sitecore.PriveVo.WebServices
 
     private static string GetFileStoreFolder(string userID, string sessionID)
     {
-      var directory = Path.Combine(SilverlightConfigHandler.FileServiceSettings.StorePath, userID + @"\" + sessionID + @"\");
+      var directory = Path.Combine(SilverlightConfigHandler.FileServiceSettings.StorePath, userID.Replace('\\', Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + sessionID + Path.DirectorySeparatorChar);
       try
       {
         var user = new DirectoryInfo(directory);

@@ -210,7 +210,7 @@ namespace Sitecore.PriveVo.WebServices.Configuration
 
     public string ImageEditorSettings
     {
-      get { return Sitecore.PriveVo.Configuration.WebConfigHandler.CommonSettings.AppSettings + "/AppSettings/Image Editor Settings"; }
+      get { return Sitecore.PriveVo.Configuration.WebConfigHandler.CommonSettings.AppSettings + "/App Settings/Image Editor Settings"; }
     }
     
     public bool ValidateReferredItemDelete
