@@ -18,7 +18,6 @@ using Sitecore.PriveVo.Models.Interfaces;
 using Sitecore.PriveVo.Models.ProcessingJobs;
 using Sitecore.PriveVo.Models.UI;
 using Sitecore.PriveVo.Models.UI.TreeView;
-using Sitecore.PriveVo.Models.Users;
 using Sitecore.PriveVo.Models.Workflows;
 using Sitecore.PriveVo.Silverlight.Controls;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
@@ -28,6 +27,7 @@ using Sitecore.PriveVo.SkinManagement;
 using Sitecore.PriveVo.WebServices.Proxy;
 using Sitecore.PriveVo.WebServices.Proxy.DesktopService;
 using Sitecore.PriveVo.WebServices.Proxy.MediaService;
+using GetChildNodesCompletedEventArgs = Sitecore.PriveVo.WebServices.Proxy.MediaService.GetChildNodesCompletedEventArgs;
 using Sitecore.PriveVo.MediaManagement.Classes;
 using Sitecore.PriveVo.MediaManagement.Controls;
 
@@ -125,21 +125,21 @@ namespace Sitecore.PriveVo.MediaManagement
             ServiceHelper.MediaService.EnsureItemVersionCompleted += MediaServiceEnsureItemVersionCompleted;
             ServiceHelper.MediaService.ItemHasReferencesCompleted += MediaServiceItemHasReferencesCompleted;
 
-            ServiceHelper.DesktopService.GetLocalizationMessagesAsync(PrintApplicationType.Media, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, PrintApplicationType.Media);
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.ImageList, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.ImageList);
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.ImageSearchList, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.ImageSearchList);
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.WorkboxList, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.WorkboxList);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MainToolbar, GlobalValues.CurrentUser.UserId, PrintToolbar.MainToolbar);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.FolderContext, GlobalValues.CurrentUser.UserId, PrintToolbar.FolderContext);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.ImageContext, GlobalValues.CurrentUser.UserId, PrintToolbar.ImageContext);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.ViewMenu, GlobalValues.CurrentUser.UserId, PrintToolbar.ViewMenu);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.SearchContext, GlobalValues.CurrentUser.UserId, PrintToolbar.SearchContext);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MetaToolbar, GlobalValues.CurrentUser.UserId, PrintToolbar.MetaToolbar);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.ImageEditorToolbar, GlobalValues.CurrentUser.UserId, PrintToolbar.ImageEditorToolbar);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.UndoRedoToolbar, GlobalValues.CurrentUser.UserId, PrintToolbar.UndoRedoToolbar);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.TextEditorToolbar, GlobalValues.CurrentUser.UserId, PrintToolbar.TextEditorToolbar);
+            ServiceHelper.DesktopService.GetLocalizationMessagesAsync(PrintApplicationType.MediaManager, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, PrintApplicationType.MediaManager);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.Images, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.Images);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.SearchImages, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.SearchImages);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.MediaWorkbox, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.MediaWorkbox);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MediaMainMenu, GlobalValues.CurrentUser.UserId, PrintToolbar.MediaMainMenu);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MediaFolderContextMenu, GlobalValues.CurrentUser.UserId, PrintToolbar.MediaFolderContextMenu);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.FileContextMenu, GlobalValues.CurrentUser.UserId, PrintToolbar.FileContextMenu);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MediaViewMenu, GlobalValues.CurrentUser.UserId, PrintToolbar.MediaViewMenu);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MediaContextMenu, GlobalValues.CurrentUser.UserId, PrintToolbar.MediaContextMenu);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MediaMetaControl, GlobalValues.CurrentUser.UserId, PrintToolbar.MediaMetaControl);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.ImageEditor, GlobalValues.CurrentUser.UserId, PrintToolbar.ImageEditor);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MediaUndoRedo, GlobalValues.CurrentUser.UserId, PrintToolbar.MediaUndoRedo);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, PrintToolbar.MediaRichTextEditor, GlobalValues.CurrentUser.UserId, PrintToolbar.MediaRichTextEditor);
             ServiceHelper.MediaService.GetMediaProcessingJobsAsync(GlobalVariables.ClientLanguage, ProcessingJobType.Upload, GlobalValues.CurrentUser.UserId, ProcessingJobType.Upload);
-            ServiceHelper.MediaService.GetMediaProcessingJobsAsync(GlobalVariables.ClientLanguage, ProcessingJobType.Export, GlobalValues.CurrentUser.UserId, ProcessingJobType.Export);
+            ServiceHelper.MediaService.GetMediaProcessingJobsAsync(GlobalVariables.ClientLanguage, ProcessingJobType.Download, GlobalValues.CurrentUser.UserId, ProcessingJobType.Download);
             ServiceHelper.MediaService.GetMediaProcessingJobsAsync(GlobalVariables.ClientLanguage, ProcessingJobType.Convert, GlobalValues.CurrentUser.UserId, ProcessingJobType.Convert);
             ServiceHelper.MediaService.GetEmptyMetaItemsListAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, GlobalVariables.ContentLanguage, GlobalValues.CurrentUser.UserId);
             ServiceHelper.MediaService.GetImageEditorSettingsAsync(GlobalValues.CurrentUser.UserId);
@@ -158,7 +158,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 loadToolBarsCount--;
                 if (loadToolBarsCount == 0)
                 {
-                    loadingPopup.ReportProgressFinished(ComponentType.Toolbars);
+                    loadingPopup.ReportProgressFinished(ComponentType.Toolbar);
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace Sitecore.PriveVo.MediaManagement
         private void GlobalVariablesContentLanguageChanged(string contentLanguage)
         {
             ServiceHelper.MediaService.GetMediaProcessingJobsAsync(GlobalVariables.ClientLanguage, ProcessingJobType.Upload, GlobalValues.CurrentUser.UserId, ProcessingJobType.Upload);
-            ServiceHelper.MediaService.GetMediaProcessingJobsAsync(GlobalVariables.ClientLanguage, ProcessingJobType.Export, GlobalValues.CurrentUser.UserId, ProcessingJobType.Export);
+            ServiceHelper.MediaService.GetMediaProcessingJobsAsync(GlobalVariables.ClientLanguage, ProcessingJobType.Download, GlobalValues.CurrentUser.UserId, ProcessingJobType.Download);
             ServiceHelper.MediaService.GetMediaProcessingJobsAsync(GlobalVariables.ClientLanguage, ProcessingJobType.Convert, GlobalValues.CurrentUser.UserId, ProcessingJobType.Convert);
             ServiceHelper.MediaService.GetEmptyMetaItemsListAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, GlobalVariables.ContentLanguage, GlobalValues.CurrentUser.UserId);
 
@@ -186,7 +186,7 @@ namespace Sitecore.PriveVo.MediaManagement
 
         private void InitListView()
         {
-            plvItems.SearchNodeType = new List<TreeNodeType> { TreeNodeType.Media, TreeNodeType.Version, TreeNodeType.Workflow };
+            plvItems.SearchNodeType = new List<TreeNodeType> { TreeNodeType.Image, TreeNodeType.Version, TreeNodeType.Workflow };
             plvItems.TrackItemMetaChange = true;
             plvItems.ThumbnailView = ThumbnailViewType.Small;
 
@@ -213,7 +213,7 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             tempChangedMeta = itemMetaPresenter;
             string s = Localization["/Dialogs/Unsaved Meta/Save Message"];
-            ConfirmationControl messageBox = new ConfirmationControl(s, PrintApplicationType.Media);
+            ConfirmationControl messageBox = new ConfirmationControl(s, PrintApplicationType.MediaManager);
             messageBox.Yes += SaveMetaChanged;
             PopupManager.OpenPopup(messageBox, GlobalValues.MasterParent, Localization["/Dialogs/Unsaved Meta/Title"]);
         }
@@ -238,6 +238,11 @@ namespace Sitecore.PriveVo.MediaManagement
                 HtmlPage.Document.Body.SetStyleAttribute("background",
                                                    "#" + bgBrush.Color.ToString().Substring(3));
             }
+        }
+
+        private void SetStyles()
+        {
+            headerBorder.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
         }
 
         private void MainPageLoaded(object sender, RoutedEventArgs e)
@@ -267,11 +272,11 @@ namespace Sitecore.PriveVo.MediaManagement
 
             if (node != null)
             {
-                plvItems.ShowSearch(node.NodeType == TreeNodeType.SearchFolder);
+                plvItems.ShowSearch(node.NodeType == TreeNodeType.Search);
 
                 switch (node.NodeType)
                 {
-                    case TreeNodeType.SearchFolder:
+                    case TreeNodeType.Search:
                         {
                             plvItems.GridColumns = GlobalValues.ImageSearchListGridColumns;
                             break;
@@ -373,7 +378,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 {
                     var type = (PrintApplicationType)state[1];
 
-                    if (type == PrintApplicationType.Media)
+                    if (type == PrintApplicationType.MediaManager)
                     {
                         PrintTreeNode node = (PrintTreeNode)state[0];
                         node.ChildNodes = e.Result;
@@ -414,7 +419,7 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             List<SearchTerm> terms = new List<SearchTerm>();
 
-            SearchTerm term = new SearchTerm { Field = SearchField.Text, Value = searchCriteria.Text };
+            SearchTerm term = new SearchTerm { Field = SearchField.Name, Value = searchCriteria.Text };
             terms.Add(term);
 
             term = new SearchTerm { Field = SearchField.CreatedDate };
@@ -447,7 +452,7 @@ namespace Sitecore.PriveVo.MediaManagement
             Guid searchId = Guid.Empty;
             if (!searchCriteria.SearchInRoot)
             {
-                if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.SearchFolder)
+                if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Search)
                 {
                     return;
                 }
@@ -455,7 +460,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Workbox)
                 {
                     plvItems.SearchList = null;
-                    ptwMainTree.SelectItem(TreeNodeType.SearchFolder);
+                    ptwMainTree.SelectItem(TreeNodeType.Search);
                     return;
                 }
 
@@ -565,7 +570,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 }
                 else
                 {
-                    var parameters = new List<object> { sender, PrintApplicationType.Media };
+                    var parameters = new List<object> { sender, PrintApplicationType.MediaManager };
                     ServiceHelper.DesktopService.GetNodeParentsListAsync(sender.ID, GlobalValues.CurrentUser.UserName, GlobalValues.CurrentUser.UserId, parameters);
                 }
             }
@@ -576,7 +581,7 @@ namespace Sitecore.PriveVo.MediaManagement
             string s = Localization["/Messages/Not Allowed Message"];
 
             MessageBoxControl.Show(Localization["/Captions/Deny Operation"], s, GlobalValues.MasterParent,
-                                        MessageBoxType.Information, PrintApplicationType.Media);
+                                        MessageBoxType.Info, PrintApplicationType.MediaManager);
         }
 
         private void PtbToolBarItemClick(string command)
@@ -587,16 +592,16 @@ namespace Sitecore.PriveVo.MediaManagement
                     CreateNewFolder();
                     break;
                 case "GoFirst":
-                    MoveItem(ItemMovementType.MoveToFirst);
+                    MoveItem(ItemMovementType.First);
                     break;
                 case "GoLast":
-                    MoveItem(ItemMovementType.MoveToLast);
+                    MoveItem(ItemMovementType.Last);
                     break;
                 case "GoUp":
-                    MoveItem(ItemMovementType.MoveUp);
+                    MoveItem(ItemMovementType.Up);
                     break;
                 case "GoDown":
-                    MoveItem(ItemMovementType.MoveDown);
+                    MoveItem(ItemMovementType.Down);
                     break;
                 case "Upload":
                     Upload();
@@ -610,7 +615,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 case "DeleteImage":
                     if (ptwMainTree.SelectedNode != null)
                     {
-                        if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Media ||
+                        if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Image ||
                             ptwMainTree.SelectedNode.NodeType == TreeNodeType.Version ||
                             ptwMainTree.SelectedNode.NodeType == TreeNodeType.Workflow)
                         {
@@ -630,7 +635,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 case "Download":
                     if (ptwMainTree.SelectedNode != null)
                     {
-                        if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Media ||
+                        if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Image ||
                             ptwMainTree.SelectedNode.NodeType == TreeNodeType.Version ||
                             ptwMainTree.SelectedNode.NodeType == TreeNodeType.Workflow)
                         {
@@ -641,7 +646,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 case "DownloadPackage":
                     if (ptwMainTree.SelectedNode != null)
                     {
-                        if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Media)
+                        if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Image)
                         {
                             PackageDownload();
                         }
@@ -676,7 +681,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 case "Edit":
                     if (ptwMainTree.SelectedNode != null)
                     {
-                        if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Media)
+                        if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Image)
                         {
                             Edit();
                         }
@@ -701,7 +706,7 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             if (ptwMainTree.SelectedNode != null)
             {
-                if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.SearchFolder ||
+                if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Search ||
                     ptwMainTree.SelectedNode.NodeType == TreeNodeType.Workbox)
                 {
                     return;
@@ -738,7 +743,7 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             if (ptwMainTree.SelectedNode != null)
             {
-                if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Media ||
+                if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Image ||
                     ptwMainTree.SelectedNode.NodeType == TreeNodeType.Version ||
                     ptwMainTree.SelectedNode.NodeType == TreeNodeType.Workflow)
                 {
@@ -781,7 +786,7 @@ namespace Sitecore.PriveVo.MediaManagement
                     break;
             }
 
-            var rename = new RenameView(ptwMainTree.SelectedNode, operationType, GlobalValues.MasterParent, GlobalValues.CurrentUser, PrintApplicationType.Media, false);
+            var rename = new RenameView(ptwMainTree.SelectedNode, operationType, GlobalValues.MasterParent, GlobalValues.CurrentUser, PrintApplicationType.MediaManager, false);
             PopupManager.OpenPopup(rename, GlobalValues.MasterParent, title);
         }
 
@@ -795,7 +800,7 @@ namespace Sitecore.PriveVo.MediaManagement
 
             string s = ptwMainTree.SelectedNode.NodeType == TreeNodeType.Folder ? Localization["/Dialogs/Delete/Delete Subitems"] : Localization["/Dialogs/Delete/Delete Item"];
 
-            ConfirmationControl messageBox = new ConfirmationControl(s, PrintApplicationType.Media);
+            ConfirmationControl messageBox = new ConfirmationControl(s, PrintApplicationType.MediaManager);
             messageBox.Yes += DeleteItemConfirmOnYes;
             PopupManager.OpenPopup(messageBox, GlobalValues.MasterParent, Localization["/Dialogs/Delete/Title"]);
         }
@@ -817,7 +822,7 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             string s = ptwMainTree.SelectedNode.NodeType == TreeNodeType.Folder ? Localization["/Dialogs/Delete Referenced/Delete Subitems"] : Localization["/Dialogs/Delete Referenced/Delete Item"];
 
-            ConfirmationControl messageBox = new ConfirmationControl(s, PrintApplicationType.Media);
+            ConfirmationControl messageBox = new ConfirmationControl(s, PrintApplicationType.MediaManager);
             messageBox.Tag = itemId;
             messageBox.Yes += DeleteReferencedItemConfirmOnYes;
             messageBox.Cancel += DeleteReferencedItemConfirmOnCancel;
@@ -852,7 +857,7 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             if (!command.SuppressComment)
             {
-                CommentControl c = new CommentControl(id, command.ID, PrintApplicationType.Media);
+                CommentControl c = new CommentControl(id, command.ID, PrintApplicationType.MediaManager);
                 c.Save += ExecuteCommand;
                 PopupManager.OpenPopup(c, GlobalValues.MasterParent, Localization["/Dialogs/Command Comment/Title"]);
             }
@@ -866,19 +871,19 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             plvItems.ReleaseExecute();
 
-            ServiceHelper.DesktopService.ExecuteWorkflowCommandAsync(id, commandID, comment, GlobalValues.CurrentUser.UserId, GlobalVariables.ContentLanguage, PrintApplicationType.Media);
+            ServiceHelper.DesktopService.ExecuteWorkflowCommandAsync(id, commandID, comment, GlobalValues.CurrentUser.UserId, GlobalVariables.ContentLanguage, PrintApplicationType.MediaManager);
 
             Refresh(plvItems);
         }
 
         private void DownloadImage()
         {
-            if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Media &&
+            if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Image &&
                 string.IsNullOrEmpty(((ImageTreeNode)ptwMainTree.SelectedNode).HightResUrl))
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"],
                                        Localization["/Dialogs/Download/No File To Download"],
-                                       GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                                       GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
                 return;
             }
 
@@ -893,7 +898,7 @@ namespace Sitecore.PriveVo.MediaManagement
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"],
                                        Localization["/Dialogs/Download/No File To Download"],
-                                       GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                                       GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
                 return;
             }
             var packageDownloadControl = new PackageDownloadControl(ptwMainTree.SelectedNode, true);
@@ -949,25 +954,25 @@ namespace Sitecore.PriveVo.MediaManagement
                 {
                     MessageBoxControl.Show(Localization["/Captions/Error"],
                                          Localization["/Messages/Invalid Paste Folder"],
-                                         GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.Media);
+                                         GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.MediaManager);
                 }
                 else if (GlobalValues.ClipboardOperations.IsSelfPaste(ptwMainTree.SelectedNodeFolder))
                 {
                     MessageBoxControl.Show(Localization["/Captions/Error"],
                                          Localization["/Messages/Self Circular Paste"],
-                                         GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.Media);
+                                         GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.MediaManager);
                 }
                 else if (GlobalValues.ClipboardOperations.IsCircularPaste(ptwMainTree.SelectedNodeFolder))
                 {
                     MessageBoxControl.Show(Localization["/Captions/Error"],
                                          Localization["/Messages/Circular Paste"],
-                                         GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.Media);
+                                         GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.MediaManager);
                 }
                 else if (GlobalValues.ClipboardOperations.IsCutOfChild(ptwMainTree.SelectedNodeFolder))
                 {
                     MessageBoxControl.Show(Localization["/Captions/Error"],
                                          Localization["/Messages/Item Already In Folder"],
-                                         GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.Media);
+                                         GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.MediaManager);
                 }
                 else
                 {
@@ -981,7 +986,7 @@ namespace Sitecore.PriveVo.MediaManagement
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"],
                                      Localization["/Messages/Select Folder"],
-                                     GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                                     GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
             }
         }
 
@@ -1073,7 +1078,7 @@ namespace Sitecore.PriveVo.MediaManagement
             else
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"], Localization["/Messages/Select Folder"],
-                                       GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                                       GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
             }
         }
 
@@ -1081,7 +1086,7 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             if (ptwMainTree.SelectedNode != null)
             {
-                if (ptwMainTree.SelectedNode.NodeType != TreeNodeType.Media)
+                if (ptwMainTree.SelectedNode.NodeType != TreeNodeType.Image)
                 {
                     return;
                 }
@@ -1091,14 +1096,14 @@ namespace Sitecore.PriveVo.MediaManagement
                 {
                     MessageBoxControl.Show(Localization[@"/Captions/Warning"],
                         Localization[@"/Dialogs/Convert/Converting Not Allowed"],
-                        GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                        GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
                     return;
                 }
                 if (!ConvertAndDownloadManager.CanAddMore())
                 {
                     MessageBoxControl.Show(Localization[@"/Captions/Deny Operation"],
                         string.Format(Localization[@"/Dialogs/Upload/Max Files Count"], GlobalValues.MaxUploadsCount.ToString()),
-                        GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.Media);
+                        GlobalValues.MasterParent, MessageBoxType.Error, PrintApplicationType.MediaManager);
                     return;
                 }
                 
@@ -1111,7 +1116,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 {
                     MessageBoxControl.Show(Localization[@"/Captions/Warning"],
                         Localization[@"/Dialogs/Convert And Download/No File To Download"],
-                        GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                        GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
                     return;
                 }
 
@@ -1119,7 +1124,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 {
                     MessageBoxControl.Show(Localization[@"/Captions/Warning"],
                         Localization[@"/Dialogs/Convert And Download/Item Already In List"],
-                        GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                        GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
                     return;
                 }
 
@@ -1133,7 +1138,7 @@ namespace Sitecore.PriveVo.MediaManagement
             {
                 MessageBoxControl.Show(Localization[@"/Captions/Warning"],
                     Localization[@"/Dialogs/Convert And Download/Please Select Images"],
-                    GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                    GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
                 return;
             }
 
@@ -1146,12 +1151,12 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             if (ptwMainTree.SelectedNodeFolder != null && ptwMainTree.SelectedNodeFolder.NodeType == TreeNodeType.Folder)
             {
-                if (ptwMainTree.SelectedNodeFolder.TreeType != MediaTreeType.MediaScope &&
-                    ptwMainTree.SelectedNodeFolder.TreeType != MediaTreeType.TrashScope)
+                if (ptwMainTree.SelectedNodeFolder.TreeType != MediaTreeType.Media &&
+                    ptwMainTree.SelectedNodeFolder.TreeType != MediaTreeType.Default)
                 {
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                                            Localization["/Dialogs/Convert/Converting Not Allowed"],
-                                           GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                                           GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
                     return;
                 }
 
@@ -1165,7 +1170,7 @@ namespace Sitecore.PriveVo.MediaManagement
                 {
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                                            Localization["/Dialogs/Convert/Please Select Images"],
-                                           GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                                           GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
                     return;
                 }
 
@@ -1176,7 +1181,7 @@ namespace Sitecore.PriveVo.MediaManagement
             else
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"], Localization["/Messages/Select Folder"],
-                                       GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Media);
+                                       GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.MediaManager);
             }
         }
 
@@ -1383,7 +1388,7 @@ namespace Sitecore.PriveVo.MediaManagement
 
         private void DesktopServiceExecuteWorkflowCommandCompleted(object sender, ExecuteWorkflowCommandCompletedEventArgs e)
         {
-            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.Media)
+            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.MediaManager)
             {
                 if (!CheckLicense(e.userStatusMessage))
                 {
@@ -1400,17 +1405,17 @@ namespace Sitecore.PriveVo.MediaManagement
             {
                 switch ((GridType) e.UserState)
                 {
-                    case GridType.ImageList:
+                    case GridType.Images:
                         GlobalValues.ImageListGridColumns = e.Result;
                         plvItems.GridColumns = GlobalValues.ImageListGridColumns;
-                        loadingPopup.ReportProgressFinished(ComponentType.GridColumns);
+                        loadingPopup.ReportProgressFinished(ComponentType.ListView);
 
                         ServiceHelper.MediaService.GetImageTreeAsync(GlobalValues.CurrentUser.UserName, Guid.Empty, GlobalValues.CurrentUser.UserId, GlobalVariables.ContentLanguage);
                         break;
-                    case GridType.WorkboxList:
+                    case GridType.MediaWorkbox:
                         GlobalValues.WorkboxGridColumns = e.Result;
                         break;
-                    case GridType.ImageSearchList:
+                    case GridType.SearchImages:
                         GlobalValues.ImageSearchListGridColumns = e.Result;
                         break;
                 }
@@ -1448,9 +1453,9 @@ namespace Sitecore.PriveVo.MediaManagement
 
         private void DesktopServiceGetLocalizationMessagesCompleted(object sender, GetLocalizationMessagesCompletedEventArgs e)
         {
-            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.Media && CheckLicense(e.userStatusMessage))
+            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.MediaManager && CheckLicense(e.userStatusMessage))
             {
-                (Application.Current.RootVisual as ILocalizableRoot).Localizations.Add(PrintApplicationType.Media, e.Result ?? new Dictionary<string, string>());
+                (Application.Current.RootVisual as ILocalizableRoot).Localizations.Add(PrintApplicationType.MediaManager, e.Result ?? new Dictionary<string, string>());
                 plvItems.InitLanguage();
                 ptwMainTree.HeaderTitle = Localization["/User Interface/Treeview Header"];
             }
@@ -1470,7 +1475,7 @@ namespace Sitecore.PriveVo.MediaManagement
                         case ProcessingJobType.Convert:
                             GlobalValues.ConvertWorkflows = e.Result;
                             break;
-                        case ProcessingJobType.Export:
+                        case ProcessingJobType.Download:
                             GlobalValues.DownloadWorkflows = e.Result;
                             break;
                     }
@@ -1499,7 +1504,7 @@ namespace Sitecore.PriveVo.MediaManagement
             if (!loaded)
             {
                 loaded = true;
-                loadingPopup.ReportProgressFinished(ComponentType.MainWindow);
+                loadingPopup.ReportProgressFinished(ComponentType.Treeview);
             }
         }
 
@@ -1527,45 +1532,45 @@ namespace Sitecore.PriveVo.MediaManagement
 
             switch ((PrintToolbar)e.UserState)
             {
-                case PrintToolbar.MainToolbar:
+                case PrintToolbar.MediaMainMenu:
                     ptbToolBar.BuildToolBar(e.Result);
                     ptbToolBar.ItemClick += PtbToolBarItemClick;
                     ToolbarLoaded();
                     break;
-                case PrintToolbar.FolderContext:
+                case PrintToolbar.MediaFolderContextMenu:
                     GlobalValues.FolderContextMenu = root;
                     ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Folder, root);
                     ToolbarLoaded();
                     break;
-                case PrintToolbar.ImageContext:
+                case PrintToolbar.FileContextMenu:
                     GlobalValues.FileContextMenu = root;
-                    ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Media, root);
+                    ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Image, root);
                     ToolbarLoaded();
                     break;
-                case PrintToolbar.SearchContext:
+                case PrintToolbar.MediaContextMenu:
                     GlobalValues.FileContextMenu = root;
                     ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Version, root);
                     ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Workflow, root);
                     ToolbarLoaded();
                     break;
-                case PrintToolbar.ViewMenu:
+                case PrintToolbar.MediaViewMenu:
                     GlobalValues.ViewMenu = root;
                     plvItems.BuilViewMenuToolBar(GlobalValues.ViewMenu);
                     ToolbarLoaded();
                     break;
-                case PrintToolbar.MetaToolbar:
+                case PrintToolbar.MediaMetaControl:
                     plvItems.InitMetaToolbar(root);
                     ToolbarLoaded();
                     break;
-                case PrintToolbar.ImageEditorToolbar:
+                case PrintToolbar.ImageEditor:
                     plvItems.InitImageEditorToolbar(root);
                     ToolbarLoaded();
                     break;
-                case PrintToolbar.UndoRedoToolbar:
+                case PrintToolbar.MediaUndoRedo:
                     plvItems.InitUndoRedoToolbar(e.Result);
                     ToolbarLoaded();
                     break;
-                case PrintToolbar.TextEditorToolbar:
+                case PrintToolbar.MediaRichTextEditor:
                     plvItems.InitRichTextEditorToolbar(e.Result);
                     ToolbarLoaded();
                     break;
@@ -1584,8 +1589,8 @@ namespace Sitecore.PriveVo.MediaManagement
                 plvItems.SearchList = e.Result;
             }
 
-            bool refresh = ptwMainTree.SelectedNode != null && ptwMainTree.SelectedNode.NodeType == TreeNodeType.SearchFolder;
-            ptwMainTree.SelectItem(TreeNodeType.SearchFolder);
+            bool refresh = ptwMainTree.SelectedNode != null && ptwMainTree.SelectedNode.NodeType == TreeNodeType.Search;
+            ptwMainTree.SelectItem(TreeNodeType.Search);
             if (refresh)
             {
                 plvItems.Reconstruct(ptwMainTree.SelectedNode);
@@ -1601,16 +1606,16 @@ namespace Sitecore.PriveVo.MediaManagement
 
         private bool CheckLicense(LicenseStatusMessage licenseStatusMessage)
         {
-            if (licenseStatusMessage != LicenseStatusMessage.Normal && !sessionExpired)
+            if (licenseStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged && !sessionExpired)
             {
                 if (Localization != null && Localization["/Captions/Warning"] != null && Localization["/Messages/User Session Expired"] != null)
                 {
                     PopupManager.CloseRefresh();
-                    MessageBoxControl.Show(Localization["/Captions/Warning"], Localization["/Messages/User Session Expired"], GlobalValues.MasterParent, MessageBoxType.Critical, ReloadWindow, PrintApplicationType.Media);
+                    MessageBoxControl.Show(Localization["/Captions/Warning"], Localization["/Messages/User Session Expired"], GlobalValues.MasterParent, MessageBoxType.Error, ReloadWindow, PrintApplicationType.MediaManager);
                 }
                 else
                 {
-                    MessageBoxControl.Show("Error", "Unknown error", GlobalValues.MasterParent, MessageBoxType.Error, ReloadWindow, PrintApplicationType.Media);
+                    MessageBoxControl.Show("Error", "Unknown error", GlobalValues.MasterParent, MessageBoxType.Error, ReloadWindow, PrintApplicationType.MediaManager);
                 }
                 this.sessionExpired = true;
             }
@@ -1630,7 +1635,7 @@ namespace Sitecore.PriveVo.MediaManagement
         {
             get
             {
-                return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Media) ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.Media] : null;
+                return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.MediaManager) ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.MediaManager] : null;
             }
         }
 

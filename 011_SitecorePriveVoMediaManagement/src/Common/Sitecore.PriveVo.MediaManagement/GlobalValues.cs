@@ -7,7 +7,7 @@ using Sitecore.PriveVo.Models.ProcessingJobs;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.Models.UI.TreeView;
 
-namespace Sitecore.PriveVo.MediaManagement
+namespace Sitecore.PriveVo.MediaManagement.Classes
 {
     public class GlobalValues
     {

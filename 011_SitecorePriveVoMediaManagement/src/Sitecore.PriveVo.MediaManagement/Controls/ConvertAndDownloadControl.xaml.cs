@@ -67,9 +67,9 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       get
       {
         Dictionary<string, string> localData = null;
-        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.MediaManagement) == true)
+        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.MediaManager) == true)
         {
-          localData = ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.MediaManagement];
+          localData = ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.MediaManager];
         }
         return localData;
       }
@@ -106,6 +106,14 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       this.btnClose.Content = this.Localization["/Buttons/Cancel"];
     }
 
+    private void SetStyles()
+    {
+      this.sccBorder.Style = SkinManagement.SkinManager.UserSkin["RoundedBorderStyle"] as Style;
+      this.svUploadContainer.Style = SkinManagement.SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+      this.btnUpload.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.btnClose.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
+
     #region BeginUpload Methods
 
     private void PrepareUpload()
@@ -115,8 +123,8 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       if (messages.Count > 0)
       {
         messageIndex = 0;
-        MessageBoxControl.Show(messages[messageIndex].Title, messages[messageIndex].Message, this.ParentControl, MessageBoxType.OK,
-                      MessageClose, PrintApplicationType.MediaManagement);
+        MessageBoxControl.Show(messages[messageIndex].Title, messages[messageIndex].Message, this.ParentControl, MessageBoxType.Info,
+                      MessageClose, PrintApplicationType.MediaManager);
         messageIndex++;
       }
       else
@@ -133,8 +141,8 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       }
       else
       {
-        MessageBoxControl.Show(messages[messageIndex].Title, messages[messageIndex].Message, this.ParentControl, MessageBoxType.OK,
-                      MessageClose, PrintApplicationType.MediaManagement);
+        MessageBoxControl.Show(messages[messageIndex].Title, messages[messageIndex].Message, this.ParentControl, MessageBoxType.Info,
+                      MessageClose, PrintApplicationType.MediaManager);
         messageIndex++;
       }
     }
@@ -147,7 +155,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
           GlobalVariables.ClientLanguage, Guid.NewGuid().ToString(), xml, false, GlobalValues.CurrentUser.UserId);
         GlobalValues.ConvertList.Clear();
         MessageBoxControl.Show(Localization["/Captions/Info"], Localization["/Dialogs/Convert And Download/Convert In Process"], ParentControl,
-        MessageBoxType.Info, MessageBoxClose, PrintApplicationType.MediaManagement);
+        MessageBoxType.Info, MessageBoxClose, PrintApplicationType.MediaManager);
       }
     }
 
@@ -315,7 +323,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
     {
       if (GetFilesCollection.Count < 1)
       {
-        MessageBoxControl.Show(this.Localization["/Captions/Warning"], this.Localization["/Dialogs/Convert And Download/Please Select Images"], this.ParentControl, MessageBoxType.Warning, PrintApplicationType.MediaManagement);
+        MessageBoxControl.Show(this.Localization["/Captions/Warning"], this.Localization["/Dialogs/Convert And Download/Please Select Images"], this.ParentControl, MessageBoxType.Warning, PrintApplicationType.MediaManager);
         return;
       }
 

@@ -73,8 +73,8 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
     {
       get
       {
-        return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.CommonResources)
-          ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.CommonResources] : null;
+        return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.MediaManager)
+          ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.MediaManager] : null;
       }
     }
 
@@ -100,6 +100,14 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       this.btnUpload.Content = this.Localization["/Dialogs/Convert/Convert"];
     }
 
+    private void SetStyles()
+    {
+      this.sccBorder.Style = SkinManagement.SkinManager.UserSkin["RoundedBorderStyle"] as Style;
+      this.svUploadContainer.Style = SkinManagement.SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+      this.btnUpload.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.btnClose.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
+
     private void DefaultControlDeleteClickEvent(SingleConvertControl convertControl)
     {
       ConvertAndDownloadManager.RemoveItemFromConvertList(convertControl.CurrentImage);
@@ -123,7 +131,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
     {
       if (this.GetFilesCollection.Count < 1)
       {
-        MessageBoxControl.Show(this.Localization["/Captions/Warning"], this.Localization["/Dialogs/Convert/Please Select Images"], this.ParentControl, MessageBoxType.Ok, PrintApplicationType.CommonResources);
+        MessageBoxControl.Show(this.Localization["/Captions/Warning"], this.Localization["/Dialogs/Convert/Please Select Images"], this.ParentControl, MessageBoxType.Info, PrintApplicationType.MediaManager);
         return;
       }
 
@@ -137,7 +145,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       {
         this.messageIndex = 0;
 
-        MessageBoxControl.Show(this.messages[this.messageIndex].Title, this.messages[this.messageIndex].Message, this.ParentControl, MessageBoxType.Error, MessageClose, PrintApplicationType.CommonResources);
+        MessageBoxControl.Show(this.messages[this.messageIndex].Title, this.messages[this.messageIndex].Message, this.ParentControl, MessageBoxType.Error, MessageClose, PrintApplicationType.MediaManager);
         this.messageIndex++;
       }
       else
@@ -153,7 +161,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       }
       else
       {
-        MessageBoxControl.Show(this.messages[this.messageIndex].Title, this.messages[this.messageIndex].Message, this.ParentControl, MessageBoxType.Error, MessageClose, PrintApplicationType.CommonResources);
+        MessageBoxControl.Show(this.messages[this.messageIndex].Title, this.messages[this.messageIndex].Message, this.ParentControl, MessageBoxType.Error, MessageClose, PrintApplicationType.MediaManager);
         this.messageIndex++;
       }
     }
@@ -165,7 +173,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
         ServiceHelper.MediaService.CreateSoapMessageAsync(GlobalValues.CurrentUser.UserName, GlobalVariables.ClientLanguage, Guid.NewGuid().ToString(), this.xml, true, GlobalValues.CurrentUser.UserId);
 
         GlobalValues.ConvertList.Clear();
-        MessageBoxControl.Show(this.Localization["/Captions/Info"], this.Localization["/Dialogs/Convert/Convert In Process"], this.ParentControl, MessageBoxType.Info, MessageBoxClose, PrintApplicationType.CommonResources);
+        MessageBoxControl.Show(this.Localization["/Captions/Info"], this.Localization["/Dialogs/Convert/Convert In Process"], this.ParentControl, MessageBoxType.Info, MessageBoxClose, PrintApplicationType.MediaManager);
       }
     }
     private void MessageBoxClose()

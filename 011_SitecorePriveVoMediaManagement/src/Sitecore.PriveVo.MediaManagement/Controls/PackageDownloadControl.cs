@@ -48,7 +48,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
         string itemEncrypt = Encrypt("id=" + (selectedNode.ID).ToString() + "&zip=1" + "&fileName=" + zipName);
         this.hplZip.NavigateUri = new Uri(downloadHandler + "?a=" + itemEncrypt);
       }
-      else if (selectedNode.NodeType == TreeNodeType.File)
+      else if (selectedNode.NodeType == TreeNodeType.MediaFile)
       {
         this.txtZip.Text = this.Localization["/Dialogs/Download/Click Link"];
         string hiResExtension = Path.GetExtension(((ImageTreeNode)selectedNode).HighResFilePath);
@@ -78,8 +78,8 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
     {
       get
       {
-        return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.CommonResources)
-          ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.CommonResources] : null;
+        return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.MediaManager)
+          ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.MediaManager] : null;
       }
     }
 
@@ -112,6 +112,12 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
     private void InitLanguage()
     {
       this.btnCancel.Content = this.Localization["/Buttons/Cancel"];
+    }
+
+    private void SetStyles()
+    {
+      this.txtZip.Style = SkinManagement.SkinManager.UserSkin["TextBlockStyle"] as Style;
+      this.btnCancel.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
     }
     private void HplZipClick(object sender, RoutedEventArgs e)
     {

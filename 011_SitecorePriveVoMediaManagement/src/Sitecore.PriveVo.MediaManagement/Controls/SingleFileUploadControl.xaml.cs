@@ -45,9 +45,9 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       {
         var r = (ILocalizableRoot)Application.Current.RootVisual;
 
-        if (r.Localizations.ContainsKey(PrintApplicationType.MediaManagement))
+        if (r.Localizations.ContainsKey(PrintApplicationType.MediaManager))
         {
-          return r.Localizations[PrintApplicationType.MediaManagement];
+          return r.Localizations[PrintApplicationType.MediaManager];
         }
 
         return null;
@@ -103,13 +103,13 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
 
       switch (ParentFolder.TreeType)
       {
-        case MediaTreeType.UserImages:
-          tempList = GlobalValues.UploadWorkflows.Where(p => p.UploadType == MediaUploadType.ImageOnly).ToList();
+        case MediaTreeType.Image:
+          tempList = GlobalValues.UploadWorkflows.Where(p => p.UploadType == MediaUploadType.PrintImage).ToList();
           break;
         case MediaTreeType.Media:
-          tempList = GlobalValues.UploadWorkflows.Where(p => p.UploadType != MediaUploadType.ImageOnly).ToList();
+          tempList = GlobalValues.UploadWorkflows.Where(p => p.UploadType != MediaUploadType.PrintImage).ToList();
           break;
-        case MediaTreeType.Both:
+        case MediaTreeType.Default:
           tempList = GlobalValues.UploadWorkflows;
           break;
       }
@@ -128,7 +128,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       {
         MetaList = MetaItem.CloneList(GlobalValues.MetaFileTemplate);
 
-        if (ParentFolder.TreeType != MediaTreeType.UserImages && ParentFolder.TreeType != MediaTreeType.Both)
+        if (ParentFolder.TreeType != MediaTreeType.Image && ParentFolder.TreeType != MediaTreeType.Default)
         {
           MetaList = MetaList.Where(p => p.Name != "Alt").ToList();
         }
@@ -274,11 +274,11 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
 
       if (IsForAll)
       {
-        metaControl = new MetaControl(MetaList, PrintApplicationType.MediaManagement);
+        metaControl = new MetaControl(MetaList, PrintApplicationType.MediaManager);
       }
       else
       {
-        metaControl = new MetaControl(MetaList, SelectedFile, PrintApplicationType.MediaManagement);
+        metaControl = new MetaControl(MetaList, SelectedFile, PrintApplicationType.MediaManager);
       }
 
       metaControl.InitRichTextEditorToolbar(RtbToolbar);
@@ -341,8 +341,8 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
                   Localization["/Captions/Warning"],
                   Localization["/Dialogs/Upload/Upload File First"], 
                   Owner, 
-                  MessageBoxType.Ok,
-                  PrintApplicationType.MediaManagement);
+                  MessageBoxType.Info,
+                  PrintApplicationType.MediaManager);
         }
 
         return false;

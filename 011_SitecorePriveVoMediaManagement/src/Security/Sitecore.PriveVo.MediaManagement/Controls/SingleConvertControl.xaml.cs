@@ -26,8 +26,8 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
         {
             get
             {
-                return  ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Print)
-                           ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.Print]
+                return  ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.MediaManager)
+                           ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.MediaManager]
                            : null;
             }
         }
@@ -216,8 +216,8 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
         private void BtnMetaClick(object sender, RoutedEventArgs e)
         {
             MetaControl meta = IsForAll
-                                   ? new MetaControl(MetaList, PrintApplicationType.Print)
-                                   : new MetaControl(CurrentImage, MetaList, PrintApplicationType.Print);
+                                   ? new MetaControl(MetaList, PrintApplicationType.MediaManager)
+                                   : new MetaControl(CurrentImage, MetaList, PrintApplicationType.MediaManager);
             meta.InitRichTextEditorToolbar(RtbToolbar);
             meta.SaveMeta += MetaControlSaveMeta;
             PopupManager.OpenPopup(meta, this, Localization["/User Interface/Meta/Title"]);

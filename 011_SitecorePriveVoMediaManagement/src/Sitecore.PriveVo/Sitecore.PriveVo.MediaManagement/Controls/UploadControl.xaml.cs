@@ -76,9 +76,9 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
     {
       get
       {
-        if ((Application.Current.RootVisual as ILocalizableRoot).Localizations.ContainsKey(PrintApplicationType.MediaPortal))
+        if ((Application.Current.RootVisual as ILocalizableRoot).Localizations.ContainsKey(PrintApplicationType.MediaManager))
         {
-          return (Application.Current.RootVisual as ILocalizableRoot).Localizations[PrintApplicationType.MediaPortal];
+          return (Application.Current.RootVisual as ILocalizableRoot).Localizations[PrintApplicationType.MediaManager];
         }
 
         return null;
@@ -115,6 +115,14 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       this.btnUpload.Content = this.Localization["/Buttons/Upload"];
     }
 
+    private void SetStyles()
+    {
+      this.sfuBorder.Style = SkinManagement.SkinManager.UserSkin["RoundedBorderStyle"] as Style;
+      this.svUploadContainer.Style = SkinManagement.SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+      this.btnUpload.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.btnClose.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
+    }
+
     private void AddUploadControl()
     {
       var newUC = new SingleFileUploadControl();
@@ -145,7 +153,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
           this.Localization["/Captions/Warning"], 
           string.Format(this.Localization["/Dialogs/Upload/Max Files Count"], GlobalValues.MaxUploadsCount.ToString()), 
           this.ParentControl, MessageBoxType.Warning,
-          PrintApplicationType.MediaPortal);
+          PrintApplicationType.MediaManager);
 
         return;
       }
@@ -163,7 +171,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
             this.Localization["/Messages/Special Symbols Not Allowed"], 
             this.ParentControl,
             MessageBoxType.Warning,
-            PrintApplicationType.MediaPortal);
+            PrintApplicationType.MediaManager);
 
           return;
         }
@@ -174,7 +182,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
             this.Localization["/Captions/Warning"],
             this.Localization["/Dialogs/Upload/Image Exists In List"],
             this.ParentControl, MessageBoxType.Warning,
-            PrintApplicationType.MediaPortal);
+            PrintApplicationType.MediaManager);
 
           return;
         }
@@ -215,7 +223,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
          this.Localization["/Messages/Upload Service Not Available"],
          this.ParentControl,
          MessageBoxType.Error,
-         PrintApplicationType.MediaPortal);
+         PrintApplicationType.MediaManager);
 
         return;
       }
@@ -227,7 +235,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
              this.Localization["/Dialogs/Upload/Select File To Upload"],
              this.ParentControl,
              MessageBoxType.Warning,
-             PrintApplicationType.MediaPortal);
+             PrintApplicationType.MediaManager);
 
         return;
       }
@@ -243,7 +251,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       {
         this.messageIndex = 0;
 
-        MessageBoxControl.Show(messages[messageIndex].Title, messages[messageIndex].Message, this.ParentControl, MessageBoxType.Error, MessageClose, PrintApplicationType.MediaPortal);
+        MessageBoxControl.Show(messages[messageIndex].Title, messages[messageIndex].Message, this.ParentControl, MessageBoxType.Error, MessageClose, PrintApplicationType.MediaManager);
 
         this.messageIndex++;
 
@@ -406,9 +414,9 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
 
     private string GetMetaValue(MetaItem metaItem)
     {
-      if (metaItem.MetaType == MetaItemType.MultivalueCheckboxList ||
-          metaItem.MetaType == MetaItemType.MultivalueMutliselect ||
-          metaItem.MetaType == MetaItemType.MultivalueCustom)
+      if (metaItem.MetaType == MetaItemType.Checklist ||
+          metaItem.MetaType == MetaItemType.Multilist ||
+          metaItem.MetaType == MetaItemType.TreeList)
       {
         var value = new StringBuilder();
         var ic = 0;
@@ -439,7 +447,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
       }
       else
       {
-        MessageBoxControl.Show(messages[messageIndex].Title, messages[messageIndex].Message, this.ParentControl, MessageBoxType.Error, MessageClose, PrintApplicationType.MediaPortal);
+        MessageBoxControl.Show(messages[messageIndex].Title, messages[messageIndex].Message, this.ParentControl, MessageBoxType.Error, MessageClose, PrintApplicationType.MediaManager);
         this.messageIndex++;
       }
     }
@@ -457,7 +465,7 @@ namespace Sitecore.PriveVo.MediaManagement.Controls
           }
         }
 
-        MessageBoxControl.Show(this.Localization["/Captions/Info"], this.Localization["/Dialogs/Upload/Upload In Process"], this.ParentControl, MessageBoxType.Information, MessageBoxClose, PrintApplicationType.MediaPortal);
+        MessageBoxControl.Show(this.Localization["/Captions/Info"], this.Localization["/Dialogs/Upload/Upload In Process"], this.ParentControl, MessageBoxType.Info, MessageBoxClose, PrintApplicationType.MediaManager);
       }
     }
 

@@ -24,9 +24,9 @@ namespace Sitecore.PriveVo.MediaManagement.Classes
         {
             get
             {
-                if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.MediaManagement))
+                if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.MediaManager))
                 {
-                    return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.MediaManagement];
+                    return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.MediaManager];
                 }
                 return null;
             }
@@ -52,7 +52,7 @@ namespace Sitecore.PriveVo.MediaManagement.Classes
                     return false;
                 }
             }
-            MediaProcessingJobItem inputItem = GetItem(process, MediaProcessingJobItemType.Input);
+            MediaProcessingJobItem inputItem = GetItem(process, MediaProcessingJobItemType.FileType);
             if (inputItem != null)
             {
                 String extentionErrMsg = Localization["/Dialogs/Upload/File Extentions"];
@@ -79,7 +79,7 @@ namespace Sitecore.PriveVo.MediaManagement.Classes
         /// <returns></returns>
         internal static bool CheckForValidExtention(MediaProcessingJob process, String fileName, PrintTreeNode parentNode, ref StringBuilder msg, bool download)
         {
-            MediaProcessingJobItem fileItem = GetItem(process, MediaProcessingJobItemType.Input);
+            MediaProcessingJobItem fileItem = GetItem(process, MediaProcessingJobItemType.FileType);
             if (fileItem != null)
             {
                 String msg2 = download ? Localization["/Dialogs/Convert And Download/File Extentions"] : Localization["/Dialogs/Upload/File Extentions"];
@@ -107,12 +107,12 @@ namespace Sitecore.PriveVo.MediaManagement.Classes
         internal static bool CheckFileName(MediaProcessingJob process, FileInfo file, PrintTreeNode parentNode, ref string newFileName, ref String newExt, List<string> fileNames, bool download)
         {
             string fileName = (Path.GetFileNameWithoutExtension(file.Name) ?? String.Empty).Replace('.', '_') + Path.GetExtension(file.Name);
-            MediaProcessingJobItem convertItem = GetItem(process, MediaProcessingJobItemType.UpdateForPrint);
+            MediaProcessingJobItem convertItem = GetItem(process, MediaProcessingJobItemType.Convert);
             bool convertExtFlag = !string.IsNullOrEmpty(GetNameExtention(process));
             if (convertItem != null)
             {
                 string ext = Path.GetExtension(fileName);
-                if (process.UploadType == MediaUploadType.UpdateAndUpload)
+                if (process.UploadType == MediaUploadType.PrintImage)
                 {
                     ext = NewFileExt(convertItem);
                 }
@@ -147,7 +147,7 @@ namespace Sitecore.PriveVo.MediaManagement.Classes
         /// <returns></returns>
         internal static bool CheckFileName(MediaProcessingJob process, string fileName, PrintTreeNode parentNode, ref string newFileName, ref String newExt, List<string> fileNames, bool download)
         {
-            MediaProcessingJobItem convertItem = GetItem(process, MediaProcessingJobItemType.UpdateForPrint);
+            MediaProcessingJobItem convertItem = GetItem(process, MediaProcessingJobItemType.Convert);
             bool res = true;
             if (convertItem != null)
             {
@@ -172,11 +172,11 @@ namespace Sitecore.PriveVo.MediaManagement.Classes
         /// <returns></returns>
         internal static bool ForPrintItemExist(PrintTreeNode parentNode, FileInfo fileName, MediaProcessingJob process)
         {
-            MediaProcessingJobItem printItem = GetItem(process, MediaProcessingJobItemType.UpdateForPrint);
+            MediaProcessingJobItem printItem = GetItem(process, MediaProcessingJobItemType.Convert);
             if (printItem != null)
             {
                 string fileNameWithoutExt = Path.GetFileNameWithoutExtension(fileName.Name);
-                return parentNode.ChildNodes.Any(s => s.Name == fileNameWithoutExt && s.NodeType == TreeNodeType.ImageItem && !((ImageTreeNode)s).IsForWeb);
+                return parentNode.ChildNodes.Any(s => s.Name == fileNameWithoutExt && s.NodeType == TreeNodeType.Image && !((ImageTreeNode)s).IsForWeb);
             }
             return false;
         }
@@ -295,8 +295,8 @@ namespace Sitecore.PriveVo.MediaManagement.Classes
         private static string GetNameExtention(MediaProcessingJob process)
         {
             string extention = string.Empty;
-            var convertItem = GetItem(process, MediaProcessingJobItemType.CompleteSiteCoreStructure);
-            if (convertItem != null && convertItem.Type == MediaProcessingJobItemType.CompleteSiteCoreStructure &&
+            var convertItem = GetItem(process, MediaProcessingJobItemType.FillField);
+            if (convertItem != null && convertItem.Type == MediaProcessingJobItemType.FillField &&
                 convertItem.Checks.ContainsKey("field name") && convertItem.Checks.ContainsKey("field value") &&
                 convertItem.Checks.ContainsKey("append to file name") && convertItem.Checks["append to file name"] == "1")
             {
