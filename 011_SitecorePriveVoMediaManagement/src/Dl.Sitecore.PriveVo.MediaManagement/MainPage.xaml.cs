@@ -191,6 +191,7 @@ namespace Sitecore.PriveVo.MediaManagement
             plvItems.ThumbnailView = ThumbnailViewType.Small;
 
             plvItems.ParentControl = this;
+            plvItems.CurrentUser = GlobalValues.CurrentUser;
 
             plvItems.SelectItem += PlvItemsSelectItem;
             plvItems.SaveItemMeta += PlvItemsSaveItemMeta;
@@ -251,6 +252,7 @@ namespace Sitecore.PriveVo.MediaManagement
             {
                 mainPageLoaded = true;
                 Focus();
+                loadingPopup.PrintApplicationType = PrintApplicationType.MediaManager;
                 loadingPopup.Open(GlobalValues.AppSettings);
             }
         }
