@@ -75,7 +75,7 @@ namespace Sitecore.PriveVo.Explorer.Controls
         {
             get
             {
-                return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Explorer) ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.Explorer] : null;
+                return ((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintExplorer) ? ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PrintExplorer] : null;
             }
         }
 
@@ -125,6 +125,18 @@ namespace Sitecore.PriveVo.Explorer.Controls
         #endregion
 
         #region Private methods
+
+        private void SetStyles()
+        {
+            this.lblType.Style = SkinManagement.SkinManager.UserSkin["TextBlockStyle"] as Style;
+            this.lblCount.Style = SkinManagement.SkinManager.UserSkin["TextBlockStyle"] as Style;
+            this.cbType.Style = SkinManagement.SkinManager.UserSkin["ComboBoxStyle"] as Style;
+            this.cbPosition.Style = SkinManagement.SkinManager.UserSkin["ComboBoxStyle"] as Style;
+            this.cbSiblings.Style = SkinManagement.SkinManager.UserSkin["ComboBoxStyle"] as Style;
+            this.txtCount.Style = SkinManagement.SkinManager.UserSkin["TextBoxStyle"] as Style;
+            this.btnSave.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
+            this.btnCancel.Style = SkinManagement.SkinManager.UserSkin["ButtonStyle"] as Style;
+        }
 
         private void InitLanguage()
         {

@@ -20,13 +20,14 @@ using Sitecore.PriveVo.Models.ProcessingJobs;
 using Sitecore.PriveVo.Models.Projects;
 using Sitecore.PriveVo.Models.UI;
 using Sitecore.PriveVo.Models.UI.TreeView;
-using Sitecore.PriveVo.Models.Users;
 using Sitecore.PriveVo.Models.Workflows;
 using Sitecore.PriveVo.Silverlight.Controls;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.Silverlight.Controls.Converters;
 using Sitecore.PriveVo.Silverlight.Controls.ProjectManager;
 using Sitecore.PriveVo.WebServices.Proxy;
+using DesktopService = Sitecore.PriveVo.WebServices.Proxy.DesktopService;
+using PrintService = Sitecore.PriveVo.WebServices.Proxy.PrintService;
 
 #endregion
 
@@ -133,66 +134,66 @@ namespace Sitecore.PriveVo.Explorer
             ServiceHelper.PrintService.GetProjectReportCompleted += PrintServiceGetProjectReportCompleted;
             ServiceHelper.PrintService.EnsureItemVersionCompleted += PrintServiceEnsureItemVersionCompleted;
 
-            ServiceHelper.DesktopService.GetLocalizationMessagesAsync(PrintApplicationType.Explorer,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, PrintApplicationType.Explorer);
+            ServiceHelper.DesktopService.GetLocalizationMessagesAsync(PrintApplicationType.PrintExplorer,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, PrintApplicationType.PrintExplorer);
 
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.ProjectGrid,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.ProjectGrid);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.Projects,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.Projects);
 
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.PagesGrid,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.PagesGrid);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.Pages,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.Pages);
 
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.PageDataGrid,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.PageDataGrid);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.PageData,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.PageData);
 
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.DocumentGrid,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.DocumentGrid);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.Documents,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.Documents);
 
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.SearchGrid,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.SearchGrid);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.SearchProjects,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.SearchProjects);
 
-            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.WorkboxGrid,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.WorkboxGrid);
-
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.MainTabToolbar,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.MainTabToolbar);
+            ServiceHelper.DesktopService.GetGridColumnsAsync(GridType.ProjectsWorkbox,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, GridType.ProjectsWorkbox);
 
             ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ViewToolbar,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.ViewToolbar);
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.MainMenu,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.MainMenu);
 
             ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ContextMenuProjects,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.ContextMenuProjects);
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ViewMenu,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.ViewMenu);
 
             ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ContextMenuProjectInternal,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.ContextMenuProjectInternal);
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ContextMenu,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.ContextMenu);
 
             ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ContextMenuPages,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.ContextMenuPages);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ContextMenuSnippets,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.ContextMenuSnippets);
-            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ContextMenuDocument,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.ContextMenuDocument);
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.FolderContextMenu,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.FolderContextMenu);
 
             ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ContextMenuImageMeta,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.ContextMenuImageMeta);
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.PagesContextMenu,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.PagesContextMenu);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.PageContextMenu,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.PageContextMenu);
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.DocumentsContextMenu,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.DocumentsContextMenu);
 
             ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
-              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.ContextMenuRichTextEditor,
-               GlobalValues.CurrentUser.UserId, PrintToolbar.ContextMenuRichTextEditor);
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.MetaControl,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.MetaControl);
+
+            ServiceHelper.DesktopService.GetToolBarAsync(GlobalValues.CurrentUser.UserName,
+              Silverlight.Controls.Common.GlobalVariables.ClientLanguage, PrintToolbar.RichTextEditor,
+               GlobalValues.CurrentUser.UserId, PrintToolbar.RichTextEditor);
 
             ServiceHelper.PrintService.GetPrintProcessingJobsAsync(GlobalValues.CurrentUser.UserName,
               Silverlight.Controls.Common.GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId);
 
             // get all languages
-            ServiceHelper.DesktopService.GetAllLanguagesAsync(GlobalValues.CurrentUser.UserId, PrintApplicationType.Explorer);
+            ServiceHelper.DesktopService.GetAllLanguagesAsync(GlobalValues.CurrentUser.UserId, PrintApplicationType.PrintExplorer);
 
             // get project templates
             ServiceHelper.PrintService.GetPageTypesAsync(GlobalValues.CurrentUser.UserId, Silverlight.Controls.Common.GlobalVariables.ClientLanguage);
@@ -265,7 +266,7 @@ namespace Sitecore.PriveVo.Explorer
         {
             plvItems.SearchNodeType = new List<TreeNodeType>
                                           {
-                                            TreeNodeType.Folder,
+                                            TreeNodeType.Project,
                                             TreeNodeType.Document,
                                             TreeNodeType.Page,
                                             TreeNodeType.PageData,
@@ -277,7 +278,7 @@ namespace Sitecore.PriveVo.Explorer
         {
             // List View
             plvItems.ImageHandler = GlobalValues.IconHandler;
-            plvItems.View = ViewType.Icons;
+            plvItems.View = ViewType.Thumbnails;
             plvItems.ThumbnailView = ThumbnailViewType.HighQuality;
             plvItems.ParentControl = this;
             plvItems.CurrentUser = GlobalValues.CurrentUser;
@@ -308,7 +309,7 @@ namespace Sitecore.PriveVo.Explorer
         private void PlvItemsNotifyMetaChanged(MetaControl itemMetaPresenter)
         {
             _tempChangedMeta = itemMetaPresenter;
-            var dialog = new ConfirmationControl(Localization["/Dialogs/Unsaved Meta/Save Message"], PrintApplicationType.Explorer);
+            var dialog = new ConfirmationControl(Localization["/Dialogs/Unsaved Meta/Save Message"], PrintApplicationType.PrintExplorer);
             dialog.Yes += SaveMetaChanged;
             PopupManager.OpenPopup(dialog, GlobalValues.MasterParent, Localization["/Dialogs/Unsaved Meta/Title"]);
         }
@@ -389,12 +390,12 @@ namespace Sitecore.PriveVo.Explorer
                 });
             terms.Add(new SearchTerm
                 {
-                    Field = SearchField.Title,
+                    Field = SearchField.IDNumber,
                     Value = searchCriteria.Text
                 });
             terms.Add(new SearchTerm
                 {
-                    Field = SearchField.Created
+                    Field = SearchField.CreatedDate
 
                 });
             if (searchCriteria.CreatedStart != null)
@@ -407,7 +408,7 @@ namespace Sitecore.PriveVo.Explorer
             }
             terms.Add(new SearchTerm
                 {
-                    Field = SearchField.Updated
+                    Field = SearchField.UpdatedDate
 
                 });
             if (searchCriteria.UpdatedStart != null)
@@ -495,7 +496,7 @@ namespace Sitecore.PriveVo.Explorer
 
                         Refresh(plvItems);
                         return;
-                    case TreeNodeType.Project:
+                    case TreeNodeType.Folder:
                         plvItems.GridColumns = GlobalValues.ProjectsGridColumns;
                         break;
                     case TreeNodeType.PageObject:
@@ -508,12 +509,12 @@ namespace Sitecore.PriveVo.Explorer
                             GlobalValues.CurrentUser.UserName, Silverlight.Controls.Common.GlobalVariables.ClientLanguage,
                             Silverlight.Controls.Common.GlobalVariables.ContentLanguage, GlobalValues.CurrentUser.UserId);
                         break;
-                    case TreeNodeType.Grid:
+                    case TreeNodeType.ProjectDocuments:
                         plvItems.GridColumns = GlobalValues.DocumetsGridColumns;
                         break;
                     // Should load MetaData
                     case TreeNodeType.ProjectSettings:
-                    case TreeNodeType.Folder:
+                    case TreeNodeType.Project:
                     case TreeNodeType.Document:
                     case TreeNodeType.Page:
                     case TreeNodeType.Cell:
@@ -625,7 +626,7 @@ namespace Sitecore.PriveVo.Explorer
                 }
                 else
                 {
-                    var tag = new List<object> { sender, PrintApplicationType.Explorer };
+                    var tag = new List<object> { sender, PrintApplicationType.PrintExplorer };
                     ServiceHelper.DesktopService.GetNodeParentsListAsync(sender.ID, GlobalValues.CurrentUser.UserName,
                       GlobalValues.CurrentUser.UserId, tag);
                 }
@@ -636,7 +637,7 @@ namespace Sitecore.PriveVo.Explorer
         {
             if (!command.SuppressComment)
             {
-                var dialog = new CommentControl(id, command.ID, true, PrintApplicationType.Explorer);
+                var dialog = new CommentControl(id, command.ID, true, PrintApplicationType.PrintExplorer);
                 dialog.Save += ExecuteCommand;
                 PopupManager.OpenPopup(dialog, GlobalValues.MasterParent, Localization["/Dialogs/Command Comment/Title"]);
             }
@@ -649,14 +650,14 @@ namespace Sitecore.PriveVo.Explorer
         private void PlvItemsWorkflowStart(Guid itemID)
         {
             ServiceHelper.DesktopService.StartWorkfowAsync(itemID, GlobalValues.CurrentUser.UserName, Silverlight.Controls.Common.GlobalVariables.ContentLanguage,
-                GlobalValues.CurrentUser.UserId, PrintApplicationType.Explorer);
+                GlobalValues.CurrentUser.UserId, PrintApplicationType.PrintExplorer);
             Refresh();
         }
 
         // notifies mainpage that we want to change to document tab
         private void PlvItemsOpenPageEditor(ProjectTreeNode treeNode)
         {
-            if (LoadedModules.Contains(PrintApplicationType.Editor))
+            if (LoadedModules.Contains(PrintApplicationType.PrintEditor))
             {
                 // first find parent document node
                 var node = ptwMainTree.FindSelectedNodeParentOfType(TreeNodeType.Document);
@@ -678,7 +679,7 @@ namespace Sitecore.PriveVo.Explorer
 
         private void PlvItemsLogout()
         {
-            CheckLicense(LicenseStatusMessage.NotLoggedIn);
+            CheckLicense(LicenseStatusMessage.UserSessionExpired);
         }
 
         // Context Menu
@@ -787,7 +788,7 @@ namespace Sitecore.PriveVo.Explorer
         {
             plvItems.ReleaseExecute();
             ServiceHelper.DesktopService.ExecuteWorkflowCommandAsync(id, commandID, comment, GlobalValues.CurrentUser.UserId, Silverlight.Controls.Common.GlobalVariables.ContentLanguage,
-                PrintApplicationType.Explorer);
+                PrintApplicationType.PrintExplorer);
             Refresh();
         }
 
@@ -795,7 +796,7 @@ namespace Sitecore.PriveVo.Explorer
         {
             MessageBoxControl.Show(Localization["/Captions/Deny Operation"],
               Localization["/Messages/Not Allowed Message"], GlobalValues.MasterParent,
-              MessageBoxType.Stop, PrintApplicationType.Explorer);
+              MessageBoxType.Error, PrintApplicationType.PrintExplorer);
         }
 
         private void CreateNew()
@@ -837,11 +838,11 @@ namespace Sitecore.PriveVo.Explorer
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"],
                   Localization["/Messages/Delete Not Allowed For Item"], GlobalValues.MasterParent,
-                  MessageBoxType.Warning, PrintApplicationType.Explorer);
+                  MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                 return;
             }
             var confirmationDialog = new ConfirmationControl(Localization["/Dialogs/Delete/Delete Subitems"],
-              PrintApplicationType.Explorer);
+              PrintApplicationType.PrintExplorer);
             confirmationDialog.Yes += DeleteItemConfirmOnYes;
             PopupManager.OpenPopup(confirmationDialog, GlobalValues.MasterParent,
               Localization["/Dialogs/Delete/Title"]);
@@ -901,23 +902,23 @@ namespace Sitecore.PriveVo.Explorer
                         {
                             case TreeNodeType.Pages:
                                 break;
-                            case TreeNodeType.Project:
+                            case TreeNodeType.Folder:
                                 nodeName = Localization["/Dialogs/Create/Project"];
                                 break;
-                            case TreeNodeType.Grid:
+                            case TreeNodeType.ProjectDocuments:
                                 nodeName = Localization["/Dialogs/Create/Document"];
                                 break;
                             case TreeNodeType.Document:
                                 nodeName = Localization["/Dialogs/Create/Folder"];
                                 break;
-                            case TreeNodeType.Folder:
+                            case TreeNodeType.Project:
                                 nodeName = Localization["/Dialogs/Create/Folder"];
                                 break;
                             case TreeNodeType.PageData:
                             case TreeNodeType.Cell:
                                 MessageBoxControl.Show(Localization["/Captions/Warning"],
                                   Localization["/Messages/Create Not Allowed For Item"], GlobalValues.MasterParent,
-                                  MessageBoxType.Warning, PrintApplicationType.Explorer);
+                                  MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                                 return;
                             case TreeNodeType.Page:
                                 return;
@@ -935,9 +936,9 @@ namespace Sitecore.PriveVo.Explorer
                 case ItemOperationType.Rename:
                     switch (selectedNode.NodeType)
                     {
-                        case TreeNodeType.Project:
+                        case TreeNodeType.Folder:
                         case TreeNodeType.Pages:
-                        case TreeNodeType.Grid:
+                        case TreeNodeType.ProjectDocuments:
                             nodeName = Localization["/Dialogs/Rename Folder/Title"];
                             break;
                         default:
@@ -949,7 +950,7 @@ namespace Sitecore.PriveVo.Explorer
             }
 
             var dialog = new Silverlight.Controls.RenameView(selectedNode, operationType, GlobalValues.MasterParent,
-              GlobalValues.CurrentUser, PrintApplicationType.Explorer, _createFolder);
+              GlobalValues.CurrentUser, PrintApplicationType.PrintExplorer, _createFolder);
 
             PopupManager.OpenPopup(dialog, GlobalValues.MasterParent, nodeName);
         }
@@ -987,7 +988,7 @@ namespace Sitecore.PriveVo.Explorer
                 {
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                       Localization["/Messages/Copy Not Allowed For Item"], GlobalValues.MasterParent,
-                      MessageBoxType.Warning, PrintApplicationType.Explorer);
+                      MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                     return;
                 }
                 GlobalValues.ClipboardOperations.AddToClipBoard(ptwMainTree.SelectedNode,
@@ -1003,7 +1004,7 @@ namespace Sitecore.PriveVo.Explorer
                 {
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                       Localization["/Messages/Cut Not Allowed For Item"], GlobalValues.MasterParent,
-                      MessageBoxType.Warning, PrintApplicationType.Explorer);
+                      MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                     return;
                 }
 
@@ -1017,13 +1018,13 @@ namespace Sitecore.PriveVo.Explorer
             if (ptwMainTree.SelectedNode != null)
             {
                 var item = ptwMainTree.SelectedNode;
-                if (!item.AllowCreate || (item.NodeType != TreeNodeType.Project &&
-                  item.NodeType != TreeNodeType.Folder && item.NodeType != TreeNodeType.Document &&
-                  item.NodeType != TreeNodeType.Grid && item.NodeType != TreeNodeType.Pages && item.NodeType != TreeNodeType.Page))
+                if (!item.AllowCreate || (item.NodeType != TreeNodeType.Folder &&
+                  item.NodeType != TreeNodeType.Project && item.NodeType != TreeNodeType.Document &&
+                  item.NodeType != TreeNodeType.ProjectDocuments && item.NodeType != TreeNodeType.Pages && item.NodeType != TreeNodeType.Page))
                 {
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                       Localization["/Messages/Invalid Paste Folder"], GlobalValues.MasterParent,
-                      MessageBoxType.Warning, PrintApplicationType.Explorer);
+                      MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                     return;
                 }
 
@@ -1036,23 +1037,23 @@ namespace Sitecore.PriveVo.Explorer
 
                 switch (GlobalValues.ClipboardOperations.PeekItem().Item.NodeType)
                 {
-                    case TreeNodeType.Project:
                     case TreeNodeType.Folder:
-                        if (ptwMainTree.SelectedNode.NodeType != TreeNodeType.Project)
-                        {
-                            invalidPaste = true;
-                        }
-                        break;
-
-                    case TreeNodeType.Grid:
+                    case TreeNodeType.Project:
                         if (ptwMainTree.SelectedNode.NodeType != TreeNodeType.Folder)
                         {
                             invalidPaste = true;
                         }
                         break;
 
+                    case TreeNodeType.ProjectDocuments:
+                        if (ptwMainTree.SelectedNode.NodeType != TreeNodeType.Project)
+                        {
+                            invalidPaste = true;
+                        }
+                        break;
+
                     case TreeNodeType.Document:
-                        if (ptwMainTree.SelectedNode.NodeType != TreeNodeType.Grid)
+                        if (ptwMainTree.SelectedNode.NodeType != TreeNodeType.ProjectDocuments)
                         {
                             invalidPaste = true;
                         }
@@ -1081,7 +1082,7 @@ namespace Sitecore.PriveVo.Explorer
                 {
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                       Localization["/Messages/Invalid Paste Folder"], GlobalValues.MasterParent,
-                      MessageBoxType.Warning, PrintApplicationType.Explorer);
+                      MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                     return;
                 }
                 if (GlobalValues.ClipboardOperations.IsSelfPaste(ptwMainTree.SelectedNode))
@@ -1089,7 +1090,7 @@ namespace Sitecore.PriveVo.Explorer
                     // If you try to paste an item inside itself, go out of the function.
                     MessageBoxControl.Show(Localization["/Captions/Error"],
                       Localization["/Messages/Self Circular Paste"], GlobalValues.MasterParent,
-                      MessageBoxType.Error, PrintApplicationType.Explorer);
+                      MessageBoxType.Error, PrintApplicationType.PrintExplorer);
                     return;
                 }
 
@@ -1098,7 +1099,7 @@ namespace Sitecore.PriveVo.Explorer
                     // If you try to paste a parent inside its child, go out of the function.
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                       Localization["/Messages/Circular Paste"], GlobalValues.MasterParent,
-                      MessageBoxType.Warning, PrintApplicationType.Explorer);
+                      MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                     return;
                 }
 
@@ -1106,7 +1107,7 @@ namespace Sitecore.PriveVo.Explorer
                 {
                     //If you try to paste a child inside its parent, go out of the function.
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
-                      Localization["/Messages/Item Already In Folder"], GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Explorer);
+                      Localization["/Messages/Item Already In Folder"], GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                     return;
                 }
 
@@ -1118,7 +1119,7 @@ namespace Sitecore.PriveVo.Explorer
             else
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"],
-                  Localization["/Messages/Select Folder"], GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.Explorer);
+                  Localization["/Messages/Select Folder"], GlobalValues.MasterParent, MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
             }
         }
 
@@ -1204,7 +1205,7 @@ namespace Sitecore.PriveVo.Explorer
             }
 
             var dialog = new ChooseWorkflowControl(documentNode.ID, GlobalValues.PublishingWorkFlows,
-              PrintApplicationType.Explorer);
+              PrintApplicationType.PrintExplorer);
             dialog.Create += ChooseWorkflowDialogCreate;
             var title = Localization["/Dialogs/Choose Workflow/Title"];
 
@@ -1225,7 +1226,7 @@ namespace Sitecore.PriveVo.Explorer
 
             MessageBoxControl.Show(Localization["/Captions/Info"],
               Localization["/Messages/Document Sent For Publishing"], GlobalValues.MasterParent, MessageBoxType.Info,
-              PrintApplicationType.Explorer);
+              PrintApplicationType.PrintExplorer);
         }
 
         private void PublishPDF()
@@ -1242,7 +1243,7 @@ namespace Sitecore.PriveVo.Explorer
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"],
                   Localization["/Messages/Publish Not Supported"], Application.Current.RootVisual as UserControl,
-                  MessageBoxType.Warning, PrintApplicationType.Explorer);
+                  MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
                 return;
             }
 
@@ -1262,7 +1263,7 @@ namespace Sitecore.PriveVo.Explorer
             {
                 MessageBoxControl.Show(Localization["/Captions/Warning"],
                     Localization["/User Interface/Editor Control/No Document Master"],
-                  Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.Explorer);
+                  Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.PrintExplorer);
             }
         }
 
@@ -1328,7 +1329,7 @@ namespace Sitecore.PriveVo.Explorer
         private void DesktopServiceExecuteWorkflowCommandCompleted(object sender,
           DesktopService.ExecuteWorkflowCommandCompletedEventArgs e)
         {
-            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.Explorer)
+            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.PrintExplorer)
             {
                 if (!CheckLicense(e.userStatusMessage))
                 {
@@ -1337,7 +1338,7 @@ namespace Sitecore.PriveVo.Explorer
 
                 if (e.Error == null && !e.Cancelled)
                 {
-                    if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Folder && e.Result)
+                    if (ptwMainTree.SelectedNode.NodeType == TreeNodeType.Project && e.Result)
                     {
                         ServiceHelper.PrintService.GetProjectTreeAsync(GlobalValues.CurrentUser.UserName,
                           ptwMainTree.SelectedNodeParent != null ? ptwMainTree.SelectedNodeParent.ID : Guid.Empty, GlobalValues.CurrentUser.UserId, Silverlight.Controls.Common.GlobalVariables.ContentLanguage);
@@ -1398,7 +1399,7 @@ namespace Sitecore.PriveVo.Explorer
 
         private void DesktopServiceStartWorkfowCompleted(object sender, DesktopService.StartWorkfowCompletedEventArgs e)
         {
-            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.Explorer)
+            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.PrintExplorer)
             {
                 if (CheckLicense(e.userStatusMessage))
                 {
@@ -1519,7 +1520,7 @@ namespace Sitecore.PriveVo.Explorer
             if (e.Error == null && e.Result != null && e.UserState != null && e.Result.Count > 0)
             {
                 var tag = e.UserState as List<object>;
-                if (tag != null && tag.Count == 2 && (PrintApplicationType)tag[1] == PrintApplicationType.Explorer)
+                if (tag != null && tag.Count == 2 && (PrintApplicationType)tag[1] == PrintApplicationType.PrintExplorer)
                 {
                     var node = (PrintTreeNode)tag[0];
                     node.ChildNodes = e.Result;
@@ -1544,7 +1545,7 @@ namespace Sitecore.PriveVo.Explorer
                 {
                     MessageBoxControl.Show(Localization["/Captions/Error"],
                       Localization["/Messages/Generate PDF Failed"], GlobalValues.MasterParent,
-                      MessageBoxType.Error, PrintApplicationType.Explorer);
+                      MessageBoxType.Error, PrintApplicationType.PrintExplorer);
                 }
             }
         }
@@ -1620,16 +1621,16 @@ namespace Sitecore.PriveVo.Explorer
         private void DesktopServiceGetLocalizationMessagesCompleted(object sender,
           DesktopService.GetLocalizationMessagesCompletedEventArgs e)
         {
-            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.Explorer)
+            if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.PrintExplorer)
             {
                 if (!CheckLicense(e.userStatusMessage))
                 {
                     return;
                 }
 
-                if (!((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Explorer))
+                if (!((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintExplorer))
                 {
-                    ((ILocalizableRoot)Application.Current.RootVisual).Localizations.Add(PrintApplicationType.Explorer, e.Result ?? new Dictionary<string, string>());
+                    ((ILocalizableRoot)Application.Current.RootVisual).Localizations.Add(PrintApplicationType.PrintExplorer, e.Result ?? new Dictionary<string, string>());
                 }
                 
                 GridLoaded();
@@ -1637,7 +1638,7 @@ namespace Sitecore.PriveVo.Explorer
                 // if we are done also load the tree
                 if (_loadGridsCount == 0)
                 {
-                    loadingPopup.ReportProgressFinished(ComponentType.WebService);
+                    loadingPopup.ReportProgressFinished(ComponentType.ListView);
                     ServiceHelper.PrintService.GetProjectTreeAsync(GlobalValues.CurrentUser.UserName,
                         Guid.Empty, GlobalValues.CurrentUser.UserId, Silverlight.Controls.Common.GlobalVariables.ContentLanguage);
                 }
@@ -1736,7 +1737,7 @@ namespace Sitecore.PriveVo.Explorer
             if (!_treeLoaded)
             {
                 _treeLoaded = true;
-                loadingPopup.ReportProgressFinished(ComponentType.Navigation);
+                loadingPopup.ReportProgressFinished(ComponentType.Treeview);
             }
 
             // request for selection came from sitecore when tree wasn't ready
@@ -1754,28 +1755,28 @@ namespace Sitecore.PriveVo.Explorer
             {
                 switch ((GridType)e.UserState)
                 {
-                    case GridType.ProjectGrid:
+                    case GridType.Projects:
                         GlobalValues.ProjectsGridColumns = e.Result;
                         plvItems.GridColumns = GlobalValues.ProjectsGridColumns;
                         GridLoaded();
                         break;
-                    case GridType.PagesGrid:
+                    case GridType.Pages:
                         GlobalValues.PagesGridColumns = e.Result;
                         GridLoaded();
                         break;
-                    case GridType.PageDataGrid:
+                    case GridType.PageData:
                         GlobalValues.PageDataGridColumns = e.Result;
                         GridLoaded();
                         break;
-                    case GridType.DocumentGrid:
+                    case GridType.Documents:
                         GlobalValues.DocumetsGridColumns = e.Result;
                         GridLoaded();
                         break;
-                    case GridType.WorkboxGrid:
+                    case GridType.ProjectsWorkbox:
                         GlobalValues.WorkboxGridColumns = e.Result;
                         GridLoaded();
                         break;
-                    case GridType.SearchGrid:
+                    case GridType.SearchProjects:
                         GlobalValues.SearchGridColumns = e.Result;
                         GridLoaded();
                         break;
@@ -1784,7 +1785,7 @@ namespace Sitecore.PriveVo.Explorer
                 // if we are done also load the tree
                 if (_loadGridsCount == 0)
                 {
-                    loadingPopup.ReportProgressFinished(ComponentType.WebService);
+                    loadingPopup.ReportProgressFinished(ComponentType.ListView);
                     ServiceHelper.PrintService.GetProjectTreeAsync(GlobalValues.CurrentUser.UserName,
                         Guid.Empty, GlobalValues.CurrentUser.UserId, Silverlight.Controls.Common.GlobalVariables.ContentLanguage);
                 }
@@ -1806,47 +1807,47 @@ namespace Sitecore.PriveVo.Explorer
             {
                 switch ((PrintToolbar)e.UserState)
                 {
-                    case PrintToolbar.ViewToolbar:
+                    case PrintToolbar.ViewMenu:
                         GlobalValues.ViewMenu = childItems;
                         plvItems.BuilViewMenuToolBar(GlobalValues.ViewMenu);
                         ToolbarLoaded();
                         break;
-                    case PrintToolbar.MainTabToolbar:
+                    case PrintToolbar.MainMenu:
                         ptbToolBar.BuildToolBar(e.Result);
                         ptbToolBar.ItemClick += ContextMenuItemClick;
                         ToolbarLoaded();
                         break;
-                    case PrintToolbar.ContextMenuProjects:
-                        ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Folder, childItems);
+                    case PrintToolbar.ContextMenu:
+                        ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Project, childItems);
                         ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Document, childItems);
                         ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Cell, childItems);
                         ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.PageData, childItems);
                         ToolbarLoaded();
                         break;
-                    case PrintToolbar.ContextMenuProjectInternal:
-                        ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Project, childItems);
+                    case PrintToolbar.FolderContextMenu:
+                        ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Folder, childItems);
                         ToolbarLoaded();
                         break;
-                    case PrintToolbar.ContextMenuPages:
+                    case PrintToolbar.PagesContextMenu:
                         ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Pages, childItems);
                         ToolbarLoaded();
                         break;
-                    case PrintToolbar.ContextMenuSnippets:
+                    case PrintToolbar.PageContextMenu:
                         ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Page, childItems);
                         ToolbarLoaded();
                         break;
-                    case PrintToolbar.ContextMenuImageMeta:
+                    case PrintToolbar.MetaControl:
 
                         plvItems.InitMetaToolbar(childItems);
 
                         ToolbarLoaded();
                         break;
-                    case PrintToolbar.ContextMenuRichTextEditor:
+                    case PrintToolbar.RichTextEditor:
                         plvItems.InitRichTextEditorToolbar(e.Result);
                         ToolbarLoaded();
                         break;
-                    case PrintToolbar.ContextMenuDocument:
-                        ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.Grid, childItems);
+                    case PrintToolbar.DocumentsContextMenu:
+                        ptwMainTree.ContextMenu.MenuSources.Add(TreeNodeType.ProjectDocuments, childItems);
                         ToolbarLoaded();
                         break;
                 }
@@ -1906,7 +1907,7 @@ namespace Sitecore.PriveVo.Explorer
 
         private bool CheckLicense(LicenseStatusMessage licenseStatusMessage)
         {
-            if (licenseStatusMessage != LicenseStatusMessage.Success && !_sessionExpired)
+            if (licenseStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged && !_sessionExpired)
             {
                 if (Localization != null && Localization["/Captions/Warning"] != null &&
                   Localization["/Messages/User Session Expired"] != null)
@@ -1914,12 +1915,12 @@ namespace Sitecore.PriveVo.Explorer
                     PopupManager.CloseRefresh();
                     MessageBoxControl.Show(Localization["/Captions/Warning"],
                       Localization["/Messages/User Session Expired"], GlobalValues.MasterParent,
-                      MessageBoxType.Info, ReloadWindow, PrintApplicationType.Explorer);
+                      MessageBoxType.Info, ReloadWindow, PrintApplicationType.PrintExplorer);
                 }
                 else
                 {
                     MessageBoxControl.Show("Error", "Unknown error", GlobalValues.MasterParent,
-                      MessageBoxType.Error, ReloadWindow, PrintApplicationType.Explorer);
+                      MessageBoxType.Error, ReloadWindow, PrintApplicationType.PrintExplorer);
                 }
 
                 _sessionExpired = true;
@@ -1939,9 +1940,9 @@ namespace Sitecore.PriveVo.Explorer
         {
             get
             {
-                if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Explorer))
+                if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintExplorer))
                 {
-                    return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.Explorer];
+                    return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PrintExplorer];
                 }
 
                 return null;
