@@ -351,6 +351,7 @@ namespace Sitecore.PriveVo.Explorer
             {
                 _mainPageLoaded = true;
                 Focus();
+                loadingPopup.PrintApplicationType = PrintApplicationType.PrintExplorer;
                 loadingPopup.Open(GlobalValues.LoadingLocalization);
             }
         }
