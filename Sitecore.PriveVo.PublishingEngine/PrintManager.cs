@@ -57,7 +57,7 @@ namespace Sitecore.PriveVo.PublishingEngine
     }
 
     /// <summary>
-    /// Draws the item's pages (the item itself when it is a page) into a PDF named after the item, in the
+    /// Draws the item's pages (the item itself when it is a page or holds none) into a PDF named after the item, in the
     /// print job's "absolute filename path" folder, else in the temporary folder; returns its path.
     /// </summary>
     public string Print(string itemID, string jobID, PrintOptions options)
@@ -76,7 +76,8 @@ namespace Sitecore.PriveVo.PublishingEngine
 
       using (var document = new PdfDocument())
       {
-        foreach (var page in Pages(item))
+        var pages = Pages(item).ToList();
+        foreach (var page in pages.Count > 0 ? pages : new List<Item> { item })
         {
           var size = PageSize(page);
           var pdfPage = document.AddPage();

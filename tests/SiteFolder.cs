@@ -5,8 +5,8 @@ using System.Web.Hosting;
 namespace Sitecore.PriveVo.Tests
 {
     // Runs a test as the site runs: in an ASP.NET application domain (no request) on a copy of the site
-    // folder, whose web.config sets up membership, roles and the Sitecore stand-in, and whose content and
-    // users it reads; this test assembly and its references make the copy's bin/.
+    // folder, whose web.config sets up membership, roles and the Sitecore stand-in, and whose content (with
+    // the tests' own items) and users it reads; this test assembly and its references make the copy's bin/.
     public static class SiteFolder
     {
         private static Runner runner;
@@ -27,6 +27,12 @@ namespace Sitecore.PriveVo.Tests
                     continue;
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(copy, relative)));
                 File.Copy(file, Path.Combine(copy, relative));
+            }
+            // Items tests read: tests/<part>/Content/<database>/*.xml join the copy's content.
+            foreach (var content in Directory.GetDirectories(Path.Combine(site, "../../../../../tests"), "Content", SearchOption.AllDirectories))
+            {
+                foreach (var file in Directory.GetFiles(content, "*.xml", SearchOption.AllDirectories))
+                    File.Copy(file, Path.Combine(copy, "App_Data/content", file.Substring(content.Length + 1)));
             }
             Directory.CreateDirectory(Path.Combine(copy, "bin"));
             foreach (var assembly in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))

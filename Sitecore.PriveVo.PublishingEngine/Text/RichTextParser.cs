@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using HtmlAgilityPack;
@@ -82,6 +83,8 @@ namespace Sitecore.PriveVo.PublishingEngine.Text
       private readonly Stack<string> paragraphStyles = new Stack<string>();
       private readonly StringWriter output = new StringWriter();
       private readonly XmlWriter xml;
+      private readonly StringBuilder run = new StringBuilder();
+      private string runStyle;
       private bool paragraphOpen;
 
       public ParagraphWriter(ParseDefinitionCollection definitions, string defaultStyle)
@@ -156,6 +159,7 @@ namespace Sitecore.PriveVo.PublishingEngine.Text
         }
       }
 
+      // Text is written in runs: a run ends where the character style changes or the paragraph ends.
       private void Text(string text, string characterStyle)
       {
         if (!paragraphOpen)
@@ -164,24 +168,42 @@ namespace Sitecore.PriveVo.PublishingEngine.Text
           xml.WriteAttributeString("Style", paragraphStyles.Peek());
           paragraphOpen = true;
         }
-
-        if (characterStyle != null)
+        else if (characterStyle != runStyle)
         {
-          xml.WriteStartElement("CharacterStyle");
-          xml.WriteAttributeString("Style", characterStyle);
+          WriteRun();
         }
 
-        xml.WriteCData(text);
-        if (characterStyle != null)
+        runStyle = characterStyle;
+        run.Append(text);
+      }
+
+      private void WriteRun()
+      {
+        if (run.Length == 0)
+        {
+          return;
+        }
+
+        if (runStyle != null)
+        {
+          xml.WriteStartElement("CharacterStyle");
+          xml.WriteAttributeString("Style", runStyle);
+        }
+
+        xml.WriteCData(run.ToString());
+        if (runStyle != null)
         {
           xml.WriteEndElement();
         }
+
+        run.Clear();
       }
 
       private void CloseParagraph()
       {
         if (paragraphOpen)
         {
+          WriteRun();
           xml.WriteEndElement();
           paragraphOpen = false;
         }
