@@ -12,7 +12,8 @@ namespace Liquid
     Text,
     Html,
     Xaml,
-    RtfXml
+    RtfXml,
+    XML
   }
 
   public enum Formatting
@@ -23,7 +24,8 @@ namespace Liquid
     ItalicOff,
     UnderlineOn,
     UnderlineOff,
-    FontSize
+    FontSize,
+    Style
   }
 
   public enum RichTextSaveOptions
@@ -36,10 +38,12 @@ namespace Liquid
   {
     Edit,
     ReadOnly,
-    Management
+    Management,
+    Normal,
+    Disabled
   }
 
-  public class RichTextBoxStyle
+  public partial class RichTextBoxStyle
   {
     public FontWeight Weight { get; set; }
 
@@ -53,6 +57,10 @@ namespace Liquid
   public class RichTextBoxEventArgs : EventArgs
   {
     public string Content { get; set; }
+
+    public object Parameter { get; set; }
+
+    public bool Cancel { get; set; }
   }
 
   public delegate void RichTextBoxEventHandler(object sender, RichTextBoxEventArgs e);
@@ -82,7 +90,7 @@ namespace Liquid
     }
   }
 
-  public class RichTextBox : Control
+  public partial class RichTextBox : Control
   {
     public void Load(Format format, string content)
     {

@@ -14,6 +14,11 @@ namespace Silverlight.Media.Imaging
       this.Pixels = new int[pixelWidth * pixelHeight];
     }
 
+    public WriteableBitmap(UIElement element, Transform transform)
+    {
+      throw new System.NotSupportedException();
+    }
+
     public int[] Pixels { get; private set; }
 
     public void Render(UIElement element, Transform transform)

@@ -1,5 +1,5 @@
 // Stands in for the Silverlight Toolkit's drag-and-drop API (System.Windows.Controls.Toolkit.dll):
-// Microsoft.Windows.DragEventArgs/DragDropEffects and the DragDropTarget controls. Compile-only.
+// Microsoft.Windows.DragEventArgs/DragDropEffects, the DragDrop attached events and the DragDropTarget controls. Compile-only.
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -35,6 +35,19 @@ namespace Microsoft.Windows
   }
 
   public delegate void DragEventHandler(object sender, DragEventArgs e);
+
+  public static class DragDrop
+  {
+    public static void AddDropHandler(DependencyObject element, DragEventHandler handler)
+    {
+      throw new NotSupportedException();
+    }
+
+    public static void RemoveDropHandler(DependencyObject element, DragEventHandler handler)
+    {
+      throw new NotSupportedException();
+    }
+  }
 }
 
 namespace System.Windows.Controls

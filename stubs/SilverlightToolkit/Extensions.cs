@@ -8,6 +8,11 @@ namespace System.Windows.Controls
     {
       throw new NotSupportedException();
     }
+
+    public static void SelectItem(this TreeView view, object item)
+    {
+      throw new NotSupportedException();
+    }
   }
 
   public static class ItemsControlExtensions
@@ -31,6 +36,11 @@ namespace System.Windows.Controls.Primitives
 {
   public static class VisualTreeExtensions
   {
+    public static System.Collections.Generic.IEnumerable<DependencyObject> GetVisualDescendants(this DependencyObject element)
+    {
+      throw new NotSupportedException();
+    }
+
     public static Rect? GetBoundsRelativeTo(this FrameworkElement element, UIElement otherElement)
     {
       throw new NotSupportedException();

@@ -8,7 +8,6 @@ namespace Sitecore.PriveVo.Editor
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media.Imaging;
-    using Silverlight.Common;
     using Models.Common;
     using Models.Enums;
     using Models.Interfaces;
@@ -17,14 +16,12 @@ namespace Sitecore.PriveVo.Editor
     using Sitecore.PriveVo.Models;
     using Sitecore.PriveVo.Silverlight.Controls;
     using Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor;
-    using Sitecore.PriveVo.Silverlight.Controls.Common.Zoom;
     using Sitecore.PriveVo.Editor.Controls;
     using Sitecore.PriveVo.Editor.ToolBoxes;
     using Sitecore.PriveVo.Silverlight.Controls.Common;
     using Sitecore.PriveVo.Silverlight.Controls.ProjectManager;
     using Sitecore.PriveVo.Models.WebEditor;
     using Sitecore.PriveVo.Silverlight.Controls.Converters;
-    using Sitecore.PriveVo.Silverlight.Controls.PopupManagement;
     using Sitecore.PriveVo.Editor.DrawingItems;
 
     /// <summary>
@@ -134,6 +131,7 @@ namespace Sitecore.PriveVo.Editor
             this.parentControl = parentControl;
             this.imageHandler = imageHandler;
 
+            this.loadingPopup.PrintApplicationType = PrintApplicationType.PrintEditor;
             this.loadingPopup.Open(loadingLocalization);
 
             this.InitDocumentEditor();
@@ -163,15 +161,15 @@ namespace Sitecore.PriveVo.Editor
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName, 
                 GlobalVariables.ClientLanguage, 
-                PrintToolbar.WebEditorToolBoxList, 
+                PrintToolbar.PageEditorToolBox, 
                 this.currentUser.UserId,
-                PrintToolbar.WebEditorToolBoxList);
+                PrintToolbar.PageEditorToolBox);
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName,
                 GlobalVariables.ClientLanguage,
-                PrintToolbar.WebEditorRichTextToolBoxList,
+                PrintToolbar.PageEditorAdditionalToolBox,
                 this.currentUser.UserId,
-                PrintToolbar.WebEditorRichTextToolBoxList);
+                PrintToolbar.PageEditorAdditionalToolBox);
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName, 
                 GlobalVariables.ClientLanguage, 
@@ -181,39 +179,39 @@ namespace Sitecore.PriveVo.Editor
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName, 
                 GlobalVariables.ClientLanguage, 
-                PrintToolbar.PageEditorZoom, 
+                PrintToolbar.Zoom, 
                 this.currentUser.UserId,
-                PrintToolbar.PageEditorZoom);
+                PrintToolbar.Zoom);
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName, 
                 GlobalVariables.ClientLanguage, 
-                PrintToolbar.WebEditorUndoRedo, 
+                PrintToolbar.UndoRedo, 
                 this.currentUser.UserId,
-                PrintToolbar.WebEditorUndoRedo);
+                PrintToolbar.UndoRedo);
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName, 
                 GlobalVariables.ClientLanguage, 
-                PrintToolbar.PageEditorLibraryToolBox, 
+                PrintToolbar.WebEditorLibraryToolBox, 
                 this.currentUser.UserId,
-                PrintToolbar.PageEditorLibraryToolBox);
+                PrintToolbar.WebEditorLibraryToolBox);
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName, 
                 GlobalVariables.ClientLanguage, 
-                PrintToolbar.PageEditorStructureToolBox, 
+                PrintToolbar.WebEditorStructureToolBox, 
                 this.currentUser.UserId,
-                PrintToolbar.PageEditorStructureToolBox);
+                PrintToolbar.WebEditorStructureToolBox);
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName, 
                 GlobalVariables.ClientLanguage, 
-                PrintToolbar.PageEditorPagesToolBox, 
+                PrintToolbar.WebEditorPagesToolBox, 
                 this.currentUser.UserId,
-                PrintToolbar.PageEditorPagesToolBox);
+                PrintToolbar.WebEditorPagesToolBox);
             WebServices.Proxy.ServiceHelper.DesktopService.GetToolBarAsync(
                 this.currentUser.UserName, 
                 GlobalVariables.ClientLanguage, 
-                PrintToolbar.PageEditorRichTextToolBox, 
+                PrintToolbar.RichTextEditor, 
                 this.currentUser.UserId,
-                PrintToolbar.PageEditorRichTextToolBox);
+                PrintToolbar.RichTextEditor);
         }
 
         #endregion
@@ -258,7 +256,7 @@ namespace Sitecore.PriveVo.Editor
         {
             if (this.loadToolBarsCount == 0)
             {
-                this.loadingPopup.ReportProgressFinished(ComponentType.WebEditor);
+                this.loadingPopup.ReportProgressFinished(ComponentType.Default);
                 this.editorLoaded = true;
             }
         }
@@ -821,40 +819,40 @@ namespace Sitecore.PriveVo.Editor
             {
                 switch ((PrintToolbar)e.UserState)
                 {
-                    case PrintToolbar.WebEditorToolBoxList:
+                    case PrintToolbar.PageEditorToolBox:
                         this.ToolbarLoaded();
-                        this.pageEditor.AddToolBoxes(e.Result, PrintToolbar.WebEditorToolBoxList);
+                        this.pageEditor.AddToolBoxes(e.Result, PrintToolbar.PageEditorToolBox);
                         break;
-                    case PrintToolbar.WebEditorRichTextToolBoxList:
+                    case PrintToolbar.PageEditorAdditionalToolBox:
                         this.ToolbarLoaded();
-                        this.pageEditor.AddToolBoxes(e.Result, PrintToolbar.WebEditorRichTextToolBoxList);
+                        this.pageEditor.AddToolBoxes(e.Result, PrintToolbar.PageEditorAdditionalToolBox);
                         break;
                     case PrintToolbar.PageEditor:
                         this.ToolbarLoaded();
                         this.ptbToolBar.BuildToolBar(e.Result);
                         this.ptbToolBar.ItemClick += this.PtbToolBarItemClick;
                         break;
-                    case PrintToolbar.PageEditorZoom:
+                    case PrintToolbar.Zoom:
                         this.ToolbarLoaded();
                         this.pageEditor.AddZoomToolBar(e.Result);
                         break;
-                    case PrintToolbar.WebEditorUndoRedo:
+                    case PrintToolbar.UndoRedo:
                         this.ToolbarLoaded();
                         this.pageEditor.AddUndoRedoToolBar(e.Result);
                         break;
-                    case PrintToolbar.PageEditorStructureToolBox:
+                    case PrintToolbar.WebEditorStructureToolBox:
                         this.ToolbarLoaded();
                         this.pageEditorStructureToolBox = e.Result;
                         break;
-                    case PrintToolbar.PageEditorLibraryToolBox:
+                    case PrintToolbar.WebEditorLibraryToolBox:
                         this.ToolbarLoaded();
                         this.pageEditorLibraryToolBox = e.Result;
                         break;
-                    case PrintToolbar.PageEditorPagesToolBox:
+                    case PrintToolbar.WebEditorPagesToolBox:
                         this.ToolbarLoaded();
                         this.pageEditorPagesToolBox = e.Result;
                         break;
-                    case PrintToolbar.PageEditorRichTextToolBox:
+                    case PrintToolbar.RichTextEditor:
                         this.ToolbarLoaded();
                         this.pageEditorRichTextToolBox = e.Result;
                         break;
@@ -920,7 +918,7 @@ namespace Sitecore.PriveVo.Editor
 
         private void PageEditorRequestPageOpen(Guid pageID, Guid documetID)
         {
-            this.RequestOpen(pageID, documetID, TreeNodeType.WebEditorPage);
+            this.RequestOpen(pageID, documetID, TreeNodeType.Page);
         }
 
         private void RequestOpen(Guid nodeID, Guid documentID, TreeNodeType nodeType)
@@ -933,7 +931,7 @@ namespace Sitecore.PriveVo.Editor
             PrintTreeNode node;
             switch (nodeType)
             {
-                case TreeNodeType.WebEditorDocument:
+                case TreeNodeType.Document:
                     if (!this.pageEditor.IsDocumentOpened(nodeID))
                     {
                         node = new PrintTreeNode { ID = nodeID, NodeType = nodeType };
@@ -949,7 +947,7 @@ namespace Sitecore.PriveVo.Editor
                         this.pageEditor.SetActiveDocument(nodeID, documentID);
                     }
                     break;
-                case TreeNodeType.WebEditorPage:
+                case TreeNodeType.Page:
                     if (!this.pageEditor.IsPageOpened(documentID, nodeID))
                     {
                         node = new PrintTreeNode { ID = nodeID, NodeType = nodeType };
@@ -991,7 +989,7 @@ namespace Sitecore.PriveVo.Editor
                     PrintTreeNode node = (PrintTreeNode)e.UserState;
                     switch (node.NodeType)
                     {
-                        case TreeNodeType.WebEditorDocument:
+                        case TreeNodeType.Document:
                             if (!this.HasPages(e.Result))
                             {
                                 MessageBoxControl.Show(
@@ -1020,7 +1018,7 @@ namespace Sitecore.PriveVo.Editor
                                 }
                             }
                             break;
-                        case TreeNodeType.WebEditorPage:
+                        case TreeNodeType.Page:
                             PrintTreeNode pageToOpen = this.GetPageForEdit(node.ID, e.Result);
                             if (pageToOpen != null)
                             {
@@ -1186,7 +1184,7 @@ namespace Sitecore.PriveVo.Editor
             this.pageEditor.FullContent = false;
 
             this.pageEditor.AppType = PrintApplicationType.PrintEditor;
-            this.pageEditor.SelectedTool = WebEditorSelectedTool.Normal;
+            this.pageEditor.SelectedTool = WebEditorSelectedTool.SelectTool;
             this.pageEditor.CurrentUserName = this.currentUser.UserName;
 
             //import images from right collection
@@ -1311,19 +1309,19 @@ namespace Sitecore.PriveVo.Editor
         {
             switch (type)
             {
-                case PrintToolbar.PageEditorLibraryToolBox:
+                case PrintToolbar.WebEditorLibraryToolBox:
                     this.pageEditor.DeliverToolbar(this.pageEditorLibraryToolBox);
                     break;
-                case PrintToolbar.PageEditorStructureToolBox:
+                case PrintToolbar.WebEditorStructureToolBox:
                     this.pageEditor.DeliverToolbar(this.pageEditorStructureToolBox);
                     break;
-                case PrintToolbar.PageEditorPagesToolBox:
+                case PrintToolbar.WebEditorPagesToolBox:
                     if (this.pageEditor.ActiveDocument != null)
                     {
                         this.pageEditor.ActiveDocument.BuildPagesToolbar(this.pageEditorPagesToolBox);
                     }
                     break;
-                case PrintToolbar.PageEditorRichTextToolBox:
+                case PrintToolbar.RichTextEditor:
                     this.pageEditor.DeliverToolbar(this.pageEditorRichTextToolBox);
                     break;
             }
@@ -1502,7 +1500,7 @@ namespace Sitecore.PriveVo.Editor
                 this.pageEditor.ActiveDocument.PrepareForSaveAndPublish(this.pageEditor.ActiveDocument.ActivePage);
 
                 WebServices.Proxy.ServiceHelper.PrintService.SaveWebEditorPageAsync(
-                    this.pageEditor.ActiveDocument.ActivePage.OriginalItem,
+                    (PrintWebEditorPage)this.pageEditor.ActiveDocument.ActivePage.OriginalItem,
                     this.currentUser.UserName,
                     this.currentUser.UserId,
                     saveOptions);
@@ -1629,9 +1627,14 @@ namespace Sitecore.PriveVo.Editor
             e.Handled = true;
         }
 
+        private void SetStyles()
+        {
+            this.headerBorder.Style = SkinManagement.SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+        }
+
         private bool CheckLicense(LicenseStatusMessage licenseStatusMessage)
         {
-            if (licenseStatusMessage != LicenseStatusMessage.Ok && !this.sessionExpired)
+            if (licenseStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged && !this.sessionExpired)
             {
                 if (this.Localization != null
                     && this.Localization["/Captions/Warning"] != null

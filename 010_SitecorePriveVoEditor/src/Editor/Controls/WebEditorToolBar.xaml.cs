@@ -42,6 +42,12 @@ namespace Sitecore.PriveVo.Editor.Controls
 
         #endregion
 
+        public WebEditorToolBar()
+        {
+            InitializeComponent();
+            InsertStyles();
+        }
+
         #region Methods
 
         public void BuildToolBar(PrintToolBarItem toolBarGroup, WebEditorControl webEditorHost)
@@ -99,15 +105,15 @@ namespace Sitecore.PriveVo.Editor.Controls
 
             switch (tool)
             {
-                case WebEditorSelectedTool.Select:
+                case WebEditorSelectedTool.SelectTool:
                     checkedButton =
                         stkMainContainer.GetVisualDescendants().FirstOrDefault(o => o is RadioButton && ((o as RadioButton).Tag).ToString() == "SelectToolBarMenu") as RadioButton;
                     break;
-                case WebEditorSelectedTool.Image:
+                case WebEditorSelectedTool.SelectImageTool:
                     checkedButton =
                         stkMainContainer.GetVisualDescendants().FirstOrDefault(o => o is RadioButton && ((o as RadioButton).Tag).ToString() == "SelectImageToolBarMenu") as RadioButton;
                     break;
-                case WebEditorSelectedTool.Text:
+                case WebEditorSelectedTool.TextTool:
                     checkedButton =
                         stkMainContainer.GetVisualDescendants().FirstOrDefault(o => o is RadioButton && ((o as RadioButton).Tag).ToString() == "TextToolBarMenu") as RadioButton;
                     break;

@@ -7,7 +7,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using Liquid.RichText;
 using Sitecore.PriveVo.Editor.Common;
 using Sitecore.PriveVo.Editor.DrawingItems;
 using Sitecore.PriveVo.Editor.ToolBoxes;
@@ -282,8 +281,8 @@ namespace Sitecore.PriveVo.Editor.Controls
     {
       get
       {
-        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.WebEditor))
-          return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.WebEditor];
+        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintEditor))
+          return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PrintEditor];
         return null;
       }
    }
@@ -332,10 +331,10 @@ namespace Sitecore.PriveVo.Editor.Controls
     {
       switch (toolbarType)
       {
-        case PrintToolbar.Additional:
+        case PrintToolbar.PageEditorAdditionalToolBox:
           wtbAdditionalToolBar.BuildToolBar(toolBars, this);
           break;
-        case PrintToolbar.Main:
+        case PrintToolbar.PageEditorToolBox:
           wtbMainToolBar.BuildToolBar(toolBars, this);
           break;
       }
@@ -639,7 +638,7 @@ namespace Sitecore.PriveVo.Editor.Controls
           restrictMinWidth, minWidthScaleFactor, minWidthValue, restrictMaxWidth, maxWidthScaleFactor,
       maxWidthValue, snap, showGuides, showGridlines, showMargins, documentNode);
 
-      if (AppType == PrintApplicationType.WebEditor)
+      if (AppType == PrintApplicationType.PrintEditor)
       {
         docToOpen.MainCore.StockImagesTreeRequested +=
           delegate(Guid documentId, Guid nodeToExpand)
@@ -702,7 +701,7 @@ namespace Sitecore.PriveVo.Editor.Controls
       // switch to a newly opened document
       ActiveDocument = docToOpen;
 
-      RequestToolbar(PrintToolbar.GroupedMain);
+      RequestToolbar(PrintToolbar.WebEditorPagesToolBox);
 
       if (documentNode != null)
       {
@@ -988,7 +987,7 @@ namespace Sitecore.PriveVo.Editor.Controls
       List<WebEditorPage> unsavedPages = docEditor.GetUnsavedPages();
       if (unsavedPages.Count > 0)
       {
-        var saveConfirm = new ConfirmationControl(Localization["/Dialogs/Save Document Before Close/Save Message"], PrintApplicationType.WebEditor, ConfirmationType.YesNoCancel);
+        var saveConfirm = new ConfirmationControl(Localization["/Dialogs/Save Document Before Close/Save Message"], PrintApplicationType.PrintEditor, ConfirmationType.YesNoCancel);
         PopupManager.OpenPopup(saveConfirm, Application.Current.RootVisual as UserControl, Localization["/Dialogs/Save Document Before Close/Save Title"]);
         saveConfirm.Yes += (s, e) =>
         {
@@ -1168,16 +1167,16 @@ namespace Sitecore.PriveVo.Editor.Controls
       switch (tool)
       {
         case "SelectToolBarMenu":
-          if (ActiveDocument != null) ActiveDocument.MainCore.SwitchTool(WebEditorSelectedTool.Select);
-          SelectedTool = WebEditorSelectedTool.Select;
+          if (ActiveDocument != null) ActiveDocument.MainCore.SwitchTool(WebEditorSelectedTool.SelectTool);
+          SelectedTool = WebEditorSelectedTool.SelectTool;
           break;
         case "SelectImageToolBarMenu":
-          if (ActiveDocument != null) ActiveDocument.MainCore.SwitchTool((WebEditorSelectedTool.Image));
-          SelectedTool = WebEditorSelectedTool.Image;
+          if (ActiveDocument != null) ActiveDocument.MainCore.SwitchTool((WebEditorSelectedTool.SelectImageTool));
+          SelectedTool = WebEditorSelectedTool.SelectImageTool;
           break;
         case "TextToolBarMenu":
-          if (ActiveDocument != null) ActiveDocument.MainCore.SwitchTool(WebEditorSelectedTool.Text);
-          SelectedTool = WebEditorSelectedTool.Text;
+          if (ActiveDocument != null) ActiveDocument.MainCore.SwitchTool(WebEditorSelectedTool.TextTool);
+          SelectedTool = WebEditorSelectedTool.TextTool;
           break;
       }
     }

@@ -26,7 +26,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
             this.stkMainContainer.Children.Add(this.richTextToolBar);
             Core = core;
             Core.SelectedWebEditorTextBoxChanged += CoreSelectedWebEditorTextBoxChanged;
-            Core.RequestToolbar(this, PrintToolbar.RichTextEditToolBox);
+            Core.RequestToolbar(this, PrintToolbar.RichTextEditor);
         }
 
         #region ILocalizable Members

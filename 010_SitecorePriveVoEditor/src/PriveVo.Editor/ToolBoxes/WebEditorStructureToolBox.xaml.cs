@@ -42,7 +42,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
             SetLanguage();
             structureTreeView.SelecteNodeChanged += StructureTreeViewSelecteNodeChanged;
             structureTreeView.ContextMenu.ItemClick += ContextMenuItemClick;
-            Core.RequestToolbar(this, PrintToolbar.PageStructureTree);
+            Core.RequestToolbar(this, PrintToolbar.WebEditorStructureToolBox);
 
             StartRefresh();
             Reconstruct(Core);
@@ -136,17 +136,17 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
                 case "Delete":
                     switch (structureTreeView.SelectedNode.Type)
                     {
-                        case PrintWebEditorItemType.Group:
+                        case PrintWebEditorItemType.Snippet:
                         case PrintWebEditorItemType.Text:
                         case PrintWebEditorItemType.Image:
                         case PrintWebEditorItemType.Line:
-                        case PrintWebEditorItemType.ImageContainer:
+                        case PrintWebEditorItemType.ImageFrame:
                         case PrintWebEditorItemType.ParagraphPlain:
                         case PrintWebEditorItemType.ParagraphRich:
                         case PrintWebEditorItemType .Marker:
                         case PrintWebEditorItemType .BarcodeText:
                         case PrintWebEditorItemType .BarcodeFont:
-                        case PrintWebEditorItemType .Qrcode:
+                        case PrintWebEditorItemType .QRCode:
                             if (structureTreeView.SelectedNode.AllowDelete)
                             Core.DeleteSnippet(structureTreeView.SelectedNode);
                             break;
@@ -218,7 +218,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
             {
                 if (isItemDisplayed)
                 {
-                    if (((PrintWebEditorItem)((TreeViewItem)selectedItem).Tag).Type == PrintWebEditorItemType.Group)
+                    if (((PrintWebEditorItem)((TreeViewItem)selectedItem).Tag).Type == PrintWebEditorItemType.Snippet)
                     {
                         Core.SelectedItemChanged -= CoreSelectedItemChanged;
                         Core.SelectItems(Core.SelectedStructureItem.Items.Select(o => o.ID).ToList());
@@ -241,7 +241,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
 
             switch (type)
             {
-                case PrintWebEditorItemType.Group:
+                case PrintWebEditorItemType.Snippet:
                 case PrintWebEditorItemType.Text:
                     foreach (PrintToolBarItem child in toolbar.ChildItems)
                     {
@@ -258,13 +258,13 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
                     break;
                 case PrintWebEditorItemType.Image:
                 case PrintWebEditorItemType.Line:
-                case PrintWebEditorItemType.ImageContainer:
+                case PrintWebEditorItemType.ImageFrame:
                 case PrintWebEditorItemType.ParagraphPlain:
                 case PrintWebEditorItemType.ParagraphRich:
                 case PrintWebEditorItemType .Marker:
                 case PrintWebEditorItemType .BarcodeText:
                 case PrintWebEditorItemType .BarcodeFont:
-                case PrintWebEditorItemType .Qrcode:
+                case PrintWebEditorItemType .QRCode:
                     foreach (PrintToolBarItem child in toolbar.ChildItems)
                     {
                         switch (child.Command)
@@ -300,6 +300,12 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
         private void SetLanguage()
         {
             txtLoading.Text = Localization["/Dialogs/Refresh/Title"];
+        }
+
+        private void SetStyles()
+        {
+            toolbarBorder.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+            toolbarBorderSecondColor.Style = SkinManager.UserSkin["RoundedHeaderSecondBorderStyle"] as Style;
         }
 
         private void InsertSkinStyles()

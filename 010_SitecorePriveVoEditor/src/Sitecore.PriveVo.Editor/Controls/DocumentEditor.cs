@@ -25,7 +25,6 @@ using Sitecore.PriveVo.Silverlight.Controls;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor;
 using Sitecore.PriveVo.Silverlight.Controls.Converters;
-using Sitecore.PriveVo.Silverlight.Controls.Interfaces;
 using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Editor.Controls
@@ -456,7 +455,7 @@ namespace Sitecore.PriveVo.Editor.Controls
                             MessageBoxControl.Show(
                                                 this.Localization["/Captions/Warning"],
                                                 this.Localization["/Messages/Editor Control/Deleted Active Page Switch To Next Open Page"],
-                                                Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.WebEditor);
+                                                Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.PrintEditor);
                         }
                     }
                     else if (this.CloseEditor != null)
@@ -464,7 +463,7 @@ namespace Sitecore.PriveVo.Editor.Controls
                         MessageBoxControl.Show(
                                                 this.Localization["/Captions/Warning"],
                                                 this.Localization["/Messages/Editor Control/Deleted Active Page Close Document"],
-                                                Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.WebEditor);
+                                                Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.PrintEditor);
                         this.CloseEditor(this.Document.ID);
                     }
 #pragma warning restore 618
@@ -474,7 +473,7 @@ namespace Sitecore.PriveVo.Editor.Controls
                     MessageBoxControl.Show(
                                             this.Localization["/Captions/Warning"],
                                             this.Localization["/Messages/Editor Control/Deleted Pages"],
-                                            Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.WebEditor);
+                                            Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.PrintEditor);
                 }
             }
         }
@@ -491,7 +490,7 @@ namespace Sitecore.PriveVo.Editor.Controls
                     MessageBoxControl.Show(
                                             this.Localization["/Captions/Warning"],
                                             this.Localization["/Messages/Editor Control/Close Deleted Document No Pages"],
-                                            Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.WebEditor);
+                                            Application.Current.RootVisual as UserControl, MessageBoxType.Warning, PrintApplicationType.PrintEditor);
                     this.CloseEditor(this.Document.ID);
                 }
 
@@ -681,6 +680,29 @@ namespace Sitecore.PriveVo.Editor.Controls
             }
         }
 
+        private void InitStyles()
+        {
+            this.scrMainScroll.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+            this.tbmResizeThumb.Style = SkinManager.UserSkin["GridSizeThumb"] as Style;
+            this.btnClose.Style = SkinManager.UserSkin["CloseButtonStyle"] as Style;
+            this.tbWidth.Style = this.tbHeight.Style = SkinManager.UserSkin["TextBoxStyle"] as Style;
+            this.txtLoading.Style = this.errorMessage.Style = SkinManager.UserSkin["TextBlockStyle"] as Style;
+            foreach (var checkBox in new[] { this.ckbSnap, this.ckbShowGrid, this.ckbShowGuides, this.ckbShowMargins })
+            {
+                checkBox.Style = SkinManager.UserSkin["CheckBoxStyle"] as Style;
+            }
+
+            foreach (var upDown in new[] { this.tbX, this.tbY, this.tbAngle, this.tbSnapStrength, this.tbGridColumnWidth, this.tbGridRowHeight, this.tbMarginTop, this.tbMarginBottom, this.tbMarginInside, this.tbMarginOutside })
+            {
+                upDown.Style = SkinManager.UserSkin["NumericUpDownStyle"] as Style;
+            }
+
+            foreach (var label in new[] { this.lblX, this.lblY, this.lblWidth, this.lblHeight, this.lblAngle, this.lblSnap, this.lblSnapStrength, this.lblShowGrid, this.lblGridColumnWidth, this.lblGridRowHeight, this.lblShowGuides, this.lblShowMargins, this.lblMarginTop, this.lblMarginBottom, this.lblMarginInside, this.lblMarginOutside })
+            {
+                label.Style = SkinManager.UserSkin["TextBlockMetaStyle"] as Style;
+            }
+        }
+
         private void InsertSkinStyles()
         {
             this.Resources.Add("ScrollViewerStyle", SkinManager.UserSkin["ScrollViewerStyle"]);
@@ -705,8 +727,8 @@ namespace Sitecore.PriveVo.Editor.Controls
             }
             else
             {
-                this.tbWidth.IsEnabled = this.tbHeight.IsEnabled = this.tbX.IsEnabled = this.tbY.IsEnabled = this.MainCore.SelectedTool != WebEditorSelectedTool.Cursor;
-                this.tbAngle.IsEnabled = item.CanRotate && this.MainCore.SelectedTool != WebEditorSelectedTool.Cursor;
+                this.tbWidth.IsEnabled = this.tbHeight.IsEnabled = this.tbX.IsEnabled = this.tbY.IsEnabled = this.MainCore.SelectedTool != WebEditorSelectedTool.TextTool;
+                this.tbAngle.IsEnabled = item.CanRotate && this.MainCore.SelectedTool != WebEditorSelectedTool.TextTool;
                 this.grdPropertyLayout.DataContext = item;
                 this.scrMainScroll.ScrollIntoView(item);
             }

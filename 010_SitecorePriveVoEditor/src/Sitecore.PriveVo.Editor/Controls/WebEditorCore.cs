@@ -11,6 +11,7 @@ namespace Sitecore.PriveVo.Editor {
   using System.Windows.Interactivity;
   using System.Windows.Media;
   using System.Windows.Media.Imaging;
+  using WriteableBitmap = global::Silverlight.Media.Imaging.WriteableBitmap;
   using Liquid;
   using Sitecore.PriveVo.Editor.Common;
   using Sitecore.PriveVo.Editor.Controls;
@@ -785,7 +786,7 @@ namespace Sitecore.PriveVo.Editor {
     /// </summary>
     /// <param name="treeNode">The current node input. For the moment only work with data sources</param>
     public void ChangeDataItem(PrintTreeNode treeNode) {
-      if (treeNode.NodeType != TreeNodeType.DataSource || this.SelectedStructureItem == null || this.UCDocumentEditorHost.ActivePage == null) {
+      if (treeNode.NodeType != TreeNodeType.PageData || this.SelectedStructureItem == null || this.UCDocumentEditorHost.ActivePage == null) {
         return;
       }
 
@@ -810,7 +811,7 @@ namespace Sitecore.PriveVo.Editor {
 
       if (parentItem != null && parentItem.AllowWrite) {
         WebEditorUndoRedoOperation<WebEditorItem> changeDataItem = new WebEditorUndoRedoOperation<WebEditorItem> {
-          OperationType = WebEditorUndoRedoOperationType.ChangeItemDataItem,
+          OperationType = WebEditorUndoRedoOperationType.ChangeDataItem,
           ManagedItem = this.UCDocumentEditorHost.ActivePage
         };
 
@@ -1015,7 +1016,7 @@ namespace Sitecore.PriveVo.Editor {
     /// </summary>
     public void SelectItems(List<WebEditorItem> items) {
       if (items != null) {
-        this.SwitchTool(WebEditorSelectedTool.Pan);
+        this.SwitchTool(WebEditorSelectedTool.SelectTool);
         this.DeselectItem();
 
         this.SelectedItems.AddRange(items);
@@ -1039,7 +1040,7 @@ namespace Sitecore.PriveVo.Editor {
         // Get the max Z-Index
         int maxZIndex = this.UCDocumentEditorHost.ActivePage.HostedItems.Count > 0 ? this.UCDocumentEditorHost.ActivePage.HostedItems.Max(o => Canvas.GetZIndex(o)) : 0;
         var selectedItem = itemToSelect;
-        if (this.SelectedTool == WebEditorSelectedTool.Image) {
+        if (this.SelectedTool == WebEditorSelectedTool.SelectImageTool) {
           if (selectedItem is WebEditorImage || selectedItem is WebEditorQrCode) {
             this.SelectedItem = itemToSelect;
             this.AddBehaviors(this.SelectedItem);
@@ -1057,10 +1058,10 @@ namespace Sitecore.PriveVo.Editor {
               this.FramedItem = itemToSelect;
             }
           }
-        } else if (this.SelectedTool == WebEditorSelectedTool.Text) {
-          if (selectedItem.Type == PrintWebEditorItemType.TextBox || selectedItem.Type == PrintWebEditorItemType.StickyNote) {
+        } else if (this.SelectedTool == WebEditorSelectedTool.TextTool) {
+          if (selectedItem.Type == PrintWebEditorItemType.TextFrame || selectedItem.Type == PrintWebEditorItemType.StickyNote) {
             this.SelectedItem = itemToSelect;
-            if (this.SelectedItem.Type == PrintWebEditorItemType.TextBox && (this.SelectedItem.OriginalItem as PrintWebEditorTextFrame).Text.ContentType == PrintWebEditorContentType.RichText
+            if (this.SelectedItem.Type == PrintWebEditorItemType.TextFrame && (this.SelectedItem.OriginalItem as PrintWebEditorTextFrame).Text.ContentType == PrintWebEditorContentType.RichText
               && (this.SelectedItem.OriginalItem as PrintWebEditorTextFrame).Text.AllowWrite) {
               this.ChangeSelectedRichTextBox(this.SelectedItem);
             }
@@ -1071,7 +1072,7 @@ namespace Sitecore.PriveVo.Editor {
 
             Canvas.SetZIndex(itemToSelect, maxZIndex + 1);
           }
-        } else if (this.SelectedTool == WebEditorSelectedTool.Pan) {
+        } else if (this.SelectedTool == WebEditorSelectedTool.SelectTool) {
           if (selectedItem is WebEditorImageFrame) {
             WebEditorItem image = (selectedItem as WebEditorImageFrame).HostedItems[0] as WebEditorItem;
             this.SelectedItem = itemToSelect;
@@ -1116,7 +1117,7 @@ namespace Sitecore.PriveVo.Editor {
           this.ChangeSelectedRichTextBox(null);
         }
 
-        if (this.SelectedItem.Type == PrintWebEditorItemType.TextBox) {
+        if (this.SelectedItem.Type == PrintWebEditorItemType.TextFrame) {
           (this.SelectedItem as WebEditorTextBox).ClearTextSelection();
         }
 
@@ -1125,7 +1126,7 @@ namespace Sitecore.PriveVo.Editor {
         }
 
         this.ClearBehaviors(this.SelectedItem);
-        if (this.SelectedItem.Type == PrintWebEditorItemType.Qrt || this.SelectedItem.Type == PrintWebEditorItemType.Image) {
+        if (this.SelectedItem.Type == PrintWebEditorItemType.QRCode || this.SelectedItem.Type == PrintWebEditorItemType.Image) {
           Canvas.SetZIndex(this.SelectedItem.ParentContainer, this.SelectedItem.ParentContainer.ZIndex);
         }
 
@@ -1320,7 +1321,7 @@ namespace Sitecore.PriveVo.Editor {
     /// <param name="enabled">True if the snap behaviour is enabled, false otherwise.</param>
     public void UpdateSnapEnabled(bool enabled) {
       this.Snap = enabled;
-      if (this.SelectedTool != WebEditorSelectedTool.Text) {
+      if (this.SelectedTool != WebEditorSelectedTool.TextTool) {
         if (this.SelectedItem != null) {
           ResizeBehavior resizeBehavior = Interaction.GetBehaviors(this.SelectedItem).FirstOrDefault(o => o is ResizeBehavior) as ResizeBehavior;
           if (resizeBehavior != null) {
@@ -1353,7 +1354,7 @@ namespace Sitecore.PriveVo.Editor {
     /// </summary>
     /// <param name="snapStrength">The new snap strength.</param>
     public void UpdateSnapStrength(double snapStrength) {
-      if (this.SelectedTool != WebEditorSelectedTool.Text) {
+      if (this.SelectedTool != WebEditorSelectedTool.TextTool) {
         if (this.SelectedItem != null) {
           ResizeBehavior resizeBehavior = Interaction.GetBehaviors(this.SelectedItem).FirstOrDefault(o => o is ResizeBehavior) as ResizeBehavior;
           if (resizeBehavior != null) {
@@ -1385,7 +1386,7 @@ namespace Sitecore.PriveVo.Editor {
     /// Updates the snap coordinates when guides get changed.
     /// </summary>
     public void UpdateSnapCoordinates() {
-      if (this.SelectedTool != WebEditorSelectedTool.Text) {
+      if (this.SelectedTool != WebEditorSelectedTool.TextTool) {
         if (this.SelectedItem != null) {
           ResizeBehavior resizeBehavior = Interaction.GetBehaviors(this.SelectedItem).FirstOrDefault(o => o is ResizeBehavior) as ResizeBehavior;
           if (resizeBehavior != null) {
@@ -1444,7 +1445,7 @@ namespace Sitecore.PriveVo.Editor {
       this.DeselectItem();
       this.SelectedTool = selectedTool;
       switch (selectedTool) {
-        case WebEditorSelectedTool.Text:
+        case WebEditorSelectedTool.TextTool:
           foreach (WebEditorPage page in this.UCDocumentEditorHost.Pages) {
             foreach (WebEditorItem item in page.HostedItems) {
               item.HitTestibilityDisable();
@@ -1471,12 +1472,12 @@ namespace Sitecore.PriveVo.Editor {
         foreach (WebEditorUndoRedoOperation<WebEditorItem> op in ops.Where(t => t.OperationType == WebEditorUndoRedoOperationType.AddSnippet || t.OperationType == WebEditorUndoRedoOperationType.DeleteSnippet)) {
           PrintWebEditorItem pwet = op.ValueArguments[0] as PrintWebEditorItem;
           if (pwet == null || pwet.ItemState != PrintWebEditorItemState.Deleted) {
-            op.ValueArguments[2] = PrintWebEditorItemState.Modified;
+            op.ValueArguments[2] = PrintWebEditorItemState.Changed;
           }
         }
 
         if (insertedItemIDs.Count != 0) {
-          foreach (WebEditorUndoRedoOperation<WebEditorItem> op in ops.Where(t => t.OperationType == WebEditorUndoRedoOperationType.ChangeItemDataItem)) {
+          foreach (WebEditorUndoRedoOperation<WebEditorItem> op in ops.Where(t => t.OperationType == WebEditorUndoRedoOperationType.ChangeDataItem)) {
             Dictionary<Guid, Guid> currentIDs, newIDs, itemIDs;
             currentIDs = op.ValueArguments[1] as Dictionary<Guid, Guid>;
             newIDs = op.ValueArguments[2] as Dictionary<Guid, Guid>;
@@ -1698,7 +1699,7 @@ namespace Sitecore.PriveVo.Editor {
             undoOperation.ValueArguments.Add((operation.ManagedItem as WebEditorTextBox).GetRichText());
             break;
           case WebEditorUndoRedoOperationType.ChangeBackground:
-            var oldBackground = operation.ManagedItem.Type == PrintWebEditorItemType.Qrt ? operation.ManagedItem.OriginalItem.Foreground : operation.ManagedItem.OriginalItem.Background;
+            var oldBackground = operation.ManagedItem.Type == PrintWebEditorItemType.QRCode ? operation.ManagedItem.OriginalItem.Foreground : operation.ManagedItem.OriginalItem.Background;
             Color oldColorValue = ColorReflector.HexColor(oldBackground);
             if (oldColorValue.A != 0 || oldColorValue.R != 0 || oldColorValue.G != 0 || oldColorValue.B != 0) {
               WebEditorSwatch oldSwatch = new WebEditorSwatch {
@@ -1737,7 +1738,7 @@ namespace Sitecore.PriveVo.Editor {
             undoOperation.ValueArguments.Add(operation.ValueArguments[1]);
             undoOperation.ValueArguments.Add(operation.ValueArguments[2]);
             break;
-          case WebEditorUndoRedoOperationType.ChangeItemDataItem:
+          case WebEditorUndoRedoOperationType.ChangeDataItem:
             undoOperation.ValueArguments.Add(operation.ValueArguments[0]);
             undoOperation.ValueArguments.Add(operation.ValueArguments[1]);
             undoOperation.ValueArguments.Add(operation.ValueArguments[2]);

@@ -70,14 +70,14 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 
 			switch (scaling)
 			{
-				case Alignment.ScaleToActualSize:
+				case Alignment.OriginalSize:
 					originalWidth = OriginalItem.OriginalWidth;
 					originalHeight = OriginalItem.OriginalHeight;
 					break;
 				case Alignment.ScaleToFit:
 				case Alignment.ScaleToFitHorizontal:
 				case Alignment.ScaleToFitVertical:
-				case Alignment.ScaleToFitProportional:
+				case Alignment.ProportionalAdjust:
 					handled = true;
 					originalWidth = OriginalItem.OriginalWidth;
 					originalHeight = OriginalItem.OriginalHeight;
@@ -85,7 +85,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 					var heightFactor = (int)originalWidth <= 1 ? ParentContainer.Height : ParentContainer.Height / originalHeight;
 					var factor = heightFactor < widthFactor ? heightFactor : widthFactor;
 
-					if (scaling == Alignment.ScaleToFitHorizontal || scaling == Alignment.ScaleToFitProportional)
+					if (scaling == Alignment.ScaleToFitHorizontal || scaling == Alignment.ProportionalAdjust)
 					{
 						factor = !(heightFactor < widthFactor) ? heightFactor : widthFactor;
 					}
@@ -176,14 +176,14 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 					Canvas.SetLeft(this, X);
 					Canvas.SetTop(this, Y);
 					break;
-				case Alignment.CenterCenter:
+				case Alignment.CenterAlignment:
 					MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Move);
 					Y = (ParentContainer.ActualHeight - Height) / 2;
 					Canvas.SetLeft(this, X);
 					Canvas.SetTop(this, Y);
 					break;
-				case Alignment.ScaleToActualSize:
-					MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Scale);
+				case Alignment.OriginalSize:
+					MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Resize);
 					var e = OriginalItem as PrintWebEditorImage;
 					if (e != null)
 					{
@@ -196,7 +196,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 					Canvas.SetTop(this, Y);
 					break;
 				case Alignment.ScaleToFit:
-					MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Scale);
+					MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Resize);
 					var height = Height * (Math.Min(ParentContainer.ActualWidth, MaxWidth) / Width);
 					var ratio = Width / Height;
 					Height = Math.Min(Math.Max(height, MinHeight), MaxHeight);
@@ -207,7 +207,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 					Canvas.SetTop(this, Y);
 					break;
 				case Alignment.ScaleToFitHorizontal:
-					MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Scale);
+					MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Resize);
 					var width = Width * (Math.Min(ParentContainer.ActualHeight, MaxHeight) / Height);
 					ratio = Height / Width;
 					Width = Math.Min(Math.Max(width, MinWidth), MaxWidth);
@@ -353,7 +353,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 		{
 			var parentCenter = ParentContainer.TransformToVisual(Page).Transform(new Point(ParentContainer.Width / 2, ParentContainer.Height / 2));
 
-			if (scaling == Alignment.ScaleToActualSize || scaling == Alignment.ScaleToFitHorizontal || scaling == Alignment.ScaleToFit)
+			if (scaling == Alignment.OriginalSize || scaling == Alignment.ScaleToFitHorizontal || scaling == Alignment.ScaleToFit)
 			{
 				X = 0;
 				Y = 0;
@@ -363,7 +363,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 			else
 			{
 				Point source;
-				if (scaling == Alignment.CenterLeft || scaling == Alignment.ScaleToFitVertical || scaling == Alignment.ScaleToFitProportional || scaling == Alignment.ScaleToParent)
+				if (scaling == Alignment.CenterLeft || scaling == Alignment.ScaleToFitVertical || scaling == Alignment.ProportionalAdjust || scaling == Alignment.ScaleToParent)
 				{
 					source = new Point(parentCenter.X, parentCenter.Y);
 				}
@@ -437,7 +437,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 		{
 			LinkItem();
 
-			if (scaling == Alignment.CenterCenter)
+			if (scaling == Alignment.CenterAlignment)
 			{
 				FitFrameToContent();
 			}

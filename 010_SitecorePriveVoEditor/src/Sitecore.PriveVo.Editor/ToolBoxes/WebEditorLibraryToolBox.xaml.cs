@@ -46,7 +46,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
 
         public WebEditorLibraryToolBox(ICore core)
         {
-            nodesWithPreview = new List<TreeNodeType> { TreeNodeType.PrintDesign, TreeNodeType.PrintLayout };
+            nodesWithPreview = new List<TreeNodeType> { TreeNodeType.PrintDesign, TreeNodeType.Snippet };
 
             InsertSkinStyles();
             Core = core;
@@ -63,7 +63,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
 
             SetStyles();
             SetLanguage();
-            Core.RequestToolbar(this, PrintToolbar.LibraryTreeToolbox);
+            Core.RequestToolbar(this, PrintToolbar.WebEditorLibraryToolBox);
             Core.RequestLibraryTree(this, Guid.Empty);
             StartRefresh();
             libraryTreeView.IsDraggable = true;
@@ -141,8 +141,8 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
         public void BuildToolbar(PrintToolBarItem toolbar)
         {
             var items = toolbar != null && toolbar.ChildItems != null ? toolbar.ChildItems : new List<PrintToolBarItem>();
-            libraryTreeView.ContextMenu.MenuSources.Add(TreeNodeType.Repository, items);
-            libraryTreeView.ContextMenu.MenuSources.Add(TreeNodeType.PrintLayout, items);
+            libraryTreeView.ContextMenu.MenuSources.Add(TreeNodeType.Folder, items);
+            libraryTreeView.ContextMenu.MenuSources.Add(TreeNodeType.Snippet, items);
         }
 
         #endregion
@@ -154,7 +154,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
             //
             if (trvItem != null)
             {
-                if (trvItem.Tag is PrintTreeNode && (trvItem.Tag as PrintTreeNode).NodeType != TreeNodeType.PrintDesign && (trvItem.Tag as PrintTreeNode).NodeType != TreeNodeType.Repository)
+                if (trvItem.Tag is PrintTreeNode && (trvItem.Tag as PrintTreeNode).NodeType != TreeNodeType.PrintDesign && (trvItem.Tag as PrintTreeNode).NodeType != TreeNodeType.Snippet)
                 {
                     args.Cancel = true;
                     args.Handled = true;
@@ -176,8 +176,8 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
                 case "Apply":
                     switch (libraryTreeView.SelectedNode.NodeType)
                     {
-                        case TreeNodeType.Repository:
-                        case TreeNodeType.PrintLayout:
+                        case TreeNodeType.Folder:
+                        case TreeNodeType.Snippet:
                             Core.ChangeDataItem(libraryTreeView.SelectedNode);
                             break;
                     }
@@ -214,6 +214,18 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
         {
             txtLoading.Text = Localization[@"/Dialogs/Refresh/Title"];
             ToolTipService.SetToolTip(btnRefresh, Localization[@"/Buttons/Refresh"]);
+        }
+
+        /// <summary>
+        /// Sets the skin styles of the toolbar.
+        /// </summary>
+        private void SetStyles()
+        {
+            toolbarBorder.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+            toolbarBorderSecondColor.Style = SkinManager.UserSkin["RoundedHeaderSecondBorderStyle"] as Style;
+            btnRefresh.Style = SkinManager.UserSkin["ToolBarButtonStyle"] as Style;
+            imgRefresh.Style = SkinManager.UserSkin["SmallToolBarIconHeightWidth"] as Style;
+            imgRefresh.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(SkinManager.Icons["Refresh"].ToString(), UriKind.RelativeOrAbsolute));
         }
 
         /// <summary>
@@ -282,12 +294,12 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
                                 if (coords.Value.X < dropTreePopupPreview.ControlContainerWidth)
                                 {
                                     dropTreePopupPreview.TreeNode = currentNodeMouseOver.Tag as PrintTreeNode;
-                                    dropTreePopupPreview.Show(coords.Value, Alignment.Right);
+                                    dropTreePopupPreview.Show(coords.Value, Alignment.RightAlignment);
                                 }
                                 else
                                 {
                                     dropTreePopupPreview.TreeNode = currentNodeMouseOver.Tag as PrintTreeNode;
-                                    dropTreePopupPreview.Show(coords.Value);
+                                    dropTreePopupPreview.Show(coords.Value, Alignment.LeftAlignment);
                                 }
                             }
                         }

@@ -201,6 +201,15 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
     }
 
     /// <summary>
+    /// Sets the skin styles of the tabs.
+    /// </summary>
+    private void SetStyles()
+    {
+      tbcMain.Style = SkinManager.UserSkin["TabControlStyle"] as Style;
+      tabParStyles.Style = tabChrStyles.Style = SkinManager.UserSkin["TabItemStyle"] as Style;
+    }
+
+    /// <summary>
     /// Sets the tab headers.
     /// </summary>
     /// <param name="parentItem">The parent item.</param>
@@ -257,7 +266,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
     /// <param name="e">The <see cref="System.Windows.RoutedEventArgs"/> instance containing the event data.</param>
     private void StyleClick(object sender, RoutedEventArgs e)
     {
-      if (Core.SelectedTool == WebEditorSelectedTool.Grab &&
+      if (Core.SelectedTool == WebEditorSelectedTool.TextTool &&
           Core.SelectedItem is WebEditorTextBox &&
           ((Button)sender).Tag is WebEditorTextStyle)
       {

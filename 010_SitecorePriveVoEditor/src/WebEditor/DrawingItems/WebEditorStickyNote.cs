@@ -73,7 +73,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 
     private void RtbContentLoaded(object sender, RoutedEventArgs e)
     {
-      if (Core.SelectedTool == WebEditorSelectedTool.Select)
+      if (Core.SelectedTool == WebEditorSelectedTool.SelectTool)
       {
         this.HitTestibilityEnable();
       }

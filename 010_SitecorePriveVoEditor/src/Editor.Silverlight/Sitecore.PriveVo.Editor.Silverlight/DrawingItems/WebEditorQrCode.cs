@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Liquid.RichText;
 using Sitecore.PriveVo.Models.Common;
 using Sitecore.PriveVo.Models.WebEditor;
 using Sitecore.PriveVo.Silverlight.Controls;
@@ -173,28 +172,28 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
     {
       switch (alignment)
       {
-        case Alignment.Left:
+        case Alignment.LeftAlignment:
           MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Move);
           X = 0;
           Canvas.SetLeft(this, X);
           Canvas.SetTop(this, Y);
           break;
 
-        case Alignment.Top:
+        case Alignment.TopAlignment:
           MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Move);
           Y = 0;
           Canvas.SetLeft(this, X);
           Canvas.SetTop(this, Y);
           break;
 
-        case Alignment.Right:
+        case Alignment.RightAlignment:
           MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Move);
           X = ParentContainer.ActualWidth - Width;
           Canvas.SetLeft(this, X);
           Canvas.SetTop(this, Y);
           break;
 
-        case Alignment.Bottom:
+        case Alignment.BottomAlignment:
           MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Move);
           Y = ParentContainer.ActualHeight - Height;
           Canvas.SetLeft(this, X);
@@ -216,7 +215,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
           Canvas.SetTop(this, Y);
           break;
 
-        case Alignment.Vertical:
+        case Alignment.VerticalAlignment:
           MakeUndoRedoPreperations(WebEditorUndoRedoOperationType.Move);
           Y = (ParentContainer.ActualHeight - Height) / 2;
           Canvas.SetLeft(this, X);
@@ -326,7 +325,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
     private void WebEditorQrCodeLoaded(object sender, RoutedEventArgs e)
     {
       LinkItem();
-      if (scaling == Alignment.Vertical)
+      if (scaling == Alignment.VerticalAlignment)
       {
         FitFrameToContent();
       }

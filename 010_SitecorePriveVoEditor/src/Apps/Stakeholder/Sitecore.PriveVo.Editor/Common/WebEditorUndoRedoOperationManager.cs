@@ -14,11 +14,11 @@ namespace Sitecore.PriveVo.Editor.Common
     {
       foreach (WebEditorUndoRedoOperation<WebEditorItem> operationToUndo in operationsToUndo)
       {
-        operationToUndo.ManagedItem.Core.SwitchTool(operationToUndo.OperationType == WebEditorUndoRedoOperationType.EditTextContent ? WebEditorSelectedTool.Text : WebEditorSelectedTool.Item);
+        operationToUndo.ManagedItem.Core.SwitchTool(operationToUndo.OperationType == WebEditorUndoRedoOperationType.ChangeText ? WebEditorSelectedTool.TextTool : WebEditorSelectedTool.SelectTool);
 
         switch (operationToUndo.OperationType)
         {
-          case WebEditorUndoRedoOperationType.EditTextContent:
+          case WebEditorUndoRedoOperationType.ChangeText:
             operationToUndo.ManagedItem.SelectItem();
             if (redoOperation)
             {
@@ -29,9 +29,9 @@ namespace Sitecore.PriveVo.Editor.Common
               operationToUndo.ManagedItem.Undo();
             }
             break;
-          case WebEditorUndoRedoOperationType.Drag:
+          case WebEditorUndoRedoOperationType.Move:
             MoveItem(operationToUndo);
-            if (operationsToUndo.Count(o => o.OperationType == WebEditorUndoRedoOperationType.Drag) <= 1) //we need this handle case with multiply selection
+            if (operationsToUndo.Count(o => o.OperationType == WebEditorUndoRedoOperationType.Move) <= 1) //we need this handle case with multiply selection
             {
               operationToUndo.ManagedItem.SelectItem();
             }
@@ -51,14 +51,14 @@ namespace Sitecore.PriveVo.Editor.Common
               operationToUndo.ManagedItem.ChangeBackGroundColor((WebEditorSwatch) operationToUndo.ValueArguments[0]);
             }
             break;
-          case WebEditorUndoRedoOperationType.ImageChange:
+          case WebEditorUndoRedoOperationType.ChangeImage:
             operationToUndo.ManagedItem.Width = (double)operationToUndo.ValueArguments[0];
             operationToUndo.ManagedItem.Height = (double)operationToUndo.ValueArguments[1];
             ((WebEditorImage) operationToUndo.ManagedItem).ChangeImage((ImageTreeNode) operationToUndo.ValueArguments[2]);
             operationToUndo.ManagedItem.SelectItem();
             break;
-          case WebEditorUndoRedoOperationType.PageRemove:
-          case WebEditorUndoRedoOperationType.PageAdd:
+          case WebEditorUndoRedoOperationType.DeleteSnippet:
+          case WebEditorUndoRedoOperationType.AddSnippet:
             var page1 = (PrintWebEditorItem)operationToUndo.ValueArguments[0];
             if (page1.ItemState != PrintWebEditorItemState.Deleted)
             {
@@ -74,7 +74,7 @@ namespace Sitecore.PriveVo.Editor.Common
             operationToUndo.ManagedItem.Core.ReconstructPageStructureToolBox();
             break;
 
-          case WebEditorUndoRedoOperationType.DataItemChange:
+          case WebEditorUndoRedoOperationType.ChangeDataItem:
             var page2 = (PrintWebEditorItem)operationToUndo.ValueArguments[0];
             if (!redoOperation)
             {

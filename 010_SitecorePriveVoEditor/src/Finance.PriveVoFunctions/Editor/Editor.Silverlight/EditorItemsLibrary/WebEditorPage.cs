@@ -8,7 +8,6 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using Liquid.Layout.Silverlight;
 using Sitecore.PriveVo.Models.Common;
 using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.UI;
@@ -780,7 +779,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
             if (insertedItemIDs.ContainsKey(item.ID))
             {
                 item.ID = insertedItemIDs[item.ID];
-                if (item.ItemState == PrintWebEditorItemState.None)
+                if (item.ItemState == PrintWebEditorItemState.Default)
                 {
                     item.ItemState = PrintWebEditorItemState.New;
                 }

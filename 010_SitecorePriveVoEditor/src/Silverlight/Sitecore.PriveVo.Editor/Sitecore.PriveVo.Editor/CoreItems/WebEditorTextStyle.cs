@@ -5,7 +5,6 @@ using Sitecore.PriveVo.Models.WebEditor;
 using Liquid;
 using Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor;
 using Sitecore.PriveVo.WebServices.Proxy;
-using Sitecore.PriveVo.Silverlight.Controls.Messages;
 
 namespace Sitecore.PriveVo.Editor.CoreItems
 {

@@ -100,6 +100,9 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 
     /// <summary>Stretched to the frame.</summary>
     Stretch,
+
+    /// <summary>Scaled uniformly (an image frame's fit, beside ProportionalAdjust in one switch).</summary>
+    Uniform,
   }
 
   /// <summary>

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Liquid;
+using RichTextBox = Liquid.RichTextBox;
 using Sitecore.PriveVo.Editor.CoreItems;
 using Sitecore.PriveVo.Models.WebEditor;
 using Sitecore.PriveVo.Models.WebEditor.Enums;
@@ -29,7 +30,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems {
     public WebEditorTextBox(double offsetX, double offsetY, PrintWebEditorTextFrame tframe, WebEditorItem parentContainer, ICore core)
       : base(core) {
       fullContentLoaded = true;
-      Type = PrintWebEditorItemType.TextArea;
+      Type = PrintWebEditorItemType.TextFrame;
       OriginalItem = tframe;
       ItemID = OriginalItem.ID;
 
@@ -205,7 +206,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems {
     }
 
     public override void HitTestibilityDisable() {
-      if (!IsLocked && Core.SelectedTool == WebEditorSelectedTool.DirectSelection && ((PrintWebEditorTextFrame)OriginalItem).Text.AllowWrite && ((PrintWebEditorTextFrame)OriginalItem).Text.ContentType == PrintWebEditorContentType.RichText) {
+      if (!IsLocked && Core.SelectedTool == WebEditorSelectedTool.TextTool && ((PrintWebEditorTextFrame)OriginalItem).Text.AllowWrite && ((PrintWebEditorTextFrame)OriginalItem).Text.ContentType == PrintWebEditorContentType.RichText) {
         rtbContent.IsHitTestVisible = true;
         rtbContent.SelectMode = SelectMode.Normal;
         return;
@@ -217,7 +218,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems {
     }
 
     public override void HitTestibilityEnable() {
-      if (Core.SelectedTool == WebEditorSelectedTool.DirectSelection) {
+      if (Core.SelectedTool == WebEditorSelectedTool.TextTool) {
         rtbContent.IsHitTestVisible = true;
         rtbContent.SelectMode = SelectMode.Normal;
         return;
@@ -369,7 +370,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems {
     }
 
     private void RtbContentGotFocus(object sender, RoutedEventArgs e) {
-      if (Core.SelectedTool == WebEditorSelectedTool.DirectSelection && Core.SelectedItem == this) {
+      if (Core.SelectedTool == WebEditorSelectedTool.TextTool && Core.SelectedItem == this) {
         if (rtbContent.IsReadOnly) {
           rtbContent.SelectMode = SelectMode.Normal;
           rtbContent.ShowCursor();
@@ -386,7 +387,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems {
         Core.SelectItem(this, false);
       }
 
-      if (Core.SelectedTool == WebEditorSelectedTool.DirectSelection) {
+      if (Core.SelectedTool == WebEditorSelectedTool.TextTool) {
         rtbContent.SelectMode = SelectMode.Normal;
         rtbContent.ShowCursor();
         return;

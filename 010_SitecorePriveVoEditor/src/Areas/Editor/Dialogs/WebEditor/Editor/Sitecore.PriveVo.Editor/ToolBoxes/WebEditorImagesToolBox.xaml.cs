@@ -219,6 +219,14 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
             ToolTipService.SetToolTip(this.btnRefresh, this.Localization["/Buttons/Refresh"]);
         }
 
+        private void SetStyles()
+        {
+            this.scrMainScroll.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+            this.btnRefresh.Style = SkinManager.UserSkin["ToolBarButtonStyle"] as Style;
+            this.imgRefresh.Style = SkinManager.UserSkin["SmallToolBarIconHeightWidth"] as Style;
+            this.imgRefresh.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(SkinManager.Icons["Refresh"].ToString(), UriKind.RelativeOrAbsolute));
+        }
+
         private void InsertSkinStyles()
         {
             this.Resources.Add("ListViewItemStyle", SkinManager.UserSkin["ListViewItemStyle"]);
@@ -247,7 +255,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
 
         private void ImageTreeView_ItemAdded(TreeViewItem trvItem)
         {
-            if (((PrintTreeNode)trvItem.Tag).NodeType == TreeNodeType.OpenedFolder)
+            if (((PrintTreeNode)trvItem.Tag).NodeType == TreeNodeType.Folder)
             {
                 return;
             }
@@ -331,7 +339,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
         #region Private Methods
         private void BuildTree(PrintTree tree)
         {
-            this.imageTreeView.BuildTree(tree, TreeNodeType.OpenedFolder, false);
+            this.imageTreeView.BuildTree(tree, TreeNodeType.Folder, false);
 
             if (tree.RootNodes != null && tree.RootNodes.Count > 0)
             {

@@ -16,108 +16,24 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes {
     /// <summary>
     /// WebEditorToolBoxContainer
     /// </summary>
-    public class WebEditorToolBoxContainer : Sitecore.PriveVo.Silverlight.Controls.Common.ToolBoxContainer {
-        
-        
-        #line 8 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Border brdMain;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 9 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Border brdSecondColor;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 11 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Grid grdMainGrid;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 15 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Border brdHeader;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 16 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Border brdHeaderSecondColor;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 18 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.TextBlock txtHeader;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 19 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Primitives.Thumb tmbHeader;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 24 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Button btnClose;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 28 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Button btnMinimize;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 36 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Border brdContainer;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 38 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.StackPanel stkContainer;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 42 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Border brdFooter;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 43 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Border brdFooterSecondColor;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 45 "..\..\..\..\ToolBoxes\WebEditorToolBoxContainer.xaml"
-        internal System.Windows.Controls.Primitives.Thumb tmbBottomRight;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
-        
+    public partial class WebEditorToolBoxContainer : Sitecore.PriveVo.Silverlight.Controls.Common.ToolBoxContainer {
+
+        public WebEditorToolBoxContainer(Sitecore.PriveVo.Silverlight.Controls.Common.IToolBox toolbox, string title)
+            : this(toolbox, title, null)
+        {
+        }
+
+        public WebEditorToolBoxContainer(Sitecore.PriveVo.Silverlight.Controls.Common.IToolBox toolbox, string title, ToggleButton toolbarButton)
+        {
+            this.InitializeComponent();
+            this.SetStyles();
+            this.ToolbarButton = toolbarButton;
+            toolbox.ToolBoxContainer = this;
+            this.Toolbox = toolbox;
+            this.txtHeader.Text = title;
+            this.stkContainer.Children.Add((UIElement)toolbox);
+        }
+
         public override double HeaderHeight
         {
             get
@@ -155,6 +71,19 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes {
         private void UserControlMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             base.OnSelectPopup(this);
+        }
+
+        private void SetStyles()
+        {
+            this.brdMain.Style = SkinManagement.SkinManager.UserSkin["RoundedContainerBorderStyle"] as Style;
+            this.brdHeader.Style = SkinManagement.SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+            this.brdHeaderSecondColor.Style = SkinManagement.SkinManager.UserSkin["RoundedHeaderSecondBorderStyle"] as Style;
+            this.txtHeader.Style = SkinManagement.SkinManager.UserSkin["HeaderTextBlockStyle"] as Style;
+            this.btnMinimize.Style = SkinManagement.SkinManager.UserSkin["ToolBarButtonStyle"] as Style;
+            this.btnClose.Style = SkinManagement.SkinManager.UserSkin["CloseButtonStyle"] as Style;
+            this.brdFooter.Style = SkinManagement.SkinManager.UserSkin["RoundedFooterBorderStyle"] as Style;
+            this.brdFooterSecondColor.Style = SkinManagement.SkinManager.UserSkin["RoundedFooterSecondBorderStyle"] as Style;
+            this.tmbBottomRight.Style = SkinManagement.SkinManager.UserSkin["GridSizeThumb"] as Style;
         }
     }
 }

@@ -77,7 +77,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 					img = new WebEditorImage(offsetX, offsetY, (PrintWebEditorImage)imgFrame.Images[0], this, InitialScaling(imgFrame.Scaling), base.Core);
 					img.Page = base.Page;
 					break;
-				case PrintWebEditorItemType.QrCodeVariant:
+				case PrintWebEditorItemType.QRCode:
 					img = new WebEditorQrCode(offsetX, offsetY, (PrintWebEditorImage)imgFrame.Images[0], this, InitialScaling(imgFrame.Scaling), base.Core);
 					img.Page = base.Page;
 					break;
@@ -206,20 +206,20 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 		{
 			switch (alignment)
 			{
-				case Alignment.ScaleProportional:
-					((WebEditorItem) this.HostedItems[0]).ChangeAlignment(Alignment.ScaleProportional);
+				case Alignment.ProportionalAdjust:
+					((WebEditorItem) this.HostedItems[0]).ChangeAlignment(Alignment.ProportionalAdjust);
 					break;
-				case Alignment.AsIs:
-					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.AsIs);
+				case Alignment.OriginalSize:
+					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.OriginalSize);
 					break;
 				case Alignment.Stretch:
 					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.Stretch);
 					break;
-				case Alignment.Center:
-					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.Center);
+				case Alignment.CenterAlignment:
+					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.CenterAlignment);
 					break;
-				case Alignment.Fill:
-					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.Fill);
+				case Alignment.ProportionalFill:
+					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.ProportionalFill);
 					break;
 				case Alignment.FitGraphicSize:
 					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.FitGraphicSize);
@@ -227,8 +227,8 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 				case Alignment.FitFrameSize:
 					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.FitFrameSize);
 					break;
-				case Alignment.FitFrameSizeProportional:
-					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.FitFrameSizeProportional);
+				case Alignment.FitContentProportionalCenter:
+					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.FitContentProportionalCenter);
 					break;
 				case Alignment.Mask:
 					((WebEditorItem)this.HostedItems[0]).ChangeAlignment(Alignment.Mask);
@@ -259,28 +259,28 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 				switch (scaling)
 				{
 					case "AsIs":
-						result = Alignment.AsIs;
+						result = Alignment.OriginalSize;
 						break;
 					case "Center Content":
-						result = Alignment.Center;
+						result = Alignment.CenterAlignment;
 						break;
 					case "Fill Frame Proportionally":
-						result = Alignment.FitFrameSizeProportional;
+						result = Alignment.FitContentProportionalCenter;
 						break;
 					case "Fill Frame Proportionally and Center":
-						result = Alignment.FillCenter;
+						result = Alignment.FillContentProportionalCenter;
 						break;
 					case "Fit Content Proportionally":
 						result = Alignment.FitGraphicSize;
 						break;
 					case "Fit Content Proportionally and Center":
-						result = Alignment.FitGraphicSizeCenter;
+						result = Alignment.FitContentProportionalCenter;
 						break;
 					case "Fit Content to Frame":
 						result = Alignment.FitFrameSize;
 						break;
 					case "Fit Frame to Content":
-						result = Alignment.ScaleProportional;
+						result = Alignment.ProportionalAdjust;
 						break;
 				}
 			}
