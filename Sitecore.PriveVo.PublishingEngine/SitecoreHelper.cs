@@ -170,13 +170,15 @@ namespace Sitecore.PriveVo.PublishingEngine
 
     /// <summary>
     /// Gets the folder that a path field of an image item is relative to: the field of that name on the
-    /// store paths item its "Reference Store Paths" names; empty when it names none.
+    /// store paths item its "Reference Store Paths" names; empty when it names none. A file folder (a
+    /// "... File Path" field) given relative to the site folder comes back as a file path.
     /// </summary>
     public static string GetReferencePath(Database database, Item item, string fieldName)
     {
       var reference = item != null ? item["Reference Store Paths"] : string.Empty;
       var storePaths = string.IsNullOrEmpty(reference) ? null : database.GetItem(reference);
-      return storePaths != null ? storePaths[fieldName] : string.Empty;
+      var folder = storePaths != null ? storePaths[fieldName] : string.Empty;
+      return fieldName.EndsWith("File Path", StringComparison.Ordinal) && folder.Length > 0 && !System.IO.Path.IsPathRooted(folder) ? MapFile(folder) : folder;
     }
 
     /// <summary>

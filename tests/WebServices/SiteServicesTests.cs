@@ -60,7 +60,7 @@ namespace Sitecore.PriveVo.Tests.WebServices
             var upload = Soap("FileService", "UploadFileChunk", "<fileName>hello.txt</fileName><chunkStream>SGk=</chunkStream><chunkLength>2</chunkLength>"
                 + "<userName>admin</userName><userID>sitecore\\admin</userID><sessionID>s1</sessionID><xml /><subject /><email />"
                 + "<firstChunk>true</firstChunk><lastChunk>false</lastChunk><serviceUrl />");
-            Assert.Contains("<filePath>App_Data/PriveVo/Upload/sitecore/admin/s1/hello.txt</filePath>", upload);
+            Assert.Contains("<filePath>" + Path.Combine(copy, "App_Data/PriveVo/Upload/sitecore/admin/s1/hello.txt") + "</filePath>", upload);
             Assert.Equal("Hi", File.ReadAllText(Path.Combine(copy, "App_Data/PriveVo/Upload/sitecore/admin/s1/hello.txt_temp")));
 
             using (var client = new WebClient())

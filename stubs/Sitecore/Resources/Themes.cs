@@ -92,12 +92,15 @@ namespace Sitecore.Resources.Media
       SetStream(mediaStream.Stream, mediaStream.Extension);
     }
 
-    // Stores the data and notes its extension and size.
+    // Stores the whole stream's data and notes its extension and size, and an image's size in pixels.
     public void SetStream(Stream stream, string extension)
     {
       var item = MediaData.MediaItem;
       var data = new MemoryStream();
+      if (stream.CanSeek)
+        stream.Position = 0;
       stream.CopyTo(data);
+      SetImageSize(data);
       if (item.FileBased)
       {
         var path = FileUtil.MapPath(item.FilePath);
@@ -108,6 +111,26 @@ namespace Sitecore.Resources.Media
         item.InnerItem.Fields["Blob"].Value = Convert.ToBase64String(data.ToArray());
       item.InnerItem.Fields["Extension"].Value = (extension ?? string.Empty).TrimStart('.');
       item.InnerItem.Fields["Size"].Value = data.Length.ToString();
+    }
+
+    // An image item's (one with a "Width" field) "Width", "Height" and "Dimensions" from its data.
+    private void SetImageSize(MemoryStream data)
+    {
+      var item = MediaData.MediaItem.InnerItem;
+      if (item.Fields["Width"] == null)
+        return;
+      try
+      {
+        using (var image = System.Drawing.Image.FromStream(new MemoryStream(data.ToArray())))
+        {
+          item.Fields["Width"].Value = image.Width.ToString();
+          item.Fields["Height"].Value = image.Height.ToString();
+          item.Fields["Dimensions"].Value = image.Width + " x " + image.Height;
+        }
+      }
+      catch (ArgumentException)
+      {
+      }
     }
   }
 

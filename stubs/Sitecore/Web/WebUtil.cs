@@ -1,4 +1,4 @@
-// Stand-in for Sitecore's web helpers (Sitecore.Web.WebUtil, Sitecore.Text.UrlString): cookies and URLs
+// Stand-in for Sitecore's web helpers (Sitecore.Web.WebUtil, Sitecore.Text.UrlString, Sitecore.Collections.SafeDictionary): cookies and URLs
 // of the current request; without a request there are no cookies.
 using System;
 using System.Collections.Generic;
@@ -35,10 +35,10 @@ namespace Sitecore.Web
       return HttpContext.Current.Request.RawUrl;
     }
 
-    // The parameters of a query string ("a=1&b=2", with or without "?"), by name in any case.
-    public static Dictionary<string, string> ParseUrlParameters(string url)
+    // The parameters of a query string ("a=1&b=2", with or without "?"), by name in any case; null for one it lacks.
+    public static Sitecore.Collections.SafeDictionary<string> ParseUrlParameters(string url)
     {
-      var parameters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+      var parameters = new Sitecore.Collections.SafeDictionary<string>(StringComparer.OrdinalIgnoreCase);
       var query = url.Contains("?") ? url.Substring(url.IndexOf('?') + 1) : url;
       foreach (var pair in query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(new[] { '=' }, 2)))
         parameters[HttpUtility.UrlDecode(pair[0])] = pair.Length > 1 ? HttpUtility.UrlDecode(pair[1]) : string.Empty;
@@ -84,6 +84,23 @@ namespace Sitecore.Text
     {
       return parameters.Count == 0 ? path
         : path + "?" + string.Join("&", parameters.Select(p => HttpUtility.UrlEncode(p.Key) + "=" + HttpUtility.UrlEncode(p.Value)));
+    }
+  }
+}
+
+namespace Sitecore.Collections
+{
+  // A dictionary whose indexer gives null (the default value) for a key it lacks.
+  public class SafeDictionary<TKey> : Dictionary<TKey, string>
+  {
+    public SafeDictionary(IEqualityComparer<TKey> comparer) : base(comparer)
+    {
+    }
+
+    public new string this[TKey key]
+    {
+      get { string value; return TryGetValue(key, out value) ? value : null; }
+      set { base[key] = value; }
     }
   }
 }

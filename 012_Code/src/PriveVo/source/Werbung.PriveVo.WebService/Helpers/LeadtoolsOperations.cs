@@ -138,6 +138,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 
         result = new MemoryStream();
         codecs.Save(imageInMemo, result, imageInMemo.OriginalFormat, imageInMemo.BitsPerPixel);
+        result.Position = 0;
       }
       catch (Exception e)
       {

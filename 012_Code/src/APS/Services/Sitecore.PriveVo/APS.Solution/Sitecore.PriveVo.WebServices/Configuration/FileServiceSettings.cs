@@ -15,7 +15,7 @@ namespace Sitecore.PriveVo.WebServices.Configuration
 
         public string StorePath
         {
-            get { return this.settingsSection.GetSetting("PriveVo.StorePath"); }
+            get { return Sitecore.IO.FileUtil.MapPath(this.settingsSection.GetSetting("PriveVo.StorePath")); }
         }
 
         public string DashboardServiceType
