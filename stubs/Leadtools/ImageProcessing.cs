@@ -93,9 +93,20 @@ namespace Leadtools.ImageProcessing
       this.horizontal = horizontal;
     }
 
+    /// <summary>Mirrors the pixels (Mono's RotateFlip leaves a drawn-on 32-bit bitmap as it was).</summary>
     public void Run(RasterImage image)
     {
-      image.Bitmap.RotateFlip(horizontal ? RotateFlipType.RotateNoneFlipX : RotateFlipType.RotateNoneFlipY);
+      var pixels = image.GetPixels();
+      var flipped = new int[pixels.Length];
+      for (var y = 0; y < image.Height; y++)
+      {
+        for (var x = 0; x < image.Width; x++)
+        {
+          flipped[y * image.Width + x] = horizontal ? pixels[y * image.Width + image.Width - 1 - x] : pixels[(image.Height - 1 - y) * image.Width + x];
+        }
+      }
+
+      image.SetPixels(flipped);
       image.Region = null;
     }
   }

@@ -1,51 +1,22 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Xunit;
 
 namespace Sitecore.PriveVo.Tests.WebServices
 {
-    // The four services and the four handlers as the site hosts them: the web host (stubs/WebHost) serves a
-    // copy of the site folder, whose bin/ the web client's build filled; every call goes over HTTP.
-    public class SiteServicesTests : IDisposable
+    // The four services and the four handlers as the site hosts them (SiteHost); every call goes over HTTP.
+    public class SiteServicesTests : IClassFixture<SiteHost>
     {
-        private readonly string copy = Path.Combine(Path.GetTempPath(), "privevo-site-" + Guid.NewGuid().ToString("N"));
-        private readonly Process host;
+        private readonly string copy;
         private readonly string site;
 
-        public SiteServicesTests()
+        public SiteServicesTests(SiteHost host)
         {
-            var folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../004_PriveVo/src/website/PriveVo/WebClient"));
-            foreach (var file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(copy, file.Substring(folder.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            site = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
-            listener.Stop();
-            host = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(copy, "bin", "WebHost.exe") + "\" \"" + copy + "\" " + site)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            });
-            host.ErrorDataReceived += (sender, e) => { };
-            host.BeginErrorReadLine();
-            host.StandardOutput.ReadLine();
-        }
-
-        public void Dispose()
-        {
-            host.Kill();
-            host.WaitForExit();
-            Directory.Delete(copy, true);
+            copy = host.Folder;
+            site = host.Url;
         }
 
         [Fact]
