@@ -86,7 +86,8 @@ namespace Sitecore.PriveVo.Configuration
         get { return settings.GetSetting("PriveVo.LoggerName", "PriveVo"); }
       }
 
-      /// <summary>The site's address, "http://host:port"; by default that of the current request.</summary>
+      /// <summary>The site's address, "http://host:port"; by default that of the current request, or, in a
+      /// service operation, which has no HttpContext here, that of the service's request.</summary>
       public string WebHost
       {
         get
@@ -94,6 +95,8 @@ namespace Sitecore.PriveVo.Configuration
           var webHost = settings.GetSetting("PriveVo.WebHost");
           if (string.IsNullOrEmpty(webHost) && HttpContext.Current != null)
             webHost = HttpContext.Current.Request.Url.GetLeftPart(System.UriPartial.Authority);
+          if (string.IsNullOrEmpty(webHost) && System.ServiceModel.OperationContext.Current != null)
+            webHost = System.ServiceModel.OperationContext.Current.IncomingMessageHeaders.To.GetLeftPart(System.UriPartial.Authority);
           return webHost;
         }
       }

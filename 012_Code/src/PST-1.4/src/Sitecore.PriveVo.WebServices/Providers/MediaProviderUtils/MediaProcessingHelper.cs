@@ -198,7 +198,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
             }
 
 
-            return subject ?? "APS message";
+            return string.IsNullOrEmpty(subject) ? "APS message" : subject;
         }
         #endregion
 
