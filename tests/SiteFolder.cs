@@ -50,9 +50,17 @@ namespace Sitecore.PriveVo.Tests
                 return null;
             }
 
+            // An exception that cannot cross to the test's domain (an assertion's) crosses as its text.
             public void Run(Action test)
             {
-                test();
+                try
+                {
+                    test();
+                }
+                catch (Exception e) when (!e.GetType().IsSerializable)
+                {
+                    throw new Exception(e.ToString());
+                }
             }
         }
     }
