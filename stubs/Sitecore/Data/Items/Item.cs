@@ -34,11 +34,11 @@ namespace Sitecore.Data.Items
       get { return Data.ID; }
     }
 
-    // Setting the name renames the item.
+    // Setting the name renames the item; a name that fails the setting ItemNameValidation is refused.
     public string Name
     {
       get { return Data.Name; }
-      set { Data.Name = value; }
+      set { Data.Name = ValidName(value); }
     }
 
     public string DisplayName
@@ -146,7 +146,7 @@ namespace Sitecore.Data.Items
     // A new child of the given template, with a first version in this item's language.
     public Item Add(string name, TemplateItem template)
     {
-      var data = new ItemData { ID = new ID(Guid.NewGuid()), Name = name, TemplateID = template.ID, Parent = Data, Database = Database };
+      var data = new ItemData { ID = new ID(Guid.NewGuid()), Name = ValidName(name), TemplateID = template.ID, Parent = Data, Database = Database };
       data.VersionsOf(Language, true)[1] = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) { { "__Created", DateUtil.IsoNow } };
       Data.Children.Add(data);
       Database.Register(data);
@@ -162,6 +162,7 @@ namespace Sitecore.Data.Items
         return null;
       if (branch.TemplateName != "Branch")
         return Add(name, new TemplateItem(new Item(branch, Language, branch.LatestVersion(Language))));
+      ValidName(name);
       Item first = null;
       foreach (var child in branch.Children)
       {
@@ -179,7 +180,7 @@ namespace Sitecore.Data.Items
 
     public Item CopyTo(Item destination, string copyName, ID copyID, bool deep)
     {
-      var copy = Copy(Data, destination.Data, copyName, copyID, deep);
+      var copy = Copy(Data, destination.Data, ValidName(copyName), copyID, deep);
       return new Item(copy, Language, copy.LatestVersion(Language));
     }
 
@@ -216,6 +217,15 @@ namespace Sitecore.Data.Items
           Copy(child, copy, child.Name, new ID(Guid.NewGuid()), true);
       }
       return copy;
+    }
+
+    // The name, when it matches the setting ItemNameValidation (when there is one); else an exception.
+    private static string ValidName(string name)
+    {
+      var pattern = Configuration.Settings.ItemNameValidation;
+      if (string.IsNullOrEmpty(name) || !string.IsNullOrEmpty(pattern) && !System.Text.RegularExpressions.Regex.IsMatch(name, pattern))
+        throw new ArgumentException("An item name must satisfy the pattern " + pattern + ": " + name);
+      return name;
     }
 
     public void Delete()

@@ -723,7 +723,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
                                 }
                                 else
                                 {
-                                    currentNum = prefix.Length;
+                                    currentNum = 1;
                                 }
 
                                 nextID = prefix + currentNum.ToString().PadLeft(5, '0');
