@@ -1,6 +1,8 @@
 using Sitecore.Configuration;
 using Sitecore.Data.Items;
 using Sitecore.Globalization;
+using Sitecore.PriveVo.Models.Enums;
+using Sitecore.PriveVo.WebServices.Providers;
 using Sitecore.Security.Accounts;
 using Sitecore.SecurityModel;
 
@@ -13,6 +15,16 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         public static UserSwitcher Editor()
         {
             return new UserSwitcher(@"sitecore\editor", true);
+        }
+
+        // A new project of the editor's with one document ("Leaflet", of one page), as the Explorer makes it.
+        public static Item NewDocument(string projectName)
+        {
+            var provider = PrintServiceManager.Instance();
+            provider.CreateItem(Find("/sitecore/content/PriveVo/Projects").ID.Guid, TreeNodeType.Project, projectName, projectName, "editor", "en");
+            var documents = Find("/sitecore/content/PriveVo/Projects/" + projectName + "/Books/Book/Documents");
+            provider.CreateItem(documents.ID.Guid, TreeNodeType.Document, "Leaflet", "Leaflet", "editor", "en");
+            return Find(documents.Paths.FullPath + "/Leaflet");
         }
 
         public static Item Find(string pathOrId, string language = "en")
