@@ -25,6 +25,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
 
         private static readonly NumberFormatInfo NumberInfo;
 
+        [ThreadStatic]
         private static Language docLanguage;
 
         static DocumentsManager()
