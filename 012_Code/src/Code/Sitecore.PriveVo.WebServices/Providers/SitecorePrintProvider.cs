@@ -168,7 +168,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
     {
       try
       {
-        return ImageTreeManager.GetChildNodes(nodeId, userName, contentLanguage, ImageTreeLoadType.Images, MediaTreeType.Default, false, forPrint);
+        return ImageTreeManager.GetChildNodes(nodeId, userName, contentLanguage, ImageTreeLoadType.Images, MediaTreeType.Image, false, forPrint);
       }
       catch
       {        
