@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Sitecore.PriveVo.Models.Common;
+using Sitecore.PriveVo.Models.Enums;
+using Sitecore.PriveVo.WebServices.Providers;
+using Xunit;
+
+namespace Sitecore.PriveVo.Tests.PrintJobs
+{
+    // A project's image report, the workbox and the project search (PrintService.GetProjectReport, GetWorkbox,
+    // Search) behind the licence check, as the editor.
+    [Collection("PrintJobs")]
+    public class ReportTests
+    {
+        [Fact]
+        public void TheReportCountsAnImagesUsesTheWorkboxHoldsDraftsAndSearchFindsByName()
+        {
+            SiteFolder.Run(() =>
+            {
+                using (Content.Editor())
+                {
+                    var provider = PrintServiceManager.Instance();
+
+                    var report = provider.GetProjectReport(Content.Find("/sitecore/content/PriveVo/Projects/Holiday").ID.Guid, "editor", "en").Single();
+                    Assert.Equal("Beach", report.Name);
+                    Assert.Equal(new[] { "Picture", "Stamp" }, report.UsagesList.Select(u => u.Name));
+
+                    var draft = provider.GetWorkbox("editor", "en").Single(n => n.Name == "Back");
+                    Assert.Equal("Print Workflow", draft.WorkflowName);
+                    Assert.Equal("Draft", draft.WorkflowStateName);
+
+                    var found = provider.Search(Guid.Empty, "editor", "en", new List<string>(), new List<SearchTerm> { new SearchTerm { Field = SearchField.Name, Value = "brochure" } });
+                    Assert.Equal(TreeNodeType.Document, found.Single().NodeType);
+                    Assert.Equal("Brochure", found.Single().Name);
+                }
+            });
+        }
+    }
+}
