@@ -25,7 +25,7 @@ namespace Sitecore.PriveVo.ProfileManager
 
     public PrintApplicationType AppType
     {
-      get { return PrintApplicationType.Desktop; }
+      get { return PrintApplicationType.PrintCenter; }
     }
 
     public Dictionary<string, string> Localization
@@ -103,7 +103,7 @@ namespace Sitecore.PriveVo.ProfileManager
           this.Localization["/Messages/Fill All Fields"],
           GlobalValues.MasterParent,
           MessageBoxType.Error,
-          PrintApplicationType.Desktop);
+          PrintApplicationType.PrintCenter);
         return;
       }
 
@@ -114,7 +114,7 @@ namespace Sitecore.PriveVo.ProfileManager
           this.Localization["/Messages/Passwords Do Not Match"],
           GlobalValues.MasterParent,
           MessageBoxType.Error,
-          PrintApplicationType.Desktop);
+          PrintApplicationType.PrintCenter);
         return;
       }
 

@@ -17,6 +17,7 @@ namespace Sitecore.PriveVo.ProfileManager
   using Sitecore.PriveVo.Silverlight.Controls.Common;
   using Sitecore.PriveVo.SkinManagement;
   using Sitecore.PriveVo.WebServices.Proxy;
+  using DesktopService = Sitecore.PriveVo.WebServices.Proxy.DesktopService;
 
   public partial class MainPage : UserControl, ILocalizable
   {
@@ -49,7 +50,7 @@ namespace Sitecore.PriveVo.ProfileManager
 
     public PrintApplicationType AppType
     {
-      get { return PrintApplicationType.Desktop; }
+      get { return PrintApplicationType.PrintCenter; }
     }
 
     public Dictionary<string, string> Localization
@@ -76,11 +77,11 @@ namespace Sitecore.PriveVo.ProfileManager
           GlobalValues.MasterParent,
           MessageBoxType.Warning,
           this.MessageClose,
-          PrintApplicationType.Common);
+          PrintApplicationType.PrintCenter);
       }
       else
       {
-        MessageBoxControl.Show("Error", "Unknown error", GlobalValues.MasterParent, MessageBoxType.Error, this.MessageClose, PrintApplicationType.Common);
+        MessageBoxControl.Show("Error", "Unknown error", GlobalValues.MasterParent, MessageBoxType.Error, this.MessageClose, PrintApplicationType.PrintCenter);
       }
     }
 
@@ -94,7 +95,7 @@ namespace Sitecore.PriveVo.ProfileManager
       if (this.loadingCount <= 0)
       {
         this.profileControl.FillUserData(GlobalValues.CurrentUser);
-        this.loadingPopup.ReportProgressFinished(ComponentType.ProfileManager);
+        this.loadingPopup.ReportProgressFinished(ComponentType.Default);
       }
     }
 
@@ -107,12 +108,26 @@ namespace Sitecore.PriveVo.ProfileManager
       }
     }
 
+    private void SetStyles()
+    {
+      this.MainBorder.Style = SkinManager.UserSkin["RoundedContainerBorderStyle"] as Style;
+      this.MainHeaderBorder.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+      this.MainHeaderBorderSecondColor.Style = SkinManager.UserSkin["RoundedHeaderSecondBorderStyle"] as Style;
+      this.MainHeader.Style = SkinManager.UserSkin["HeaderTextBlockStyle"] as Style;
+      this.MainScrollBorder.BorderBrush = SkinManager.UserSkin["SeparatorSecondBorderBrush"] as SolidColorBrush;
+      this.MainScroller.Style = SkinManager.UserSkin["ScrollViewerStyle"] as Style;
+      this.btnResetPassword.Style = SkinManager.UserSkin["ButtonStyle"] as Style;
+      this.MainFooterBorder.Style = SkinManager.UserSkin["RoundedFooterBorderStyle"] as Style;
+      this.MainFooterBorderSecondColor.Style = SkinManager.UserSkin["RoundedFooterSecondBorderStyle"] as Style;
+    }
+
     private void MainPageLoaded(object sender, RoutedEventArgs e)
     {
       if (!this.mainPageLoaded)
       {
         this.mainPageLoaded = true;
         this.Focus();
+        this.loadingPopup.PrintApplicationType = PrintApplicationType.ProfileManager;
         this.loadingPopup.Open(GlobalValues.LoadingLocalization);
       }
     }
@@ -146,7 +161,7 @@ namespace Sitecore.PriveVo.ProfileManager
     {
       if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.ProfileManager)
       {
-        if (e.userStatusMessage != LicenseStatusMessage.Operational)
+        if (e.userStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged)
         {
           this.UserSessionExpired();
         }
@@ -161,7 +176,7 @@ namespace Sitecore.PriveVo.ProfileManager
 
     private void DesktopServiceGetAllSkinsCompleted(object sender, DesktopService.GetAllSkinsCompletedEventArgs e)
     {
-      if (e.userStatusMessage != LicenseStatusMessage.Operational)
+      if (e.userStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged)
       {
         this.UserSessionExpired();
       }
@@ -175,7 +190,7 @@ namespace Sitecore.PriveVo.ProfileManager
 
     private void DesktopServiceChangePasswordCompleted(object sender, DesktopService.ChangePasswordCompletedEventArgs e)
     {
-      if (e.userStatusMessage != LicenseStatusMessage.Operational)
+      if (e.userStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged)
       {
         this.UserSessionExpired();
       }
@@ -187,7 +202,7 @@ namespace Sitecore.PriveVo.ProfileManager
           this.Localization["/Messages/Error In Password Change"],
           GlobalValues.MasterParent,
           MessageBoxType.Error,
-          PrintApplicationType.Desktop);
+          PrintApplicationType.PrintCenter);
       }
 
       PopupManager.CloseRefresh();
@@ -195,7 +210,7 @@ namespace Sitecore.PriveVo.ProfileManager
 
     private void DesktopServiceSaveUserCompleted(object sender, DesktopService.SaveUserCompletedEventArgs e)
     {
-      if (e.userStatusMessage != LicenseStatusMessage.Operational)
+      if (e.userStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged)
       {
         this.UserSessionExpired();
         return;

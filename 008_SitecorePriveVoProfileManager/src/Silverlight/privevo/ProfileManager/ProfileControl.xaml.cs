@@ -32,7 +32,7 @@ namespace Sitecore.PriveVo.ProfileManager
     {
       get
       {
-        return PrintApplicationType.Profile;
+        return PrintApplicationType.PrintCenter;
       }
     }
 
