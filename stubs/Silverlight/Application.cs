@@ -34,6 +34,8 @@ namespace System.Windows.Interop
     public Uri Source { get; internal set; }
 
     public Content Content { get; } = new Content();
+
+    public System.Collections.Generic.IDictionary<string, string> InitParams { get; } = new System.Collections.Generic.Dictionary<string, string>();
   }
 
   public class Content
