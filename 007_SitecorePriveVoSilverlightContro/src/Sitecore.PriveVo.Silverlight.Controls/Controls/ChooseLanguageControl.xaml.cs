@@ -46,7 +46,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
       Loaded += ChooseLanguageControlLoaded;
       InitializeComponent();
       SetStyles();
-      AppType = PrintApplicationType.PrintExplorer;
+      AppType = PrintApplicationType.PrintCenter;
     }
 
     public ChooseLanguageControl(List<LanguageItem> languages, PrintApplicationType appType) : this()
