@@ -66,9 +66,9 @@ namespace Sitecore.PriveVo.Center.Controls
 		{
 			get
 			{
-				if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PriveVoCenter))
+				if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintCenter))
 				{
-					return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PriveVoCenter];
+					return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PrintCenter];
 				}
 
 				return null;
@@ -293,13 +293,13 @@ namespace Sitecore.PriveVo.Center.Controls
 
 			switch (clickedItem.ApplicationType)
 			{
-				case PrintApplicationType.PriveVoExplorer:
+				case PrintApplicationType.PrintExplorer:
 
-					var kvp = this.StartedApplications[PrintApplicationType.PriveVoExplorer];
+					var kvp = this.StartedApplications[PrintApplicationType.PrintExplorer];
 					((Explorer.MainPage)kvp.Key).SelectItem(associatedNode.ID);
 					break;
 
-				case PrintApplicationType.PriveVoEditor:
+				case PrintApplicationType.PrintEditor:
 
 					var id = Guid.Empty;
 
@@ -308,7 +308,7 @@ namespace Sitecore.PriveVo.Center.Controls
 						id = (Guid)associatedNode.Tag;
 					}
 
-					((PriveVoEditor)this.StartedApplications[PrintApplicationType.PriveVoEditor].Key).RequestOpen(associatedNode, id);
+					((PriveVoEditor)this.StartedApplications[PrintApplicationType.PrintEditor].Key).RequestOpen(associatedNode, id);
 					break;
 			}
 		}
@@ -342,7 +342,7 @@ namespace Sitecore.PriveVo.Center.Controls
 
 				switch (item.ApplicationType)
 				{
-					case PrintApplicationType.PriveVoEditor:
+					case PrintApplicationType.PrintEditor:
 						var editor = new PriveVoEditor(GlobalValues.CurrentUser, GlobalValues.MasterParent, Sitecore.PriveVo.Explorer.Classes.GlobalValues.IconHandler, Sitecore.PriveVo.Explorer.Classes.GlobalValues.LoadingLocalization)
 						{
 							LoadedModules = GlobalValues.LoadedModules
@@ -357,7 +357,7 @@ namespace Sitecore.PriveVo.Center.Controls
 						appInfo = new KeyValuePair<UIElement, bool>(editor, true);
 						break;
 
-					case PrintApplicationType.PriveVoMedia:
+					case PrintApplicationType.MediaManager:
 						var mediaManagement = new MediaManagement.MainPage();
 
 						page.Content = mediaManagement;
@@ -365,7 +365,7 @@ namespace Sitecore.PriveVo.Center.Controls
 						appInfo = new KeyValuePair<UIElement, bool>(mediaManagement, true);
 						break;
 
-					case PrintApplicationType.PriveVoExplorer:
+					case PrintApplicationType.PrintExplorer:
 						var explorer = new Explorer.MainPage();
 						explorer.InitLoadedModules(GlobalValues.LoadedModules);
 						explorer.OpenPageEditor += this.ProjectMainPageOpenPageEditor;
@@ -375,7 +375,7 @@ namespace Sitecore.PriveVo.Center.Controls
 						appInfo = new KeyValuePair<UIElement, bool>(explorer, true);
 						break;
 
-					case PrintApplicationType.PriveVoProfiles:
+					case PrintApplicationType.ProfileManager:
 						var profileManager = new ProfileManager.MainPage();
 
 						page.Content = profileManager;
@@ -419,7 +419,7 @@ namespace Sitecore.PriveVo.Center.Controls
 		/// </summary>
 		private void PageEditorOpenProjectManager(Guid pageID, string language)
 		{
-			var applicationType = PrintApplicationType.PriveVoExplorer;
+			var applicationType = PrintApplicationType.PrintExplorer;
 			var node = new PrintTreeNode();
 			node.ID = pageID;
 			node.Language = language;
@@ -434,12 +434,12 @@ namespace Sitecore.PriveVo.Center.Controls
 		/// <param name="itemID">The item ID.</param>
 		private void PageEditorRefreshProjectManager(Guid itemID)
 		{
-			if (!this.StartedApplications.ContainsKey(PrintApplicationType.PriveVoExplorer))
+			if (!this.StartedApplications.ContainsKey(PrintApplicationType.PrintExplorer))
 			{
 				return;
 			}
 
-			((Explorer.MainPage)this.StartedApplications[PrintApplicationType.PriveVoExplorer].Key).RefreshItem(itemID);
+			((Explorer.MainPage)this.StartedApplications[PrintApplicationType.PrintExplorer].Key).RefreshItem(itemID);
 		}
 
 		/// <summary>
@@ -451,7 +451,7 @@ namespace Sitecore.PriveVo.Center.Controls
 		{
 			selectedNode.Tag = documentID;
 
-			this.OpenApplication(PrintApplicationType.PriveVoEditor, selectedNode);
+			this.OpenApplication(PrintApplicationType.PrintEditor, selectedNode);
 		}
 		#endregion
 
@@ -523,16 +523,16 @@ namespace Sitecore.PriveVo.Center.Controls
 					switch (item.Command)
 					{
 						case "MediaManager":
-							desktopItem.ApplicationType = PrintApplicationType.PriveVoMedia;
+							desktopItem.ApplicationType = PrintApplicationType.MediaManager;
 							break;
 						case "Editor":
-							desktopItem.ApplicationType = PrintApplicationType.PriveVoEditor;
+							desktopItem.ApplicationType = PrintApplicationType.PrintEditor;
 							break;
 						case "Explorer":
-							desktopItem.ApplicationType = PrintApplicationType.PriveVoExplorer;
+							desktopItem.ApplicationType = PrintApplicationType.PrintExplorer;
 							break;
 						case "ProfileManager":
-							desktopItem.ApplicationType = PrintApplicationType.PriveVoProfiles;
+							desktopItem.ApplicationType = PrintApplicationType.ProfileManager;
 							break;
 					}
 
@@ -634,6 +634,12 @@ namespace Sitecore.PriveVo.Center.Controls
 		}
 
 		#region private toolbar methods
+
+		private void SetStyles()
+		{
+			this.mainBorder.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+			this.mainBorderSecondColor.Style = SkinManager.UserSkin["RoundedHeaderSecondBorderStyle"] as Style;
+		}
 
 		/// <summary>
 		/// Handles the Loaded event of the desktop toolbar.

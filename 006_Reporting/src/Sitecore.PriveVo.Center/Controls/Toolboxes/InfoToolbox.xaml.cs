@@ -65,9 +65,9 @@ namespace Sitecore.PriveVo.Center.Controls.Toolboxes
     {
       get
       {
-        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Center))
+        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintCenter))
         {
-          return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.Center];
+          return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PrintCenter];
         }
         else
         {

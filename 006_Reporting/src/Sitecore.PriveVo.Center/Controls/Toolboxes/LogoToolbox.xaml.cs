@@ -16,6 +16,7 @@ namespace Sitecore.PriveVo.Center.Controls.Toolboxes
   using Sitecore.PriveVo.Silverlight.Controls.Common.WebEditor;
   using Sitecore.PriveVo.SkinManagement;
   using Sitecore.PriveVo.Silverlight.Controls.Converters;
+  using ImageSourceConverter = Sitecore.PriveVo.Silverlight.Controls.Converters.ImageSourceConverter;
 
   [SuppressMessage("Microsoft.StyleCop.CSharp.ReadabilityRules", "SA1121:UseBuiltInTypeAlias", Justification = "Reviewed. Suppression is OK here.")]
   public partial class LogoToolbox : UserControl, IHomeToolBox, ILocalizable
@@ -57,9 +58,9 @@ namespace Sitecore.PriveVo.Center.Controls.Toolboxes
     {
       get
       {
-        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Center))
+        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintCenter))
         {
-          return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.Center];
+          return ((ILocalizableRoot)Application.Current.RootVisual).Localizations[PrintApplicationType.PrintCenter];
         }
         else
         {

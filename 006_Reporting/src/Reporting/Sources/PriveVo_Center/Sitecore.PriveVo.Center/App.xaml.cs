@@ -9,6 +9,7 @@ using Sitecore.PriveVo.Models.Common;
 using System;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.SkinManagement;
+using DesktopService = Sitecore.PriveVo.WebServices.Proxy.DesktopService;
 
 namespace Sitecore.PriveVo.Center
 {
@@ -107,7 +108,7 @@ namespace Sitecore.PriveVo.Center
 
         private void ApplicationStartup(object sender, StartupEventArgs e)
         {
-            GlobalValues.LoadedModules = new List<PrintApplicationType> { PrintApplicationType.None, PrintApplicationType.Center };
+            GlobalValues.LoadedModules = new List<PrintApplicationType> { PrintApplicationType.None, PrintApplicationType.PrintCenter };
             GlobalValues.CurrentUser = new PrintUser(e.InitParams);
             GlobalValues.AppSettings = (Dictionary<string, string>)e.InitParams;
 
@@ -118,6 +119,7 @@ namespace Sitecore.PriveVo.Center
 
             Sitecore.PriveVo.ProfileManager.Classes.GlobalValues.CurrentUser = GlobalValues.CurrentUser;
             Sitecore.PriveVo.ProfileManager.Classes.GlobalValues.LoadingLocalization = GetLoadingLocalization(GlobalValues.AppSettings);
+            GlobalValues.LoadedModules.Add(PrintApplicationType.ProfileManager);
 
             if (GlobalValues.AppSettings.ContainsKey("WcfServiceOpenCloseTimeout"))
                 Settings.OpenCloseTimeout = int.Parse((GlobalValues.AppSettings["WcfServiceOpenCloseTimeout"]));
@@ -140,7 +142,7 @@ namespace Sitecore.PriveVo.Center
 
 
 
-            GlobalValues.LoadedModules.Add(PrintApplicationType.PriveVo);
+            GlobalValues.LoadedModules.Add(PrintApplicationType.PrintExplorer);
             Sitecore.PriveVo.Explorer.Classes.GlobalValues.CurrentUser = GlobalValues.CurrentUser;
             Sitecore.PriveVo.Explorer.Classes.GlobalValues.LoadingLocalization = GetLoadingLocalization(GlobalValues.AppSettings);
 
@@ -166,7 +168,7 @@ namespace Sitecore.PriveVo.Center
             else
                 GlobalVariables.ItemNameValidationRegularExpression = string.Empty;
 
-            GlobalValues.LoadedModules.Add(PrintApplicationType.Editor);
+            GlobalValues.LoadedModules.Add(PrintApplicationType.PrintEditor);
             GlobalValues.LoadedModules.Add(PrintApplicationType.MediaManager);
 
             ServiceHelper.DesktopService.GetSkinCompleted += DesktopServiceGetSkinCompleted;
@@ -175,7 +177,7 @@ namespace Sitecore.PriveVo.Center
 
         private void DesktopServiceGetSkinCompleted(object sender, DesktopService.GetSkinCompletedEventArgs e)
         {
-            if (e.userStatusMessage != LicenseStatusMessage.Allowed)
+            if (e.Error == null && e.userStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged)
             {
                 Reload();
                 return;

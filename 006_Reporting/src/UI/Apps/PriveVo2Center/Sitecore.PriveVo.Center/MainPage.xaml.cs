@@ -3,7 +3,6 @@ using Sitecore.PriveVo.Center.Classes;
 using Sitecore.PriveVo.Center.Controls;
 using Sitecore.PriveVo.Models;
 using Sitecore.PriveVo.Models.Enums;
-using Sitecore.PriveVo.Models.EventArgs;
 using Sitecore.PriveVo.Silverlight.Controls;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.Silverlight.Controls.Converters;
@@ -21,7 +20,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Resources;
 using DesktopService = Sitecore.PriveVo.WebServices.Proxy.DesktopService;
 using ImageSourceConverter = Sitecore.PriveVo.Silverlight.Controls.Converters.ImageSourceConverter;
-using Size = Sitecore.PriveVo.Models.Enums.Size;
 using Sitecore.PriveVo.Models.Interfaces;
 
 namespace Sitecore.PriveVo.Center
@@ -63,6 +61,7 @@ namespace Sitecore.PriveVo.Center
       GlobalValues.MasterParent = this;
       MediaManagement.Classes.GlobalValues.MasterParent = this;
       Explorer.Classes.GlobalValues.MasterParent = this;
+      ProfileManager.Classes.GlobalValues.MasterParent = this;
 
       string userName = "{1}";
       if (!string.IsNullOrEmpty(GlobalValues.CurrentUser.FullName))
@@ -77,7 +76,7 @@ namespace Sitecore.PriveVo.Center
       ServiceHelper.DesktopService.GetLocalizationMessagesCompleted += DesktopServiceGetLocalizationMessagesCompleted;
       ServiceHelper.DesktopService.GetAllLanguagesCompleted += DesktopServiceGetAllLanguagesCompleted;
 
-      ServiceHelper.DesktopService.GetLocalizationMessagesAsync(PrintApplicationType.Center, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, PrintApplicationType.Center);
+      ServiceHelper.DesktopService.GetLocalizationMessagesAsync(PrintApplicationType.PrintCenter, GlobalVariables.ClientLanguage, GlobalValues.CurrentUser.UserId, PrintApplicationType.PrintCenter);
     }
 
     private readonly object loadingLock = new object();
@@ -87,9 +86,9 @@ namespace Sitecore.PriveVo.Center
     {
       get
       {
-        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.Center))
+        if (((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintCenter))
         {
-          return ((ILocalizableRoot)App.Current.RootVisual).Localizations[PrintApplicationType.Center];
+          return ((ILocalizableRoot)App.Current.RootVisual).Localizations[PrintApplicationType.PrintCenter];
         }
         return null;
       }
@@ -111,16 +110,16 @@ namespace Sitecore.PriveVo.Center
 
     public bool CheckLicense(LicenseStatusMessage licenseStatusMessage)
     {
-      if (licenseStatusMessage != LicenseStatusMessage.OK && !sessionExpired)
+      if (licenseStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged && !sessionExpired)
       {
         if (Localization != null && Localization["/Captions/Warning"] != null && Localization["/Messages/User Session Expired"] != null)
         {
           PopupManager.CloseRefresh();
-          MessageBoxControl.Show(Localization["/Captions/Warning"], Localization["/Messages/User Session Expired"], GlobalValues.MasterParent, MessageBoxType.YesOnly, MessageClose, PrintApplicationType.Center);
+          MessageBoxControl.Show(Localization["/Captions/Warning"], Localization["/Messages/User Session Expired"], GlobalValues.MasterParent, MessageBoxType.Info, MessageClose, PrintApplicationType.PrintCenter);
         }
         else
         {
-          MessageBoxControl.Show("Error", "Unknown error", GlobalValues.MasterParent, MessageBoxType.OKOnly, MessageClose, PrintApplicationType.Center);
+          MessageBoxControl.Show("Error", "Unknown error", GlobalValues.MasterParent, MessageBoxType.Info, MessageClose, PrintApplicationType.PrintCenter);
 
         }
         sessionExpired = true;
@@ -155,7 +154,7 @@ namespace Sitecore.PriveVo.Center
         loadingCount--;
       }
       if (loadingCount <= 0)
-        loadingPopup.ReportProgressFinished(ComponentType.Master);
+        loadingPopup.ReportProgressFinished(ComponentType.Default);
     }
 
     private void DesktopServiceGetHomePanelsCompleted(object sender, DesktopService.GetHomePanelsCompletedEventArgs e)
@@ -172,10 +171,10 @@ namespace Sitecore.PriveVo.Center
 
     private void DesktopServiceGetLocalizationMessagesCompleted(object sender, DesktopService.GetLocalizationMessagesCompletedEventArgs e)
     {
-      if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.Center && CheckLicense(e.userStatusMessage))
+      if (e.UserState != null && (PrintApplicationType)e.UserState == PrintApplicationType.PrintCenter && CheckLicense(e.userStatusMessage))
       {
         GlobalValues.Localization = e.Result;
-        Localizations.Add(PrintApplicationType.Center, e.Result ?? new Dictionary<string, string>());
+        Localizations.Add(PrintApplicationType.PrintCenter, e.Result ?? new Dictionary<string, string>());
         btnLogOut.Content = Localization.ContainsKey("/Buttons/Logout") ? Localization["/Buttons/Logout"] : string.Empty;
         tabHome.Header = Localization.ContainsKey("/Tab Home Header") ? Localization["/Tab Home Header"] : string.Empty;
         chooseLanguage.Localize();
@@ -191,6 +190,7 @@ namespace Sitecore.PriveVo.Center
       {
         mainPageLoaded = true;
         Focus();
+        loadingPopup.PrintApplicationType = PrintApplicationType.PrintCenter;
         loadingPopup.Open(GlobalValues.AppSettings);
       }
     }

@@ -4,6 +4,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
+using Sitecore.PriveVo.SkinManagement;
 
 namespace Sitecore.PriveVo.Center.Controls
 {
@@ -68,6 +69,16 @@ namespace Sitecore.PriveVo.Center.Controls
 
 
         #endregion //Public Properties
+
+        private void SetStyles()
+        {
+            brdHeader.Style = SkinManager.UserSkin["RoundedHeaderBorderStyle"] as Style;
+            brdHeaderSecondColor.Style = SkinManager.UserSkin["RoundedHeaderSecondBorderStyle"] as Style;
+            txtHeading.Style = SkinManager.UserSkin["HeaderTextBlockStyle"] as Style;
+            btnExpand.Style = SkinManager.UserSkin["ToggleButtonStyle"] as Style;
+            btnClose.Style = SkinManager.UserSkin["CloseButtonStyle"] as Style;
+            brdContainer.Style = SkinManager.UserSkin["RoundedContainerBorderStyle"] as Style;
+        }
 
         #region Event Handler
 
