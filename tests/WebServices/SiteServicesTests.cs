@@ -1,16 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
+using System.Threading.Tasks;
+using Sitecore.PriveVo.Models.Enums;
+using Sitecore.PriveVo.Models.ImageOperations;
+using Sitecore.PriveVo.Models.WebEditor;
+using Sitecore.PriveVo.WebServices.Proxy;
+using Sitecore.PriveVo.WebServices.Proxy.DesktopService;
+using Sitecore.PriveVo.WebServices.Proxy.FileService;
+using Sitecore.PriveVo.WebServices.Proxy.MediaService;
+using Sitecore.PriveVo.WebServices.Proxy.PrintService;
 using Xunit;
 
 namespace Sitecore.PriveVo.Tests.WebServices
 {
     // The four services and the four handlers as the site hosts them: the web host (stubs/WebHost) serves a
-    // copy of the site folder, whose bin/ the web client's build filled; every call goes over HTTP.
+    // copy of the site folder, whose bin/ the web client's build filled, on a free port of its own for each test;
+    // every call goes over HTTP.
     public class SiteServicesTests : IDisposable
     {
         private readonly string copy = Path.Combine(Path.GetTempPath(), "privevo-site-" + Guid.NewGuid().ToString("N"));
@@ -48,21 +58,50 @@ namespace Sitecore.PriveVo.Tests.WebServices
             Directory.Delete(copy, true);
         }
 
+        // The clients of 005 as the apps take them from ServiceHelper, pointed at the site: each call reaches its
+        // service's operation and its Completed event brings back what the server sent, out parameters included.
+        // The licence refuses the three services that check it; FileService stores the chunk beside the file's path.
         [Fact]
-        public void EachServiceAnswersWithTheLicenceStatusAndEachHandlerAnswers()
+        public void TheProxiesCallEachServiceAndBringBackItsReply()
         {
-            const string User = "<userId>sitecore\\admin</userId>";
-            const string Tree = "<userName>admin</userName><{0}>00000000-0000-0000-0000-000000000000</{0}>" + User + "<contentLanguage>en</contentLanguage>";
-            Assert.Contains("<userStatusMessage>InvalidLicense</userStatusMessage>", Soap("DesktopService", "GetAllLanguages", User));
-            Assert.Contains("<userStatusMessage>InvalidLicense</userStatusMessage>", Soap("PrintService", "GetProjectTree", string.Format(Tree, "nodeToExpandId")));
-            Assert.Contains("<userStatusMessage>InvalidLicense</userStatusMessage>", Soap("MediaService", "GetImageTree", string.Format(Tree, "nodeToExpandID")));
+            const string User = "sitecore\\admin";
+            var services = site + "PriveVo/Services/";
+            Settings.DesktopServiceAddress = services + "DesktopService.svc";
+            Settings.PrintServiceAddress = services + "PrintService.svc";
+            Settings.MediaServiceAddress = services + "MediaService.svc";
+            Settings.FileServiceAddress = services + "FileService.svc";
+            Settings.SendReceiveTimeout = 1;
+            var languages = new TaskCompletionSource<GetAllLanguagesCompletedEventArgs>();
+            var save = new TaskCompletionSource<SaveDocumentCompletedEventArgs>();
+            var convert = new TaskCompletionSource<ConvertCompletedEventArgs>();
+            var upload = new TaskCompletionSource<UploadFileChunkCompletedEventArgs>();
+            var files = ServiceHelper.FileService;
+            ServiceHelper.DesktopService.GetAllLanguagesCompleted += (sender, e) => languages.SetResult(e);
+            ServiceHelper.PrintService.SaveDocumentCompleted += (sender, e) => save.SetResult(e);
+            ServiceHelper.MediaService.ConvertCompleted += (sender, e) => convert.SetResult(e);
+            files.UploadFileChunkCompleted += (sender, e) => upload.SetResult(e);
+            ServiceHelper.DesktopService.GetAllLanguagesAsync(User);
+            ServiceHelper.PrintService.SaveDocumentAsync(new PrintWebEditorDocument(), "admin", User);
+            ServiceHelper.MediaService.ConvertAsync(Guid.Empty, new List<Operation> { new Rotate { Angle = 90 } }, User, "en");
+            files.UploadFileChunkAsync("hello.txt", Encoding.ASCII.GetBytes("Hi"), 2, "admin", User, "s1", "", "", "", true, false, "");
 
-            var upload = Soap("FileService", "UploadFileChunk", "<fileName>hello.txt</fileName><chunkStream>SGk=</chunkStream><chunkLength>2</chunkLength>"
-                + "<userName>admin</userName><userID>sitecore\\admin</userID><sessionID>s1</sessionID><xml /><subject /><email />"
-                + "<firstChunk>true</firstChunk><lastChunk>false</lastChunk><serviceUrl />");
-            Assert.Contains("<filePath>App_Data/PriveVo/Upload/sitecore/admin/s1/hello.txt</filePath>", upload);
+            Assert.True(Task.WaitAll(new Task[] { languages.Task, save.Task, convert.Task, upload.Task }, 60000));
+            Assert.Null(languages.Task.Result.Error ?? save.Task.Result.Error ?? convert.Task.Result.Error ?? upload.Task.Result.Error);
+            Assert.Equal(LicenseStatusMessage.InvalidLicense, languages.Task.Result.userStatusMessage);
+            Assert.Equal(LicenseStatusMessage.InvalidLicense, save.Task.Result.userStatusMessage);
+            Assert.Empty(save.Task.Result.insertedItemIDs);
+            Assert.Empty(save.Task.Result.savePagesStatus);
+            Assert.Equal(LicenseStatusMessage.InvalidLicense, convert.Task.Result.userStatusMessage);
+            Assert.Equal("App_Data/PriveVo/Upload/sitecore/admin/s1/hello.txt", upload.Task.Result.filePath);
+            Assert.Equal("", upload.Task.Result.Result);
             Assert.Equal("Hi", File.ReadAllText(Path.Combine(copy, "App_Data/PriveVo/Upload/sitecore/admin/s1/hello.txt_temp")));
+            Assert.Equal(TimeSpan.FromMinutes(1), ServiceHelper.PrintService.Endpoint.Binding.SendTimeout);
+            Assert.NotSame(files, ServiceHelper.FileService);
+        }
 
+        [Fact]
+        public void EachHandlerAnswers()
+        {
             using (var client = new WebClient())
             {
                 var png = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' };
@@ -76,18 +115,6 @@ namespace Sitecore.PriveVo.Tests.WebServices
         private static byte[] Head(byte[] data)
         {
             return data.Length < 4 ? data : new[] { data[0], data[1], data[2], data[3] };
-        }
-
-        private string Soap(string service, string operation, string parameters)
-        {
-            using (var client = new WebClient())
-            {
-                client.Headers["Content-Type"] = "text/xml; charset=utf-8";
-                client.Headers["SOAPAction"] = "\"http://sitecore.net/privevo/" + service + "/" + operation + "\"";
-                var envelope = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><" + operation
-                    + " xmlns=\"http://sitecore.net/privevo/\">" + parameters + "</" + operation + "></s:Body></s:Envelope>";
-                return Encoding.UTF8.GetString(client.UploadData(site + "PriveVo/Services/" + service + ".svc", Encoding.UTF8.GetBytes(envelope)));
-            }
         }
     }
 }
