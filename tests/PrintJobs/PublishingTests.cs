@@ -1,0 +1,51 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Sitecore.Data.Fields;
+using Sitecore.Data.Items;
+using Sitecore.PriveVo.WebServices.Providers;
+using Sitecore.Resources.Media;
+using Sitecore.SecurityModel;
+using Xunit;
+
+namespace Sitecore.PriveVo.Tests.PrintJobs
+{
+    // A document's PDF through the print engine's stand-in (PrintService.GetPrintProcessingJobs, PublishPdf)
+    // behind the licence check, as the editor.
+    [Collection("PrintJobs")]
+    public class PublishingTests
+    {
+        [Fact]
+        public void ADocumentIsPrintedWhereTheJobSays()
+        {
+            SiteFolder.Run(() =>
+            {
+                using (Content.Editor())
+                {
+                    var provider = PrintServiceManager.Instance();
+
+                    var folder = Path.Combine(Path.GetTempPath(), "printjobs-" + Guid.NewGuid().ToString("N"));
+                    Item job;
+                    using (new SecurityDisabler())
+                    {
+                        var settings = Content.Find("/sitecore/system/Modules/PriveVo/Publishing Settings");
+                        job = settings.Add("Proof", settings.Children.First().Template);
+                        job.Fields["absolute filename path"].Value = folder;
+                    }
+
+                    var jobs = provider.GetPrintProcessingJobs("editor", "en");
+                    Assert.Equal("Print PDF", jobs.Single(j => j.ID == new Guid("{7A110000-0000-4000-8000-000000000040}")).Name);
+                    Assert.Equal(folder, jobs.Single(j => j.ID == job.ID.Guid).AbsoluteFileNamePath);
+
+                    provider.PublishPdf("{7A110000-0000-4000-8000-000000000002}", "editor", "session", "en", job.ID.Guid, "en");
+                    var pdf = File.ReadAllBytes(Path.Combine(folder, "Brochure.pdf"));
+                    Directory.Delete(folder, true);
+                    var text = System.Text.Encoding.ASCII.GetString(pdf);
+                    Assert.StartsWith("%PDF", text);
+                    Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(text, @"/Type\s*/Page[^s]").Count);
+                }
+            });
+        }
+    }
+}
