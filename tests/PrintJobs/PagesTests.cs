@@ -60,6 +60,26 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
             });
         }
 
+        [Fact]
+        public void DeletingAPageRenumbersThoseAfterIt()
+        {
+            SiteFolder.Run(() =>
+            {
+                using (Content.Editor())
+                {
+                    var provider = PrintServiceManager.Instance();
+                    var pages = Content.Find(Content.NewDocument("Deleting").Paths.FullPath + "/Pages");
+                    provider.CreatePages(pages.ID.Guid, new Guid("{7A110000-0000-4000-8000-000000000030}"), pages.Children.Single().ID.Guid, 2, "editor", "en");
+                    var second = Content.Find(pages.ID.ToString()).Children[1];
+
+                    provider.DeleteItem(second.ID.Guid, "editor");
+
+                    Assert.Null(Content.Find(second.ID.ToString()));
+                    Assert.Equal(new[] { "1", "2" }, Numbers(pages.ID.ToString()));
+                }
+            });
+        }
+
         private static string[] Numbers(string pagesId)
         {
             return Content.Find(pagesId).Children.Select(p => p["number"]).ToArray();

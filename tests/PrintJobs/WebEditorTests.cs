@@ -67,5 +67,36 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
                 }
             });
         }
+
+        [Fact]
+        public void AFrameDeletedInTheEditorGoesAndComesBackWhenTheDeletionIsUndone()
+        {
+            SiteFolder.Run(() =>
+            {
+                using (Content.Editor())
+                {
+                    var provider = PrintServiceManager.Instance();
+                    var pageId = Content.Find(Content.NewDocument("Undoing").Paths.FullPath + "/Pages/Page").ID.ToString();
+                    var page = provider.GetPage(pageId, "editor", "en", true);
+                    var snippet = provider.GetSnippetItems(ProductBox, "editor", "en", new Dictionary<Guid, Guid>());
+                    snippet.ItemState = PrintWebEditorItemState.New;
+                    snippet.Items.ForEach(i => i.ItemState = PrintWebEditorItemState.New);
+                    page.Items.Add(snippet);
+                    Dictionary<Guid, Guid> inserted;
+                    provider.SaveWebEditorPage(page, "editor", out inserted);
+
+                    page = provider.GetPage(pageId, "editor", "en", true);
+                    var frame = page.Items.Single().Items.Single();
+                    frame.ItemState = PrintWebEditorItemState.Deleted;
+                    provider.SaveWebEditorPage(page, "editor", out inserted);
+                    Assert.Null(Content.Find(frame.ID.ToString()));
+
+                    frame.ItemState = PrintWebEditorItemState.Changed;
+                    frame.X = 7;
+                    provider.SaveWebEditorPage(page, "editor", out inserted);
+                    Assert.Equal("7", Content.Find(frame.ID.ToString())["X"]);
+                }
+            });
+        }
     }
 }
