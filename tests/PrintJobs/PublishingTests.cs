@@ -11,11 +11,36 @@ using Xunit;
 
 namespace Sitecore.PriveVo.Tests.PrintJobs
 {
-    // A document's PDF through the print engine's stand-in (PrintService.GetPrintProcessingJobs, PublishPdf)
-    // behind the licence check, as the editor.
+    // A page's preview and a document's PDF through the print engine's stand-in (PrintService.GetPreviewImage,
+    // GetPrintProcessingJobs, PublishPdf) behind the licence check, as the editor.
     [Collection("PrintJobs")]
     public class PublishingTests
     {
+        [Fact]
+        public void APagesPreviewIsStoredAsAMediaItem()
+        {
+            SiteFolder.Run(() =>
+            {
+                using (Content.Editor())
+                {
+                    var provider = PrintServiceManager.Instance();
+
+                    var preview = provider.GetPreviewImage("{7A110000-0000-4000-8000-000000000004}", "editor", "session", "en", false);
+                    var media = Content.Find(preview);
+                    Assert.Equal("Page Previews", media.Parent.Name);
+                    Assert.Equal(media.ID, ((ImageField)Content.Find("{7A110000-0000-4000-8000-000000000004}").Fields["Preview Image"]).MediaID);
+                    using (var image = new Bitmap(MediaManager.GetMedia((MediaItem)media).GetStream().Stream))
+                    {
+                        Assert.Equal(new Size(595, 842), image.Size);
+                        var headline = image.GetPixel(50, 50);
+                        Assert.True(headline.R > 240 && headline.G < 250 && headline.G > 220, headline.ToString());
+                    }
+
+                    Assert.Equal(preview, provider.GetPreviewImage("{7A110000-0000-4000-8000-000000000004}", "editor", "session", "en", false));
+                }
+            });
+        }
+
         [Fact]
         public void ADocumentIsPrintedWhereTheJobSays()
         {
