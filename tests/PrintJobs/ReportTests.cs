@@ -14,7 +14,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
     public class ReportTests
     {
         [Fact]
-        public void TheReportCountsAnImagesUsesTheWorkboxHoldsDraftsAndSearchFindsByName()
+        public void TheReportCountsAnImagesUsesTheWorkboxHoldsDraftsAndSearchFindsANewProjectByName()
         {
             SiteFolder.Run(() =>
             {
@@ -30,9 +30,11 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
                     Assert.Equal("Print Workflow", draft.WorkflowName);
                     Assert.Equal("Draft", draft.WorkflowStateName);
 
-                    var found = provider.Search(Guid.Empty, "editor", "en", new List<string>(), new List<SearchTerm> { new SearchTerm { Field = SearchField.Name, Value = "brochure" } });
-                    Assert.Equal(TreeNodeType.Document, found.Single().NodeType);
-                    Assert.Equal("Brochure", found.Single().Name);
+                    var brochure = provider.Search(Guid.Empty, "editor", "en", new List<string>(), new List<SearchTerm> { new SearchTerm { Field = SearchField.Name, Value = "brochure" } });
+                    Assert.Equal(TreeNodeType.Document, brochure.Single().NodeType);
+                    var project = Content.NewDocument("Findable").Parent.Parent.Parent.Parent;
+                    var found = provider.Search(Guid.Empty, "editor", "en", new List<string>(), new List<SearchTerm> { new SearchTerm { Field = SearchField.Name, Value = "findable" } });
+                    Assert.Equal(project.ID.Guid, found.Single().ID);
                 }
             });
         }
