@@ -172,7 +172,7 @@ namespace Sitecore.PriveVo.WebServices.Workflows
                           LoggingManager.DesktopLogger.LogMessage("Succeeded: " + result.Succeeded + " Message: " + result.Message, log4net.spi.Level.INFO);
                         }
 
-                        return ID.IsNullOrEmpty(result.NextStateId);
+                        return !ID.IsNullOrEmpty(result.NextStateId);
                       }
                       catch (Exception exc)
                       {
