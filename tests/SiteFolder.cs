@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Web.Hosting;
+using System.Xml;
 
 namespace Sitecore.PriveVo.Tests
 {
@@ -9,6 +10,9 @@ namespace Sitecore.PriveVo.Tests
     // the tests' own items) and users it reads; this test assembly and its references make the copy's bin/.
     public static class SiteFolder
     {
+        // The copy sends its mail to this port of this machine, where tests that check mail listen.
+        public const int SmtpPort = 2527;
+
         private static Runner runner;
 
         public static void Run(Action test)
@@ -28,12 +32,26 @@ namespace Sitecore.PriveVo.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(copy, relative)));
                 File.Copy(file, Path.Combine(copy, relative));
             }
-            // Items tests read: tests/<part>/Content/<database>/*.xml join the copy's content.
+            // Items tests read: tests/<part>/Content/<database>/*.xml join the copy's content; the users of
+            // tests/<part>/Content/users.xml join its users.
+            var users = Xml(Path.Combine(copy, "App_Data/users.xml"));
             foreach (var content in Directory.GetDirectories(Path.Combine(site, "../../../../../tests"), "Content", SearchOption.AllDirectories))
             {
                 foreach (var file in Directory.GetFiles(content, "*.xml", SearchOption.AllDirectories))
-                    File.Copy(file, Path.Combine(copy, "App_Data/content", file.Substring(content.Length + 1)));
+                {
+                    if (file == Path.Combine(content, "users.xml"))
+                    {
+                        foreach (XmlNode user in Xml(file).DocumentElement.ChildNodes)
+                            users.DocumentElement.AppendChild(users.ImportNode(user, true));
+                    }
+                    else
+                        File.Copy(file, Path.Combine(copy, "App_Data/content", file.Substring(content.Length + 1)));
+                }
             }
+            users.Save(Path.Combine(copy, "App_Data/users.xml"));
+            var config = Xml(Path.Combine(copy, "web.config"));
+            ((XmlElement)config.SelectSingleNode("/configuration/system.net/mailSettings/smtp/network")).SetAttribute("port", SmtpPort.ToString());
+            config.Save(Path.Combine(copy, "web.config"));
             Directory.CreateDirectory(Path.Combine(copy, "bin"));
             foreach (var assembly in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
                 File.Copy(assembly, Path.Combine(copy, "bin", Path.GetFileName(assembly)));
@@ -41,6 +59,13 @@ namespace Sitecore.PriveVo.Tests
             AppDomain.CurrentDomain.DomainUnload += remove;
             AppDomain.CurrentDomain.ProcessExit += remove;
             return (Runner)ApplicationHost.CreateApplicationHost(typeof(Runner), "/", copy);
+        }
+
+        private static XmlDocument Xml(string file)
+        {
+            var document = new XmlDocument();
+            document.Load(file);
+            return document;
         }
 
         public class Runner : MarshalByRefObject
