@@ -786,7 +786,7 @@ namespace Sitecore.PriveVo.Editor {
     /// </summary>
     /// <param name="treeNode">The current node input. For the moment only work with data sources</param>
     public void ChangeDataItem(PrintTreeNode treeNode) {
-      if (treeNode.NodeType != TreeNodeType.PageData || this.SelectedStructureItem == null || this.UCDocumentEditorHost.ActivePage == null) {
+      if (treeNode.NodeType != TreeNodeType.Item || this.SelectedStructureItem == null || this.UCDocumentEditorHost.ActivePage == null) {
         return;
       }
 
