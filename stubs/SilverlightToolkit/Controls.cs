@@ -1,13 +1,10 @@
 // Stands in for the Silverlight Toolkit's LayoutTransformer (System.Windows.Controls.Layout.Toolkit.dll) and
-// NumericUpDown (System.Windows.Controls.Input.Toolkit.dll). Compile-only.
-using System.Windows.Media;
-
+// NumericUpDown (System.Windows.Controls.Input.Toolkit.dll). Compile-only. LayoutTransformer.LayoutTransform is
+// WPF's FrameworkElement.LayoutTransform.
 namespace System.Windows.Controls
 {
   public class LayoutTransformer : ContentControl
   {
-    public Transform LayoutTransform { get; set; }
-
     public void ApplyLayoutTransform()
     {
     }

@@ -1,5 +1,6 @@
 // Stands in for the Silverlight Toolkit's drag-and-drop API (System.Windows.Controls.Toolkit.dll):
 // Microsoft.Windows.DragEventArgs/DragDropEffects, the DragDrop attached events and the DragDropTarget controls. Compile-only.
+// The event args' Handled is WPF's RoutedEventArgs.Handled.
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -25,8 +26,6 @@ namespace Microsoft.Windows
     public DragDropEffects Effects { get; set; }
 
     public DragDropEffects AllowedEffects { get; internal set; }
-
-    public bool Handled { get; set; }
 
     public Point GetPosition(UIElement relativeTo)
     {
@@ -76,8 +75,6 @@ namespace System.Windows.Controls
     public DragDropEffects AllowedEffects { get; set; }
 
     public bool Cancel { get; set; }
-
-    public bool Handled { get; set; }
   }
 
   public delegate void ItemDragEventHandler(object sender, ItemDragEventArgs e);
