@@ -6,9 +6,6 @@ namespace Sitecore.PriveVo.Tests.DashBoard
     using System.IO;
     using System.Linq;
     using System.Messaging;
-    using System.Net;
-    using System.Net.Sockets;
-    using System.Text;
     using System.Threading;
     using System.Xml;
     using Sitecore.PriveVo.DashBoardClient;
@@ -159,7 +156,7 @@ namespace Sitecore.PriveVo.Tests.DashBoard
             {
                 var logger = new TaskLogger();
                 RunUntil(logger.StartLogging, logger.StopRunning, () => Queue(QueueNames.Scheduled).Length == 0);
-                mail = smtp.Mail;
+                mail = Assert.Single(smtp.Mails);
             }
 
             Assert.Contains("RCPT TO:<editor@privevo.local>", mail);
@@ -234,71 +231,6 @@ namespace Sitecore.PriveVo.Tests.DashBoard
             public void Dispose()
             {
                 this.manager.Stop();
-            }
-        }
-
-        /// <summary>
-        /// Takes one mail over SMTP on a loopback port and keeps the whole conversation.
-        /// </summary>
-        private sealed class SmtpSink : IDisposable
-        {
-            private readonly TcpListener listener;
-
-            private readonly Thread thread;
-
-            private readonly StringBuilder mail = new StringBuilder();
-
-            public SmtpSink(int port)
-            {
-                this.listener = new TcpListener(IPAddress.Loopback, port);
-                this.listener.Start();
-                this.thread = new Thread(this.Take);
-                this.thread.Start();
-            }
-
-            public string Mail
-            {
-                get
-                {
-                    this.thread.Join(TimeSpan.FromSeconds(10));
-                    return this.mail.ToString();
-                }
-            }
-
-            public void Dispose()
-            {
-                this.listener.Stop();
-            }
-
-            private void Take()
-            {
-                try
-                {
-                    using (var client = this.listener.AcceptTcpClient())
-                    using (var reader = new StreamReader(client.GetStream()))
-                    using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
-                    {
-                        writer.WriteLine("220 localhost");
-                        string line;
-                        while ((line = reader.ReadLine()) != null)
-                        {
-                            this.mail.AppendLine(line);
-                            if (line == "DATA")
-                            {
-                                writer.WriteLine("354 go on");
-                                while ((line = reader.ReadLine()) != "." && line != null)
-                                {
-                                    this.mail.AppendLine(line);
-                                }
-                            }
-
-                            writer.WriteLine(line == "QUIT" ? "221 bye" : "250 ok");
-                        }
-                    }
-                }
-                catch (SocketException)
-                {
-                }
             }
         }
     }

@@ -4,10 +4,6 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using System.Net;
-    using System.Net.Sockets;
-    using System.Text;
-    using System.Threading;
     using System.Web.Security;
     using Sitecore.Configuration;
     using Sitecore.Data.Items;
@@ -193,7 +189,7 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
             SiteFolder.Run(() =>
             {
                 var service = new DesktopService();
-                using (var smtp = new SmtpSink())
+                using (var smtp = new SmtpSink(SiteFolder.SmtpPort))
                 {
                     Assert.False(service.ResetAndSendPassword("desktop-reset", "other@privevo.local"));
                     Assert.True(Membership.ValidateUser(@"sitecore\desktop-reset", "reset"));
@@ -247,7 +243,7 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
             SiteFolder.Run(() =>
             {
                 var flyer = Item("/sitecore/content/PriveVo/Desktop Tests/Flyer");
-                using (var smtp = new SmtpSink())
+                using (var smtp = new SmtpSink(SiteFolder.SmtpPort))
                 {
                     Assert.False(Provider.ExecuteWorkflowCommand(flyer.ID.Guid, Approve, "too early", "editor", "en"));
                     Assert.Equal(Draft, Item(flyer.Paths.FullPath)["__Workflow state"]);
@@ -283,78 +279,6 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
         private static List<string> Commands(PrintToolBarItem item)
         {
             return item.ChildItems == null ? new List<string> { item.Command } : item.ChildItems.SelectMany(Commands).ToList();
-        }
-
-        /// <summary>
-        /// Takes the mails sent over SMTP to the port the tests' site sends to, one conversation at a time.
-        /// </summary>
-        private sealed class SmtpSink : IDisposable
-        {
-            private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, SiteFolder.SmtpPort);
-
-            private readonly List<string> mails = new List<string>();
-
-            private readonly Thread thread;
-
-            public SmtpSink()
-            {
-                this.listener.Start();
-                this.thread = new Thread(this.Take);
-                this.thread.Start();
-            }
-
-            public List<string> Mails
-            {
-                get
-                {
-                    lock (this.mails)
-                        return this.mails.ToList();
-                }
-            }
-
-            public void Dispose()
-            {
-                this.listener.Stop();
-                this.thread.Join();
-            }
-
-            private void Take()
-            {
-                try
-                {
-                    while (true)
-                    {
-                        using (var client = this.listener.AcceptTcpClient())
-                        using (var reader = new StreamReader(client.GetStream()))
-                        using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
-                        {
-                            var mail = new StringBuilder();
-                            writer.WriteLine("220 localhost");
-                            string line;
-                            while ((line = reader.ReadLine()) != null)
-                            {
-                                mail.AppendLine(line);
-                                if (line == "DATA")
-                                {
-                                    writer.WriteLine("354 go on");
-                                    while ((line = reader.ReadLine()) != "." && line != null)
-                                        mail.AppendLine(line);
-                                    lock (this.mails)
-                                        this.mails.Add(mail.ToString());
-                                }
-
-                                writer.WriteLine(line == "QUIT" ? "221 bye" : "250 ok");
-                            }
-                        }
-                    }
-                }
-                catch (SocketException)
-                {
-                }
-                catch (ObjectDisposedException)
-                {
-                }
-            }
         }
     }
 }
