@@ -26,6 +26,14 @@ namespace Sitecore.PriveVo.Tests.DashBoard
         public DashBoardTests()
         {
             Directory.CreateDirectory(LogFolder);
+            EmptyQueues();
+        }
+
+        /// <summary>
+        /// Empties the dashboard's queues, which the tests of the DashBoard collection share.
+        /// </summary>
+        internal static void EmptyQueues()
+        {
             var msmq = new MSMQFunctions();
             foreach (var name in new[] { QueueNames.Schedule, QueueNames.Scheduled, QueueNames.SendJobs, QueueNames.Results, QueueNames.FailedJobs, ImageProcessingService })
             {
@@ -197,7 +205,7 @@ namespace Sitecore.PriveVo.Tests.DashBoard
 
         private static Message[] Queue(string name)
         {
-            return new MessageQueue(ConfigurationManager.AppSettings["PriveVo.DBServer.QueuesPath"] + name).GetAllMessages();
+            return new MSMQFunctions().GetAllMessages(name);
         }
 
         private static XmlDocument Xml(Message message)
@@ -207,7 +215,10 @@ namespace Sitecore.PriveVo.Tests.DashBoard
             return doc;
         }
 
-        private static void RunUntil(ThreadStart loop, Action stop, Func<bool> done)
+        /// <summary>
+        /// Runs one of the server's loops on a thread of its own until the condition holds (ten seconds at most).
+        /// </summary>
+        internal static void RunUntil(ThreadStart loop, Action stop, Func<bool> done)
         {
             var thread = new Thread(loop);
             thread.Start();

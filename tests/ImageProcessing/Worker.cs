@@ -100,16 +100,8 @@ namespace Sitecore.PriveVo.Tests.ImageProcessing
         {
             MediaService.Job = job;
             MediaService.Images.Clear();
+            DashBoard.DashBoardTests.EmptyQueues();
             var queues = new MSMQFunctions();
-            foreach (var queue in new[] { QueueNames.ImageProcessingService, QueueNames.SendJobs, QueueNames.Results })
-            {
-                queues.CreateQueue(queue, false);
-                foreach (var message in queues.GetAllMessages(queue))
-                {
-                    queues.RecieveMessageByID(queue, message.Id);
-                }
-            }
-
             queues.WriteMessage(QueueNames.ImageProcessingService, 5, string.Format(
                 "<Job><Groupname>Upload_1</Groupname><ServiceInfo><Name/><Start>2024-01-01T10:00:00</Start><End/></ServiceInfo><JobID/><Service><ServiceUrl>{0}</ServiceUrl></Service>" +
                 "<Params><Param Type=\"ServiceType\" Value=\"ImageProcessingService\"/><Param Type=\"XmlSource\">{1}</Param></Params><Result/></Job>", serviceUrl, files));

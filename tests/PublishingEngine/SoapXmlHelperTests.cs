@@ -2,10 +2,10 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Messaging;
-using System.Threading;
 using System.Xml;
 using Sitecore.PriveVo.DashBoardServer;
 using Sitecore.PriveVo.PublishingEngine.Helpers;
+using Sitecore.PriveVo.Tests.DashBoard;
 using Xunit;
 
 namespace Sitecore.PriveVo.Tests.PublishingEngine
@@ -19,13 +19,8 @@ namespace Sitecore.PriveVo.Tests.PublishingEngine
         [Fact]
         public void TheDashboardQueuesTheJobWithItsParamsAndCountsItsResultInTheGroup()
         {
+            DashBoardTests.EmptyQueues();
             var msmq = new MSMQFunctions();
-            foreach (var name in new[] { QueueNames.Schedule, QueueNames.Scheduled, QueueNames.SendJobs, QueueNames.Results, QueueNames.ImageProcessingService })
-            {
-                msmq.CreateQueue(name, false);
-                foreach (var message in msmq.GetAllMessages(name))
-                    msmq.RecieveMessageByID(name, message.Id);
-            }
 
             // As SoapHelper.SendSoapMessage builds and sends it.
             var document = new XmlDataDocument();
@@ -36,7 +31,7 @@ namespace Sitecore.PriveVo.Tests.PublishingEngine
             Assert.Equal("Success", dashboard.Send("<?xml version=\"1.0\" encoding=\"utf-16\" ?>" + group.OuterXml));
 
             var scheduled = new Scheduled();
-            RunUntil(scheduled.Distribute, scheduled.StopRunning, () => msmq.GetAllMessages(QueueNames.Scheduled).Length == 1);
+            DashBoardTests.RunUntil(scheduled.Distribute, scheduled.StopRunning, () => msmq.GetAllMessages(QueueNames.Scheduled).Length == 1);
             var queued = Assert.Single(msmq.GetAllMessages(QueueNames.ImageProcessingService));
             Assert.Equal((MessagePriority)1, queued.Priority);
             var taken = new XmlDocument();
@@ -48,20 +43,11 @@ namespace Sitecore.PriveVo.Tests.PublishingEngine
 
             dashboard.HandleResult(taken.SelectSingleNode("/Job/JobID").InnerText, "<Result><DBPublishResult><Message>Success</Message></DBPublishResult></Result>");
             var handler = new ResultHandler();
-            RunUntil(handler.StartLogging, handler.StopRunning, () => msmq.GetAllMessages(QueueNames.Results).Length == 0);
+            DashBoardTests.RunUntil(handler.StartLogging, handler.StopRunning, () => msmq.GetAllMessages(QueueNames.Results).Length == 0);
             var counted = new XmlDocument();
             counted.LoadXml((string)msmq.GetAllMessages(QueueNames.Scheduled).Single().Body);
             Assert.Equal("1", counted.SelectSingleNode("//General/SucceededMsgs").InnerText);
             Assert.Equal("0", counted.SelectSingleNode("//General/FailedMsgs").InnerText);
-        }
-
-        private static void RunUntil(ThreadStart loop, Action stop, Func<bool> done)
-        {
-            var thread = new Thread(loop);
-            thread.Start();
-            SpinWait.SpinUntil(done, TimeSpan.FromSeconds(10));
-            stop();
-            thread.Join();
         }
     }
 }
