@@ -13,6 +13,8 @@ namespace Sitecore.PriveVo.Tests
         // The copy sends its mail to this port of this machine, where tests that check mail listen.
         public const int SmtpPort = 2527;
 
+        private static readonly string Site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../004_PriveVo/src/website/PriveVo/WebClient"));
+
         private static Runner runner;
 
         public static void Run(Action test)
@@ -22,20 +24,11 @@ namespace Sitecore.PriveVo.Tests
 
         private static Runner Start()
         {
-            var site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../004_PriveVo/src/website/PriveVo/WebClient"));
-            var copy = Path.Combine(Path.GetTempPath(), "privevo-site-" + Guid.NewGuid().ToString("N"));
-            foreach (var file in Directory.GetFiles(site, "*", SearchOption.AllDirectories))
-            {
-                var relative = file.Substring(site.Length + 1);
-                if (relative.StartsWith("bin"))
-                    continue;
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(copy, relative)));
-                File.Copy(file, Path.Combine(copy, relative));
-            }
+            var copy = Copy(false);
             // Items tests read: tests/<part>/Content/<database>/*.xml join the copy's content; the users of
             // tests/<part>/Content/users.xml join its users.
             var users = Xml(Path.Combine(copy, "App_Data/users.xml"));
-            foreach (var content in Directory.GetDirectories(Path.Combine(site, "../../../../../tests"), "Content", SearchOption.AllDirectories))
+            foreach (var content in Directory.GetDirectories(Path.Combine(Site, "../../../../../tests"), "Content", SearchOption.AllDirectories))
             {
                 foreach (var file in Directory.GetFiles(content, "*.xml", SearchOption.AllDirectories))
                 {
@@ -59,6 +52,22 @@ namespace Sitecore.PriveVo.Tests
             AppDomain.CurrentDomain.DomainUnload += remove;
             AppDomain.CurrentDomain.ProcessExit += remove;
             return (Runner)ApplicationHost.CreateApplicationHost(typeof(Runner), "/", copy);
+        }
+
+        // A copy of the site folder in a new temporary folder; its bin/ too, unless the copy gets its own.
+        internal static string Copy(bool bin)
+        {
+            var copy = Path.Combine(Path.GetTempPath(), "privevo-site-" + Guid.NewGuid().ToString("N"));
+            foreach (var file in Directory.GetFiles(Site, "*", SearchOption.AllDirectories))
+            {
+                var relative = file.Substring(Site.Length + 1);
+                if (!bin && relative.StartsWith("bin"))
+                    continue;
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(copy, relative)));
+                File.Copy(file, Path.Combine(copy, relative));
+            }
+
+            return copy;
         }
 
         private static XmlDocument Xml(string file)

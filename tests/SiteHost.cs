@@ -10,19 +10,12 @@ namespace Sitecore.PriveVo.Tests
     // client's build filled, at a free loopback port; the copy is the host's working folder.
     public sealed class SiteHost : IDisposable
     {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "privevo-site-" + Guid.NewGuid().ToString("N"));
+        public readonly string Folder = SiteFolder.Copy(true);
         public readonly string Url;
         private readonly Process host;
 
         public SiteHost()
         {
-            var site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../004_PriveVo/src/website/PriveVo/WebClient"));
-            foreach (var file in Directory.GetFiles(site, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(Folder, file.Substring(site.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
