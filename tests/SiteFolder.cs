@@ -2,6 +2,11 @@ using System;
 using System.IO;
 using System.Web.Hosting;
 using System.Xml;
+using Sitecore.Configuration;
+using Sitecore.Data.Items;
+using Sitecore.Globalization;
+using Sitecore.Security.Accounts;
+using Sitecore.SecurityModel;
 
 namespace Sitecore.PriveVo.Tests
 {
@@ -20,6 +25,19 @@ namespace Sitecore.PriveVo.Tests
         public static void Run(Action test)
         {
             (runner ?? (runner = Start())).Run(test);
+        }
+
+        // In a test: the editor logged in, the user the licence check lets through.
+        public static UserSwitcher Editor()
+        {
+            return new UserSwitcher(@"sitecore\editor", true);
+        }
+
+        // In a test: an item of the site's master database, read past access rights.
+        public static Item Item(string pathOrId, string language = "en")
+        {
+            using (new SecurityDisabler())
+                return Factory.GetDatabase("master").GetItem(pathOrId, Language.Parse(language));
         }
 
         private static Runner Start()

@@ -5,8 +5,6 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
     using System.IO;
     using System.Linq;
     using System.Web.Security;
-    using Sitecore.Configuration;
-    using Sitecore.Data.Items;
     using Sitecore.PriveVo.Models.Common;
     using Sitecore.PriveVo.Models.Enums;
     using Sitecore.PriveVo.Models.Skin;
@@ -14,8 +12,6 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
     using Sitecore.PriveVo.WebServices;
     using Sitecore.PriveVo.WebServices.Helpers;
     using Sitecore.PriveVo.WebServices.Providers;
-    using Sitecore.Security.Accounts;
-    using Sitecore.SecurityModel;
     using Xunit;
 
     /// <summary>
@@ -212,7 +208,7 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
         {
             SiteFolder.Run(() =>
             {
-                var folder = Item("/sitecore/content/PriveVo/Desktop Tests");
+                var folder = SiteFolder.Item("/sitecore/content/PriveVo/Desktop Tests");
 
                 var children = Provider.GetChildNodes(folder.ID.Guid, "editor", "en", Guid.Empty);
 
@@ -228,12 +224,12 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
         {
             SiteFolder.Run(() =>
             {
-                var poster = Item("/sitecore/content/PriveVo/Desktop Tests/Poster");
+                var poster = SiteFolder.Item("/sitecore/content/PriveVo/Desktop Tests/Poster");
 
-                using (As("editor"))
+                using (SiteFolder.Editor())
                     Provider.StartWorkflow(poster.ID.Guid, "editor", "en");
 
-                Assert.Equal(Draft, Item(poster.Paths.FullPath)["__Workflow state"]);
+                Assert.Equal(Draft, SiteFolder.Item(poster.Paths.FullPath)["__Workflow state"]);
             });
         }
 
@@ -242,15 +238,15 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
         {
             SiteFolder.Run(() =>
             {
-                var flyer = Item("/sitecore/content/PriveVo/Desktop Tests/Flyer");
+                var flyer = SiteFolder.Item("/sitecore/content/PriveVo/Desktop Tests/Flyer");
                 using (var smtp = new SmtpSink(SiteFolder.SmtpPort))
                 {
                     Assert.False(Provider.ExecuteWorkflowCommand(flyer.ID.Guid, Approve, "too early", "editor", "en"));
-                    Assert.Equal(Draft, Item(flyer.Paths.FullPath)["__Workflow state"]);
+                    Assert.Equal(Draft, SiteFolder.Item(flyer.Paths.FullPath)["__Workflow state"]);
 
                     Assert.True(Provider.ExecuteWorkflowCommand(flyer.ID.Guid, Submit, "please print", "editor", "en"));
 
-                    Assert.Equal(AwaitingApproval, Item(flyer.Paths.FullPath)["__Workflow state"]);
+                    Assert.Equal(AwaitingApproval, SiteFolder.Item(flyer.Paths.FullPath)["__Workflow state"]);
                     var mails = smtp.Mails;
                     Assert.Equal(3, mails.Count);
                     var submitted = mails.Single(m => m.Contains("Subject: Flyer submitted"));
@@ -262,18 +258,6 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
                     Assert.Contains("RCPT TO:<editor@localhost>", mails.Single(m => m.Contains("Subject: Flyer is Awaiting Approval")));
                 }
             });
-        }
-
-        // The context of a call the licence check lets through: its user logged in.
-        private static UserSwitcher As(string userName)
-        {
-            return new UserSwitcher(UserHelper.GetUser(userName));
-        }
-
-        private static Item Item(string path)
-        {
-            using (new SecurityDisabler())
-                return Factory.GetDatabase("master").GetItem(path);
         }
 
         private static List<string> Commands(PrintToolBarItem item)

@@ -23,7 +23,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
 
                 Assert.True(Library.Provider.Convert(id, new Operation[] { new Rotate { Angle = 90, Direction = RotateDirection.Right }, new Crop { X = 15, Y = 0, Width = 15, Height = 20 } }, "editor", "en"));
 
-                var item = Library.Item(Library.Tests + "Edit/Right");
+                var item = SiteFolder.Item(Library.Tests + "Edit/Right");
                 Assert.Equal(new[] { "15", "20", "15 x 20" }, new[] { item["Width"], item["Height"], item["Dimensions"] });
                 using (var image = Image(item))
                 {
@@ -43,7 +43,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
             {
                 Library.Provider.Convert(Library.Id(Library.Tests + "Edit/Left"), new Operation[] { new Rotate { Angle = 90, Direction = RotateDirection.Left } }, "editor", "en");
 
-                using (var image = Image(Library.Item(Library.Tests + "Edit/Left")))
+                using (var image = Image(SiteFolder.Item(Library.Tests + "Edit/Left")))
                 {
                     Assert.Equal(new Size(30, 40), image.Size);
                     Assert.Equal(Color.Red.ToArgb(), image.GetPixel(5, 35).ToArgb());
@@ -62,7 +62,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
                 Library.Provider.Convert(id, new Operation[] { new Flip { Direction = FlipDirection.Horizontal } }, "editor", "en");
                 Library.Provider.Convert(id, new Operation[] { new Resize { Width = 20, Height = 20, Proportional = true } }, "editor", "en");
 
-                var item = Library.Item(Library.Tests + "Edit/Flip");
+                var item = SiteFolder.Item(Library.Tests + "Edit/Flip");
                 using (var image = Image(item))
                 {
                     Assert.Equal(new Size(20, 15), image.Size);
@@ -97,7 +97,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
         private static string[] History(Sitecore.Data.Items.Item item)
         {
             var history = new XmlDocument();
-            history.Load(MediaManager.GetMedia(Library.Item(item["Convert History"])).GetStream().Stream);
+            history.Load(MediaManager.GetMedia(SiteFolder.Item(item["Convert History"])).GetStream().Stream);
             return history.DocumentElement.ChildNodes.Cast<XmlNode>().Select(edit => edit.Name + " " + string.Join(" ", edit.ChildNodes.Cast<XmlNode>().Select(value => value.InnerText))).ToArray();
         }
     }

@@ -1,10 +1,5 @@
 using System;
-using Sitecore.Configuration;
-using Sitecore.Data.Items;
-using Sitecore.PriveVo.WebServices.Helpers;
 using Sitecore.PriveVo.WebServices.Providers;
-using Sitecore.Security.Accounts;
-using Sitecore.SecurityModel;
 
 namespace Sitecore.PriveVo.Tests.MediaJobs
 {
@@ -23,23 +18,15 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
 
         public static void AsEditor(Action test)
         {
-            using (new UserSwitcher(UserHelper.GetUser("editor")))
+            using (SiteFolder.Editor())
             {
                 test();
             }
         }
 
-        public static Item Item(string path)
-        {
-            using (new SecurityDisabler())
-            {
-                return Factory.GetDatabase("master").GetItem(path);
-            }
-        }
-
         public static Guid Id(string path)
         {
-            return Item(path).ID.Guid;
+            return SiteFolder.Item(path).ID.Guid;
         }
     }
 }

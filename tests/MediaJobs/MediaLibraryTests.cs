@@ -86,7 +86,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
             {
                 var id = Library.Provider.CreateFolder(Library.Id(Library.Tests), "Autumn", "Autumn 2024", "en", string.Empty, "editor");
 
-                var folder = Library.Item(Library.Tests + "Autumn");
+                var folder = SiteFolder.Item(Library.Tests + "Autumn");
                 Assert.Equal(folder.ID.Guid, new Guid(id));
                 Assert.Equal("Media folder", folder.TemplateName);
                 Assert.Equal("Autumn 2024", folder.DisplayName);
@@ -102,7 +102,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
 
                 Assert.Empty(Library.Provider.RenameItem(id, "Picture.png", "My picture.png", "editor", "en"));
 
-                var renamed = Library.Item(id.ToString("B"));
+                var renamed = SiteFolder.Item(id.ToString("B"));
                 Assert.Equal(Library.Tests + "Rename/Picture", renamed.Paths.FullPath);
                 Assert.Equal("My picture", renamed.DisplayName);
             }));
@@ -116,7 +116,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
                 Library.Provider.MoveItem(Library.Id(Library.Tests + "Order/C"), ItemMovementType.First, "editor", "en");
                 Library.Provider.MoveItem(Library.Id(Library.Tests + "Order/A"), ItemMovementType.Down, "editor", "en");
 
-                Assert.Equal(new[] { "C", "B", "A" }, Library.Item(Library.Tests + "Order").Children.Select(c => c.Name));
+                Assert.Equal(new[] { "C", "B", "A" }, SiteFolder.Item(Library.Tests + "Order").Children.Select(c => c.Name));
             }));
         }
 
@@ -125,16 +125,16 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
         {
             SiteFolder.Run(() => Library.AsEditor(() =>
             {
-                var source = Library.Item(Library.Tests + "Copy/Source/Photo");
+                var source = SiteFolder.Item(Library.Tests + "Copy/Source/Photo");
 
                 Assert.Empty(Library.Provider.CopyImageTo(source.ID.Guid, Library.Id(Library.Tests + "Copy/Print"), string.Empty, "editor", "en"));
 
-                var copy = Library.Item(Library.Tests + "Copy/Print/Photo");
+                var copy = SiteFolder.Item(Library.Tests + "Copy/Print/Photo");
                 Assert.NotEqual(source.ID, copy.ID);
                 Assert.Equal(new[] { source["Blob"], "0", copy.ID + ".png", "Copied photo" }, new[] { copy["Blob"], copy["For Web"], copy["High Resolution File Path"], copy["Title"] });
                 var files = Path.GetDirectoryName(Sitecore.PriveVo.WebServices.Helpers.ImageTree.ImageHelper.GetImagePath(source, "High Resolution File Path"));
                 Assert.Equal(File.ReadAllBytes(Path.Combine(files, source["High Resolution File Path"])), File.ReadAllBytes(Path.Combine(files, copy["High Resolution File Path"])));
-                Assert.NotNull(Library.Item(Library.Tests + "Copy/Source/Photo"));
+                Assert.NotNull(SiteFolder.Item(Library.Tests + "Copy/Source/Photo"));
             }));
         }
 
@@ -145,7 +145,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
             {
                 Library.Provider.CopyImageForWeb(Library.Id(Library.Tests + "Copy/Source/Photo"), Library.Id(Library.Tests + "Copy/Web"), "Photo (web)", "editor", "en");
 
-                Assert.Equal("1", Library.Item(Library.Tests + "Copy/Web/Photo web")["For Web"]);
+                Assert.Equal("1", SiteFolder.Item(Library.Tests + "Copy/Web/Photo web")["For Web"]);
             }));
         }
 
@@ -158,8 +158,8 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
 
                 Library.Provider.MoveImageTo(id, Library.Id(Library.Tests + "Move/Target"), string.Empty, "editor", "en");
 
-                Assert.Equal(Library.Tests + "Move/Target/Photo_1", Library.Item(id.ToString("B")).Paths.FullPath);
-                Assert.Empty(Library.Item(Library.Tests + "Move/Source").Children);
+                Assert.Equal(Library.Tests + "Move/Target/Photo_1", SiteFolder.Item(id.ToString("B")).Paths.FullPath);
+                Assert.Empty(SiteFolder.Item(Library.Tests + "Move/Source").Children);
             }));
         }
 
@@ -170,8 +170,8 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
             {
                 Library.Provider.CopyFolderTo(Library.Id(Library.Tests + "Folders/Season"), Library.Id(Library.Tests + "Folders/Archive"), "editor", "en");
 
-                Assert.Equal("PriveVo Image", Library.Item(Library.Tests + "Folders/Archive/Copy_Season/Photo").TemplateName);
-                Assert.NotNull(Library.Item(Library.Tests + "Folders/Season/Photo"));
+                Assert.Equal("PriveVo Image", SiteFolder.Item(Library.Tests + "Folders/Archive/Copy_Season/Photo").TemplateName);
+                Assert.NotNull(SiteFolder.Item(Library.Tests + "Folders/Season/Photo"));
             }));
         }
 
@@ -184,7 +184,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
 
                 Library.Provider.MoveFolderTo(Library.Id(Library.Tests + "Folders/Season"), Library.Id(Library.Tests + "Folders/Archive"), "editor", "en");
 
-                Assert.Equal(Library.Tests + "Folders/Archive/Season/Photo", Library.Item(photo.ToString("B")).Paths.FullPath);
+                Assert.Equal(Library.Tests + "Folders/Archive/Season/Photo", SiteFolder.Item(photo.ToString("B")).Paths.FullPath);
             }));
         }
 
@@ -197,12 +197,12 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
 
                 Assert.True(Library.Provider.ItemHasReference(used));
                 Assert.False(Library.Provider.ItemHasReference(Library.Id(Library.Tests + "Delete/Unused")));
-                Assert.NotNull(Library.Item(Library.Tests + "Delete/Used/Photo"));
+                Assert.NotNull(SiteFolder.Item(Library.Tests + "Delete/Used/Photo"));
 
                 Assert.Empty(Library.Provider.DeleteItem(used, "editor"));
 
-                Assert.Null(Library.Item(Library.Tests + "Delete/Used"));
-                Assert.Null(Library.Item("{1E5B3CA7-0B7E-4475-9D8C-B16040B1D2DC}"));
+                Assert.Null(SiteFolder.Item(Library.Tests + "Delete/Used"));
+                Assert.Null(SiteFolder.Item("{1E5B3CA7-0B7E-4475-9D8C-B16040B1D2DC}"));
             }));
         }
 
@@ -216,7 +216,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
                 Library.Provider.EnsureItemVersion(id, "editor", "de");
                 Library.Provider.EnsureItemVersion(id, "editor", "de");
 
-                var versions = Library.Item(Library.Tests + "Version/Photo").Versions.GetVersions(true);
+                var versions = SiteFolder.Item(Library.Tests + "Version/Photo").Versions.GetVersions(true);
                 Assert.Equal(new[] { "en", "de" }, versions.Select(v => v.Language.Name));
             }));
         }
@@ -243,10 +243,10 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
                 meta[0].Value = "New title";
 
                 Assert.Empty(Library.Provider.CreateMetaFields(meta.Take(1).ToList(), id, "editor", "en"));
-                Assert.Equal(new[] { "New title", "Old owner" }, new[] { Library.Item(Library.Tests + "Meta/Photo")["Title"], Library.Item(Library.Tests + "Meta/Photo")["Copyright"] });
+                Assert.Equal(new[] { "New title", "Old owner" }, new[] { SiteFolder.Item(Library.Tests + "Meta/Photo")["Title"], SiteFolder.Item(Library.Tests + "Meta/Photo")["Copyright"] });
 
                 Library.Provider.CreateMetaFields(meta.Take(0).ToList(), id, "editor", "en");
-                Assert.Equal(new[] { string.Empty, string.Empty }, new[] { Library.Item(Library.Tests + "Meta/Photo")["Title"], Library.Item(Library.Tests + "Meta/Photo")["Copyright"] });
+                Assert.Equal(new[] { string.Empty, string.Empty }, new[] { SiteFolder.Item(Library.Tests + "Meta/Photo")["Title"], SiteFolder.Item(Library.Tests + "Meta/Photo")["Copyright"] });
             }));
         }
     }

@@ -18,7 +18,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
                     var tree = provider.GetProjectTree("editor", Guid.Empty, "en");

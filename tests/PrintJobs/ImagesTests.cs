@@ -17,7 +17,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
 

@@ -15,7 +15,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
                     var project = Content.NewDocument("Meta").Parent.Parent.Parent.Parent;
@@ -31,7 +31,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
                     meta[0].Value = "changed";
                     Assert.Equal(string.Empty, provider.SaveMetaFields(meta, project.ID.Guid, "editor", "en"));
 
-                    project = Content.Find(project.ID.ToString());
+                    project = SiteFolder.Item(project.ID.ToString());
                     Assert.Equal("Autumn leaves", project["Description"]);
                     Assert.Equal("20240901T000000", project["Start date"]);
                     Assert.StartsWith("PR", project["ID Number"]);
@@ -44,7 +44,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
                     var document = Content.NewDocument("Master");
@@ -55,7 +55,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
                     master.Value = "{7A110000-0000-4000-8000-000000000026}";
                     provider.SaveMetaFields(meta.Where(m => m.Name == "reference").ToList(), document.ID.Guid, "editor", "en");
 
-                    document = Content.Find(document.ID.ToString());
+                    document = SiteFolder.Item(document.ID.ToString());
                     Assert.Equal(new[] { "420", "595", "3" }, new[] { document["PageWidth"], document["PageHeight"], document["Bleed"] });
                 }
             });

@@ -22,7 +22,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
 
@@ -50,7 +50,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var productB = new Guid("{7A110000-0000-4000-8000-000000000028}");
                     var snippet = PrintServiceManager.Instance().GetSnippetItems(ProductSnippet, "editor", "en", new Dictionary<Guid, Guid> { { ProductSnippet, productB } });

@@ -16,10 +16,10 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
-                    var pages = Content.Find(Content.NewDocument("Pages").Paths.FullPath + "/Pages");
+                    var pages = SiteFolder.Item(Content.NewDocument("Pages").Paths.FullPath + "/Pages");
                     var first = pages.Children.Single();
 
                     var types = provider.GetPageTypes("en");
@@ -28,15 +28,15 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
 
                     provider.CreatePages(pages.ID.Guid, types[0].ID, first.ID.Guid, 2, "editor", "en");
                     Assert.Equal(new[] { "1", "2", "3" }, Numbers(pages.ID.ToString()));
-                    Assert.Equal(3, Content.Find(pages.ID.ToString()).Children.Select(p => p["ID Number"]).Distinct().Count());
+                    Assert.Equal(3, SiteFolder.Item(pages.ID.ToString()).Children.Select(p => p["ID Number"]).Distinct().Count());
 
                     provider.MoveItem(first.ID.Guid, ItemMovementType.Down, "editor", "en");
-                    Assert.Equal(first.ID, Content.Find(pages.ID.ToString()).Children[1].ID);
+                    Assert.Equal(first.ID, SiteFolder.Item(pages.ID.ToString()).Children[1].ID);
                     Assert.Equal(new[] { "1", "2", "3" }, Numbers(pages.ID.ToString()));
 
                     provider.ReorderPages(pages.ID.Guid, 5, "editor");
                     Assert.Equal(new[] { "5", "6", "7" }, Numbers(pages.ID.ToString()));
-                    Assert.Equal(first.ID, Content.Find(pages.ID.ToString()).Children[1].ID);
+                    Assert.Equal(first.ID, SiteFolder.Item(pages.ID.ToString()).Children[1].ID);
                 }
             });
         }
@@ -46,13 +46,13 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
-                    var pages = Content.Find(Content.NewDocument("Spreads").Paths.FullPath + "/Pages");
+                    var pages = SiteFolder.Item(Content.NewDocument("Spreads").Paths.FullPath + "/Pages");
 
                     PrintServiceManager.Instance().CreatePages(pages.ID.Guid, new Guid("{7A110000-0000-4000-8000-000000000031}"), Guid.Empty, 1, "editor", "en");
 
-                    var spread = Content.Find(pages.ID.ToString()).Children.Where(p => p["Spread ID"].Length > 0).Select(p => p["Spread ID"]).ToList();
+                    var spread = SiteFolder.Item(pages.ID.ToString()).Children.Where(p => p["Spread ID"].Length > 0).Select(p => p["Spread ID"]).ToList();
                     Assert.Equal(2, spread.Count);
                     Assert.StartsWith("SpreadID_", spread[0]);
                     Assert.Equal(spread[0], spread[1]);
@@ -65,16 +65,16 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
-                    var pages = Content.Find(Content.NewDocument("Deleting").Paths.FullPath + "/Pages");
+                    var pages = SiteFolder.Item(Content.NewDocument("Deleting").Paths.FullPath + "/Pages");
                     provider.CreatePages(pages.ID.Guid, new Guid("{7A110000-0000-4000-8000-000000000030}"), pages.Children.Single().ID.Guid, 2, "editor", "en");
-                    var second = Content.Find(pages.ID.ToString()).Children[1];
+                    var second = SiteFolder.Item(pages.ID.ToString()).Children[1];
 
                     provider.DeleteItem(second.ID.Guid, "editor");
 
-                    Assert.Null(Content.Find(second.ID.ToString()));
+                    Assert.Null(SiteFolder.Item(second.ID.ToString()));
                     Assert.Equal(new[] { "1", "2" }, Numbers(pages.ID.ToString()));
                 }
             });
@@ -82,7 +82,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
 
         private static string[] Numbers(string pagesId)
         {
-            return Content.Find(pagesId).Children.Select(p => p["number"]).ToArray();
+            return SiteFolder.Item(pagesId).Children.Select(p => p["number"]).ToArray();
         }
     }
 }

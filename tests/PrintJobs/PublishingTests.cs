@@ -21,14 +21,14 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
 
                     var preview = provider.GetPreviewImage("{7A110000-0000-4000-8000-000000000004}", "editor", "session", "en", false);
-                    var media = Content.Find(preview);
+                    var media = SiteFolder.Item(preview);
                     Assert.Equal("Page Previews", media.Parent.Name);
-                    Assert.Equal(media.ID, ((ImageField)Content.Find("{7A110000-0000-4000-8000-000000000004}").Fields["Preview Image"]).MediaID);
+                    Assert.Equal(media.ID, ((ImageField)SiteFolder.Item("{7A110000-0000-4000-8000-000000000004}").Fields["Preview Image"]).MediaID);
                     using (var image = new Bitmap(MediaManager.GetMedia((MediaItem)media).GetStream().Stream))
                     {
                         Assert.Equal(new Size(595, 842), image.Size);
@@ -46,7 +46,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
 
@@ -54,7 +54,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
                     Item job;
                     using (new SecurityDisabler())
                     {
-                        var settings = Content.Find("/sitecore/system/Modules/PriveVo/Publishing Settings");
+                        var settings = SiteFolder.Item("/sitecore/system/Modules/PriveVo/Publishing Settings");
                         job = settings.Add("Proof", settings.Children.First().Template);
                         job.Fields["absolute filename path"].Value = folder;
                     }

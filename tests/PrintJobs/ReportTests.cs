@@ -18,11 +18,11 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
 
-                    var report = provider.GetProjectReport(Content.Find("/sitecore/content/PriveVo/Projects/Holiday").ID.Guid, "editor", "en").Single();
+                    var report = provider.GetProjectReport(SiteFolder.Item("/sitecore/content/PriveVo/Projects/Holiday").ID.Guid, "editor", "en").Single();
                     Assert.Equal("Beach", report.Name);
                     Assert.Equal(new[] { "Picture", "Stamp" }, report.UsagesList.Select(u => u.Name));
 

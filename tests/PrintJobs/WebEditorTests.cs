@@ -21,7 +21,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
                     Assert.Equal("1", provider.GetPrintEditorSettings()["Snap"]);
@@ -35,7 +35,7 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
                     Assert.Equal(PrintWebEditorContentType.PrintText, title.Text.ContentType);
                     Assert.Equal("<ParagraphStyle Style=\"Headline\"><![CDATA[Spring Collection]]></ParagraphStyle>", title.Text.Content);
 
-                    var pageId = Content.Find(Content.NewDocument("Editing").Paths.FullPath + "/Pages/Page").ID.ToString();
+                    var pageId = SiteFolder.Item(Content.NewDocument("Editing").Paths.FullPath + "/Pages/Page").ID.ToString();
                     var page = provider.GetPage(pageId, "editor", "en", true);
                     Assert.Empty(page.Items);
                     var snippet = provider.GetSnippetItems(ProductBox, "editor", "en", new Dictionary<Guid, Guid>());
@@ -73,10 +73,10 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
         {
             SiteFolder.Run(() =>
             {
-                using (Content.Editor())
+                using (SiteFolder.Editor())
                 {
                     var provider = PrintServiceManager.Instance();
-                    var pageId = Content.Find(Content.NewDocument("Undoing").Paths.FullPath + "/Pages/Page").ID.ToString();
+                    var pageId = SiteFolder.Item(Content.NewDocument("Undoing").Paths.FullPath + "/Pages/Page").ID.ToString();
                     var page = provider.GetPage(pageId, "editor", "en", true);
                     var snippet = provider.GetSnippetItems(ProductBox, "editor", "en", new Dictionary<Guid, Guid>());
                     snippet.ItemState = PrintWebEditorItemState.New;
@@ -89,12 +89,12 @@ namespace Sitecore.PriveVo.Tests.PrintJobs
                     var frame = page.Items.Single().Items.Single();
                     frame.ItemState = PrintWebEditorItemState.Deleted;
                     provider.SaveWebEditorPage(page, "editor", out inserted);
-                    Assert.Null(Content.Find(frame.ID.ToString()));
+                    Assert.Null(SiteFolder.Item(frame.ID.ToString()));
 
                     frame.ItemState = PrintWebEditorItemState.Changed;
                     frame.X = 7;
                     provider.SaveWebEditorPage(page, "editor", out inserted);
-                    Assert.Equal("7", Content.Find(frame.ID.ToString())["X"]);
+                    Assert.Equal("7", SiteFolder.Item(frame.ID.ToString())["X"]);
                 }
             });
         }
