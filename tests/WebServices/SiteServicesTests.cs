@@ -16,23 +16,16 @@ using Xunit;
 
 namespace Sitecore.PriveVo.Tests.WebServices
 {
-    // The four services and the four handlers as the site hosts them (SiteHost), a site of its own for each test;
-    // every call goes over HTTP.
-    public class SiteServicesTests : IDisposable
+    // The four services and the four handlers as the site hosts them (SiteHost); every call goes over HTTP.
+    public class SiteServicesTests : IClassFixture<SiteHost>
     {
-        private readonly SiteHost host = new SiteHost();
         private readonly string copy;
         private readonly string site;
 
-        public SiteServicesTests()
+        public SiteServicesTests(SiteHost host)
         {
             copy = host.Folder;
             site = host.Url;
-        }
-
-        public void Dispose()
-        {
-            host.Dispose();
         }
 
         // The clients of 005 as the apps take them from ServiceHelper, pointed at the site: each call reaches its
