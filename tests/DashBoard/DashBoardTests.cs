@@ -6,9 +6,6 @@ namespace Sitecore.PriveVo.Tests.DashBoard
     using System.IO;
     using System.Linq;
     using System.Messaging;
-    using System.Net;
-    using System.Net.Sockets;
-    using System.Text;
     using System.Threading;
     using System.Xml;
     using Sitecore.PriveVo.DashBoardClient;
@@ -29,6 +26,14 @@ namespace Sitecore.PriveVo.Tests.DashBoard
         public DashBoardTests()
         {
             Directory.CreateDirectory(LogFolder);
+            EmptyQueues();
+        }
+
+        /// <summary>
+        /// Empties the dashboard's queues, which the tests of the DashBoard collection share.
+        /// </summary>
+        internal static void EmptyQueues()
+        {
             var msmq = new MSMQFunctions();
             foreach (var name in new[] { QueueNames.Schedule, QueueNames.Scheduled, QueueNames.SendJobs, QueueNames.Results, QueueNames.FailedJobs, ImageProcessingService })
             {
@@ -159,7 +164,7 @@ namespace Sitecore.PriveVo.Tests.DashBoard
             {
                 var logger = new TaskLogger();
                 RunUntil(logger.StartLogging, logger.StopRunning, () => Queue(QueueNames.Scheduled).Length == 0);
-                mail = smtp.Mail;
+                mail = Assert.Single(smtp.Mails);
             }
 
             Assert.Contains("RCPT TO:<editor@privevo.local>", mail);
@@ -200,7 +205,7 @@ namespace Sitecore.PriveVo.Tests.DashBoard
 
         private static Message[] Queue(string name)
         {
-            return new MessageQueue(ConfigurationManager.AppSettings["PriveVo.DBServer.QueuesPath"] + name).GetAllMessages();
+            return new MSMQFunctions().GetAllMessages(name);
         }
 
         private static XmlDocument Xml(Message message)
@@ -210,7 +215,10 @@ namespace Sitecore.PriveVo.Tests.DashBoard
             return doc;
         }
 
-        private static void RunUntil(ThreadStart loop, Action stop, Func<bool> done)
+        /// <summary>
+        /// Runs one of the server's loops on a thread of its own until the condition holds (ten seconds at most).
+        /// </summary>
+        internal static void RunUntil(ThreadStart loop, Action stop, Func<bool> done)
         {
             var thread = new Thread(loop);
             thread.Start();
@@ -234,71 +242,6 @@ namespace Sitecore.PriveVo.Tests.DashBoard
             public void Dispose()
             {
                 this.manager.Stop();
-            }
-        }
-
-        /// <summary>
-        /// Takes one mail over SMTP on a loopback port and keeps the whole conversation.
-        /// </summary>
-        private sealed class SmtpSink : IDisposable
-        {
-            private readonly TcpListener listener;
-
-            private readonly Thread thread;
-
-            private readonly StringBuilder mail = new StringBuilder();
-
-            public SmtpSink(int port)
-            {
-                this.listener = new TcpListener(IPAddress.Loopback, port);
-                this.listener.Start();
-                this.thread = new Thread(this.Take);
-                this.thread.Start();
-            }
-
-            public string Mail
-            {
-                get
-                {
-                    this.thread.Join(TimeSpan.FromSeconds(10));
-                    return this.mail.ToString();
-                }
-            }
-
-            public void Dispose()
-            {
-                this.listener.Stop();
-            }
-
-            private void Take()
-            {
-                try
-                {
-                    using (var client = this.listener.AcceptTcpClient())
-                    using (var reader = new StreamReader(client.GetStream()))
-                    using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
-                    {
-                        writer.WriteLine("220 localhost");
-                        string line;
-                        while ((line = reader.ReadLine()) != null)
-                        {
-                            this.mail.AppendLine(line);
-                            if (line == "DATA")
-                            {
-                                writer.WriteLine("354 go on");
-                                while ((line = reader.ReadLine()) != "." && line != null)
-                                {
-                                    this.mail.AppendLine(line);
-                                }
-                            }
-
-                            writer.WriteLine(line == "QUIT" ? "221 bye" : "250 ok");
-                        }
-                    }
-                }
-                catch (SocketException)
-                {
-                }
             }
         }
     }

@@ -4,13 +4,7 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using System.Net;
-    using System.Net.Sockets;
-    using System.Text;
-    using System.Threading;
     using System.Web.Security;
-    using Sitecore.Configuration;
-    using Sitecore.Data.Items;
     using Sitecore.PriveVo.Models.Common;
     using Sitecore.PriveVo.Models.Enums;
     using Sitecore.PriveVo.Models.Skin;
@@ -18,8 +12,6 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
     using Sitecore.PriveVo.WebServices;
     using Sitecore.PriveVo.WebServices.Helpers;
     using Sitecore.PriveVo.WebServices.Providers;
-    using Sitecore.Security.Accounts;
-    using Sitecore.SecurityModel;
     using Xunit;
 
     /// <summary>
@@ -193,7 +185,7 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
             SiteFolder.Run(() =>
             {
                 var service = new DesktopService();
-                using (var smtp = new SmtpSink())
+                using (var smtp = new SmtpSink(SiteFolder.SmtpPort))
                 {
                     Assert.False(service.ResetAndSendPassword("desktop-reset", "other@privevo.local"));
                     Assert.True(Membership.ValidateUser(@"sitecore\desktop-reset", "reset"));
@@ -216,7 +208,7 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
         {
             SiteFolder.Run(() =>
             {
-                var folder = Item("/sitecore/content/PriveVo/Desktop Tests");
+                var folder = SiteFolder.Item("/sitecore/content/PriveVo/Desktop Tests");
 
                 var children = Provider.GetChildNodes(folder.ID.Guid, "editor", "en", Guid.Empty);
 
@@ -232,12 +224,12 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
         {
             SiteFolder.Run(() =>
             {
-                var poster = Item("/sitecore/content/PriveVo/Desktop Tests/Poster");
+                var poster = SiteFolder.Item("/sitecore/content/PriveVo/Desktop Tests/Poster");
 
-                using (As("editor"))
+                using (SiteFolder.Editor())
                     Provider.StartWorkflow(poster.ID.Guid, "editor", "en");
 
-                Assert.Equal(Draft, Item(poster.Paths.FullPath)["__Workflow state"]);
+                Assert.Equal(Draft, SiteFolder.Item(poster.Paths.FullPath)["__Workflow state"]);
             });
         }
 
@@ -246,15 +238,15 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
         {
             SiteFolder.Run(() =>
             {
-                var flyer = Item("/sitecore/content/PriveVo/Desktop Tests/Flyer");
-                using (var smtp = new SmtpSink())
+                var flyer = SiteFolder.Item("/sitecore/content/PriveVo/Desktop Tests/Flyer");
+                using (var smtp = new SmtpSink(SiteFolder.SmtpPort))
                 {
                     Assert.False(Provider.ExecuteWorkflowCommand(flyer.ID.Guid, Approve, "too early", "editor", "en"));
-                    Assert.Equal(Draft, Item(flyer.Paths.FullPath)["__Workflow state"]);
+                    Assert.Equal(Draft, SiteFolder.Item(flyer.Paths.FullPath)["__Workflow state"]);
 
                     Assert.True(Provider.ExecuteWorkflowCommand(flyer.ID.Guid, Submit, "please print", "editor", "en"));
 
-                    Assert.Equal(AwaitingApproval, Item(flyer.Paths.FullPath)["__Workflow state"]);
+                    Assert.Equal(AwaitingApproval, SiteFolder.Item(flyer.Paths.FullPath)["__Workflow state"]);
                     var mails = smtp.Mails;
                     Assert.Equal(3, mails.Count);
                     var submitted = mails.Single(m => m.Contains("Subject: Flyer submitted"));
@@ -268,93 +260,9 @@ namespace Sitecore.PriveVo.Tests.DesktopJobs
             });
         }
 
-        // The context of a call the licence check lets through: its user logged in.
-        private static UserSwitcher As(string userName)
-        {
-            return new UserSwitcher(UserHelper.GetUser(userName));
-        }
-
-        private static Item Item(string path)
-        {
-            using (new SecurityDisabler())
-                return Factory.GetDatabase("master").GetItem(path);
-        }
-
         private static List<string> Commands(PrintToolBarItem item)
         {
             return item.ChildItems == null ? new List<string> { item.Command } : item.ChildItems.SelectMany(Commands).ToList();
-        }
-
-        /// <summary>
-        /// Takes the mails sent over SMTP to the port the tests' site sends to, one conversation at a time.
-        /// </summary>
-        private sealed class SmtpSink : IDisposable
-        {
-            private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, SiteFolder.SmtpPort);
-
-            private readonly List<string> mails = new List<string>();
-
-            private readonly Thread thread;
-
-            public SmtpSink()
-            {
-                this.listener.Start();
-                this.thread = new Thread(this.Take);
-                this.thread.Start();
-            }
-
-            public List<string> Mails
-            {
-                get
-                {
-                    lock (this.mails)
-                        return this.mails.ToList();
-                }
-            }
-
-            public void Dispose()
-            {
-                this.listener.Stop();
-                this.thread.Join();
-            }
-
-            private void Take()
-            {
-                try
-                {
-                    while (true)
-                    {
-                        using (var client = this.listener.AcceptTcpClient())
-                        using (var reader = new StreamReader(client.GetStream()))
-                        using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
-                        {
-                            var mail = new StringBuilder();
-                            writer.WriteLine("220 localhost");
-                            string line;
-                            while ((line = reader.ReadLine()) != null)
-                            {
-                                mail.AppendLine(line);
-                                if (line == "DATA")
-                                {
-                                    writer.WriteLine("354 go on");
-                                    while ((line = reader.ReadLine()) != "." && line != null)
-                                        mail.AppendLine(line);
-                                    lock (this.mails)
-                                        this.mails.Add(mail.ToString());
-                                }
-
-                                writer.WriteLine(line == "QUIT" ? "221 bye" : "250 ok");
-                            }
-                        }
-                    }
-                }
-                catch (SocketException)
-                {
-                }
-                catch (ObjectDisposedException)
-                {
-                }
-            }
         }
     }
 }
