@@ -185,6 +185,17 @@ namespace Sitecore.Data
       get { return (Parent == null ? string.Empty : Parent.FullPath) + "/" + Name; }
     }
 
+    // Whether the item of that ID is among the item's ancestors.
+    public bool IsDescendantOf(ID ancestor)
+    {
+      for (var parent = Parent; parent != null; parent = parent.Parent)
+      {
+        if (parent.ID == ancestor)
+          return true;
+      }
+      return false;
+    }
+
     public ItemData Template
     {
       get { return Database.Find(TemplateID); }

@@ -70,20 +70,10 @@ namespace Sitecore.Search
     public SearchHits Search(QueryBase query, int maxResults, ISearchContext context)
     {
       var root = context.Item;
-      var hits = root.Database.AllItems().Where(d => IsBelow(d, root.ID))
+      var hits = root.Database.AllItems().Where(d => d.IsDescendantOf(root.ID))
         .Select(d => new Item(d, root.Language, d.LatestVersion(root.Language)))
         .Where(query.Matches).Take(maxResults).Select(i => new SearchResult(i.Database, i.ID, i.Language)).ToList();
       return new SearchHits(hits);
-    }
-
-    private static bool IsBelow(ItemData data, ID root)
-    {
-      for (var parent = data.Parent; parent != null; parent = parent.Parent)
-      {
-        if (parent.ID == root)
-          return true;
-      }
-      return false;
     }
 
     public void Dispose()

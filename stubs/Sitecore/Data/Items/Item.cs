@@ -304,12 +304,7 @@ namespace Sitecore.Data.Items
 
     public bool IsDescendantOf(Item item)
     {
-      for (var data = this.item.Data.Parent; data != null; data = data.Parent)
-      {
-        if (data.ID == item.ID)
-          return true;
-      }
-      return false;
+      return this.item.Data.IsDescendantOf(item.ID);
     }
 
     public bool IsAncestorOf(Item item)
