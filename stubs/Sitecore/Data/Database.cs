@@ -271,6 +271,13 @@ namespace Sitecore.Data
       return seen;
     }
 
+    // For a template: its "Template section" item of that name, else that of a base template.
+    public ItemData Section(string name)
+    {
+      return SelfAndBases().SelectMany(t => t.Children)
+        .FirstOrDefault(s => s.TemplateName == "Template section" && string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
+    }
+
     // For a template: the "Template field" items in its sections and in those of its base templates.
     public IEnumerable<ItemData> DefinedFields()
     {

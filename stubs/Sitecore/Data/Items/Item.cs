@@ -574,8 +574,7 @@ namespace Sitecore.Data.Items
     // A section of the template or of its base templates.
     public TemplateSectionItem GetSection(string sectionName)
     {
-      var section = item.Data.SelfAndBases().SelectMany(t => t.Children)
-        .FirstOrDefault(c => c.TemplateName == "Template section" && string.Equals(c.Name, sectionName, StringComparison.OrdinalIgnoreCase));
+      var section = item.Data.Section(sectionName);
       return section != null ? new TemplateSectionItem(new Item(section, item.Language, section.LatestVersion(item.Language))) : null;
     }
 

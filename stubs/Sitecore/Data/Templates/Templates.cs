@@ -34,8 +34,7 @@ namespace Sitecore.Data.Templates
 
     public TemplateSection GetSection(string sectionName)
     {
-      var section = data.SelfAndBases().SelectMany(t => t.Children)
-        .FirstOrDefault(s => s.TemplateName == "Template section" && string.Equals(s.Name, sectionName, StringComparison.OrdinalIgnoreCase));
+      var section = data.Section(sectionName);
       return section != null ? new TemplateSection(section) : null;
     }
   }
