@@ -122,7 +122,7 @@ namespace Sitecore.Data
 
     internal static Item Readable(ItemData data, Language language)
     {
-      return data != null && AccessCheck.CanRead(data) ? new Item(data, language, data.LatestVersion(language)) : null;
+      return data != null && AccessCheck.CanRead(data) ? new Item(data, language) : null;
     }
   }
 

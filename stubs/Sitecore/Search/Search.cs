@@ -71,7 +71,7 @@ namespace Sitecore.Search
     {
       var root = context.Item;
       var hits = root.Database.AllItems().Where(d => d.IsDescendantOf(root.ID))
-        .Select(d => new Item(d, root.Language, d.LatestVersion(root.Language)))
+        .Select(d => new Item(d, root.Language))
         .Where(query.Matches).Take(maxResults).Select(i => new SearchResult(i.Database, i.ID, i.Language)).ToList();
       return new SearchHits(hits);
     }

@@ -208,7 +208,7 @@ namespace Sitecore.Workflows
     private Item Unsecured(ID itemId)
     {
       var data = provider.Database.Find(itemId);
-      return data != null ? new Item(data, Context.Language, data.LatestVersion(Context.Language)) : null;
+      return data != null ? new Item(data, Context.Language) : null;
     }
 
     private IEnumerable<Item> States

@@ -29,6 +29,11 @@ namespace Sitecore.Data.Items
       Version = version;
     }
 
+    // The latest version in the language.
+    internal Item(ItemData data, Language language) : this(data, language, data.LatestVersion(language))
+    {
+    }
+
     public ID ID
     {
       get { return Data.ID; }
@@ -57,7 +62,7 @@ namespace Sitecore.Data.Items
 
     public TemplateItem Template
     {
-      get { return Data.Template != null ? new TemplateItem(new Item(Data.Template, Language, Data.Template.LatestVersion(Language))) : null; }
+      get { return Data.Template != null ? new TemplateItem(new Item(Data.Template, Language)) : null; }
     }
 
     public string TemplateName
@@ -84,7 +89,7 @@ namespace Sitecore.Data.Items
 
     public Item Parent
     {
-      get { return Data.Parent != null ? new Item(Data.Parent, Language, Data.Parent.LatestVersion(Language)) : null; }
+      get { return Data.Parent != null ? new Item(Data.Parent, Language) : null; }
     }
 
     public ID ParentID
@@ -161,13 +166,13 @@ namespace Sitecore.Data.Items
       if (branch == null)
         return null;
       if (branch.TemplateName != "Branch")
-        return Add(name, new TemplateItem(new Item(branch, Language, branch.LatestVersion(Language))));
+        return Add(name, new TemplateItem(new Item(branch, Language)));
       ValidName(name);
       Item first = null;
       foreach (var child in branch.Children)
       {
         var copy = Copy(child, Data, child.Name.Replace("$name", name), new ID(Guid.NewGuid()), true);
-        first = first ?? new Item(copy, Language, copy.LatestVersion(Language));
+        first = first ?? new Item(copy, Language);
       }
       return first;
     }
@@ -181,7 +186,7 @@ namespace Sitecore.Data.Items
     public Item CopyTo(Item destination, string copyName, ID copyID, bool deep)
     {
       var copy = Copy(Data, destination.Data, ValidName(copyName), copyID, deep);
-      return new Item(copy, Language, copy.LatestVersion(Language));
+      return new Item(copy, Language);
     }
 
     // A deep copy beside the item.
@@ -575,13 +580,13 @@ namespace Sitecore.Data.Items
     public TemplateSectionItem GetSection(string sectionName)
     {
       var section = item.Data.Section(sectionName);
-      return section != null ? new TemplateSectionItem(new Item(section, item.Language, section.LatestVersion(item.Language))) : null;
+      return section != null ? new TemplateSectionItem(new Item(section, item.Language)) : null;
     }
 
     // The fields of the template's sections and of its base templates.
     public TemplateFieldItem[] Fields
     {
-      get { return item.Data.DefinedFields().Select(f => new TemplateFieldItem(new Item(f, item.Language, f.LatestVersion(item.Language)))).ToArray(); }
+      get { return item.Data.DefinedFields().Select(f => new TemplateFieldItem(new Item(f, item.Language))).ToArray(); }
     }
   }
 
