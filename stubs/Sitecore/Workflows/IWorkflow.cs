@@ -197,14 +197,10 @@ namespace Sitecore.Workflows
 
     public ItemAppearance Appearance
     {
-      get { return Definition.Appearance; }
+      get { return Unsecured(id).Appearance; }
     }
 
-    private Item Definition
-    {
-      get { return Database.Readable(provider.Database.Find(id), Context.Language) ?? Unsecured(id); }
-    }
-
+    // The item, whatever the context user may read.
     private Item Unsecured(ID itemId)
     {
       var data = provider.Database.Find(itemId);
@@ -297,9 +293,7 @@ namespace Sitecore.Workflows
     // Puts the item into the workflow's initial state.
     public void Start(Item item)
     {
-      string initialState;
-      using (new SecurityDisabler())
-        initialState = Unsecured(id)["Initial state"];
+      var initialState = Unsecured(id)["Initial state"];
       item.Fields["__Workflow"].Value = WorkflowID;
       MoveTo(item, initialState, string.Empty);
     }
@@ -309,9 +303,7 @@ namespace Sitecore.Workflows
       var command = GetCommands(item).FirstOrDefault(c => c.CommandID == commandID);
       if (command == null)
         return new WorkflowResult(false, "The command is not among those of the item's state.", null);
-      Item commandItem;
-      using (new SecurityDisabler())
-        commandItem = Unsecured(ID.TryParse(commandID));
+      var commandItem = Unsecured(ID.TryParse(commandID));
       RunActions(commandItem, item, comments);
       var nextState = ID.TryParse(commandItem["Next state"]);
       if (nextState == null)
@@ -325,9 +317,7 @@ namespace Sitecore.Workflows
       var oldState = item["__Workflow state"];
       item.Fields["__Workflow state"].Value = stateID;
       provider.History(item).Add(new WorkflowEvent(oldState, stateID, comments, Context.User.Name, DateTime.Now));
-      Item state;
-      using (new SecurityDisabler())
-        state = Unsecured(ID.TryParse(stateID));
+      var state = Unsecured(ID.TryParse(stateID));
       if (state != null)
         RunActions(state, item, comments);
     }
