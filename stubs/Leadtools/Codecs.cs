@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -56,6 +57,16 @@ namespace Leadtools.Codecs
 
   public class RasterCodecs : IDisposable
   {
+    /// <summary>The formats System.Drawing's codecs read and write.</summary>
+    private static readonly Dictionary<RasterImageFormat, ImageFormat> Formats = new Dictionary<RasterImageFormat, ImageFormat>
+    {
+      { RasterImageFormat.Bmp, ImageFormat.Bmp },
+      { RasterImageFormat.Gif, ImageFormat.Gif },
+      { RasterImageFormat.Jpeg, ImageFormat.Jpeg },
+      { RasterImageFormat.Png, ImageFormat.Png },
+      { RasterImageFormat.Tif, ImageFormat.Tiff }
+    };
+
     public RasterCodecs()
     {
       Options = new CodecsOptions();
@@ -149,35 +160,18 @@ namespace Leadtools.Codecs
 
     private static RasterImageFormat FormatOf(Image image)
     {
-      var formats = new Dictionary<Guid, RasterImageFormat>
-      {
-        { ImageFormat.Bmp.Guid, RasterImageFormat.Bmp },
-        { ImageFormat.Gif.Guid, RasterImageFormat.Gif },
-        { ImageFormat.Jpeg.Guid, RasterImageFormat.Jpeg },
-        { ImageFormat.Png.Guid, RasterImageFormat.Png },
-        { ImageFormat.Tiff.Guid, RasterImageFormat.Tif }
-      };
-      RasterImageFormat format;
-      return formats.TryGetValue(image.RawFormat.Guid, out format) ? format : RasterImageFormat.Unknown;
+      return Formats.Where(f => f.Value.Guid == image.RawFormat.Guid).Select(f => f.Key).DefaultIfEmpty(RasterImageFormat.Unknown).First();
     }
 
     private static ImageFormat EncoderOf(RasterImageFormat format)
     {
-      switch (format)
+      ImageFormat encoder;
+      if (!Formats.TryGetValue(format, out encoder))
       {
-        case RasterImageFormat.Bmp:
-          return ImageFormat.Bmp;
-        case RasterImageFormat.Gif:
-          return ImageFormat.Gif;
-        case RasterImageFormat.Jpeg:
-          return ImageFormat.Jpeg;
-        case RasterImageFormat.Png:
-          return ImageFormat.Png;
-        case RasterImageFormat.Tif:
-          return ImageFormat.Tiff;
-        default:
-          throw new NotSupportedException("No codec saves the format " + format);
+        throw new NotSupportedException("No codec saves the format " + format);
       }
+
+      return encoder;
     }
 
     /// <summary>JPEG is written at 24 bits, GIF at 8; the rest at 32, 24 or 8 bits as asked.</summary>
