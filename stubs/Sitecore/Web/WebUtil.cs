@@ -40,9 +40,16 @@ namespace Sitecore.Web
     {
       var parameters = new Sitecore.Collections.SafeDictionary<string>(StringComparer.OrdinalIgnoreCase);
       var query = url.Contains("?") ? url.Substring(url.IndexOf('?') + 1) : url;
-      foreach (var pair in query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(new[] { '=' }, 2)))
-        parameters[HttpUtility.UrlDecode(pair[0])] = pair.Length > 1 ? HttpUtility.UrlDecode(pair[1]) : string.Empty;
+      foreach (var pair in QueryPairs(query))
+        parameters[pair.Key] = pair.Value;
       return parameters;
+    }
+
+    // The decoded name-value pairs of a query string without "?", in order.
+    internal static IEnumerable<KeyValuePair<string, string>> QueryPairs(string query)
+    {
+      return query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(new[] { '=' }, 2))
+        .Select(p => new KeyValuePair<string, string>(HttpUtility.UrlDecode(p[0]), p.Length > 1 ? HttpUtility.UrlDecode(p[1]) : string.Empty));
     }
 
     // An absolute URL on another host than the current request's.
@@ -68,10 +75,7 @@ namespace Sitecore.Text
       var query = url.IndexOf('?');
       path = query < 0 ? url : url.Substring(0, query);
       if (query >= 0)
-      {
-        foreach (var pair in url.Substring(query + 1).Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(new[] { '=' }, 2)))
-          parameters.Add(new KeyValuePair<string, string>(HttpUtility.UrlDecode(pair[0]), pair.Length > 1 ? HttpUtility.UrlDecode(pair[1]) : string.Empty));
-      }
+        parameters.AddRange(Web.WebUtil.QueryPairs(url.Substring(query + 1)));
     }
 
     public void Add(string key, string value)
