@@ -118,3 +118,30 @@ namespace Sitecore
     }
   }
 }
+
+namespace Sitecore.Common
+{
+  using System.Collections.Generic;
+
+  // Makes a value the thread's current one of its kind (user, language, database) until disposed; switchers nest.
+  public class Switcher<T> : IDisposable where T : class
+  {
+    [ThreadStatic]
+    private static Stack<T> values;
+
+    protected Switcher(T value)
+    {
+      (values ?? (values = new Stack<T>())).Push(value);
+    }
+
+    internal static T Current
+    {
+      get { return values != null && values.Count > 0 ? values.Peek() : null; }
+    }
+
+    public void Dispose()
+    {
+      values.Pop();
+    }
+  }
+}

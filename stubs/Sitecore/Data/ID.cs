@@ -110,24 +110,10 @@ namespace Sitecore.Data
   }
 
   // Makes a database the context database until disposed.
-  public class DatabaseSwitcher : IDisposable
+  public class DatabaseSwitcher : Sitecore.Common.Switcher<Database>
   {
-    [ThreadStatic]
-    private static System.Collections.Generic.Stack<Database> databases;
-
-    public DatabaseSwitcher(Database database)
+    public DatabaseSwitcher(Database database) : base(database)
     {
-      (databases ?? (databases = new System.Collections.Generic.Stack<Database>())).Push(database);
-    }
-
-    internal static Database Current
-    {
-      get { return databases != null && databases.Count > 0 ? databases.Peek() : null; }
-    }
-
-    public void Dispose()
-    {
-      databases.Pop();
     }
   }
 }

@@ -76,28 +76,14 @@ namespace Sitecore.Globalization
   }
 
   // Makes a language the context language until disposed.
-  public class LanguageSwitcher : IDisposable
+  public class LanguageSwitcher : Sitecore.Common.Switcher<Language>
   {
-    [ThreadStatic]
-    private static Stack<Language> languages;
-
-    public LanguageSwitcher(Language language)
+    public LanguageSwitcher(Language language) : base(language)
     {
-      (languages ?? (languages = new Stack<Language>())).Push(language);
     }
 
     public LanguageSwitcher(string language) : this(Language.Parse(language))
     {
-    }
-
-    internal static Language Current
-    {
-      get { return languages != null && languages.Count > 0 ? languages.Peek() : null; }
-    }
-
-    public void Dispose()
-    {
-      languages.Pop();
     }
   }
 }

@@ -208,28 +208,14 @@ namespace Sitecore.Security.Accounts
   }
 
   // Makes a user the context user until disposed.
-  public class UserSwitcher : IDisposable
+  public class UserSwitcher : Switcher<User>
   {
-    [ThreadStatic]
-    private static Stack<User> users;
-
-    public UserSwitcher(User user)
+    public UserSwitcher(User user) : base(user)
     {
-      (users ?? (users = new Stack<User>())).Push(user);
     }
 
     public UserSwitcher(string userName, bool isAuthenticated) : this(User.FromName(userName, isAuthenticated))
     {
-    }
-
-    internal static User Current
-    {
-      get { return users != null && users.Count > 0 ? users.Peek() : null; }
-    }
-
-    public void Dispose()
-    {
-      users.Pop();
     }
   }
 
