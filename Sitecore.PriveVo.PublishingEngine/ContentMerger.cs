@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using System.Web;
 using Sitecore.Data;
 using Sitecore.Data.Items;
-using Sitecore.Data.Managers;
 using Sitecore.Globalization;
 using Sitecore.PriveVo.PublishingEngine.Text;
 using Sitecore.Security.Accounts;
@@ -41,8 +40,7 @@ namespace Sitecore.PriveVo.PublishingEngine
     public string MergeTextVariables(string content, Item mergeContainerItem, Item mergeItem, string dataItemID)
     {
       var database = mergeItem.Database;
-      var languages = LanguageManager.GetLanguages(database);
-      var mergeLanguage = language >= 0 && language < languages.Count ? languages[language] : LanguageManager.DefaultLanguage;
+      var mergeLanguage = SitecoreHelper.GetLanguage(database, language);
       using (new UserSwitcher(userName, true))
       {
         var dataItem = database.GetItem(dataItemID, mergeLanguage);

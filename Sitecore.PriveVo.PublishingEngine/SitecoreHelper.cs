@@ -133,6 +133,15 @@ namespace Sitecore.PriveVo.PublishingEngine
     }
 
     /// <summary>
+    /// Gets the language at that index among the database's languages, else the default language.
+    /// </summary>
+    public static Language GetLanguage(Database database, int index)
+    {
+      var languages = LanguageManager.GetLanguages(database);
+      return index >= 0 && index < languages.Count ? languages[index] : LanguageManager.DefaultLanguage;
+    }
+
+    /// <summary>
     /// Gets the user's client language when the database has it, else the default language.
     /// </summary>
     public static Language GetUserLanguage(User user, Database database)

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Xsl;
 using Sitecore.Data;
 using Sitecore.Data.Items;
-using Sitecore.Data.Managers;
 using Sitecore.Security.Accounts;
 
 namespace Sitecore.PriveVo.PublishingEngine.Scripting
@@ -41,8 +40,7 @@ namespace Sitecore.PriveVo.PublishingEngine.Scripting
         return string.Empty;
       }
 
-      var languages = LanguageManager.GetLanguages(database);
-      var scriptLanguage = language >= 0 && language < languages.Count ? languages[language] : LanguageManager.DefaultLanguage;
+      var scriptLanguage = SitecoreHelper.GetLanguage(database, language);
       var transform = new XslCompiledTransform();
       using (var reader = XmlReader.Create(new StringReader(scriptItem["Script"])))
       {
