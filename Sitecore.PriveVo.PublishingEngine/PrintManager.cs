@@ -48,7 +48,7 @@ namespace Sitecore.PriveVo.PublishingEngine
       }
 
       var fileName = Path.Combine(Path.GetTempPath(), page.ID.Guid.ToString("N") + "_" + language.Name + ".jpg");
-      using (var bitmap = Draw(page, options))
+      using (var bitmap = Draw(page, PageSize(page), options))
       {
         bitmap.Save(fileName, ImageFormat.Jpeg);
       }
@@ -83,7 +83,7 @@ namespace Sitecore.PriveVo.PublishingEngine
           var pdfPage = document.AddPage();
           pdfPage.Width = XUnit.FromPoint(size.Width);
           pdfPage.Height = XUnit.FromPoint(size.Height);
-          using (var bitmap = Draw(page, options))
+          using (var bitmap = Draw(page, size, options))
           using (var stream = new MemoryStream())
           {
             bitmap.Save(stream, ImageFormat.Jpeg);
@@ -121,10 +121,10 @@ namespace Sitecore.PriveVo.PublishingEngine
       return new SizeF(Number(document, "PageWidth", 595), Number(document, "PageHeight", 842));
     }
 
-    private Bitmap Draw(Item page, PrintOptions options)
+    // The page drawn at its size in points (PageSize), doubled for high resolution.
+    private Bitmap Draw(Item page, SizeF size, PrintOptions options)
     {
       var scale = options.UseHighRes ? 2f : 1f;
-      var size = PageSize(page);
       var bitmap = new Bitmap(Math.Max(1, (int)(size.Width * scale)), Math.Max(1, (int)(size.Height * scale)));
       using (var graphics = Graphics.FromImage(bitmap))
       {
