@@ -122,7 +122,7 @@ namespace Sitecore.Data
 
     internal static Item Readable(ItemData data, Language language)
     {
-      return data != null && AccessCheck.CanRead(data) ? new Item(data, language, data.LatestVersion(language)) : null;
+      return data != null && AccessCheck.CanRead(data) ? new Item(data, language) : null;
     }
   }
 
@@ -183,6 +183,17 @@ namespace Sitecore.Data
     public string FullPath
     {
       get { return (Parent == null ? string.Empty : Parent.FullPath) + "/" + Name; }
+    }
+
+    // Whether the item of that ID is among the item's ancestors.
+    public bool IsDescendantOf(ID ancestor)
+    {
+      for (var parent = Parent; parent != null; parent = parent.Parent)
+      {
+        if (parent.ID == ancestor)
+          return true;
+      }
+      return false;
     }
 
     public ItemData Template
@@ -258,6 +269,13 @@ namespace Sitecore.Data
         }
       }
       return seen;
+    }
+
+    // For a template: its "Template section" item of that name, else that of a base template.
+    public ItemData Section(string name)
+    {
+      return SelfAndBases().SelectMany(t => t.Children)
+        .FirstOrDefault(s => s.TemplateName == "Template section" && string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
     }
 
     // For a template: the "Template field" items in its sections and in those of its base templates.
