@@ -138,6 +138,14 @@ namespace Sitecore.PriveVo.Models.Meta
                 Description = sourceItem.Description,
                 Tag = sourceItem.Tag
             };
+            if (sourceItem.ChildList != null)
+            {
+                newItem.ChildList = new List<MetaSourceItem>();
+                foreach (MetaSourceItem childItem in sourceItem.ChildList)
+                {
+                    newItem.ChildList.Add(CloneItem(childItem));
+                }
+            }
             
 
             return newItem;

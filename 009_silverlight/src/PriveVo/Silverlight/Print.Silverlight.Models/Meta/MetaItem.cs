@@ -114,6 +114,14 @@ namespace Sitecore.PriveVo.Models.Meta
         public static MetaSourceItem CloneItem(MetaSourceItem sourceItem)
         {
             MetaSourceItem cloneItem = new MetaSourceItem() { ID = sourceItem.ID, Name = sourceItem.Name, IsSelected = sourceItem.IsSelected, Title = sourceItem.Title, Icon = sourceItem.Icon, Description = sourceItem.Description, Tag=sourceItem.Tag};
+            if (sourceItem.ChildList != null)
+            {
+                cloneItem.ChildList = new List<MetaSourceItem>();
+                foreach (MetaSourceItem childItem in sourceItem.ChildList)
+                {
+                    cloneItem.ChildList.Add(CloneItem(childItem));
+                }
+            }
 
             return cloneItem;
         }
