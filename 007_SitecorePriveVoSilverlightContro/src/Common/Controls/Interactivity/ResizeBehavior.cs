@@ -737,8 +737,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
                         }
                         else if (!data.IsSnappedRight)
                         {
-                            Double closestRightSnapX = VerticalSnapCoordinates.First(o => Math.Round(AssociatedObject.AbsoluteX + AssociatedObject.Width) < Math.Round(o));
-                            Double previousX = VerticalSnapCoordinates.Last(o => o < closestRightSnapX);
+                            Double closestRightSnapX = VerticalSnapCoordinates.Where(o => Math.Round(AssociatedObject.AbsoluteX + AssociatedObject.Width) < Math.Round(o)).DefaultIfEmpty(Double.NaN).First();
+                            Double previousX = VerticalSnapCoordinates.Where(o => o < closestRightSnapX).DefaultIfEmpty(Double.NaN).Last();
 
                             if (AssociatedObject.AbsoluteX + AssociatedObject.Width > closestRightSnapX - SnapStrength * (closestRightSnapX - previousX))
                             {
@@ -764,8 +764,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
                         }
                         else if (!data.IsSnappedLeft)
                         {
-                            Double closestLeftX = VerticalSnapCoordinates.Last(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteX));
-                            Double nextX = VerticalSnapCoordinates.First(o => o > closestLeftX);
+                            Double closestLeftX = VerticalSnapCoordinates.Where(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteX)).DefaultIfEmpty(Double.NaN).Last();
+                            Double nextX = VerticalSnapCoordinates.Where(o => o > closestLeftX).DefaultIfEmpty(Double.NaN).First();
 
                             if (AssociatedObject.AbsoluteX < closestLeftX + SnapStrength * (nextX - closestLeftX))
                             {
@@ -791,8 +791,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
                         }
                         else if (!data.IsSnappedLeft)
                         {
-                            Double closestRightX = VerticalSnapCoordinates.Last(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteX + AssociatedObject.Width));
-                            Double prevX = VerticalSnapCoordinates.First(o => o > closestRightX);
+                            Double closestRightX = VerticalSnapCoordinates.Where(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteX + AssociatedObject.Width)).DefaultIfEmpty(Double.NaN).Last();
+                            Double prevX = VerticalSnapCoordinates.Where(o => o > closestRightX).DefaultIfEmpty(Double.NaN).First();
 
                             if (AssociatedObject.AbsoluteX + AssociatedObject.Width < closestRightX + SnapStrength * (prevX - closestRightX))
                             {
@@ -818,8 +818,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
                         }
                         else if (!data.IsSnappedRight)
                         {
-                            Double closestLeftSnapX = VerticalSnapCoordinates.First(o => Math.Round(AssociatedObject.AbsoluteX) < Math.Round(o));
-                            Double prevSnapX = VerticalSnapCoordinates.Last(o => o < closestLeftSnapX);
+                            Double closestLeftSnapX = VerticalSnapCoordinates.Where(o => Math.Round(AssociatedObject.AbsoluteX) < Math.Round(o)).DefaultIfEmpty(Double.NaN).First();
+                            Double prevSnapX = VerticalSnapCoordinates.Where(o => o < closestLeftSnapX).DefaultIfEmpty(Double.NaN).Last();
 
                             if (AssociatedObject.AbsoluteX > closestLeftSnapX - SnapStrength * (closestLeftSnapX - prevSnapX))
                             {
@@ -845,8 +845,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
                         }
                         else if (!data.IsSnappedTop)
                         {
-                            Double closestHightY = HorizontalSnapCoordinates.Last(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteY));
-                            Double nextY = HorizontalSnapCoordinates.First(o => o > closestHightY);
+                            Double closestHightY = HorizontalSnapCoordinates.Where(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteY)).DefaultIfEmpty(Double.NaN).Last();
+                            Double nextY = HorizontalSnapCoordinates.Where(o => o > closestHightY).DefaultIfEmpty(Double.NaN).First();
 
                             if (AssociatedObject.AbsoluteY < closestHightY + SnapStrength * (nextY - closestHightY))
                             {
@@ -872,8 +872,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
                         }
                         else if (!data.IsSnappedBottom)
                         {
-                            Double closestBottomY = HorizontalSnapCoordinates.First(o => Math.Round(AssociatedObject.AbsoluteY + AssociatedObject.Height) < Math.Round(o));
-                            Double prevY = HorizontalSnapCoordinates.Last(o => o < closestBottomY);
+                            Double closestBottomY = HorizontalSnapCoordinates.Where(o => Math.Round(AssociatedObject.AbsoluteY + AssociatedObject.Height) < Math.Round(o)).DefaultIfEmpty(Double.NaN).First();
+                            Double prevY = HorizontalSnapCoordinates.Where(o => o < closestBottomY).DefaultIfEmpty(Double.NaN).Last();
 
                             if (AssociatedObject.AbsoluteY + AssociatedObject.Height > closestBottomY - SnapStrength * (closestBottomY - prevY))
                             {
@@ -899,8 +899,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
                         }
                         else if (!data.IsSnappedBottom)
                         {
-                            Double closestBottomY = HorizontalSnapCoordinates.First(o => Math.Round(AssociatedObject.AbsoluteY) < Math.Round(o));
-                            Double prevY = HorizontalSnapCoordinates.Last(o => o < closestBottomY);
+                            Double closestBottomY = HorizontalSnapCoordinates.Where(o => Math.Round(AssociatedObject.AbsoluteY) < Math.Round(o)).DefaultIfEmpty(Double.NaN).First();
+                            Double prevY = HorizontalSnapCoordinates.Where(o => o < closestBottomY).DefaultIfEmpty(Double.NaN).Last();
 
                             if (AssociatedObject.AbsoluteY > closestBottomY - SnapStrength * (closestBottomY - prevY))
                             {
@@ -926,8 +926,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
                         }
                         else if (!data.IsSnappedTop)
                         {
-                            Double closestHightY = HorizontalSnapCoordinates.Last(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteY + AssociatedObject.Height));
-                            Double nextY = HorizontalSnapCoordinates.First(o => o > closestHightY);
+                            Double closestHightY = HorizontalSnapCoordinates.Where(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteY + AssociatedObject.Height)).DefaultIfEmpty(Double.NaN).Last();
+                            Double nextY = HorizontalSnapCoordinates.Where(o => o > closestHightY).DefaultIfEmpty(Double.NaN).First();
 
                             if (AssociatedObject.AbsoluteY + AssociatedObject.Height < closestHightY + SnapStrength * (nextY - closestHightY))
                             {
