@@ -312,7 +312,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         public void RemoveItem(Guid itemID)
         {
             var existedItem = trwMain.FindNode(itemID);
-            trwMain.Items.Remove(existedItem);
+            ItemsControl owner = existedItem != null ? existedItem.Parent as ItemsControl : null;
+            (owner ?? trwMain).Items.Remove(existedItem);
         }
         /// <summary>
         /// Identify an element for the given coordinates in the given container
@@ -419,7 +420,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         {
             if (ItemRefreshed != null)
             {
-                if (SelectedNode.ID == itemToRefresh)
+                if (SelectedNode != null && SelectedNode.ID == itemToRefresh)
                 {
                     if (trwMain.SelectedTreeViewItem != null)
                     {
