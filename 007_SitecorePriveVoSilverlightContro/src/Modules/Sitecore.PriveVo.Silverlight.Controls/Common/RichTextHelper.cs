@@ -18,6 +18,11 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 		public static string NormalParagraphStyle = "0_NormalParagraphStyle";
 
 
+		private static string HtmlEncode(string text)
+		{
+			return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
+		}
+
 		public static string ConvertToHtml(string sitecoreContent)
 		{
 			StringBuilder sb = new StringBuilder();
@@ -50,7 +55,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 									foreach (var line in lines)
 									{
 										sb.Append("<span class=\"" + "0_" + currentParagraphStyle + "\">");
-										sb.Append(line);
+										sb.Append(HtmlEncode(line));
 										sb.Append("</span>");
 									}
 								}
@@ -59,7 +64,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 									foreach (var line in lines)
 									{
 										sb.Append("<span class=\"" + "1_" + currentCharacterStyle + "\">");
-										sb.Append(line);
+										sb.Append(HtmlEncode(line));
 										sb.Append("</span>");
 									}
 								}
@@ -68,7 +73,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 									foreach (var line in reader.Value.Split('\n'))
 									{
 										sb.Append("<span class=\"" + "0_" + currentParagraphStyle + "\">");
-										sb.Append(line);
+										sb.Append(HtmlEncode(line));
 										sb.Append("</span>");
 									}
 								}
@@ -409,7 +414,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Common
 
 									if (guid != Guid.Empty) //replace temporary paragraph style Guid by paragraph style name followed by character style
 									{
-										richTextContentBuilder.Replace(guid.ToString(), "Normal");
+										richTextContentBuilder.Replace(guid.ToString(), NormalParagraphStyle.Remove(0, 2));
 										guid = Guid.Empty;
 									}
 								}
