@@ -438,6 +438,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls.PrintImageEditor
         {
           Canvas.SetLeft(this.clipRectangle, this.currentMousePosition.X);
         }
+        else
+        {
+          Canvas.SetLeft(this.clipRectangle, this.startCropPosition.X);
+        }
       }
 
       if (currentMousePosition.Y >= this.cnvMain.Height)
@@ -455,6 +459,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls.PrintImageEditor
         if (currentMousePosition.Y - this.startCropPosition.Y < 0)
         {
           Canvas.SetTop(this.clipRectangle, this.currentMousePosition.Y);
+        }
+        else
+        {
+          Canvas.SetTop(this.clipRectangle, this.startCropPosition.Y);
         }
 
         this.clipRectangle.Height = Math.Abs(this.currentMousePosition.Y - this.startCropPosition.Y);
