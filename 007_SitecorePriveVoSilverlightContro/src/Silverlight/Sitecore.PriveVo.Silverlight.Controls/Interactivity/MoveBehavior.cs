@@ -186,8 +186,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
 						if (!isSnappedRight)
 						{
 							isSnappedLeft = false;
-							double next = VerticalSnapCoordinates.First(o => Math.Round(AssociatedObject.AbsoluteX + AssociatedObject.Width) < Math.Round(o));
-							double prev = VerticalSnapCoordinates.Last(o => o < next);
+							double next = VerticalSnapCoordinates.Where(o => Math.Round(AssociatedObject.AbsoluteX + AssociatedObject.Width) < Math.Round(o)).DefaultIfEmpty(double.NaN).First();
+							double prev = VerticalSnapCoordinates.Where(o => o < next).DefaultIfEmpty(double.NaN).Last();
 							if (AssociatedObject.AbsoluteX + AssociatedObject.Width > next - SnapStrength * (next - prev))
 							{
 								isSnappedRight = true;
@@ -226,8 +226,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
 						if (!isSnappedBottom)
 						{
 							isSnappedTop = false;
-							double next = HorizontalSnapCoordinates.First(o => Math.Round(AssociatedObject.AbsoluteY + AssociatedObject.Height) < Math.Round(o));
-							double prev = HorizontalSnapCoordinates.Last(o => o < next);
+							double next = HorizontalSnapCoordinates.Where(o => Math.Round(AssociatedObject.AbsoluteY + AssociatedObject.Height) < Math.Round(o)).DefaultIfEmpty(double.NaN).First();
+							double prev = HorizontalSnapCoordinates.Where(o => o < next).DefaultIfEmpty(double.NaN).Last();
 
 							if (AssociatedObject.AbsoluteY + AssociatedObject.Height > next - SnapStrength * (next - prev))
 							{
@@ -265,8 +265,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
 						if (!isSnappedTop)
 						{
 							isSnappedBottom = false;
-							double next = HorizontalSnapCoordinates.Last(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteY));
-							double prev = HorizontalSnapCoordinates.First(o => o > next);
+							double next = HorizontalSnapCoordinates.Where(o => Math.Round(o) < Math.Round(AssociatedObject.AbsoluteY)).DefaultIfEmpty(double.NaN).Last();
+							double prev = HorizontalSnapCoordinates.Where(o => o > next).DefaultIfEmpty(double.NaN).First();
 
 							if (AssociatedObject.AbsoluteY < next + SnapStrength * (prev - next))
 							{
@@ -303,8 +303,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls.Interactivity
 						if (!isSnappedLeft)
 						{
 							isSnappedRight = false;
-							double next = VerticalSnapCoordinates.Last(o => Math.Round(AssociatedObject.AbsoluteX) > Math.Round(o));
-							double prev = VerticalSnapCoordinates.First(o => o > next);
+							double next = VerticalSnapCoordinates.Where(o => Math.Round(AssociatedObject.AbsoluteX) > Math.Round(o)).DefaultIfEmpty(double.NaN).Last();
+							double prev = VerticalSnapCoordinates.Where(o => o > next).DefaultIfEmpty(double.NaN).First();
 
 							if (AssociatedObject.AbsoluteX < next + SnapStrength * (prev - next))
 							{
