@@ -320,7 +320,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls
       {
         if (item.Parent == null)
         {
-          return item;
+          PrintTreeNode itemNode = item.Tag as PrintTreeNode;
+          return itemNode != null ? FindNode(itemNode.ID) : null;
         }
 
         PrintTreeNode parentNode = (item.Parent as TreeViewItem).Tag as PrintTreeNode;
@@ -386,7 +387,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
         
         foreach (TreeViewItem tvic in innerItems)
         {
-          if (((PrintTreeNode)tvic.Tag).NodeType == type)
+          if (tvic.Tag != null && ((PrintTreeNode)tvic.Tag).NodeType == type)
           {
             return tvic;
           }
