@@ -114,7 +114,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
     private void BtnCreateClick(object sender, RoutedEventArgs e)
     {
-      if (languagesComboBox.SelectedIndex > 0)
+      if (languagesComboBox.SelectedIndex >= 0)
       {
         Close();
         if (Create != null)
