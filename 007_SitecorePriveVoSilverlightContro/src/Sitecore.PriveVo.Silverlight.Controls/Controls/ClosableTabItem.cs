@@ -96,7 +96,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
       if (templateTopSelected != null)
       {
-        headerTemplate.Height = templateTopSelected.Height;
+        if (headerTemplate != null)
+        {
+          headerTemplate.Height = templateTopSelected.Height;
+        }
       }
       else
       {
