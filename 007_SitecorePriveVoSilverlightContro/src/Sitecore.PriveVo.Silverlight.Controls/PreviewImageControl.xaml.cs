@@ -197,7 +197,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
 
         private void InitLanguage()
         {
-            if (Localization.ContainsKey("/User Interface/Editor Control/Generate Preview"))
+            if (Localization != null && Localization.ContainsKey("/User Interface/Editor Control/Generate Preview"))
             {
                 generatePreview.Content = Localization["/User Interface/Editor Control/Generate Preview"];
             }
