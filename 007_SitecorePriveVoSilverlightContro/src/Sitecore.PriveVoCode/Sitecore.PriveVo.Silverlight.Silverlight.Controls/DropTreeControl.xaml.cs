@@ -232,6 +232,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls
             {
                 this.ChildNodesCompleted(e.UserState, e.Result);
             }
+            else if (this.dropTree != null && e.UserState is Guid && this.dropTree.StopExpandAnimation((Guid)e.UserState))
+            {
+                MessageBox.Show(e.Error.Message);
+            }
         }
 
         /// <summary>
