@@ -151,8 +151,8 @@ namespace Sitecore.PriveVo.Silverlight.Controls
       InsertSkinStyles();
       View = view;
       this.item = item;
-      ChangeView();            
       InitializeComponent();
+      ChangeView();            
 
       itcContainer.ItemsSource = this.item.ChildNodes;
       searchPanel.Search += SearchPanelSearch;
@@ -313,6 +313,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
     }
     private void ChangeView()
     {      
+      scrollProvider = null;
       switch (View)
       {
         case ViewType.Thumbnails:
