@@ -89,12 +89,12 @@ namespace Sitecore.PriveVo.ProfileManager
 
     private void InitLanguage()
     {
-      if (this.Localization.ContainsKey("/User Profile/Button Update"))
+      if (this.Localization != null && this.Localization.ContainsKey("/User Profile/Button Update"))
       {
         btnUpdate.Content = this.Localization["/User Profile/Button Update"];
       }
 
-      if (this.Localization.ContainsKey("/User Profile/Header Text"))
+      if (this.Localization != null && this.Localization.ContainsKey("/User Profile/Header Text"))
       {
         headerText.Text = this.Localization["/User Profile/Header Text"];
       }
