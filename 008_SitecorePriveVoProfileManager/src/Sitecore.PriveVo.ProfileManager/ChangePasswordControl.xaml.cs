@@ -43,6 +43,11 @@ namespace Sitecore.PriveVo.ProfileManager
 
     private void InitLanguage()
     {
+      if (this.Localization == null)
+      {
+        return;
+      }
+
       if (this.Localization.ContainsKey("/Change Password/Old Password"))
       {
         this.txtOldPass.Text = this.Localization["/Change Password/Old Password"];
