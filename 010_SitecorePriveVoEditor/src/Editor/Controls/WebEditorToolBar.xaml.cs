@@ -144,6 +144,12 @@ namespace Sitecore.PriveVo.Editor.Controls
         {
             ToolBoxContainer toolBoxContainer = null;
 
+            // Only do something if there is an open document
+            if (WebEditorHost.ActiveDocument == null)
+            {
+                return;
+            }
+
             switch (toolbar.Command)
             {
                 case "LayersToolBarMenu":
