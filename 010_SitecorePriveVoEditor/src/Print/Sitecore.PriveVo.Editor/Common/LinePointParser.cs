@@ -32,7 +32,7 @@ namespace Sitecore.PriveVo.Editor.Common
       XmlReader reader = XmlReader.Create(new StringReader(lineData));
       while (reader.Read())
       {
-        if (reader.Name == "LinePoint")
+        if (reader.NodeType == XmlNodeType.Element && reader.Name == "LinePoint")
         {
           LinePoint lp = new LinePoint
           {
@@ -74,8 +74,8 @@ namespace Sitecore.PriveVo.Editor.Common
       }
 
       //ATTENTION: Comma Can Be Used only For US Cultures for Data Format
-      data.AppendFormat("M{0},{1} ", points[0].LeftPoint.X.ToString(CultureInfo.InvariantCulture),
-        points[0].LeftPoint.Y.ToString(CultureInfo.InvariantCulture));
+      data.AppendFormat("M{0},{1} ", points[0].AnchorPoint.X.ToString(CultureInfo.InvariantCulture),
+        points[0].AnchorPoint.Y.ToString(CultureInfo.InvariantCulture));
 
       for (int i = 1; i < points.Count; i++)
       {
