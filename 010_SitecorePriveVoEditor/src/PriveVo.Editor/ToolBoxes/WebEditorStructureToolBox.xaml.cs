@@ -134,6 +134,8 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
                     Refresh();
                     break;
                 case "Delete":
+                    if (structureTreeView.SelectedNode == null)
+                        break;
                     switch (structureTreeView.SelectedNode.Type)
                     {
                         case PrintWebEditorItemType.Snippet:
@@ -162,7 +164,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
 
         void CoreSelectedItemChanged(WebEditorItem item)
         {
-            if (item != null && structureTreeView.SelectedNode.ID != item.ItemID)
+            if (item != null && (structureTreeView.SelectedNode == null || structureTreeView.SelectedNode.ID != item.ItemID))
             {
                 coreItemChanged = true;
                 structureTreeView.SelectItem(item.ItemID);
