@@ -197,13 +197,21 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 		public override string ChangeBackGroundColor(WebEditorSwatch colorToSet)
 		{
 			var oldValue = this.OriginalItem.Background;
-			this.ident.Background = new SolidColorBrush(colorToSet.RealColor);
+			if (this.ident != null)
+			{
+				this.ident.Background = new SolidColorBrush(colorToSet.RealColor);
+			}
 			this.OriginalItem.Background = colorToSet.RealColor == Colors.Transparent ? string.Empty : colorToSet.Name;
 			return oldValue;
 		}
 
 		public override void ChangeAlignment(Alignment alignment)
 		{
+			if (this.HostedItems.Count == 0)
+			{
+				return;
+			}
+
 			switch (alignment)
 			{
 				case Alignment.ProportionalAdjust:
@@ -245,7 +253,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
             this.OriginalItem.AllowAssignDataItem = item.AllowAssignDataItem;
             
             var mediaFrame = (PrintWebEditorImageFrame)item;
-			if (mediaFrame.Images.Count > 0)
+			if (mediaFrame.Images.Count > 0 && this.HostedItems.Count > 0)
 			{
 				((WebEditorItem)((WebEditorItem)this.HostedItems[0])).Update(mediaFrame.Images[0]);
 			}
@@ -265,7 +273,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
 						result = Alignment.CenterAlignment;
 						break;
 					case "Fill Frame Proportionally":
-						result = Alignment.FitContentProportionalCenter;
+						result = Alignment.ProportionalFill;
 						break;
 					case "Fill Frame Proportionally and Center":
 						result = Alignment.FillContentProportionalCenter;
