@@ -427,6 +427,7 @@ namespace Sitecore.PriveVo.Editor.Controls
                     if (openedPage == null) // Prevent rare NRE
                         continue;
                     openedPage.Visibility = Visibility.Collapsed;
+                    this.cnvMain.Children.Remove(openedPage);
 
                     this.MainCore.UndoOperations.Remove(openedPage.ItemID);
                     this.MainCore.RedoOperations.Remove(openedPage.ItemID);
