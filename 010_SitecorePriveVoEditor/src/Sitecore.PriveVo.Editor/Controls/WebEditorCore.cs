@@ -1049,7 +1049,7 @@ namespace Sitecore.PriveVo.Editor {
               Interaction.GetBehaviors(itemToSelect.ParentContainer).Add(new ImageFrameBehavior { CanUpdatePosition = false });
               this.FramedItem = itemToSelect.ParentContainer;
             }
-          } else if (selectedItem is WebEditorImageFrame) {
+          } else if (selectedItem is WebEditorImageFrame && selectedItem.HostedItems.Count > 0) {
             this.SelectedItem = (selectedItem as WebEditorImageFrame).HostedItems[0] as WebEditorItem;
             this.AddBehaviors(this.SelectedItem);
             Canvas.SetZIndex(itemToSelect, maxZIndex + 1);
@@ -1074,9 +1074,9 @@ namespace Sitecore.PriveVo.Editor {
           }
         } else if (this.SelectedTool == WebEditorSelectedTool.SelectTool) {
           if (selectedItem is WebEditorImageFrame) {
-            WebEditorItem image = (selectedItem as WebEditorImageFrame).HostedItems[0] as WebEditorItem;
+            WebEditorItem image = (selectedItem as WebEditorImageFrame).HostedItems.FirstOrDefault() as WebEditorItem;
             this.SelectedItem = itemToSelect;
-            if (!multipleSelect) {
+            if (!multipleSelect && image != null) {
               if (Interaction.GetBehaviors(image).FirstOrDefault(o => o is ImageFrameBehavior) == null) {
                 Interaction.GetBehaviors(image).Add(new ImageFrameBehavior { CanUpdatePosition = true });
                 this.FramedItem = image;
