@@ -594,7 +594,7 @@ namespace Sitecore.PriveVo.Editor
                 this.PageEditorRefreshProjectManager(this.pageEditor.ActiveDocument.ActivePage.ItemID);
             }
 
-            if (e.UserState != null && e.Result != -1)
+            if (e.Error == null && e.UserState != null && e.Result != -1)
             {
                 var saveOptions = e.UserState as SaveOptions;
                 if (saveOptions != null)
@@ -799,7 +799,7 @@ namespace Sitecore.PriveVo.Editor
 
                 if (!((ILocalizableRoot)Application.Current.RootVisual).Localizations.ContainsKey(PrintApplicationType.PrintEditor))
                 {
-                    ((ILocalizableRoot)Application.Current.RootVisual).Localizations.Add(PrintApplicationType.PrintEditor, e.Result ?? new Dictionary<string, string>());
+                    ((ILocalizableRoot)Application.Current.RootVisual).Localizations.Add(PrintApplicationType.PrintEditor, e.Error == null && e.Result != null ? e.Result : new Dictionary<string, string>());
                 }
 
                 this.pageEditor.InitLanguage();
@@ -973,7 +973,7 @@ namespace Sitecore.PriveVo.Editor
                 System.Threading.Thread.Sleep(500);
             }
 
-            if (e.Result == null || e.Error != null)
+            if (e.Error != null || e.Result == null)
             {
                 MessageBoxControl.Show(
                     this.Localization["/Captions/Warning"],
