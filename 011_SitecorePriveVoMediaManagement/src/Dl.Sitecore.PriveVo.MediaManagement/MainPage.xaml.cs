@@ -227,8 +227,8 @@ namespace Sitecore.PriveVo.MediaManagement
             if (tempChangedMeta.PrepareSaveMeta(out item, out language))
             {
                 ServiceHelper.MediaService.CreateMetaFieldsAsync(item.Meta, item.ID, GlobalValues.CurrentUser.UserName, language, GlobalValues.CurrentUser.UserId);
+                Refresh();
             }
-            Refresh();
         }
 
         private void SetMasterColor()
@@ -466,7 +466,7 @@ namespace Sitecore.PriveVo.MediaManagement
                     return;
                 }
 
-                if (ptwMainTree.SelectedNodeFolder != null && ptwMainTree.SelectedNode.ChildNodes.Count != 0)
+                if (ptwMainTree.SelectedNodeFolder != null && ptwMainTree.SelectedNodeFolder.ChildNodes.Count != 0)
                 {
                     searchId = ptwMainTree.SelectedNodeFolder.ID;
                 }
@@ -844,7 +844,7 @@ namespace Sitecore.PriveVo.MediaManagement
 
         private void PlvItemsSaveItemMeta(object item, string language)
         {
-            ServiceHelper.MediaService.CreateMetaFieldsAsync(((PrintTreeNode)item).Meta, ((PrintTreeNode)item).ID, GlobalValues.CurrentUser.UserName, GlobalVariables.ContentLanguage, GlobalValues.CurrentUser.UserId);
+            ServiceHelper.MediaService.CreateMetaFieldsAsync(((PrintTreeNode)item).Meta, ((PrintTreeNode)item).ID, GlobalValues.CurrentUser.UserName, language, GlobalValues.CurrentUser.UserId);
             Refresh(plvItems);
         }
 
