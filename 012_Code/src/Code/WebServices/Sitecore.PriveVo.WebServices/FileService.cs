@@ -34,7 +34,7 @@ namespace Sitecore.PriveVo.WebServices
       try
       {
         var filesStoreFolder = GetFileStoreFolder(userID, sessionID);
-        filePath = Path.Combine(filesStoreFolder, fileName);
+        filePath = Path.Combine(filesStoreFolder, Path.GetFileName(fileName));
 
         var tempFilePath = filePath + "_temp";
         using (var fileStream = File.Open(tempFilePath, firstChunk && File.Exists(tempFilePath) ? FileMode.Create : FileMode.Append))
@@ -81,6 +81,11 @@ namespace Sitecore.PriveVo.WebServices
     private static string GetFileStoreFolder(string userID, string sessionID)
     {
       var directory = Path.Combine(SilverlightConfigHandler.FileServiceSettings.StorePath, userID.Replace('\\', Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + sessionID + Path.DirectorySeparatorChar);
+      var storeRoot = Path.GetFullPath(SilverlightConfigHandler.FileServiceSettings.StorePath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+      if (!Path.GetFullPath(directory).StartsWith(storeRoot, StringComparison.OrdinalIgnoreCase))
+      {
+        throw new UnauthorizedAccessException("The store folder is outside the store path.");
+      }
       try
       {
         var user = new DirectoryInfo(directory);
