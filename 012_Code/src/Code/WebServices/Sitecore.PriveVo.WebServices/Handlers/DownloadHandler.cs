@@ -71,8 +71,9 @@ namespace Sitecore.PriveVo.WebServices.Handlers
 
         if (!string.IsNullOrEmpty(link) && !ID.IsID(link))
         {
-          var fullyQualifiedFile = Path.Combine(SilverlightConfigHandler.FileServiceSettings.StorePath, link);
-          if (File.Exists(fullyQualifiedFile))
+          var storeRoot = Path.GetFullPath(SilverlightConfigHandler.FileServiceSettings.StorePath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+          var fullyQualifiedFile = Path.GetFullPath(Path.Combine(storeRoot, link));
+          if (fullyQualifiedFile.StartsWith(storeRoot, StringComparison.OrdinalIgnoreCase) && File.Exists(fullyQualifiedFile))
           {
             fileData = File.ReadAllBytes(fullyQualifiedFile);
           }
