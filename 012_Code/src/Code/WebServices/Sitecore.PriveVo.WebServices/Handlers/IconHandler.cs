@@ -166,7 +166,8 @@ namespace Sitecore.PriveVo.WebServices.Handlers
           {
             // get image from external folder
             var wc = new WebClient();
-            bytes = wc.DownloadData(new Uri(url));
+            var uri = new Uri(url);
+            bytes = uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps ? wc.DownloadData(uri) : (showBlankImage ? null : GetEmptyIcon());
           }
           catch
           {
