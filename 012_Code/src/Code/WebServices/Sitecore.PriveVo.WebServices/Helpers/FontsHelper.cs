@@ -48,7 +48,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
             internalFontName = fontNode.Attributes["InternalFontName"].Value;
             try
             {
-              using (var f = new FileStream(file.FullName, FileMode.Open))
+              using (var f = new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read))
               {
                 fontData = new byte[f.Length];
                 f.Read(fontData, 0, System.Convert.ToInt32(f.Length));
