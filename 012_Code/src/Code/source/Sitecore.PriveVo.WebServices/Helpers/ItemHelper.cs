@@ -142,7 +142,9 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                         if (copyFromItem == null)
                         {
                             LoggingManager.DesktopLogger.LogMessage("AddVersion copyFromItem is null", log4net.spi.Level.ERROR);
-                            return null;
+                            newVersion.Editing.EndEdit();
+                            currentItem.Editing.EndEdit();
+                            return newVersion;
                         }
 
                         TemplateFieldItem[] itemList = currentItem.Template.Fields;
@@ -534,6 +536,10 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                                 }
                             }
                         }
+                    }
+                    else
+                    {
+                        return null;
                     }
                 }
             }
