@@ -94,15 +94,15 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 					{
 						case SearchField.Name:
 							StringBuilder nameFilter = new StringBuilder();
-							nameFilter.AppendFormat("@@name = '%{0}%'", term.Value);
+							nameFilter.AppendFormat("@@name = '%{0}%'", ToQueryValue(term.Value));
 							nameFilter.Append(" or ");
-							nameFilter.AppendFormat("@__Display name = '%{0}%'", term.Value);
+							nameFilter.AppendFormat("@__Display name = '%{0}%'", ToQueryValue(term.Value));
 							SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.IDNumber);
 							if (idTerm != null)
 							{
 								nameFilter.Append(" or ");
 								// Allow for an empty ID Number value to not cause a nasty query error
-								nameFilter.AppendFormat("@ID Number = '%{0}%'", idTerm.Value);								
+								nameFilter.AppendFormat("@ID Number = '%{0}%'", ToQueryValue(idTerm.Value));								
 							}
 							queryBuilder.AppendFormat("({0})", nameFilter);
 							break;
@@ -151,15 +151,15 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 						{
 							case SearchField.Name:
 								StringBuilder nameFilter = new StringBuilder();
-								nameFilter.AppendFormat("@@name = '%{0}%'", term.Value);
+								nameFilter.AppendFormat("@@name = '%{0}%'", ToQueryValue(term.Value));
 								nameFilter.Append(" or ");
-								nameFilter.AppendFormat("@__Display name = '%{0}%'", term.Value);
+								nameFilter.AppendFormat("@__Display name = '%{0}%'", ToQueryValue(term.Value));
 								SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.IDNumber);
 								if (idTerm != null)
 								{
 									nameFilter.Append(" or ");
 									// Allow for an empty ID Number value to not cause a nasty query error
-									nameFilter.AppendFormat("@ID Number = '%{0}%'", idTerm.Value);
+									nameFilter.AppendFormat("@ID Number = '%{0}%'", ToQueryValue(idTerm.Value));
 								}
 								queryBuilder.AppendFormat("({0})", nameFilter);
 
@@ -221,15 +221,15 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 						{
 							case SearchField.Name:
 								StringBuilder nameFilter = new StringBuilder();
-								nameFilter.AppendFormat("@@name = '%{0}%'", term.Value);
+								nameFilter.AppendFormat("@@name = '%{0}%'", ToQueryValue(term.Value));
 								nameFilter.Append(" or ");
-								nameFilter.AppendFormat("@__Display name = '%{0}%'", term.Value);
+								nameFilter.AppendFormat("@__Display name = '%{0}%'", ToQueryValue(term.Value));
 								SearchTerm idTerm = searchTerms.Find(f => f.Field == SearchField.IDNumber);
 								if (idTerm != null)
 								{
 									nameFilter.Append(" or ");
 									// Allow for an empty ID Number value to not cause a nasty query error
-									nameFilter.AppendFormat("@ID Number = '%{0}%'", idTerm.Value);
+									nameFilter.AppendFormat("@ID Number = '%{0}%'", ToQueryValue(idTerm.Value));
 								}
 								queryBuilder.AppendFormat("({0})", nameFilter);
 
@@ -367,6 +367,12 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 				return strbldr.ToString();
 			}
 			return string.Empty;
+		}
+
+		private static string ToQueryValue(object value)
+		{
+			// A quote would end the query's value: let any character match in its place
+			return value == null ? string.Empty : value.ToString().Replace("'", "%");
 		}
 	}
 }
