@@ -149,7 +149,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 				// Test whether there is already a right set on this item
 				StringBuilder currentRules = new StringBuilder();
 				currentRules.Append("Rules: ");
-				AccessRule rule = rules.Find(s => (s.AccessRight.Name == rightName));
+				AccessRule rule = rules.Find(s => (s.AccessRight.Name == rightName && s.Account != null && s.Account.Name == account.Name));
 				if (rule != null)
 				{
 					foreach (AccessRule accessRule in rules)
