@@ -45,7 +45,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 
         public static string SendSoapMessage(string userName, string loginName, string email, string jobXml, string responseType, string serviceType, string serviceMethod, string subject, string body, string relativePath, string absolutePath, string serviceUrl)
         {
-            return SendSoapMessage(userName, loginName, email, jobXml, responseType, serviceType, serviceMethod, subject, body, body, relativePath, absolutePath, string.Empty, serviceUrl);
+            return SendSoapMessage(userName, loginName, email, jobXml, responseType, serviceType, serviceMethod, subject, body, string.Empty, relativePath, absolutePath, string.Empty, serviceUrl);
         }
 
         public static string SendSoapMessage(string userName, string loginName, string email, string jobXml, string responseType, string serviceType, string serviceMethod, string subject, string body, string messageBrands, string relativePath, string absolutePath, string fileName, string serviceUrl)
