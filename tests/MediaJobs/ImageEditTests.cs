@@ -53,6 +53,22 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
         }
 
         [Fact]
+        public void RotatingLeftByHalfATurnTurnsTheImageUpsideDown()
+        {
+            SiteFolder.Run(() => Library.AsEditor(() =>
+            {
+                Library.Provider.Convert(Library.Id(Library.Tests + "Edit/Half Turn"), new Operation[] { new Rotate { Angle = 180, Direction = RotateDirection.Left } }, "editor", "en");
+
+                using (var image = Image(SiteFolder.Item(Library.Tests + "Edit/Half Turn")))
+                {
+                    Assert.Equal(new Size(40, 30), image.Size);
+                    Assert.Equal(Color.Red.ToArgb(), image.GetPixel(35, 25).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), image.GetPixel(5, 5).ToArgb());
+                }
+            }));
+        }
+
+        [Fact]
         public void EachConvertAddsItsEditsToTheHistory()
         {
             SiteFolder.Run(() => Library.AsEditor(() =>

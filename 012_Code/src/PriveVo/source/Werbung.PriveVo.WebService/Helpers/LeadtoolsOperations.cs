@@ -96,7 +96,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
             case ImageOperationType.Rotate:
               var rotate = (Rotate)imageOperation;
 
-              int rotationAngle = (rotate.Direction == RotateDirection.Right) ? (rotate.Angle * 100) : (((rotate.Angle + 180)) * 100);
+              int rotationAngle = (rotate.Direction == RotateDirection.Right) ? (rotate.Angle * 100) : (((360 - rotate.Angle)) * 100);
 
               RotateCommand rotateCommand = new RotateCommand(rotationAngle, RotateCommandFlags.Resize, RasterColor.FromArgb(0xffffff));
               rotateCommand.Run(imageInMemo);
