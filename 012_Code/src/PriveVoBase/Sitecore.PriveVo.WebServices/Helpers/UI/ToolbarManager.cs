@@ -48,7 +48,9 @@ namespace Sitecore.PriveVo.WebServices.Helpers.UI
                     if (menuItem != null)
                     {
                         var langOk = true;
-                        return LoadToolBarChildren(menuItem, lang, ref langOk);
+                        var toolBar = LoadToolBarChildren(menuItem, lang, ref langOk);
+                        success = langOk;
+                        return toolBar;
                     }
                 }
             }
@@ -90,6 +92,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.UI
                     allBars.Command = string.Empty;
                     allBars.ChildItems = new List<PrintToolBarItem>();
                     allBars.ToolTip = "Menu";
+                    success = true;
 
                     foreach (Item child in menuItem.Children)
                     {
