@@ -117,7 +117,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.DesktopProviderUtils
                                     double width = 0;
                                     if (contentLanguageVersionItem.Fields["Width"] != null 
                                         && !string.IsNullOrEmpty(contentLanguageVersionItem.Fields["Width"].Value) 
-                                        && !double.TryParse(contentLanguageVersionItem.Fields["Width"].Value, out width))
+                                        && !double.TryParse(contentLanguageVersionItem.Fields["Width"].Value, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out width))
                                     {
                                         double.TryParse(
                                             contentLanguageVersionItem.Fields["Width"].Value.Replace(",", "."),
@@ -130,7 +130,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.DesktopProviderUtils
                                     double height = 0;
                                     if (contentLanguageVersionItem.Fields["Height"] != null
                                         && !string.IsNullOrEmpty(contentLanguageVersionItem.Fields["Height"].Value) 
-                                        && !double.TryParse(contentLanguageVersionItem.Fields["Height"].Value, out height))
+                                        && !double.TryParse(contentLanguageVersionItem.Fields["Height"].Value, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out height))
                                     {
                                         double.TryParse(contentLanguageVersionItem.Fields["Height"].Value.Replace(",", "."), System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out height);
                                     }
