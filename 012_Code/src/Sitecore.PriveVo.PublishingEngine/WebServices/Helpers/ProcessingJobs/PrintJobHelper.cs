@@ -75,7 +75,10 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 						if (item.Fields["Export Type"].HasValue && !String.IsNullOrEmpty(item.Fields["Export Type"].Value))
 						{
 							var exportItem = database.GetItem(item.Fields["Export Type"].Value);
-							key = exportItem.Name;
+							if (exportItem != null)
+							{
+								key = exportItem.Name;
+							}
 						}
 					}
 
@@ -92,7 +95,8 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 
                 if (item.Fields["PDF Export Setting"] != null && item.Fields["PDF Export Setting"].Value != string.Empty)
 				{
-					process.PdfExportSetting = database.GetItem(item.Fields["PDF Export Setting"].Value).Name;
+					var pdfSettingItem = database.GetItem(item.Fields["PDF Export Setting"].Value);
+					process.PdfExportSetting = pdfSettingItem != null ? pdfSettingItem.Name : "SmallSize";
 				}
 				else
 				{
