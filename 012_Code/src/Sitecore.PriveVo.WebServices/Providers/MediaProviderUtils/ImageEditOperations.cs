@@ -321,7 +321,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
                 if (!string.IsNullOrEmpty(item.Fields["Convert History"].Value))
                 {
                     Sitecore.Data.Items.Item historyItem = sitecoreDataBase.GetItem(item.Fields["Convert History"].Value);
-                    Media myMedia = MediaManager.GetMedia((MediaItem)historyItem);
+                    Media myMedia = historyItem != null ? MediaManager.GetMedia((MediaItem)historyItem) : null;
                     if (myMedia != null)
                     {
                         using (Stream xmlStream = myMedia.GetStream().Stream)
@@ -344,6 +344,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
                                 using (MemoryStream memoryStream = new MemoryStream())
                                 {
                                     doc.Save(memoryStream);
+                                    memoryStream.Position = 0;
                                     try
                                     {
                                         using (new SecurityDisabler())
@@ -373,6 +374,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
                     using (MemoryStream memoryStream = new MemoryStream())
                     {
                         doc.Save(memoryStream);
+                        memoryStream.Position = 0;
                         string dbPath = item.Fields["Convert History"].Source;
                         Sitecore.Data.Items.Item parenItem = sitecoreDataBase.GetItem(dbPath);
                         item.Editing.BeginEdit();
