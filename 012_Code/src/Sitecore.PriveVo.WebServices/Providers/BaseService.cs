@@ -22,11 +22,11 @@ namespace Sitecore.PriveVo.WebServices.Providers
 
         private static void LoadProvider(string providerName)
         {
-            if (provider == null)
+            if (provider == null || provider.Name != providerName)
             {
                 lock (syncLock)
                 {
-                    if (provider == null)
+                    if (provider == null || provider.Name != providerName)
                     {
                         var settings = new System.Configuration.ProviderSettings(providerName, providerName);
                         provider = (T)ProvidersHelper.InstantiateProvider(settings, typeof(T));

@@ -35,7 +35,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
 
         private static DesktopServiceProvider CreateInstance(string providerName)
         {
-            if (provider == null)
+            if (provider == null || provider.Name != providerName)
             {
                 var manager = new DesktopServiceManager(providerName);
                 provider = manager.Provider;

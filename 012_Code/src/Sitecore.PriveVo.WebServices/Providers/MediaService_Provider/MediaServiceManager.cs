@@ -39,7 +39,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
 
         private static MediaServiceProvider CreateInstance(string providerName)
         {
-            if (provider == null)
+            if (provider == null || provider.Name != providerName)
             {
                 var manager = new MediaServiceManager(providerName);
                 provider = manager.Provider;

@@ -37,7 +37,7 @@ namespace Sitecore.PriveVo.WebServices.Providers
 
         private static PrintServiceProvider CreateInstance(string providerName)
         {
-            if (provider == null)
+            if (provider == null || provider.Name != providerName)
             {
                 var manager = new PrintServiceManager(providerName);
                 provider = manager.Provider;
