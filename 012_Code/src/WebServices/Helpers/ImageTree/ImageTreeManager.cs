@@ -303,7 +303,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ImageTree
           }
 
           List<ID> parents = new List<ID>();
-          if (nodeToExpand != null)
+          if (nodeToExpand != null && startItem != null)
           {
             ItemHelper.GetParents(nodeToExpand, parents, startItem.ID);
           }
