@@ -227,25 +227,34 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
         public static PrintWebEditorPage GetPage(string pageId, string userName, string lang, bool fullContent, bool fullTraverse)
         {
             Language language = LanguageHelper.GetLanguage(lang, false);
-            var pageItem = SitecoreBase.GetItem(pageId, language);
             User user = UserHelper.CreateTemporaryUser(userName, WebConfigHandler.CommonSettings.Domain);
 
-            if (pageItem == null || pageItem.TemplateName != "P_Page")
+            if (user == null)
             {
                 return null;
             }
 
-            PrintWebEditorPage printWebEditorPage = new PrintWebEditorPage();
-            SecurityHelper.SecurityAssignments(printWebEditorPage, pageItem, user);
-            printWebEditorPage.ID = pageItem.ID.Guid;
-            printWebEditorPage.Name = pageItem.Name;
-            printWebEditorPage.DisplayName = pageItem.Fields[FieldIDs.DisplayName].Value;
-            printWebEditorPage.Language = lang;
-            printWebEditorPage.IconPath = ItemHelper.GetIconPath(pageItem);
-            LoadPageAttributes(printWebEditorPage, pageItem);
-            EditorHelper.TreeReader(printWebEditorPage.Items, pageItem, user, new List<ID>(), fullContent, fullTraverse, language, PrintWebEditorItemState.Changed, new Dictionary<Guid, Guid>());
+            using (new UserSwitcher(user))
+            {
+                var pageItem = SitecoreBase.GetItem(pageId, language);
 
-            return printWebEditorPage;
+                if (pageItem == null || pageItem.TemplateName != "P_Page")
+                {
+                    return null;
+                }
+
+                PrintWebEditorPage printWebEditorPage = new PrintWebEditorPage();
+                SecurityHelper.SecurityAssignments(printWebEditorPage, pageItem, user);
+                printWebEditorPage.ID = pageItem.ID.Guid;
+                printWebEditorPage.Name = pageItem.Name;
+                printWebEditorPage.DisplayName = pageItem.Fields[FieldIDs.DisplayName].Value;
+                printWebEditorPage.Language = lang;
+                printWebEditorPage.IconPath = ItemHelper.GetIconPath(pageItem);
+                LoadPageAttributes(printWebEditorPage, pageItem);
+                EditorHelper.TreeReader(printWebEditorPage.Items, pageItem, user, new List<ID>(), fullContent, fullTraverse, language, PrintWebEditorItemState.Changed, new Dictionary<Guid, Guid>());
+
+                return printWebEditorPage;
+            }
         }
 
         [CLSCompliant(false)]
