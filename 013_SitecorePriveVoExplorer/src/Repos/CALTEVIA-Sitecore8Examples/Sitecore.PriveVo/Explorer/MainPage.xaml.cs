@@ -323,9 +323,8 @@ namespace Sitecore.PriveVo.Explorer
             {
                 ServiceHelper.PrintService.SaveMetaFieldsAsync(node.Meta, node.ID, GlobalValues.CurrentUser.UserName, version,
                       GlobalValues.CurrentUser.UserId);
+                Refresh();
             }
-
-            Refresh();
         }
 
         private void InitTreeView()
@@ -674,7 +673,7 @@ namespace Sitecore.PriveVo.Explorer
         private void PlvItemsSaveItemMeta(object item, string language)
         {
             ServiceHelper.PrintService.SaveMetaFieldsAsync(((PrintTreeNode)item).Meta, ((PrintTreeNode)item).ID,
-              GlobalValues.CurrentUser.UserName, Silverlight.Controls.Common.GlobalVariables.ContentLanguage, GlobalValues.CurrentUser.UserId);
+              GlobalValues.CurrentUser.UserName, language, GlobalValues.CurrentUser.UserId);
             Refresh();
         }
 
@@ -829,6 +828,10 @@ namespace Sitecore.PriveVo.Explorer
         private void DeleteItem()
         {
             var node = GetSelectedNode();
+            if (node == null)
+            {
+                return;
+            }
 
             if (!node.AllowDelete)
             {
