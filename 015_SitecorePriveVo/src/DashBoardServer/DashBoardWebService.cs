@@ -107,11 +107,6 @@ namespace Sitecore.PriveVo.DashBoardServer
                     return string.Format("Message with JobID {0} not found in MessageQueue {1}", jobID, @"SendJobs");                    
                 }
 
-                if (this.RecieveMessageByID("SendJobs", message.Id) == null)
-                {
-                    return string.Format("The message dissapeared probably by another service");
-                }
-
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.LoadXml((string)message.Body);
@@ -122,6 +117,12 @@ namespace Sitecore.PriveVo.DashBoardServer
                 }
 
                 message.Body = xmlDoc.OuterXml;
+
+                if (this.RecieveMessageByID("SendJobs", message.Id) == null)
+                {
+                    return string.Format("The message dissapeared probably by another service");
+                }
+
                 this.SendMessage("Results", message);
 
                 return "Success";
@@ -167,6 +168,7 @@ namespace Sitecore.PriveVo.DashBoardServer
             catch (Exception e)
             {
                 LoggingManager.DashBoardWebServiceLogger.LogMessage("SendMessage: ", e);
+                throw;
             }
         }
 
