@@ -10,7 +10,8 @@ namespace System.Messaging
 
     public enum MessageQueueAccessRights
     {
-        FullControl
+        FullControl,
+        GenericWrite
     }
 
     public enum AccessControlEntryType

@@ -19,7 +19,7 @@ namespace Sitecore.PriveVo.DashBoardServer
         {
           MessageQueue queue = MessageQueue.Create(path, transactional);
           queue.SetPermissions("Administrator", MessageQueueAccessRights.FullControl, AccessControlEntryType.Allow);
-          queue.SetPermissions("Everyone", MessageQueueAccessRights.FullControl, AccessControlEntryType.Allow);
+          queue.SetPermissions("Everyone", MessageQueueAccessRights.GenericWrite, AccessControlEntryType.Allow);
         }
       }
       catch (Exception ex)
