@@ -152,6 +152,21 @@ namespace Sitecore.PriveVo.Tests.DashBoard
         }
 
         [Fact]
+        public void ResultHandlerCountsTheNewResultOfAGroupThatHoldsEarlierJobs()
+        {
+            var msmq = new MSMQFunctions();
+            msmq.WriteMessage(QueueNames.Scheduled, 0, Group(string.Empty, string.Empty, 2, 0, 1, Job("Upload_1", Result("Failed"))).Replace("<Groupname>Upload</Groupname>", "<Groupname>Upload_1</Groupname>"));
+            msmq.WriteMessage(QueueNames.Results, 0, Job("Upload_1", Result("Success")));
+
+            var handler = new ResultHandler();
+            RunUntil(handler.StartLogging, handler.StopRunning, () => Queue(QueueNames.Results).Length == 0);
+
+            var group = Xml(Assert.Single(Queue(QueueNames.Scheduled)));
+            Assert.Equal("1", group.SelectSingleNode("//General/SucceededMsgs").InnerText);
+            Assert.Equal("1", group.SelectSingleNode("//General/FailedMsgs").InnerText);
+        }
+
+        [Fact]
         public void TaskLoggerMailsLogsCountsAndKeepsACompleteFailedGroup()
         {
             var statistics = Path.Combine(LogFolder, "Statistics.Xml");

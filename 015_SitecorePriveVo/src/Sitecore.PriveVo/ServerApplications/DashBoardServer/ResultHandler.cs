@@ -124,7 +124,7 @@ namespace Sitecore.PriveVo.DashBoardServer
           }
 
           bool isDbPublishSucceeded = false;
-          XmlNode statusNode = jobNode.SelectSingleNode("//Result/DBPublishResult/Message");
+          XmlNode statusNode = jobNode.SelectSingleNode(".//Result/DBPublishResult/Message");
           if (statusNode != null)
           {
               isDbPublishSucceeded = string.Compare(statusNode.InnerText, @"success", true) == 0;
