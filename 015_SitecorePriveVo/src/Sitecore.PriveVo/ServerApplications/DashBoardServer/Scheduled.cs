@@ -49,18 +49,30 @@ namespace Sitecore.PriveVo.DashBoardServer
 
         foreach (Message mes in allMessages)
         {
-          XmlDocument scheduleXml = new XmlDocument();
-          scheduleXml.LoadXml((string)mes.Body);
-          XmlNode startNode = scheduleXml.SelectSingleNode("//Schedule/Start");
+          try
+          {
+            XmlDocument scheduleXml = new XmlDocument();
+            scheduleXml.LoadXml((string)mes.Body);
+            XmlNode startNode = scheduleXml.SelectSingleNode("//Schedule/Start");
             
-          DateTime startTime = DateTime.Now.ToUniversalTime();
-          Converter converter = new Converter();
-          if ( startNode != null ) startTime = converter.ConvertToUniversalTime(startNode.InnerText);
+            DateTime startTime = DateTime.Now.ToUniversalTime();
+            Converter converter = new Converter();
+            if ( startNode != null ) startTime = converter.ConvertToUniversalTime(startNode.InnerText);
             
-          if (startTime.CompareTo(DateTime.Now.ToUniversalTime()) > 0) continue;
+            if (startTime.CompareTo(DateTime.Now.ToUniversalTime()) > 0) continue;
 
-          SetNextRuntime(mes);
-          ScheduleGroup(mes);
+            SetNextRuntime(mes);
+            ScheduleGroup(mes);
+          }
+          catch (Exception ex)
+          {
+            EventLog log = new EventLog();
+            log.Log = "Application";
+            log.Source = "HandleMessage";
+            log.WriteEntry(ex.StackTrace);
+            log.WriteEntry(ex.Message);
+            log.Close();
+          }
         }
       }
       catch (Exception ex)
@@ -84,7 +96,9 @@ namespace Sitecore.PriveVo.DashBoardServer
         groupNameNode.InnerText += "_" + DateTime.Now.ToUniversalTime();
         XmlNodeList jobsNode = groupXml.SelectNodes("//Jobs/Job");
         int counter = 0;
-        foreach (XmlNode jobNode in jobsNode)
+        XmlNode[] jobNodes = new XmlNode[jobsNode.Count];
+        for (int i = 0; i < jobNodes.Length; i++) jobNodes[i] = jobsNode[i];
+        foreach (XmlNode jobNode in jobNodes)
         {
           ScheduleJob(jobNode, groupNameNode.InnerText);
 
