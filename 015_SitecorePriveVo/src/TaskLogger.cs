@@ -178,7 +178,7 @@ namespace Sitecore.PriveVo.DashBoardServer
                 var jobNodes = emailnode.SelectNodes( "//Jobs/Job" );
                 foreach ( XmlNode jobNode in jobNodes )
                 {
-                    var publishResultNode = jobNode.SelectSingleNode( "//Result/DBPublishResult/PluginInfo/OutputFile" );
+                    var publishResultNode = jobNode.SelectSingleNode( ".//Result/DBPublishResult/PluginInfo/OutputFile" );
                     if ( publishResultNode == null )
                     {
                         continue;
@@ -481,7 +481,7 @@ namespace Sitecore.PriveVo.DashBoardServer
         {
             try
             {
-                var servicenameNode = jobNode.SelectSingleNode( "//ServiceInfo/Name" ).InnerText;
+                var servicenameNode = jobNode.SelectSingleNode( "ServiceInfo/Name" ).InnerText;
                 var serviceName = servicenameNode;
                 var statisticsNode = xmlDoc.SelectSingleNode( "//Statistics" );
 
@@ -616,15 +616,15 @@ namespace Sitecore.PriveVo.DashBoardServer
 
                 var succeeded = false;
                 WriteCatchToFile( "imageProcessingService: ? " + imageProcessingService.ToString(), null );
-                var messageNode = jobNode.SelectSingleNode( "//Result/DBPublishResult/Message" );
+                var messageNode = jobNode.SelectSingleNode( ".//Result/DBPublishResult/Message" );
                 if ( messageNode != null )
                 {
                     succeeded = String.Compare( messageNode.InnerText, "success", true ) == 0;
                 }
 
                 WriteCatchToFile( "succeeded: ? " + succeeded.ToString(), null );
-                var startDTNode = jobNode.SelectSingleNode( "//Result/DBPublishResult/PluginInfo/PluginStart" );
-                var endDTNode = jobNode.SelectSingleNode( "//Result/DBPublishResult/PluginInfo/PluginEnd" );
+                var startDTNode = jobNode.SelectSingleNode( ".//Result/DBPublishResult/PluginInfo/PluginStart" );
+                var endDTNode = jobNode.SelectSingleNode( ".//Result/DBPublishResult/PluginInfo/PluginEnd" );
                 var processTime = TimeSpan.Zero;
 
                 if ( startDTNode != null && endDTNode != null )
@@ -821,7 +821,7 @@ namespace Sitecore.PriveVo.DashBoardServer
 
                 var succeeded = false;
 
-                var messageNode = jobNode.SelectSingleNode( "//Result/DBPublishResult/Message" );
+                var messageNode = jobNode.SelectSingleNode( ".//Result/DBPublishResult/Message" );
                 if ( messageNode != null )
                 {
                     succeeded = String.Compare( messageNode.InnerText, "success", true ) == 0;

@@ -194,6 +194,32 @@ namespace Sitecore.PriveVo.Tests.DashBoard
             Assert.Single(Queue(QueueNames.FailedJobs));
         }
 
+        [Fact]
+        public void TaskLoggerTakesEachJobsOwnLinksServiceAndResult()
+        {
+            var statistics = Path.Combine(LogFolder, "Statistics.Xml");
+            File.Delete(statistics);
+            var failed = Job("Upload_1", Result("Failed")).Replace("<Name />", "<Name>Worker1</Name>");
+            var succeeded = Job("Upload_1", Result("Success")).Replace("<Name />", "<Name>Worker2</Name>").Replace("photo.jpg", "logo.png");
+            new MSMQFunctions().WriteMessage(QueueNames.Scheduled, 0, Group(string.Empty, string.Empty, 2, 1, 1, failed, succeeded).Replace("<Groupname>Upload</Groupname>", "<Groupname>Upload_1</Groupname>"));
+
+            string mail;
+            using (var smtp = new SmtpSink(2526))
+            {
+                var logger = new TaskLogger();
+                RunUntil(logger.StartLogging, logger.StopRunning, () => Queue(QueueNames.Scheduled).Length == 0);
+                mail = Assert.Single(smtp.Mails);
+            }
+
+            Assert.Contains("http://127.0.0.1/media/photo.jpg", mail);
+            Assert.Contains("http://127.0.0.1/media/logo.png", mail);
+            var counts = new XmlDocument();
+            counts.Load(statistics);
+            Assert.Equal("1", counts.SelectSingleNode("/Statistics/Plug-Ins/Plug-In[@Method='ProcessImages']/NrSucceeded").InnerText);
+            Assert.Equal("1", counts.SelectSingleNode("/Statistics/Services/Service[@Name='Worker2']/JobCount").InnerText);
+            Assert.Equal("1", counts.SelectSingleNode("/Statistics/Queues/Queue[@Name='ImageProcessingService']/NrSucceeded").InnerText);
+        }
+
         private static string Group(string start, string interval, int total, int succeeded, int failed, params string[] jobs)
         {
             return "<Group><General><Groupname>Upload</Groupname><TotalMsgs>" + total + "</TotalMsgs><SucceededMsgs>" + succeeded + "</SucceededMsgs><FailedMsgs>" + failed + "</FailedMsgs></General>"
