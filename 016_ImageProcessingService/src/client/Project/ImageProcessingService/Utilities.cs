@@ -63,7 +63,7 @@ namespace Sitecore.PriveVo.ImageProcessing
             Thread.Sleep(Properties.Settings.Default.PingInterval);
             if (activeThreads < Properties.Settings.Default.ActiveThreads)
             {
-              activeThreads++;
+              Interlocked.Increment(ref activeThreads);
               ThreadPool.QueueUserWorkItem(PingDashboardService);
             }
           }
@@ -172,7 +172,7 @@ namespace Sitecore.PriveVo.ImageProcessing
         }
       }
 
-      activeThreads--;
+      Interlocked.Decrement(ref activeThreads);
     }
 
     private static string GetFolder(string folderPath, bool createIfNotExist)
@@ -250,14 +250,17 @@ namespace Sitecore.PriveVo.ImageProcessing
     private MediaServiceClient CreateService(string url)
     {
       MediaServiceClient service;
-      if (serviceInstances.ContainsKey(url.ToLower()))
+      lock (serviceInstances)
       {
-        service = serviceInstances[url.ToLower()];
-      }
-      else
-      {
-        service = InitService(url);
-        serviceInstances.Add(url.ToLower(), service);
+        if (serviceInstances.ContainsKey(url.ToLower()))
+        {
+          service = serviceInstances[url.ToLower()];
+        }
+        else
+        {
+          service = InitService(url);
+          serviceInstances.Add(url.ToLower(), service);
+        }
       }
 
       return service;
