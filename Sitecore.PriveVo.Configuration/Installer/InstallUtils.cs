@@ -77,12 +77,18 @@ namespace Sitecore.PriveVo.Configuration.Installer
         return;
       }
 
-      var siteFolder = FileUtil.MapPath("/");
+      var siteFolder = Path.GetFullPath(FileUtil.MapPath("/")).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
       using (var zip = ZipFile.OpenRead(packagePath))
       {
         foreach (var entry in zip.Entries)
         {
-          var target = Path.Combine(siteFolder, entry.FullName);
+          var target = Path.GetFullPath(Path.Combine(siteFolder, entry.FullName));
+          if (!target.StartsWith(siteFolder, StringComparison.OrdinalIgnoreCase))
+          {
+            Log.Warn("Package entry outside the site folder skipped: " + entry.FullName, typeof(InstallUtils));
+            continue;
+          }
+
           if (entry.FullName.EndsWith("/"))
           {
             Directory.CreateDirectory(target);

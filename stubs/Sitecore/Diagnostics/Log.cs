@@ -13,6 +13,11 @@ namespace Sitecore.Diagnostics
       Logger.Info(message);
     }
 
+    public static void Warn(string message, object owner)
+    {
+      Logger.Warn(message);
+    }
+
     public static void Error(string message, object owner)
     {
       Logger.Error(message);
