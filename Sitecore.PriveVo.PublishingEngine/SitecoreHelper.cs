@@ -125,7 +125,9 @@ namespace Sitecore.PriveVo.PublishingEngine
       var type = field.Type.ToLowerInvariant();
       if (type == "droplink" || type == "droplist")
       {
-        var messageItem = string.IsNullOrEmpty(field.Value) ? null : FromLanguage(version.Database.GetItem(field.Value, language), language);
+        var source = type == "droplist" && !string.IsNullOrEmpty(field.Source) ? version.Database.GetItem(field.Source, language) : null;
+        var target = type == "droplist" ? (source != null ? source.Children[field.Value] : null) : version.Database.GetItem(field.Value, language);
+        var messageItem = string.IsNullOrEmpty(field.Value) ? null : FromLanguage(target, language);
         return messageItem != null ? messageItem["Message"] : string.Empty;
       }
 

@@ -267,6 +267,11 @@ namespace Sitecore.Data.Items
       get { return items[index]; }
     }
 
+    public Item this[string itemName]
+    {
+      get { return items.FirstOrDefault(i => string.Equals(i.Name, itemName, StringComparison.OrdinalIgnoreCase)); }
+    }
+
     public IEnumerator<Item> GetEnumerator()
     {
       return items.GetEnumerator();
