@@ -211,14 +211,14 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
 
             bool isItemDisplayed = Core.SelectedStructureItem == null || Core.SelectedStructureItem.ID != ((PrintWebEditorItem)selectedItem.Tag).ID;
 
-            Core.SelectedStructureItem = (PrintWebEditorItem)((TreeViewItem)selectedItem).Tag;
+            Core.SelectedStructureItem = (PrintWebEditorItem)selectedItem.Tag;
 
             // This prevents an infanite loop between when the structure toolbox and content item toobox are refreshed
             if (!coreItemChanged)
             {
                 if (isItemDisplayed)
                 {
-                    if (((PrintWebEditorItem)((TreeViewItem)selectedItem).Tag).Type == PrintWebEditorItemType.Snippet)
+                    if (((PrintWebEditorItem)selectedItem.Tag).Type == PrintWebEditorItemType.Snippet)
                     {
                         Core.SelectedItemChanged -= CoreSelectedItemChanged;
                         Core.SelectItems(Core.SelectedStructureItem.Items.Select(o => o.ID).ToList());
@@ -226,7 +226,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
                     }
                     else
                     {
-                        Core.SelectItem(((PrintWebEditorItem)((TreeViewItem)selectedItem).Tag));
+                        Core.SelectItem(((PrintWebEditorItem)selectedItem.Tag));
                     }
                 }
             }
@@ -236,7 +236,7 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
 
         private void SetToolBarEnabled(TreeViewItem selectedItem)
         {
-            PrintWebEditorItem item = (PrintWebEditorItem)((TreeViewItem)selectedItem).Tag;
+            PrintWebEditorItem item = (PrintWebEditorItem)selectedItem.Tag;
             PrintWebEditorItemType type = item.Type;
 
             switch (type)
@@ -358,9 +358,9 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
 
                 if (sourceItem != null && targetItem != null)
                 {
-                    Core.SelectedStructureItem = ((TreeViewItem)targetItem).Tag as PrintWebEditorItem;
+                    Core.SelectedStructureItem = targetItem.Tag as PrintWebEditorItem;
 
-                    Core.ChangeDataItem(((TreeViewItem)sourceItem).Tag as PrintTreeNode);
+                    Core.ChangeDataItem(sourceItem.Tag as PrintTreeNode);
                 }
             }
         }

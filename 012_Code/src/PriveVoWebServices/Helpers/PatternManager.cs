@@ -170,10 +170,10 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 
 				imageItem.ItemReference = bufferImageItem.ID.Guid;
 				Media media = MediaManager.GetMedia((MediaItem)bufferImageItem);
-                FileInfo fileInfo = new FileInfo(Path.Combine(WebConfigHandler.PriveVoEngineSettings.PublishingCachePath, ((ID)bufferImageItem.ID).ToString().Replace("{", string.Empty).Replace("}", string.Empty) + "." + (string)((Item)bufferImageItem)["Extension"]));   
+                FileInfo fileInfo = new FileInfo(Path.Combine(WebConfigHandler.PriveVoEngineSettings.PublishingCachePath, bufferImageItem.ID.ToString().Replace("{", string.Empty).Replace("}", string.Empty) + "." + bufferImageItem["Extension"]));   
                 if (fileInfo.Exists)
 				{
-					if (fileInfo.CreationTime < ((DateField)((Item)bufferImageItem).Fields[FieldIDs.Updated]).DateTime)
+					if (fileInfo.CreationTime < ((DateField)bufferImageItem.Fields[FieldIDs.Updated]).DateTime)
 					{
 						SaveMediaToFile(media, fileInfo.FullName);
 					}
@@ -185,18 +185,18 @@ namespace Sitecore.PriveVo.WebServices.Helpers
 
 				imageItem.MediaReference = bufferImageItem.ID.Guid;
 				imageItem.MediaReferenceUpdatedDate = bufferImageItem.GetLastUpdatedTime();
-				if (((Item)bufferImageItem).Fields["Original Height"] != null && !string.IsNullOrEmpty(((Item)bufferImageItem).Fields["Original Height"].Value))
+				if (bufferImageItem.Fields["Original Height"] != null && !string.IsNullOrEmpty(bufferImageItem.Fields["Original Height"].Value))
 				{
-					imageItem.OriginalHeight = int.Parse(((Item)bufferImageItem).Fields["Original Height"].Value);
+					imageItem.OriginalHeight = int.Parse(bufferImageItem.Fields["Original Height"].Value);
 				}
 				else
 				{
 					imageItem.OriginalHeight = bufferImageItem.GetImageDimension("Height");
 				}
 
-				if (((Item)bufferImageItem).Fields["Original Width"] != null && !string.IsNullOrEmpty(((Item)bufferImageItem).Fields["Original Width"].Value))
+				if (bufferImageItem.Fields["Original Width"] != null && !string.IsNullOrEmpty(bufferImageItem.Fields["Original Width"].Value))
 				{
-					imageItem.OriginalWidth = int.Parse(((Item)bufferImageItem).Fields["Original Width"].Value);
+					imageItem.OriginalWidth = int.Parse(bufferImageItem.Fields["Original Width"].Value);
 				}
 				else
 				{

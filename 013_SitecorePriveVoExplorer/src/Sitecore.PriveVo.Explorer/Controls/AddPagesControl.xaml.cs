@@ -177,7 +177,7 @@ namespace Sitecore.PriveVo.Explorer.Controls
                     case 0:
                         break;
                     case 1:
-                        afterItem = ((PrintTreeNode)this.selectedElement.ChildNodes[this.selectedElement.ChildNodes.Count - 1]).ID;
+                        afterItem = this.selectedElement.ChildNodes[this.selectedElement.ChildNodes.Count - 1].ID;
                         break;
                     case 2:
                         if (this.cbSiblings.SelectedIndex > 0)

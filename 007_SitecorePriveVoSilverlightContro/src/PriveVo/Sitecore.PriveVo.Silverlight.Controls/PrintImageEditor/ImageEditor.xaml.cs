@@ -349,7 +349,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.PrintImageEditor
             {
               if (e.Delta < 0)
               {
-                this.EngageScrollZoom(-(sbyte)1);
+                this.EngageScrollZoom(-1);
               }
               else if (e.Delta > 0)
               {

@@ -65,12 +65,12 @@ namespace Sitecore.PriveVo.Silverlight.Controls
             switch (this.itemOperationType)
             {
                 case ItemOperationType.Rename:
-                    this.itemDisplayName = (this.selectedElement as BasePrintItem).DisplayName;
+                    this.itemDisplayName = this.selectedElement.DisplayName;
                     break;
                 case ItemOperationType.Duplicate:
-                    if (!string.IsNullOrEmpty((selectedElement as BasePrintItem).DisplayName))
+                    if (!string.IsNullOrEmpty(selectedElement.DisplayName))
                     {
-                        this.itemDisplayName = "Copy_" + (this.selectedElement as BasePrintItem).DisplayName;
+                        this.itemDisplayName = "Copy_" + this.selectedElement.DisplayName;
                     }
                     break;
             }
@@ -186,10 +186,10 @@ namespace Sitecore.PriveVo.Silverlight.Controls
                 switch (itemOperationType)
                 {
                     case ItemOperationType.Rename:
-                        this.itemName = (selectedElement as BasePrintItem).Name;
+                        this.itemName = selectedElement.Name;
                         break;
                     case ItemOperationType.Duplicate:
-                        this.itemName = "Copy_" + (selectedElement as BasePrintItem).Name;
+                        this.itemName = "Copy_" + selectedElement.Name;
                         break;
                 }
 

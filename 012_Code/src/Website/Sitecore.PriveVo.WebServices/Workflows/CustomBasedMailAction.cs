@@ -25,7 +25,7 @@ namespace Sitecore.PriveVo.WebServices.Workflows
             try
             {
                 CreateContext(args);
-                var processorItem = ((CustomItemBase)args.ProcessorItem).InnerItem;
+                var processorItem = args.ProcessorItem.InnerItem;
 
                 var language = LanguageManager.GetLanguage(Sitecore.Context.User.Profile.ContentLanguage.Trim()) ??
                                LanguageManager.DefaultLanguage;

@@ -41,7 +41,7 @@ namespace Sitecore.PriveVo.Center
         /// </summary>
         public static void Reload()
         {
-            ((ScriptObject)HtmlPage.Window).Invoke("reload");
+            HtmlPage.Window.Invoke("reload");
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Sitecore.PriveVo.Center
                 if (!hasLoggedOut)
                 {
                     hasLoggedOut = true;
-                    ((ScriptObject)HtmlPage.Window).Invoke("logout");
+                    HtmlPage.Window.Invoke("logout");
                 }
             }
             catch (Exception)

@@ -379,7 +379,7 @@ namespace Sitecore.PriveVo.Editor.Controls
 
       this.MouseLeftButtonUp += WebEditorTreeViewMouseLeftButtonUp;
       this.ContextMenu = new ContextMenuControl();
-      ((FrameworkElement) ContextMenu.MenuItems).SizeChanged += ContextMenuListBoxItemsSizeChanged;
+      ContextMenu.MenuItems.SizeChanged += ContextMenuListBoxItemsSizeChanged;
       this.MouseRightButtonUp += WebEditorTreeViewMouseRightButtonUp;
       this.MouseRightButtonDown += WebEditorTreeViewMouseRightButtonDown;
     }
@@ -475,7 +475,7 @@ namespace Sitecore.PriveVo.Editor.Controls
       this.ContextMenu.Menu.HorizontalOffset = p.X;
 
       // If the menu would go off the screen, move it up
-      double verticalOffset = p.Y + ((FrameworkElement)ContextMenu.MenuItems).ActualHeight - Application.Current.RootVisual.RenderSize.Height;
+      double verticalOffset = p.Y + ContextMenu.MenuItems.ActualHeight - Application.Current.RootVisual.RenderSize.Height;
 
       if (verticalOffset > 0)
       {

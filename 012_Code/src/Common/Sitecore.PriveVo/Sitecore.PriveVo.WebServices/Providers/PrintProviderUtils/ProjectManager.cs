@@ -711,7 +711,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.PrintProviderUtils
       {
         foreach (KeyValuePair<User, List<Item>> userItem in usersItems)
         {
-          if (((User)userItem.Key).Domain.ToString().ToLower() != WebConfigHandler.CommonSettings.Domain)
+          if (userItem.Key.Domain.ToString().ToLower() != WebConfigHandler.CommonSettings.Domain)
           {
             continue;
           }

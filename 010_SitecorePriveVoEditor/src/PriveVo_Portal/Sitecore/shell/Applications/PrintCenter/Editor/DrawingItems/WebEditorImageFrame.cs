@@ -247,7 +247,7 @@ namespace Sitecore.PriveVo.Editor.DrawingItems
             var mediaFrame = (PrintWebEditorImageFrame)item;
 			if (mediaFrame.Images.Count > 0)
 			{
-				((WebEditorItem)((WebEditorItem)this.HostedItems[0])).Update(mediaFrame.Images[0]);
+				((WebEditorItem)this.HostedItems[0]).Update(mediaFrame.Images[0]);
 			}
 		}
 
