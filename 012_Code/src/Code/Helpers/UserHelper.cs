@@ -83,8 +83,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
                     loggedInArgs.Persist = persistent;
                     loggedInArgs.Username = result.Name;
                     loggedInArgs.StartUrl = startUrl;
-                    LoggedInArgs args2 = loggedInArgs;
-                    Pipeline.Start("loggedin", args2);
+                    Pipeline.Start("loggedin", loggedInArgs);
 
                     //successfull user login
                     return printUser;

@@ -309,10 +309,9 @@ namespace Sitecore.PriveVo.WebServices.Workflows
               {
                 #region Workflow
 
-                var work = new PrintWorkflow();
-                work.ID = wc.WorkflowID;
-                work.Name = wc.Appearance.DisplayName;
-                PrintWorkflow nodeWorkflow = work;
+                var nodeWorkflow = new PrintWorkflow();
+                nodeWorkflow.ID = wc.WorkflowID;
+                nodeWorkflow.Name = wc.Appearance.DisplayName;
 
                 #endregion
 
@@ -332,13 +331,12 @@ namespace Sitecore.PriveVo.WebServices.Workflows
                       Item itm = db.GetItem(dataUri);
                       if (itm != null && itm.Security.CanRead(user) && itm.Security.CanWrite(user))
                       {
-                        var tn = new PrintTreeNode();
-                        tn.ID = itm.ID.Guid;
-                        tn.Name = itm.Name;
-                        tn.Workflow = nodeWorkflow;
-                        tn.WorkflowState = GetWorkflowState(itm.ID.Guid, userID);
-                        tn.Approved = wc.IsApproved(itm);
-                        PrintTreeNode node = tn;
+                        var node = new PrintTreeNode();
+                        node.ID = itm.ID.Guid;
+                        node.Name = itm.Name;
+                        node.Workflow = nodeWorkflow;
+                        node.WorkflowState = GetWorkflowState(itm.ID.Guid, userID);
+                        node.Approved = wc.IsApproved(itm);
 
                         if (!node.Approved && node.WorkflowState.Commands.Count > 0)
                         {
@@ -395,9 +393,8 @@ namespace Sitecore.PriveVo.WebServices.Workflows
         IWorkflow wc = GetItemWorkflow(itm);
         if (wc != null)
         {
-          var work = new PrintWorkflow();
-          work.ID = wc.WorkflowID;
-          nodeWorkflow = work;
+          nodeWorkflow = new PrintWorkflow();
+          nodeWorkflow.ID = wc.WorkflowID;
           var workflowItem = SitecoreHelper.GetItem(new ID(wc.WorkflowID),itm.Language);
           if (workflowItem != null && workflowItem.Fields[FieldIDs.DisplayName] != null && !string.IsNullOrEmpty(workflowItem.Fields[FieldIDs.DisplayName].Value))
           {
@@ -428,9 +425,8 @@ namespace Sitecore.PriveVo.WebServices.Workflows
                 state.ID = workflowState.StateID;
                 state.IsInitial = workflowState.StateID == nodeWorkflow.InitialStateID;
                 state.Commands = new List<PrintWorkflowCommand>();
-                PrintWorkflowState node2 = state;
 
-                AssignWorkflowSecurity(itm, currentUser, node2, wc);
+                AssignWorkflowSecurity(itm, currentUser, state, wc);
 
                 WorkflowCommand[] commands = wc.GetCommands(workflowState.StateID);
                 foreach (WorkflowCommand wfc in commands)
@@ -441,10 +437,10 @@ namespace Sitecore.PriveVo.WebServices.Workflows
                   commandNode.Icon = ItemHelper.GetIconPath(wfc.Icon);
                   commandNode.SuppressComment = wfc.SuppressComment;
                   commandNode.Auto = IsAutoSave(wfc);
-                  node2.Commands.Add(commandNode);
+                  state.Commands.Add(commandNode);
                 }
 
-                nodeWorkflow.States.Add(node2);
+                nodeWorkflow.States.Add(state);
               }
             }
           }
@@ -475,10 +471,9 @@ namespace Sitecore.PriveVo.WebServices.Workflows
         IWorkflow wc = GetItemWorkflow(itm);
         if (wc != null)
         {
-          var work = new PrintWorkflow();
-          work.ID = wc.WorkflowID;
-          work.InitialStateID = InitialStateID(wc);
-          PrintWorkflow workflow = work;
+          var workflow = new PrintWorkflow();
+          workflow.ID = wc.WorkflowID;
+          workflow.InitialStateID = InitialStateID(wc);
 
           WorkflowState itemWorkflowState = wc.GetState(itm);
           if (itemWorkflowState != null)

@@ -549,9 +549,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls
           }
         }
 
-        ItemCollection collection2 = itm.Items;
-
-        foreach (TreeViewItem itm2 in TopDown(collection2, nodeToFind))
+        foreach (TreeViewItem itm2 in TopDown(itm.Items, nodeToFind))
         {
           yield return itm2;
         }

@@ -209,12 +209,11 @@ namespace Sitecore.PriveVo.WebClient.PriveVo.Controls
         value = MachineKeyEncryption.Encode(value);
       }
       string cookieName = "privevo";
-      var httpCookie1 = new HttpCookie(name, value)
+      var httpCookie = new HttpCookie(name, value)
       {
         Expires = DateTime.Now.AddMonths(3), 
         Path = "/" + cookieName
       };
-      var httpCookie = httpCookie1;
       HttpContext.Current.Response.AppendCookie(httpCookie);
       var cookie = HttpContext.Current.Request.Cookies[name];
       if (cookie == null)
