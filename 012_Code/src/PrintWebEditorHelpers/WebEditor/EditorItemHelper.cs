@@ -392,10 +392,10 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
                         try
                         {
                             FillObjectProperties(textObject, textFrameToFill.ItemState, dataItem, userItem, sitecoreBase, tempDataItemId);
-                            int language1 = LanguageHelper.GetLanguageIndex(language.Name);
+                            int languageIndex = LanguageHelper.GetLanguageIndex(language.Name);
                             if (scriptItem != null)
                             {
-                                textObject.Content = ScriptHelper.RunScript(scriptItem, language1, Sitecore.PriveVo.Configuration.WebConfigHandler.PriveVoEngineSettings.PublishingCachePath, scriptItem.Name, true, false, string.Empty, false, scriptItem.Database, userItem.Name);
+                                textObject.Content = ScriptHelper.RunScript(scriptItem, languageIndex, Sitecore.PriveVo.Configuration.WebConfigHandler.PriveVoEngineSettings.PublishingCachePath, scriptItem.Name, true, false, string.Empty, false, scriptItem.Database, userItem.Name);
                             }
                         }
                         catch (Exception ex)
@@ -417,11 +417,11 @@ namespace Sitecore.PriveVo.WebServices.Helpers.WebEditor
                             if ((dataItem != null) && (mergeContainerItem != null))
                             {
                                 // Merging content
-                                int language1 = LanguageHelper.GetLanguageIndex(language.Name);
+                                int languageIndex = LanguageHelper.GetLanguageIndex(language.Name);
                                 Item mergeItem = ((ReferenceField)mergeContainerItem.Fields["Merge item"]).TargetItem;
                                 string contentMergeItem = mergeItem["Content"];
                                 var textDefinitions = RichTextParser.GetParseDefinitionCollection(textFrameItem) ?? RichTextParser.GetDefaultParseDefinitions(sitecoreBase);
-                                var merger = new ContentMerger(userItem.Name, language1, mergeContainerItem.Name, new PrintOptions(), textDefinitions);
+                                var merger = new ContentMerger(userItem.Name, languageIndex, mergeContainerItem.Name, new PrintOptions(), textDefinitions);
                                 textObject.Content = merger.MergeTextVariables(contentMergeItem, mergeContainerItem, mergeItem, dataItem.ID.ToString());
                             }
                         }

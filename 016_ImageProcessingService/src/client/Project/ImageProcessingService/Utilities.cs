@@ -417,7 +417,7 @@ namespace Sitecore.PriveVo.ImageProcessing
       var imageFooter = string.Empty;
       var imageResult = string.Empty;
       var jobFailure = string.Empty;
-      var result2 = true;
+      var succeeded = true;
 
       var copyToTitleElement = result.CreateElement("Title");
       outputElement.AppendChild(copyToTitleElement);
@@ -616,7 +616,7 @@ namespace Sitecore.PriveVo.ImageProcessing
       {
         if (string.IsNullOrEmpty(downloadHandler) || string.IsNullOrEmpty(imageJobStorePath) || string.IsNullOrEmpty(imageJobStoreUrl))
         {
-          result2 = false;
+          succeeded = false;
         }
         else
         {
@@ -627,10 +627,10 @@ namespace Sitecore.PriveVo.ImageProcessing
           var downloadStore = GetFolder(downloadStorePath, true);
           if (!string.IsNullOrEmpty(downloadStore))
           {
-            result2 = PackFilesForDownload(downloadItems, Path.Combine(downloadStore, zipFile));
+            succeeded = PackFilesForDownload(downloadItems, Path.Combine(downloadStore, zipFile));
           }
 
-          if (result2)
+          if (succeeded)
           {
             var link = result.CreateElement("ZipLink");
 
@@ -678,10 +678,10 @@ namespace Sitecore.PriveVo.ImageProcessing
           jobFailure = !string.IsNullOrEmpty(folder) ? string.Format(jobFailure, userName, folder) : string.Format(jobFailure, userName);
         }
 
-        copyToTitleElement.AppendChild(result.CreateCDataSection(bodyElement && result2 ? imageResult : jobFailure));
+        copyToTitleElement.AppendChild(result.CreateCDataSection(bodyElement && succeeded ? imageResult : jobFailure));
 
         var messageElement = result.CreateElement("Message");
-        messageElement.InnerXml = result2 ? "Success" : "Failed";
+        messageElement.InnerXml = succeeded ? "Success" : "Failed";
         dbpublishResult.AppendChild(messageElement);
 
         var pluginInfoElement = result.CreateElement("PluginInfo");

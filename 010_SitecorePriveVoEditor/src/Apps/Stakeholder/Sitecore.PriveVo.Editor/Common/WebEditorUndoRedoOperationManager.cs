@@ -59,15 +59,15 @@ namespace Sitecore.PriveVo.Editor.Common
             break;
           case WebEditorUndoRedoOperationType.DeleteSnippet:
           case WebEditorUndoRedoOperationType.AddSnippet:
-            var page1 = (PrintWebEditorItem)operationToUndo.ValueArguments[0];
-            if (page1.ItemState != PrintWebEditorItemState.Deleted)
+            var snippet = (PrintWebEditorItem)operationToUndo.ValueArguments[0];
+            if (snippet.ItemState != PrintWebEditorItemState.Deleted)
             {
-              operationToUndo.ManagedItem.Core.SetItemState(page1, PrintWebEditorItemState.Deleted);
-              ((WebEditorPage)operationToUndo.ManagedItem).DeleteHostedItems(page1);
+              operationToUndo.ManagedItem.Core.SetItemState(snippet, PrintWebEditorItemState.Deleted);
+              ((WebEditorPage)operationToUndo.ManagedItem).DeleteHostedItems(snippet);
             }
             else
             {
-              operationToUndo.ManagedItem.Core.SetItemState(page1, (PrintWebEditorItemState) operationToUndo.ValueArguments[2]);
+              operationToUndo.ManagedItem.Core.SetItemState(snippet, (PrintWebEditorItemState) operationToUndo.ValueArguments[2]);
               ((WebEditorPage)operationToUndo.ManagedItem).AddHostedItems((List<System.Windows.UIElement>)operationToUndo.ValueArguments[1]);
             }
             
@@ -75,14 +75,14 @@ namespace Sitecore.PriveVo.Editor.Common
             break;
 
           case WebEditorUndoRedoOperationType.ChangeDataItem:
-            var page2 = (PrintWebEditorItem)operationToUndo.ValueArguments[0];
+            var changedSnippet = (PrintWebEditorItem)operationToUndo.ValueArguments[0];
             if (!redoOperation)
             {
-              operationToUndo.ManagedItem.Core.SetDataItem(page2, (Dictionary<System.Guid, System.Guid>)operationToUndo.ValueArguments[1], (Dictionary<System.Guid, System.Guid>)operationToUndo.ValueArguments[3]);
+              operationToUndo.ManagedItem.Core.SetDataItem(changedSnippet, (Dictionary<System.Guid, System.Guid>)operationToUndo.ValueArguments[1], (Dictionary<System.Guid, System.Guid>)operationToUndo.ValueArguments[3]);
             }
             else
             {
-              operationToUndo.ManagedItem.Core.SetDataItem(page2, (Dictionary<System.Guid, System.Guid>)operationToUndo.ValueArguments[2], (Dictionary<System.Guid, System.Guid>)operationToUndo.ValueArguments[3]);
+              operationToUndo.ManagedItem.Core.SetDataItem(changedSnippet, (Dictionary<System.Guid, System.Guid>)operationToUndo.ValueArguments[2], (Dictionary<System.Guid, System.Guid>)operationToUndo.ValueArguments[3]);
             }
 
             operationToUndo.ManagedItem.Core.ReconstructPageStructureToolBox();
