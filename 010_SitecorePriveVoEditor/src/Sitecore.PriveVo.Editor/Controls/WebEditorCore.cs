@@ -717,7 +717,7 @@ namespace Sitecore.PriveVo.Editor {
         return;
       }
 
-      PrintWebEditorStickyNote mpws = new PrintWebEditorStickyNote {
+      PrintWebEditorStickyNote stickyNote = new PrintWebEditorStickyNote {
         ID = Guid.NewGuid(),
         Name = "Note",
         Type = PrintWebEditorItemType.StickyNote,
@@ -741,10 +741,10 @@ namespace Sitecore.PriveVo.Editor {
         ManagedItem = this.UCDocumentEditorHost.ActivePage,
       };
 
-      addNoteOperation.ValueArguments.Add(mpws);
-      this.UCDocumentEditorHost.ActivePage.AddStickyNote(mpws);
-      addNoteOperation.ValueArguments.Add(this.UCDocumentEditorHost.ActivePage.GetHostedItems(mpws));
-      addNoteOperation.ValueArguments.Add(mpws.ItemState);
+      addNoteOperation.ValueArguments.Add(stickyNote);
+      this.UCDocumentEditorHost.ActivePage.AddStickyNote(stickyNote);
+      addNoteOperation.ValueArguments.Add(this.UCDocumentEditorHost.ActivePage.GetHostedItems(stickyNote));
+      addNoteOperation.ValueArguments.Add(stickyNote.ItemState);
   
       List<WebEditorUndoRedoOperation<WebEditorItem>> ops = new List<WebEditorUndoRedoOperation<WebEditorItem>> { addNoteOperation };
       this.AddUndoOperation(ops, false);

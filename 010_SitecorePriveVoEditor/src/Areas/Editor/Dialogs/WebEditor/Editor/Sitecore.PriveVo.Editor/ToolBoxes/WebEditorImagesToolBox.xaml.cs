@@ -382,10 +382,10 @@ namespace Sitecore.PriveVo.Editor.ToolBoxes
             }
 
 
-            var ssblo = imgparent.FindName("loading") as FrameworkElement;
-            if (ssblo != null)
+            var loadingElement = imgparent.FindName("loading") as FrameworkElement;
+            if (loadingElement != null)
             {
-                imgparent.Children.Remove(ssblo);
+                imgparent.Children.Remove(loadingElement);
             }
         }
 
