@@ -481,8 +481,7 @@ namespace Sitecore.PriveVo.DashBoardServer
         {
             try
             {
-                var servicenameNode = jobNode.SelectSingleNode( "ServiceInfo/Name" ).InnerText;
-                var serviceName = servicenameNode;
+                var serviceName = jobNode.SelectSingleNode( "ServiceInfo/Name" ).InnerText;
                 var statisticsNode = xmlDoc.SelectSingleNode( "//Statistics" );
 
                 if ( statisticsNode == null )
