@@ -18,7 +18,7 @@ namespace Sitecore.PriveVo.Tests
         // The copy sends its mail to this port of this machine, where tests that check mail listen.
         public const int SmtpPort = 2527;
 
-        private static readonly string Site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../004_PriveVo/src/website/PriveVo/WebClient"));
+        private static readonly string Site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../Sitecore.PriveVo.WebClient/src/website/PriveVo/WebClient"));
 
         private static Runner runner;
 
