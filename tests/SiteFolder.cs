@@ -18,7 +18,7 @@ namespace Sitecore.PriveVo.Tests
         // The copy sends its mail to this port of this machine, where tests that check mail listen.
         public const int SmtpPort = 2527;
 
-        private static readonly string Site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../Sitecore.PriveVo.WebClient/src/website/PriveVo/WebClient"));
+        private static readonly string Site = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../Sitecore.PriveVo.WebClient"));
 
         private static Runner runner;
 
@@ -46,7 +46,7 @@ namespace Sitecore.PriveVo.Tests
             // Items tests read: tests/<part>/Content/<database>/*.xml join the copy's content; the users of
             // tests/<part>/Content/users.xml join its users.
             var users = Xml(Path.Combine(copy, "App_Data/users.xml"));
-            foreach (var content in Directory.GetDirectories(Path.Combine(Site, "../../../../../tests"), "Content", SearchOption.AllDirectories))
+            foreach (var content in Directory.GetDirectories(Path.Combine(Site, "../tests"), "Content", SearchOption.AllDirectories))
             {
                 foreach (var file in Directory.GetFiles(content, "*.xml", SearchOption.AllDirectories))
                 {
