@@ -1,5 +1,5 @@
 // Stand-ins for the System.Messaging (MSMQ) types that go with MessageQueue: the priority, the read
-// filter, the formatter and the access-rights names 015 passes.
+// filter, the formatter and the access-rights names DashBoardServer passes.
 namespace System.Messaging
 {
     // 0 (Lowest) to 7 (Highest); queues hand out higher priorities first.

@@ -14,7 +14,7 @@ using Sitecore.PriveVo.Models.ProcessingJobs;
 namespace Sitecore.PriveVo.Tests.ImageProcessing
 {
     /// <summary>
-    /// The worker (016) between the dashboard (015, hosted by DashBoardTests.Host at the address of the
+    /// The worker between the dashboard (hosted by DashBoardTests.Host at the address of the
     /// tests' App.config) and the tests' own site: the dashboard hands it a job from its queue and takes
     /// its result; the site's MediaService, at the job's ServiceUrl, gives the processing job and
     /// stores what the worker converted.

@@ -12,8 +12,8 @@ using Xunit;
 namespace Sitecore.PriveVo.Tests.ImageProcessing
 {
     /// <summary>
-    /// Each job as the worker (016) takes it from the dashboard and runs it through the image
-    /// operations (014): what it stores through the site's MediaService and what it hands back.
+    /// Each job as the worker takes it from the dashboard and runs it through the image
+    /// operations: what it stores through the site's MediaService and what it hands back.
     /// </summary>
     [Collection("DashBoard")]
     public class WorkerJobTests : IClassFixture<DashBoard.DashBoardTests.Host>, IClassFixture<Worker>

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Sitecore.PriveVo.Tests.MediaJobs
 {
-    // The image editor's jobs: Convert runs the edits on the image (012's LeadtoolsOperations), stores the result in
+    // The image editor's jobs: Convert runs the edits on the image (the web services' LeadtoolsOperations), stores the result in
     // the media item and the edits in its history; the editor's settings. The photos are 40 x 30, red top-left.
     public class ImageEditTests
     {

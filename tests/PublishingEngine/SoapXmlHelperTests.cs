@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Sitecore.PriveVo.Tests.PublishingEngine
 {
-    // The group message the site's uploads and conversions send (SoapHelper), through the dashboard (015).
+    // The group message the site's uploads and conversions send (SoapHelper), through the dashboard.
     [Collection("DashBoard")]
     public class SoapXmlHelperTests
     {

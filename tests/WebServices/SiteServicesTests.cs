@@ -28,7 +28,7 @@ namespace Sitecore.PriveVo.Tests.WebServices
             site = host.Url;
         }
 
-        // The clients of 005 as the apps take them from ServiceHelper, pointed at the site: each call reaches its
+        // The proxies' clients as the apps take them from ServiceHelper, pointed at the site: each call reaches its
         // service's operation and its Completed event brings back what the server sent, out parameters included.
         // The licence refuses the three services that check it; FileService stores the chunk beside the file's path.
         [Fact]
