@@ -533,6 +533,11 @@ namespace Sitecore.PriveVo.MediaManagement
             }
             else
             {
+                if (e.UserState is TreeViewItem)
+                {
+                    ptwMainTree.StopExpandAnimation(((PrintTreeNode)((TreeViewItem)e.UserState).Tag).ID);
+                }
+
                 PopupManager.CloseRefresh();
             }
         }

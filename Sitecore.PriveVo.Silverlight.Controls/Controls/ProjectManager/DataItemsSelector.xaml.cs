@@ -202,9 +202,9 @@ namespace Sitecore.PriveVo.Silverlight.Controls.ProjectManager
                 Logout();
             }
 
-            if (e.Error == null && e.Result != null && e.Result.Count > 0)
+            if (trwDataItems.StopExpandAnimation(currentExpandedNodeID))
             {
-                if (trwDataItems.StopExpandAnimation(currentExpandedNodeID))
+                if (e.Error == null && e.Result != null && e.Result.Count > 0)
                 {
                     trwDataItems.AddTreeNodes(currentExpandedNodeID, e.Result);
                 }
