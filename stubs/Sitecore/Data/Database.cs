@@ -92,15 +92,18 @@ namespace Sitecore.Data
       return data != null && AccessCheck.CanRead(data) ? new Item(data, uri.Language, uri.Version.Number) : null;
     }
 
+    // The site's requests and the jobs they start run on several threads: the items are read and changed under a lock.
     internal IEnumerable<ItemData> AllItems()
     {
-      return items.Values.ToList();
+      lock (items)
+        return items.Values.ToList();
     }
 
     internal ItemData Find(ID id)
     {
       ItemData data;
-      return id != null && items.TryGetValue(id, out data) ? data : null;
+      lock (items)
+        return id != null && items.TryGetValue(id, out data) ? data : null;
     }
 
     internal ItemData FindPath(string path)
@@ -110,12 +113,14 @@ namespace Sitecore.Data
 
     internal void Register(ItemData data)
     {
-      items[data.ID] = data;
+      lock (items)
+        items[data.ID] = data;
     }
 
     internal void Unregister(ItemData data)
     {
-      items.Remove(data.ID);
+      lock (items)
+        items.Remove(data.ID);
       foreach (var child in data.Children)
         Unregister(child);
     }
