@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using Sitecore.Configuration;
 using Sitecore.Data;
+using Sitecore.Data.Fields;
 using Sitecore.Data.Items;
 using Sitecore.Data.Managers;
 using Sitecore.Globalization;
@@ -125,13 +126,27 @@ namespace Sitecore.PriveVo.PublishingEngine
       var type = field.Type.ToLowerInvariant();
       if (type == "droplink" || type == "droplist")
       {
-        var source = type == "droplist" && !string.IsNullOrEmpty(field.Source) ? version.Database.GetItem(field.Source, language) : null;
-        var target = type == "droplist" ? (source != null ? source.Children[field.Value] : null) : version.Database.GetItem(field.Value, language);
-        var messageItem = string.IsNullOrEmpty(field.Value) ? null : FromLanguage(target, language);
+        var messageItem = string.IsNullOrEmpty(field.Value) ? null : GetLinkedItem(field, language);
         return messageItem != null ? messageItem["Message"] : string.Empty;
       }
 
       return field.Value;
+    }
+
+    /// <summary>
+    /// Gets the item a droplink or droplist field links to, in a language, else in the default language: a
+    /// droplink holds the item's ID or path, a droplist its name among the children of the field's source.
+    /// </summary>
+    public static Item GetLinkedItem(Field field, Language language)
+    {
+      var database = field.Item.Database;
+      if (!string.Equals(field.Type, "droplist", StringComparison.OrdinalIgnoreCase))
+      {
+        return FromLanguage(database.GetItem(field.Value, language), language);
+      }
+
+      var source = string.IsNullOrEmpty(field.Source) ? null : database.GetItem(field.Source, language);
+      return source != null ? FromLanguage(source.Children[field.Value], language) : null;
     }
 
     /// <summary>

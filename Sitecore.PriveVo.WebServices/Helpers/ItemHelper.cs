@@ -1346,9 +1346,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers
             {
                 if (item.Fields["Message"].Type.ToLower() == "droplink" || item.Fields["Message"].Type.ToLower() == "droplist")
                 {
-                    Field field = item.Fields["Message"];
-                    Item source = field.Type.ToLower() == "droplist" && !string.IsNullOrEmpty(field.Source) ? GetItem(field.Source, lang) : null;
-                    Item dropItem = field.Type.ToLower() == "droplist" ? (source != null ? source.Children[field.Value] : null) : GetItem(field.Value, lang);
+                    Item dropItem = SitecoreHelper.GetLinkedItem(item.Fields["Message"], lang);
                     if (dropItem != null && dropItem.Fields["Message"] != null)
                     {
                         msg = dropItem.Fields["Message"].Value;

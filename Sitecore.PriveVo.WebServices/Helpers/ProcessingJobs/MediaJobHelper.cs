@@ -399,8 +399,7 @@ namespace Sitecore.PriveVo.WebServices.Helpers.ProcessingJobs
 			string fieldValue = string.Empty;
 			if (field.Type.ToLower() == "droplink" || field.Type.ToLower() == "droplist")
 			{
-				var source = field.Type.ToLower() == "droplist" && !string.IsNullOrEmpty(field.Source) ? SitecoreHelper.GetItem(field.Source, language) : null;
-				var emailMessage = field.Type.ToLower() == "droplist" ? (source != null ? source.Children[field.Value] : null) : SitecoreHelper.GetItem(field.Value, language);
+				var emailMessage = SitecoreHelper.GetLinkedItem(field, language);
 				if (emailMessage != null && emailMessage.Fields["Message"] != null)
 				{
 					fieldValue = emailMessage.Fields["Message"].Value;
