@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Messaging;
 using System.Xml;
 using System.Threading;
@@ -96,9 +97,7 @@ namespace Sitecore.PriveVo.DashBoardServer
         groupNameNode.InnerText += "_" + DateTime.Now.ToUniversalTime();
         XmlNodeList jobsNode = groupXml.SelectNodes("//Jobs/Job");
         int counter = 0;
-        XmlNode[] jobNodes = new XmlNode[jobsNode.Count];
-        for (int i = 0; i < jobNodes.Length; i++) jobNodes[i] = jobsNode[i];
-        foreach (XmlNode jobNode in jobNodes)
+        foreach (XmlNode jobNode in jobsNode.Cast<XmlNode>().ToList())
         {
           ScheduleJob(jobNode, groupNameNode.InnerText);
 
