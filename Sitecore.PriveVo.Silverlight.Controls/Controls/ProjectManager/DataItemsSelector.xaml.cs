@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Sitecore.PriveVo.Models.Common;
+using Sitecore.PriveVo.Models.Enums;
 using Sitecore.PriveVo.Models.UI;
 using Sitecore.PriveVo.Silverlight.Controls.Common;
 using Sitecore.PriveVo.WebServices.Proxy;
@@ -197,7 +198,7 @@ namespace Sitecore.PriveVo.Silverlight.Controls.ProjectManager
 
         void DesktopService_GetChildNodesCompleted(object sender, Sitecore.PriveVo.WebServices.Proxy.DesktopService.GetChildNodesCompletedEventArgs e)
         {
-            if (Logout != null)
+            if (Logout != null && e.Error == null && e.userStatusMessage != LicenseStatusMessage.UserAutentecatedAndLogged)
             {
                 Logout();
             }
