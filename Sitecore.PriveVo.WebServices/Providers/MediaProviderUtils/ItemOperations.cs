@@ -978,8 +978,8 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
       {
         if (IsExistingItem(fileName, item))
         {
-          var fn = fileName.Substring(0, fileName.LastIndexOf(".")); // file name
-          var fileNameExt = fileName.Substring(fileName.LastIndexOf(".")); // extension
+          var fn = fileName.Substring(0, fileName.IndexOf('.')); // file name
+          var fileNameExt = fileName.Substring(fileName.IndexOf('.')); // extension
           int counter = 0;
           do
           {
