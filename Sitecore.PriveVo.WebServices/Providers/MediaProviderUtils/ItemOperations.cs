@@ -1158,7 +1158,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
               }
               else
               {
-                File.Copy(originalFilePath, dstFilepath);
+                File.Copy(originalFilePath, dstFilepath, true);
               }
             }
             else
@@ -1260,7 +1260,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
         }
         else
         {
-          File.Copy(originalFilePath, dstFilepath);
+          File.Copy(originalFilePath, dstFilepath, true);
         }
 
         using (new SecurityDisabler())
