@@ -682,8 +682,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
                 {
                   if (sourceStream != null)
                   {
-                    var sourceStreamArray = new byte[sourceStream.Length];
-                    sourceStream.Read(sourceStreamArray, 0, (int)sourceStream.Length);
+                    var sourceStreamArray = ItemHelper.BufferStream(sourceStream, (int)sourceStream.Length);
 
                     using (var destinationStream = new MemoryStream(sourceStreamArray))
                     {
