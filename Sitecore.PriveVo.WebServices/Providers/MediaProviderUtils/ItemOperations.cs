@@ -1606,7 +1606,7 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
           {
             myItem.Fields["Path"].Value = "~/media" + myItem.Paths.MediaPath + ".ashx";
             var filePath = Settings.GetSetting("Media.FileFolder");
-            if (!myItem.Fields["File Path"].Value.Contains(filePath))
+            if (!string.IsNullOrEmpty(myItem.Fields["File Path"].Value) && !myItem.Fields["File Path"].Value.Contains(filePath))
             {
               myItem.Fields["File Path"].Value = filePath + myItem.Fields["File Path"].Value;
             }
