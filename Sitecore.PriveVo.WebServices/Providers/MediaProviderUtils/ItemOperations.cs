@@ -1647,6 +1647,17 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
         }
       }
 
+      if (!UserHelper.UserExist(userName))
+      {
+        return;
+      }
+
+      var userItem = UserHelper.GetUser(userName);
+      if (!sitecoreItem.Security.CanDelete(userItem))
+      {
+        return;
+      }
+
       if (sitecoreItem.Fields["High Resolution File Path"] != null)
       {
         if (sitecoreItem.Fields["High Resolution File Path"].Value.ToLower().Contains(sitecoreItem.ID.ToGuid().ToString().ToLower()))
@@ -1665,12 +1676,6 @@ namespace Sitecore.PriveVo.WebServices.Providers.MediaProviderUtils
         }
       }
 
-      if (!UserHelper.UserExist(userName))
-      {
-        return;
-      }
-
-      var userItem = UserHelper.GetUser(userName);
       using (new UserSwitcher(userItem))
       {
         if (sitecoreItem.Fields["Convert History"] != null && !string.IsNullOrEmpty(sitecoreItem.Fields["Convert History"].Value))
