@@ -33,8 +33,8 @@ namespace Sitecore.PriveVo.DashBoardServer
       }
     }
 
-    //Writes the given message with the given priority to the queue.
-    public void WriteMessage(string queuename, int priority, string message)
+    //Writes the given message with the given priority to the queue; false when it could not be sent.
+    public bool WriteMessage(string queuename, int priority, string message)
     {
       string path = queuespath + queuename;
       try
@@ -43,6 +43,7 @@ namespace Sitecore.PriveVo.DashBoardServer
         Message mes = new Message(message);
         mes.Priority = (MessagePriority)priority;
         queue.Send(mes);
+        return true;
       }
       catch (Exception ex)
       {
@@ -53,6 +54,7 @@ namespace Sitecore.PriveVo.DashBoardServer
         log.WriteEntry(ex.Message);
         log.Close();
       }
+      return false;
     }
     //Receives the message from the queue.
     public Message RecieveMessage(string queuename)

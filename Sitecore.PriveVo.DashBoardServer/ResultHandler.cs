@@ -96,9 +96,11 @@ namespace Sitecore.PriveVo.DashBoardServer
 
         IncreaseCounters(groupMessageXml.DocumentElement.FirstChild, newJobNode);
 
-        msmqFunctions.WriteMessage(QueueNames.Scheduled, 0, groupMessageXml.OuterXml);
-        msmqFunctions.RecieveMessageByID(QueueNames.Scheduled, messageID);
-        success = true;
+        if (msmqFunctions.WriteMessage(QueueNames.Scheduled, 0, groupMessageXml.OuterXml))
+        {
+          msmqFunctions.RecieveMessageByID(QueueNames.Scheduled, messageID);
+          success = true;
+        }
       }
       catch (Exception ex)
       {
