@@ -16,6 +16,7 @@ namespace Sitecore.PriveVo.ImageProcessing
 		bool CheckInputFile(Dictionary<string, string> checks, string fileName, ref string msg);
 		bool CheckPagesCount(int count, ref SitecoreItem siteCoreItem);
 		bool CheckForResolution(SitecoreItem siteCoreItem, double lowerRes, double upperRes);
+		bool ChangeResolution(int resolution, ref SitecoreItem siteCoreItem);
 
         void ResizeImageProportional(string width, string height, bool useSmallestSide, string rejMsg, ref SitecoreItem sitecoreItem);
         void CropImage(string width, string height, string rejMsg, ref SitecoreItem sitecoreItem);

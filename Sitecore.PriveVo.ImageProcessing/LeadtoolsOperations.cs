@@ -284,6 +284,60 @@ namespace Sitecore.PriveVo.ImageProcessing
       }
     }
 
+    public bool ChangeResolution(int resolution, ref SitecoreItem siteCoreItem)
+    {
+      try
+      {
+        if (siteCoreItem.UsePdf)
+        {
+          UnlockLeadtools();
+        }
+
+        RasterCodecs.Startup();
+
+        using (var rc = new RasterCodecs())
+        {
+          if (!InstallCodecs(rc, ref siteCoreItem))
+          {
+            return false;
+          }
+
+          using (Stream memory = new MemoryStream(siteCoreItem.FileBytes))
+          {
+            var fileInfo = rc.GetInformation(memory, false);
+            memory.Position = 0;
+            using (var raster = rc.Load(memory))
+            {
+              raster.XResolution = resolution;
+              raster.YResolution = resolution;
+
+              using (var result = new MemoryStream())
+              {
+                rc.Save(raster, result, fileInfo.Format, fileInfo.BitsPerPixel);
+                siteCoreItem.FileBytes = result.ToArray();
+              }
+
+              return true;
+            }
+          }
+        }
+      }
+      catch (Exception e)
+      {
+        Logger.Info("ChangeResolution failed: " + e.Message + " " + e.StackTrace);
+        return false;
+      }
+      finally
+      {
+        RasterCodecs.Shutdown();
+
+        if (siteCoreItem.UsePdf)
+        {
+          UnlockPdf();
+        }
+      }
+    }
+
     public void ResizeImageProportional(string sizeStr, string resizeSide, string rejMsg, ref SitecoreItem sitecoreItem)
     {
       var success = true;

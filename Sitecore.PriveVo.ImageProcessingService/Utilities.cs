@@ -1090,13 +1090,13 @@ namespace Sitecore.PriveVo.ImageProcessing
           {
             return false;
           }
+
+          return imageProcessing.ChangeResolution(resolution, ref siteCoreItem);
         }
         catch
         {
           return false;
         }
-
-        return false;
       }
       catch
       {
