@@ -130,6 +130,17 @@ namespace Sitecore.PriveVo.Tests.ImageProcessing
         }
 
         [Fact]
+        public void ChangeResolutionSetsTheDpi()
+        {
+            var path = worker.Image("photo.png", 40, 30, ImageFormat.Png, Color.White);
+
+            worker.Upload(path, Item(MediaProcessingJobItemType.ChangeResolution, "resolution dpi", "300"));
+
+            var stored = worker.MediaService.Images.Single().Image;
+            Assert.Equal(new[] { 300.0, 300.0 }, new[] { Math.Round(stored.HorizontalResolution), Math.Round(stored.VerticalResolution) });
+        }
+
+        [Fact]
         public void ProportionalResizeKeepsTheAspect()
         {
             var path = worker.Image("photo.png", 40, 30, ImageFormat.Png, Color.White);

@@ -105,6 +105,7 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
                 var renamed = SiteFolder.Item(id.ToString("B"));
                 Assert.Equal(Library.Tests + "Rename/Picture", renamed.Paths.FullPath);
                 Assert.Equal("My picture", renamed.DisplayName);
+                Assert.Empty(renamed["File Path"]);
             }));
         }
 
@@ -194,6 +195,13 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
             SiteFolder.Run(() => Library.AsEditor(() =>
             {
                 var used = Library.Id(Library.Tests + "Delete/Used");
+                var logo = SiteFolder.Item("{9F1DCC5E-359C-48F5-9922-F82F99546166}");
+                var logoFile = Sitecore.PriveVo.WebServices.Helpers.ImageTree.ImageHelper.GetImagePath(logo, "High Resolution File Path");
+
+                Library.Provider.DeleteItem(logo.ID.Guid, "nobody");
+                Library.Provider.DeleteItem(logo.ID.Guid, "visitor");
+                Assert.NotNull(SiteFolder.Item(logo.ID.ToString()));
+                Assert.True(File.Exists(logoFile));
 
                 Assert.True(Library.Provider.ItemHasReference(used));
                 Assert.False(Library.Provider.ItemHasReference(Library.Id(Library.Tests + "Delete/Unused")));

@@ -119,6 +119,27 @@ namespace Sitecore.PriveVo.Tests.MediaJobs
             }
         }
 
+        [Fact]
+        public void AddConvertedImageReplacesTheImageOfTheSameNameOrAddsItUnderAFreeName()
+        {
+            var upload = Path.Combine(site.Folder, "App_Data/PriveVo/Upload/sitecore/editor/s10/poster.v2.png");
+            Directory.CreateDirectory(Path.GetDirectoryName(upload));
+            Func<byte[], bool, string> add = (original, noReplace) =>
+            {
+                File.WriteAllBytes(upload, original);
+                return Service().AddConvertedImage(null, "poster.v2.png", "/sitecore/media library/PriveVo/Images/Products", "en", "en", upload,
+                    "{62FF1BC4-7E64-41C0-850E-A52EBECD8C48}", string.Empty, "<MetaCollection />", string.Empty, "sitecore\\editor", false, string.Empty, null, string.Empty, noReplace, string.Empty, 30, 20);
+            };
+            var first = add(Noise(30, 20, ImageFormat.Png), false);
+            var replacing = Noise(40, 20, ImageFormat.Png);
+            File.WriteAllBytes(Path.Combine(site.Folder, "App_Data/Media/LowRes/poster.v2.png"), Noise(15, 10, ImageFormat.Png));
+
+            Assert.Equal(first, add(replacing, false));
+            Assert.Equal(replacing, File.ReadAllBytes(Path.Combine(site.Folder, "App_Data/Media/HighRes", first + ".png")));
+            Assert.Equal(replacing, File.ReadAllBytes(Path.Combine(site.Folder, "App_Data/Media/LowRes", first + ".png")));
+            Assert.NotEqual(first, add(replacing, true));
+        }
+
         private MediaServiceClient Service()
         {
             var binding = new BasicHttpBinding { MaxReceivedMessageSize = 1 << 24 };
