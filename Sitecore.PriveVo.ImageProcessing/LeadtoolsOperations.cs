@@ -304,8 +304,6 @@ namespace Sitecore.PriveVo.ImageProcessing
 
           using (Stream memory = new MemoryStream(siteCoreItem.FileBytes))
           {
-            var fileInfo = rc.GetInformation(memory, false);
-            memory.Position = 0;
             using (var raster = rc.Load(memory))
             {
               raster.XResolution = resolution;
@@ -313,7 +311,7 @@ namespace Sitecore.PriveVo.ImageProcessing
 
               using (var result = new MemoryStream())
               {
-                rc.Save(raster, result, fileInfo.Format, fileInfo.BitsPerPixel);
+                rc.Save(raster, result, raster.OriginalFormat, raster.BitsPerPixel);
                 siteCoreItem.FileBytes = result.ToArray();
               }
 
